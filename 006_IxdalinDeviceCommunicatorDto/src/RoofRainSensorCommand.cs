@@ -1,0 +1,18 @@
+using Newtonsoft.Json;
+
+namespace Ixdalin.DeviceCommunicator.Dto
+{
+    public record RoofRainSensorCommand : RoofCommand
+    {
+        private static string ApiDiscriminatorValue => $"{RoofCommandType.RainSensor}";
+
+        [JsonProperty(Required = Newtonsoft.Json.Required.Always)]
+        public sealed override string CommandType => ApiDiscriminatorValue;
+
+        /// <summary>
+        /// Required, so a missing flag fails deserialization instead of reading as false.
+        /// </summary>
+        [JsonProperty(Required = Newtonsoft.Json.Required.Always)]
+        public bool Enable { get; set; }
+    }
+}

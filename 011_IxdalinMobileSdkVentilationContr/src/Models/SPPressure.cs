@@ -1,0 +1,13 @@
+namespace Ixdalin.Mobile.Sdk.VentilationControl.Models
+{
+    using Newtonsoft.Json;
+
+    public class SPPressure
+    {
+        /// <summary>
+        /// The reading sits under a nested "pressure" key inside this object.
+        /// </summary>
+        [JsonProperty("pressure")]
+        public UnitValue Pressure { get; set; }
+    }
+}

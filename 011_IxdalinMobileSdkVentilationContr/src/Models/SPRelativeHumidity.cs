@@ -1,0 +1,13 @@
+namespace Ixdalin.Mobile.Sdk.VentilationControl.Models
+{
+    using Newtonsoft.Json;
+
+    /// <summary>
+    /// A missing "humidity" key leaves Humidity null, not zero.
+    /// </summary>
+    public class SPRelativeHumidity
+    {
+        [JsonProperty("humidity")]
+        public UnitValue Humidity { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Ixdalin.Mobile.Sdk.VentilationControl.Models
+{
+    using Newtonsoft.Json;
+
+    public class SPTemperature
+    {
+        /// <summary>
+        /// A missing "temperature" key leaves Temperature null rather than zero.
+        /// </summary>
+        [JsonProperty("temperature")]
+        public UnitValue Temperature { get; set; }
+    }
+}

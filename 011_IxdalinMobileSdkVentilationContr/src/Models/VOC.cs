@@ -1,0 +1,16 @@
+namespace Ixdalin.Mobile.Sdk.VentilationControl.Models
+{
+    using Newtonsoft.Json;
+
+    /// <summary>
+    /// There is no NullValueHandling here, so a null Static or Dynamic serializes as JSON null.
+    /// </summary>
+    public class VOC
+    {
+        [JsonProperty("static")]
+        public Static Static { get; set; }
+
+        [JsonProperty("dynamic")]
+        public Dynamic Dynamic { get; set; }
+    }
+}

@@ -1,0 +1,17 @@
+using Newtonsoft.Json;
+using Ixdalin.Mobile.Sdk.VentilationControl.Models;
+
+namespace Ixdalin.Mobile.Sdk.VentilationControl.Responses
+{
+    /// <summary>
+    /// Class ActuatorZeroResponse.
+    /// </summary>
+    public class ActuatorZeroResponse
+    {
+        /// <summary>
+        /// The device keys this object by "0", so only the entry under that key is read.
+        /// </summary>
+        [JsonProperty(PropertyName = "0")]
+        internal ConstellationActuator Actuator { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Ixdalin.Mobile.Sdk.VentilationControl.Responses
+{
+    /// <summary>
+    /// Class SensorZeroConstellationResponse.
+    /// </summary>
+    public class SensorZeroConstellationResponse
+    {
+    }
+}

@@ -1,0 +1,19 @@
+using Ixdalin.Mobile.Sdk.Core.Models;
+
+namespace Ixdalin.Mobile.Core.Ui.Extensions;
+
+public static class DeviceTypeExtensions
+{
+    /// <summary>
+    /// Prefix that error file names start with; other device types get an empty prefix, which
+    /// matches no file.
+    /// </summary>
+    public static string GetErrorFilePrefix(this DeviceType deviceType) =>
+        deviceType switch
+        {
+            DeviceType.OXY or DeviceType.OXYPRO or DeviceType.STELLAR => "ESP",
+            DeviceType.PLATINIUMA6 => "SKYE",
+            DeviceType.SKYE => "SKYE2",
+            _ => string.Empty
+        };
+}

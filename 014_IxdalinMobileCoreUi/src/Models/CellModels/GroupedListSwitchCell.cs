@@ -1,0 +1,57 @@
+using System.Windows.Input;
+
+namespace Ixdalin.Mobile.Core.Ui.Models.CellModels
+{
+    /// <summary>
+    /// Toggle row. Unlike the other grouped cells, its separator starts hidden.
+    /// </summary>
+    public class GroupedListSwitchCell : BaseCell
+    {
+        #region Variables
+
+        private string _title;
+        private bool _isToggled;
+        private bool _showSeperator;
+        private ICommand _commandOnToggle;
+
+        #endregion
+        #region Properties
+
+        public string Title
+        {
+            get => _title;
+            set => SetProperty(ref _title, value);
+        }
+
+        public bool IsToggled
+        {
+            get => _isToggled;
+            set => SetProperty(ref _isToggled, value);
+        }
+
+        public bool ShowSeparator
+        {
+            get => _showSeperator;
+            set => SetProperty(ref _showSeperator, value);
+        }
+
+        /// <summary>
+        /// Held apart from IsToggled; setting IsToggled does not run this command here.
+        /// </summary>
+        public ICommand CommandOnToggle
+        {
+            get => _commandOnToggle;
+            set => SetProperty(ref _commandOnToggle, value);
+        }
+
+        #endregion
+        #region Constructor
+
+        public GroupedListSwitchCell()
+        {
+
+        }
+
+        #endregion
+    }
+}

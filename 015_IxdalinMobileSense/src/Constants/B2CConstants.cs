@@ -1,0 +1,31 @@
+using Ixdalin.Mobile.Core.Logic.IdentityProvider;
+
+namespace Ixdalin.Mobile.Sense.Constants
+{
+    public class B2CConstants
+    {
+        /// <summary>
+        /// MSAL redirect scheme: "msal" followed by the client ID. It must change together with
+        /// ClientID and the Android intent filter.
+        /// </summary>
+        public const string DataScheme = "msal00000000-0000-0000-0000-000000000000";
+        public const string ClientID = "00000000-0000-0000-0000-000000000000";
+
+        public static B2CInformation B2CInformation
+        {
+            // A new instance is built on every read, so changes a caller makes to it are not seen
+            // by other callers.
+            get
+            {
+                return new B2CInformation
+                {
+                    Tenant = "identity-tenant.example",
+                    Hostname = "identity-login.example",
+                    ClientID = ClientID,
+                    IxdalinOneBaseURL = "https://one.vendor.example",
+                    MyLioUserBaseURL = "https://user.vendor.example",
+                };
+            }
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using Ixdalin.Mobile.Sdk.IotData.Enums;
+using Ixdalin.Mobile.Sense.Constants;
+
+namespace Ixdalin.Mobile.Sense.Converters;
+
+/// <summary>
+/// Converts an environment data value color type to corresponding Color.
+/// </summary>
+public class SensorColorTypeToColorConverter : IValueConverter
+{
+    public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+    {
+        switch ((SensorColorType)value)
+        {
+            case SensorColorType.Red:
+                return SenseColors.ErrorTextRed;
+
+            case SensorColorType.Orange:
+                return SenseColors.Orange;
+
+            case SensorColorType.Blue:
+                return SenseColors.BlueForeground;
+
+            // Grey and any unknown value both fall back to dark grey text.
+            case SensorColorType.Grey:
+            default:
+                return SenseColors.TextDarkGrey;
+        }
+    }
+
+    public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+    {
+        return null;
+    }
+}

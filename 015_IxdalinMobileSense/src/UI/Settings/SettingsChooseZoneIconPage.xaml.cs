@@ -1,0 +1,16 @@
+using Ixdalin.Mobile.Sense.Controls;
+using Ixdalin.Mobile.Core.Ui.UI;
+using Ixdalin.Mobile.Sense.Resources.Resources;
+using Ixdalin.Mobile.Sense.ViewModels.Settings.Waves;
+using Prism.Navigation;
+
+namespace Ixdalin.Mobile.Sense.UI.Settings;
+
+public partial class SettingsChooseZoneIconPage : BaseContentPage
+{
+	public SettingsChooseZoneIconPage()
+	{
+		// Loads the XAML; the title and list bind to whatever BindingContext is assigned.
+		InitializeComponent();
+	}
+}

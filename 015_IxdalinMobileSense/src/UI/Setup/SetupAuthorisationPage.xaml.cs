@@ -1,0 +1,24 @@
+namespace Ixdalin.Mobile.Sense.UI.Setup;
+
+public partial class SetupAuthorisationPage : SetupBasePage
+{
+    public SetupAuthorisationPage()
+    {
+        InitializeComponent();
+    }
+    
+    protected override void OnAppearing()
+    {
+        base.OnAppearing();
+        
+        FloatingDotsView.StartDotsAnimation();
+    }
+
+    protected override void OnDisappearing()
+    {
+        base.OnDisappearing();
+        
+        // Stop the dots whenever the page is hidden; OnAppearing starts them again on return.
+        FloatingDotsView.StopDotsAnimation();
+    }
+}

@@ -1,0 +1,15 @@
+using Ixdalin.Mobile.Core.Ui.Interfaces;
+using Ixdalin.Mobile.Core.Ui.UI;
+using Ixdalin.Mobile.Sense.Logic.ViewModels.Support;
+
+namespace Ixdalin.Mobile.Sense.UI.Support;
+
+[XamlCompilation(XamlCompilationOptions.Compile)]
+public partial class SupportFaqListPage : BaseContentPage
+{
+	public SupportFaqListPage()
+	{
+		// Builds the grouped list view; the title binds to TxtTitle.
+		InitializeComponent();
+	}
+}
