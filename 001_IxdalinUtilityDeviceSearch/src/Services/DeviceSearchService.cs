@@ -25,6 +25,15 @@ namespace Ixdalin.Utility.DeviceSearch.Services
         private readonly IEventAggregator _eventAggregator;
         private readonly ILogger _logger;
 
+        /// <summary>
+        /// Where the discovery query is sent: by default the limited broadcast address
+        /// 255.255.255.255, which a search without fullBroadcast narrows to the subnet's broadcast
+        /// address, and the port the devices listen on. Runs on one machine set 127.0.0.1.
+        /// </summary>
+        public static IPAddress BroadcastAddress { get; set; } = IPAddress.Broadcast;
+
+        public static int BroadcastPort { get; set; } = 49152;
+
         public DeviceSearchService(IEventAggregator eventAggregator, ILogger logger)
         {
             _eventAggregator = eventAggregator;
@@ -65,8 +74,9 @@ namespace Ixdalin.Utility.DeviceSearch.Services
             try
             {
                 // One socket both sends and receives, so replies arrive on the ephemeral port the
-                // query went out from.
-                using var udpClient = new UdpClient { EnableBroadcast = true };
+                // query went out from. Listen closes it when it stops, so notify mode can return
+                // while it listens.
+                var udpClient = new UdpClient { EnableBroadcast = true };
 
                 var listenTask = Task.Factory.StartNew(() =>
                 {
@@ -124,11 +134,11 @@ namespace Ixdalin.Utility.DeviceSearch.Services
             // empty.
             var ipAddress = IPAddress.Parse(GetIpAddressDetails().Item1);
             var subnetMask = IPAddress.Parse(GetIpAddressDetails().Item2);
-            var broadcastAddress = IPAddress.Broadcast;
+            var broadcastAddress = BroadcastAddress;
 
-            // Comparing an IPAddress with a string is never equal, so only fullBroadcast decides
-            // which path runs.
-            if (!fullBroadcast && !ipAddress.Equals(string.Empty) && !subnetMask.Equals(string.Empty))
+            // Comparing an IPAddress with a string is never equal, so fullBroadcast and a
+            // configured address other than the limited broadcast decide which path runs.
+            if (!fullBroadcast && broadcastAddress.Equals(IPAddress.Broadcast) && !ipAddress.Equals(string.Empty) && !subnetMask.Equals(string.Empty))
             {
                 var ipAdressBytes = ipAddress.GetAddressBytes();
                 var subnetMaskBytes = subnetMask.GetAddressBytes();
@@ -146,8 +156,8 @@ namespace Ixdalin.Utility.DeviceSearch.Services
                 }
             }
 
-            // Devices listen for the discovery query on port 49152.
-            var ep = new IPEndPoint(broadcastAddress, 49152);
+            // Devices listen for the discovery query on BroadcastPort (49152).
+            var ep = new IPEndPoint(broadcastAddress, BroadcastPort);
 
             for (var i = 0; i <= 3; i++)
             {

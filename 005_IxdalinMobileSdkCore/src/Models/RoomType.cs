@@ -125,6 +125,8 @@ namespace Ixdalin.Mobile.Sdk.Core.Models
 
     Theatre,
 
-    TouristicPlace
+    TouristicPlace,
+
+    WorkingRoom
   }
 }

@@ -65,6 +65,9 @@ namespace Ixdalin.Mobile.Sdk.Core.Models
     Pollution,
     [EnumMember(Value = "zoneAqi")]
     [Description("zoneaqi")]
-    ZoneAqi
+    ZoneAqi,
+    [EnumMember(Value = "pressure")]
+    [Description("press")]
+    Pressure
   }
 }

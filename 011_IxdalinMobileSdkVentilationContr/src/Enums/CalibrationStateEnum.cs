@@ -43,18 +43,29 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Enums
 
         [Description("Calibration done")]
         [JsonProperty("Calibration done")]
-        CalibrationDone = 7,
+        Completed = 7,
 
         [Description("Error")]
         [JsonProperty("Error")]
-        Error = 8,
+        Errored = 8,
 
         /// <summary>
-        /// StabilizeFan is numbered last, so numeric comparisons on progress do not follow the
+        /// StabilizeFan is numbered after Completed, so numeric comparisons on progress do not follow the
         /// calibration order.
         /// </summary>
         [Description("Stabilize fan")]
         [JsonProperty("Stabilize fan")]
-        StabilizeFan = 9
+        StabilizeFan = 9,
+
+        /// <summary>
+        /// A completed calibration that reached the requested flow rate.
+        /// </summary>
+        Success = Completed,
+
+        /// <summary>
+        /// Set by the app when the calibration could not reach the requested flow rate; the unit
+        /// never reports it.
+        /// </summary>
+        Failed = 10
     }
 }

@@ -12,11 +12,11 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Enums
         /// </summary>
         Unknown = 0,
 
-        BathRoom = 1,
+        Bathroom = 1,
 
-        BathRoomWithoutToilet = 2,
+        BathroomWithoutToilet = 2,
 
-        BedRoom = 3,
+        Bedroom = 3,
 
         ClosedKitchen = 4,
 
@@ -32,6 +32,45 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Enums
 
         Shower = 10,
 
-        Study = 11
+        Study = 11,
+
+        SingleBedroom = 12,
+
+        Living = 13,
+
+        LivingRoomWithKitchen = 14,
+
+        BasementLaundry = 15,
+
+        Storage = 16,
+
+        Fitness = 17,
+
+        OpenOffice = 18,
+
+        Nursery = 19,
+
+        MeetingRoom = 20,
+
+        Classroom = 21,
+
+        Laboratory = 22,
+
+        BreakRoom = 23,
+
+        /// <summary>
+        /// A room the installer describes himself.
+        /// </summary>
+        Custom = 24,
+
+        /// <summary>
+        /// The room type a unit has before one is chosen.
+        /// </summary>
+        Default = 25,
+
+        /// <summary>
+        /// No room type reported.
+        /// </summary>
+        NONE = 26
     }
 }

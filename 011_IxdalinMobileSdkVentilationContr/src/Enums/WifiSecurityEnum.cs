@@ -63,6 +63,25 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Enums
 
         [Description("wpa3_enterprise")]
         [JsonProperty("wpa3_enterprise")]
-        Wpa3Enterprise
+        Wpa3Enterprise,
+
+        /// <summary>
+        /// WPA with EAP authentication (username and password), as Windows reports enterprise
+        /// networks.
+        /// </summary>
+        [Description("wpa_eap")]
+        [JsonProperty("wpa_eap")]
+        WpaEap,
+
+        [Description("wpa2_ent_aes_sha256")]
+        [JsonProperty("wpa2_ent_aes_sha256")]
+        WPA2_Ent_AES_SHA256,
+
+        /// <summary>
+        /// Any other security type.
+        /// </summary>
+        [Description("additional")]
+        [JsonProperty("additional")]
+        Additional
     }
 }

@@ -2,7 +2,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Extensions
 {
     using Ixdalin.Mobile.Sdk.VentilationControl.Enums;
 
-    public class WifidBMStrength
+    public class WifidBmStrength
     {
         private readonly double strength;
 
@@ -10,7 +10,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Extensions
         /// Each band includes its threshold: -70 gives 4, -95 gives 2, -150 gives 1, and anything
         /// lower, or NaN, gives 0.
         /// </summary>
-        public WifidBMStrength(double dBm)
+        public WifidBmStrength(double dBm)
         {
             if (dBm >= -70)
             {

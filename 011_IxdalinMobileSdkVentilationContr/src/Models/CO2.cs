@@ -5,7 +5,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Models
     /// <summary>
     /// A null Static or Dynamic is left out when serialized.
     /// </summary>
-    public class CO2
+    public class Co2
     {
         [JsonProperty("static", NullValueHandling = NullValueHandling.Ignore)]
         public Co2Settings Static { get; set; }

@@ -7,7 +7,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Models
     /// Obsolete properties still bind whenever their keys appear. When the unit omits those keys
     /// they stay null, so readers must allow for null.
     /// </summary>
-    public class SPAvoc
+    public class SpAvoc
     {
         [JsonProperty("max_raw")]
         [Obsolete("Value no longer in compressed data set.")]

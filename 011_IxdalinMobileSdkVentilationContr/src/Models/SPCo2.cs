@@ -2,7 +2,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Models
 {
     using Newtonsoft.Json;
 
-    public class SPCo2
+    public class SpCo2
     {
         /// <summary>
         /// The property is named Co2 but reads the JSON key "concentration".

@@ -2,7 +2,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Models
 {
     using Newtonsoft.Json;
 
-    public class SPComfortIndex
+    public class SpComfortIndex
     {
         [JsonProperty("general")]
         public UnitValue General { get; set; }

@@ -2,7 +2,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Models
 {
     using Newtonsoft.Json;
 
-    public class SPDecisionTrigger
+    public class SpDecisionTrigger
     {
         /// <summary>
         /// A null Parameter is omitted from serialized JSON.

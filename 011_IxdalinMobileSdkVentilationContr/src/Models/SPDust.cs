@@ -2,7 +2,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Models
 {
     using Newtonsoft.Json;
 
-    public class SPDust
+    public class SpDust
     {
         [JsonProperty("pm1_0")]
         public UnitValue Pm1_0 { get; set; }

@@ -2,7 +2,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Models
 {
     using Newtonsoft.Json;
 
-    public class SPDvoc
+    public class SpDvoc
     {
         [JsonProperty("max_raw")]
         public UnitValue MaxRaw { get; set; }

@@ -2,7 +2,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Models
 {
     using Newtonsoft.Json;
 
-    public class SPEco2
+    public class SpEco2
     {
         [JsonProperty("raw")]
         public UnitValue Raw { get; set; }

@@ -5,7 +5,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Models
     /// <summary>
     /// Both heap figures arrive as UnitValue. A missing key leaves its property null.
     /// </summary>
-    public class SPHeapInfo
+    public class SpHeapInfo
     {
         [JsonProperty("average_current_heap")]
         public UnitValue AverageCurrentHeap { get; set; }

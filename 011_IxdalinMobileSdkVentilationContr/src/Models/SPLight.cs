@@ -5,7 +5,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Models
     /// <summary>
     /// Lux, c0 and c1 bind independently, and none is computed from another here.
     /// </summary>
-    public class SPLight
+    public class SpLight
     {
         [JsonProperty("lux")]
         public UnitValue Lux { get; set; }

@@ -5,7 +5,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Models
     /// <summary>
     /// Maximum, minimum and level arrive as separate values, and none is derived here.
     /// </summary>
-    public class SPNoise
+    public class SpNoise
     {
         [JsonProperty("maximum")]
         public UnitValue Maximum { get; set; }

@@ -2,7 +2,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Models
 {
     using Newtonsoft.Json;
 
-    public class SPPressure
+    public class SpPressure
     {
         /// <summary>
         /// The reading sits under a nested "pressure" key inside this object.

@@ -5,7 +5,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Models
     /// <summary>
     /// A missing "humidity" key leaves Humidity null, not zero.
     /// </summary>
-    public class SPRelativeHumidity
+    public class SpRelativeHumidity
     {
         [JsonProperty("humidity")]
         public UnitValue Humidity { get; set; }

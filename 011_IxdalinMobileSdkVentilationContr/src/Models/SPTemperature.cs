@@ -2,7 +2,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Models
 {
     using Newtonsoft.Json;
 
-    public class SPTemperature
+    public class SpTemperature
     {
         /// <summary>
         /// A missing "temperature" key leaves Temperature null rather than zero.

@@ -5,7 +5,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Models
     /// <summary>
     /// There is no NullValueHandling here, so a null Static or Dynamic serializes as JSON null.
     /// </summary>
-    public class VOC
+    public class Voc
     {
         [JsonProperty("static")]
         public Static Static { get; set; }

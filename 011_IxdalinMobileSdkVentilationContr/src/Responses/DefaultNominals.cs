@@ -19,17 +19,17 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Responses
       // added to RoomType later needs its own line or indexer lookups fail.
       _defaultNominalsDict = new Dictionary<RoomType, int>
       {
-        {RoomType.Bathroom, 50},
-        {RoomType.Wc, 50},
+        {RoomType.BathRoom, 50},
+        {RoomType.Toilet, 50},
         {RoomType.Kitchen, 30},
         {RoomType.LivingRoom, 50},
-        {RoomType.Bedroom, 75},
-        {RoomType.Hobby, 50},
+        {RoomType.BedRoom, 75},
+        {RoomType.HobbyRoom, 50},
         {RoomType.Office, 30},
         {RoomType.WorkingRoom, 30},
-        {RoomType.Storageroom, 50},
-        {RoomType.Laundryroom, 50},
-        {RoomType.LearningRoom, 30},
+        {RoomType.Storage, 50},
+        {RoomType.LaundryRoom, 50},
+        {RoomType.Study, 30},
         {RoomType.Other, 25}
       };
     }

@@ -325,7 +325,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services
             string password,
             WifiSecurityEnum security = WifiSecurityEnum.Open,
             string username = "",
-            int seconds = 40)
+            int timeoutInSeconds = 40)
         {
             // This check runs outside the timeout. A failure here surfaces directly as the
             // SdkException from GetWifiConfigurationAsync.
@@ -337,10 +337,10 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services
             }
 
             // timeout after 40s by default
-            var timeOutSource = new CancellationTokenSource(seconds * 1000).Token;
+            var timeOutSource = new CancellationTokenSource(timeoutInSeconds * 1000).Token;
             // Cancellation from either the caller or the timeout ends polling. Neither token is
             // passed to the HTTP calls, so an in-flight request is not aborted and cancellation
-            // takes effect only between attempts. Example: the default 40 s gives seconds * 1000 =
+            // takes effect only between attempts. Example: the default 40 s gives timeoutInSeconds * 1000 =
             // 40000 ms. The CancellationTokenSource objects are never disposed.
             var combinedSource = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken, timeOutSource);
 
@@ -777,7 +777,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services
                             {
                                 Active = avocSensor.Active,
                                 SensorName = avocSensor.SensorName,
-                                SensorType = SensorType.Avoc.GetDescription(),
+                                SensorType = SensorType.Voc.GetDescription(),
                                 Parameters = avocParameters,
                             };
                             sensorList.Add(sensorInfoResponseAvoc);
@@ -875,7 +875,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services
                             {
                                 Active = dustSensor.Active,
                                 SensorName = $"{dustSensor.SensorName}_1.0",
-                                SensorType = SensorType.Pm1.GetDescription(),
+                                SensorType = SensorType.DustMass1_0.GetDescription(),
                                 Parameters = dust1Parameters,
                             };
                             sensorList.Add(sensorInfoResponseDust1);
@@ -893,7 +893,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services
                             {
                                 Active = dustSensor.Active,
                                 SensorName = $"{dustSensor.SensorName}_2.5",
-                                SensorType = SensorType.Pm2_5.GetDescription(),
+                                SensorType = SensorType.DustMass2_5.GetDescription(),
                                 Parameters = dust2Parameters,
                             };
                             sensorList.Add(sensorInfoResponseDust2);
@@ -911,7 +911,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services
                             {
                                 Active = dustSensor.Active,
                                 SensorName = $"{dustSensor.SensorName}_10",
-                                SensorType = SensorType.Pm10.GetDescription(),
+                                SensorType = SensorType.DustMass10.GetDescription(),
                                 Parameters = dust10Parameters,
                             };
                             sensorList.Add(sensorInfoResponseDust10);

@@ -5,7 +5,6 @@ using Core.Exceptions;
 using Core.Models;
 using Enums;
 using Models;
-using Models.Interface;
 using Ixdalin.Mobile.Sdk.VentilationControl.Responses;
 using Requests;
 using Responses;
@@ -355,7 +354,7 @@ public class HealthboxGoService : EspService, IHealthboxGoService
     {
         try
         {
-            SensorListResponse sensorListResponse = await _constellationService.GetSensorListAsync();
+            SensorDictionaryResponse sensorListResponse = await _constellationService.GetSensorListAsync();
 
             Dictionary<string, BaseSensorResponse> activeSensors = sensorListResponse.Values
                 .Where(x => x != null)

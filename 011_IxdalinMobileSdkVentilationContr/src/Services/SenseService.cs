@@ -4,7 +4,6 @@ using Core.Exceptions;
 using Core.Models;
 using CustomExtensions;
 using Models;
-using Models.Interface;
 using Requests;
 using Responses;
 using Services.Internal;
@@ -241,13 +240,13 @@ public class SenseService : EspService, ISenseDeviceService
     {
         // Goes through GetComfortIndexSettingsAsync, so API failures arrive here already wrapped
         // as SdkException.
-        IEnumerable<RedundantModel.SensorWeight> preferredSensors = (await GetComfortIndexSettingsAsync()).PreferredSensors;
+        IEnumerable<Models.RedundantModel.SensorWeight> preferredSensors = (await GetComfortIndexSettingsAsync()).PreferredSensors;
         var sensorWeights = new Dictionary<SensorType, double>();
         var co2Weight = 0.0;
 
         // If Co2 appears more than once, the last weight wins. A duplicate non-CO2 sensor makes
         // Dictionary.Add throw ArgumentException.
-        foreach (RedundantModel.SensorWeight sensorWeight in preferredSensors)
+        foreach (Models.RedundantModel.SensorWeight sensorWeight in preferredSensors)
         {
             if (sensorWeight.Sensor == SensorType.Co2)
             {

@@ -8,6 +8,11 @@ namespace Ixdalin.Mobile.Core.Mocking
     {
         private readonly IMockyApi _mockyApi;
 
+        /// <summary>
+        /// Address of the delay service (a setting; its default is the Mocky API).
+        /// </summary>
+        public static string BaseAddress { get; set; } = "https://www.mocky.io/";
+
         public MockHttpRequest()
         {
             _mockyApi = RestService.For<IMockyApi>(BuildHttpClient());
@@ -31,7 +36,7 @@ namespace Ixdalin.Mobile.Core.Mocking
             // MockHttpRequest creates its own client.
             var httpClient = new HttpClient(new HttpClientHandler(), false)
             {
-                BaseAddress = new System.Uri("https://www.mocky.io/")
+                BaseAddress = new System.Uri(BaseAddress)
             };
 
             return httpClient;

@@ -20,7 +20,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
     internal class ConstellationService : IConstellationService
     {
         private readonly IMapper _mapper;
-        private readonly EspApiConfiguration _connectionInfo;
+        private readonly ESPApiConfiguration _connectionInfo;
         private readonly IHttpClientFactory _httpClientFactory;
         private readonly string _ip;
         private readonly string _apikey;
@@ -43,7 +43,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
 
             // The ip and key are stored twice, once in the connection info and once as separate
             // fields, because the fan controller path passes them on to WavesDecisionService.
-            _connectionInfo = new EspApiConfiguration
+            _connectionInfo = new ESPApiConfiguration
             {
                 IpAddress = ip,
                 ApiKey = apikey
@@ -485,7 +485,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
                             {
                                 Active = avocResponse.Active,
                                 SensorName = avocResponse.SensorName,
-                                SensorType = SensorType.Avoc.GetDescription(),
+                                SensorType = SensorType.Voc.GetDescription(),
                                 Parameters = avocParams
                             };
                             sensorList.Add(avoc);
@@ -535,8 +535,8 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
                             sensorList.Add(noise);
                             break;
                         // A single dust sensor becomes three list entries, one each for PM1.0,
-                        // PM2.5 and PM10. They are told apart by a name suffix and by the Dust,
-                        // Dust1 and Dust2 type descriptions, which keep the entries distinct for
+                        // PM2.5 and PM10. They are told apart by a name suffix and by the DustMass1_0,
+                        // DustMass2_5 and DustMass10 type descriptions, which keep the entries distinct for
                         // callers that key on the sensor type.
                         case "dust":
                             var dustResponse = (ConstellationSensorDustResponse)sensorResponse;
@@ -553,7 +553,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
                             {
                                 Active = dustResponse.Active,
                                 SensorName = $"{dustResponse.SensorName}_1.0",
-                                SensorType = SensorType.Dust.GetDescription(),
+                                SensorType = SensorType.DustMass1_0.GetDescription(),
                                 Parameters = dustParams1_0
                             };
                             sensorList.Add(dust1_0);
@@ -571,7 +571,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
                             {
                                 Active = dustResponse.Active,
                                 SensorName = $"{dustResponse.SensorName}_2.5",
-                                SensorType = SensorType.Dust1.GetDescription(),
+                                SensorType = SensorType.DustMass2_5.GetDescription(),
                                 Parameters = dustParams2_5
                             };
                             sensorList.Add(dust2_5);
@@ -586,7 +586,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
                             {
                                 Active = dustResponse.Active,
                                 SensorName = $"{dustResponse.SensorName}_10",
-                                SensorType = SensorType.Dust2.GetDescription(),
+                                SensorType = SensorType.DustMass10.GetDescription(),
                                 Parameters = dustParams10
                             };
                             sensorList.Add(dust10);

@@ -36,7 +36,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
 
             // One API client is built when the service is constructed and reused by every call.
             // Changing the ip or key therefore needs a new DeviceService.
-            _deviceApi = EspRestServiceFactory.CreateClient<IDeviceApi>(httpClientFactory, new EspApiConfiguration
+            _deviceApi = EspRestServiceFactory.CreateClient<IDeviceApi>(httpClientFactory, new ESPApiConfiguration
             {
                 IpAddress = ip,
                 ApiKey= apikey

@@ -25,13 +25,13 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
         /// </summary>
         public DiscoveryService(IHttpClientFactory httpClientFactory, SecuredLocalConnectionInfo securedLocalConnectionInfo)
         {
-            _knockApi = EspRestServiceFactory.CreateClient<IKnockApi>(httpClientFactory, new EspApiConfiguration
+            _knockApi = EspRestServiceFactory.CreateClient<IKnockApi>(httpClientFactory, new ESPApiConfiguration
             {
                 IpAddress = securedLocalConnectionInfo.IpAddress,
                 ApiKey = securedLocalConnectionInfo.ApiKey
             });
 
-            _globalsApi = EspRestServiceFactory.CreateClient<IGlobalsApi>(httpClientFactory, new EspApiConfiguration
+            _globalsApi = EspRestServiceFactory.CreateClient<IGlobalsApi>(httpClientFactory, new ESPApiConfiguration
             {
                 IpAddress = securedLocalConnectionInfo.IpAddress,
                 ApiKey = securedLocalConnectionInfo.ApiKey

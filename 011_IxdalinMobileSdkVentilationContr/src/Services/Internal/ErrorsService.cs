@@ -19,7 +19,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
 
         public ErrorsService(IHttpClientFactory httpClientFactory, SecuredLocalConnectionInfo securedLocalConnectionInfo)
         {
-            _errorsApi = EspRestServiceFactory.CreateClient<IErrorsApi>(httpClientFactory, new EspApiConfiguration
+            _errorsApi = EspRestServiceFactory.CreateClient<IErrorsApi>(httpClientFactory, new ESPApiConfiguration
             {
                 IpAddress = securedLocalConnectionInfo.IpAddress,
                 ApiKey = securedLocalConnectionInfo.ApiKey

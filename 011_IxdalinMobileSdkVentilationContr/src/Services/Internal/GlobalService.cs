@@ -25,7 +25,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
         /// <param name="ip"></param>
         public GlobalService(IHttpClientFactory httpClientFactory, string ip, string apikey = "")
         {
-            _globalsApi = EspRestServiceFactory.CreateClient<IGlobalsApi>(httpClientFactory, new EspApiConfiguration
+            _globalsApi = EspRestServiceFactory.CreateClient<IGlobalsApi>(httpClientFactory, new ESPApiConfiguration
             {
                 IpAddress = ip,
                 ApiKey = apikey

@@ -1,7 +1,6 @@
 using AutoMapper;
 using Newtonsoft.Json;
 using Ixdalin.Mobile.Sdk.Core.Exceptions;
-using Ixdalin.Mobile.Sdk.Internals.VentilationControl.Converters;
 using Ixdalin.Mobile.Sdk.VentilationControl.Client;
 using Ixdalin.Mobile.Sdk.VentilationControl.Enums;
 using Ixdalin.Mobile.Sdk.VentilationControl.Exceptions;
@@ -49,7 +48,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
 
             // init refit interfaces
             _decisionApi = EspRestServiceFactory
-                .CreateClient<IHealthboxGoDecisionApi>(httpClientFactory, new EspApiConfiguration { IpAddress = ip, ApiKey = apikey });
+                .CreateClient<IHealthboxGoDecisionApi>(httpClientFactory, new ESPApiConfiguration { IpAddress = ip, ApiKey = apikey });
         }
 
         #region decision methods

@@ -36,11 +36,10 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
         {
             try
             {
-                // Searches for up to 15 seconds and keeps retrying after exceptions inside the
-                // search.
-                var resultDevices = await _deviceSearchService.SearchAsync(IxdalinDeviceTypes, cancellationToken, retryOnException: true, timeoutInSeconds: 15);
+                // Searches for up to 15 seconds; the search goes on after exceptions inside it.
+                var resultDevices = await _deviceSearchService.SearchAsync(IxdalinDeviceTypes, cancellationToken, timeSpanToListen: 15);
 
-                return resultDevices;
+                return resultDevices.ToList();
             }
             catch (ApiException ex)
             {

@@ -37,7 +37,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
         {
             // Every call in this service goes through this client, which is built for the given
             // address and API key.
-            _decisionApi = EspRestServiceFactory.CreateClient<ISenseDecisionApi>(httpClientFactory, new EspApiConfiguration
+            _decisionApi = EspRestServiceFactory.CreateClient<ISenseDecisionApi>(httpClientFactory, new ESPApiConfiguration
             {
                 IpAddress = ip,
                 ApiKey = apikey
@@ -312,7 +312,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
                 {
                     // Special case needed for AVOC value since sensorTypes don't have same name.
                     var sensorDescription = item.Sensor == "AVOC"
-                        ? SensorType.Avoc
+                        ? SensorType.Voc
                         : item.Sensor.ToLowerInvariant().GetValueFromDescription<SensorType>();
                     // Models.RedundantModel.SensorWeight is used for the response, while the
                     // request sent to the device uses the SensorWeight type from the imported
@@ -352,7 +352,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
             {
                 // Written as "Avoc" while the read path expects "AVOC". Changing either string
                 // alters how the two directions match.
-                var sensorDesc = item.Sensor == SensorType.Avoc
+                var sensorDesc = item.Sensor == SensorType.Voc
                     ? "Avoc"
                     : item.Sensor.GetDescription();
                 preferredSensors.Add(new SensorWeight

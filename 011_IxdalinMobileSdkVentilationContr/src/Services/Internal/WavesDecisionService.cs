@@ -53,7 +53,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
 
             _mapper = config.CreateMapper();
             // Every call goes to the unit at this address; an empty apikey is passed on as given.
-            _decisionApi = EspRestServiceFactory.CreateClient<IWavesDecisionApi>(httpClientFactory, new EspApiConfiguration { IpAddress = ip, ApiKey = apikey });
+            _decisionApi = EspRestServiceFactory.CreateClient<IWavesDecisionApi>(httpClientFactory, new ESPApiConfiguration { IpAddress = ip, ApiKey = apikey });
         }
 
         /// <inheritdoc />

@@ -23,7 +23,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
 
         public WifiService(IHttpClientFactory httpClientFactory, SecuredLocalConnectionInfo securedLocalConnectionInfo)
         {
-            _wifiApi = EspRestServiceFactory.CreateClient<IWifiApi>(httpClientFactory, new EspApiConfiguration
+            _wifiApi = EspRestServiceFactory.CreateClient<IWifiApi>(httpClientFactory, new ESPApiConfiguration
             {
                 IpAddress = securedLocalConnectionInfo.IpAddress,
                 ApiKey = securedLocalConnectionInfo.ApiKey

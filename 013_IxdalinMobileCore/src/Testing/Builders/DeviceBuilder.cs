@@ -17,7 +17,7 @@ namespace Ixdalin.Mobile.Core.Testing.Builders
             _builderObject = new Device
             {
                 DeviceId = Guid.NewGuid(),
-                DeviceType = DeviceType.Generic,
+                DeviceType = DeviceType.Unknown,
                 IpAddress = $"192.168.0.{_ipNumber++}",
                 SerialNumber = $"20200101{_ipNumber:D3}"
             };

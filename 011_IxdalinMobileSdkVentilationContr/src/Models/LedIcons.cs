@@ -1,0 +1,19 @@
+namespace Ixdalin.Mobile.Sdk.VentilationControl.Models
+{
+    using Newtonsoft.Json;
+
+    /// <summary>
+    /// LED icon settings as the unit stores them.
+    /// </summary>
+    public class LedIcons
+    {
+        [JsonProperty("enable")]
+        public bool Enable { get; set; }
+
+        [JsonProperty("brightness")]
+        public int Brightness { get; set; }
+
+        [JsonProperty("automatic")]
+        public bool Automatic { get; set; }
+    }
+}
