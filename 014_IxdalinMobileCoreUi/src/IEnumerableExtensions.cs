@@ -27,4 +27,18 @@ public static class IEnumerableExtensions
 
         return !enumerable.Any();
     }
+
+    /// <summary>
+    /// Runs the action on each element in order.
+    /// </summary>
+    /// <typeparam name="T">The base Type of the IEnumerable.</typeparam>
+    /// <param name="enumerable">The entered IEnumerable.</param>
+    /// <param name="action">The action to run on each element.</param>
+    public static void ForEach<T>(this IEnumerable<T> enumerable, Action<T> action)
+    {
+        foreach (var item in enumerable)
+        {
+            action(item);
+        }
+    }
 }

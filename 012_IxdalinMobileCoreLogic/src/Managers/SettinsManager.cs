@@ -14,6 +14,7 @@ namespace Ixdalin.Mobile.Core.Logic.Managers
         bool GetSettingValue(string key, bool defaultValue);
         string GetSettingValue(string key, string defaultValue);
         int GetSettingValue(string key, int defaultValue);
+        T GetSettingValue<T>(string key, T defaultValue = default);
         void SetSettingValue(string key, bool value);
         void SetSettingValue(string key, string value);
         void SetSettingValue(string key, int value);
@@ -41,6 +42,11 @@ namespace Ixdalin.Mobile.Core.Logic.Managers
         public int GetSettingValue(string key, int defaultValue)
         {
             return Preferences.Get(key, defaultValue);
+        }
+
+        public T GetSettingValue<T>(string key, T defaultValue = default)
+        {
+            return Preferences.Default.Get(key, defaultValue);
         }
 
         public void SetSettingValue(string key, bool value)

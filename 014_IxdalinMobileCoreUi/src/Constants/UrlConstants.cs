@@ -1,4 +1,3 @@
-using Ixdalin.Mobile.Core.Logic.Models;
 using Ixdalin.Mobile.Core.Ui.Models.Enums;
 using Ixdalin.Mobile.Core.Ui.Utils;
 
@@ -55,39 +54,40 @@ namespace Ixdalin.Mobile.Core.Ui.Constants
 
         /// <summary>
         /// Every archive URL below uses its production host only in Production. All other
-        /// configurations, Testing included, download from the staging host.
+        /// configurations, Testing included, download from the staging host. They are settable, so a
+        /// run on one machine can point them at a local server.
         /// </summary>
-        public static readonly string GeneralSenseFaqZipUrl = IxdalinEnvironment.Configuration switch
+        public static string GeneralSenseFaqZipUrl { get; set; } = IxdalinEnvironment.Configuration switch
         {
             ConfigurationEnum.Production => "https://faqs.support.example/ESP/FAQ/ESP_FAQ.zip",
             _ => "https://stg-faqs.support.example/ESP/FAQ/ESP_FAQ.zip",
         };
 
-        public static readonly string GeneralSenseErrorCodesZipUrl = IxdalinEnvironment.Configuration switch
+        public static string GeneralSenseErrorCodesZipUrl { get; set; } = IxdalinEnvironment.Configuration switch
         {
             ConfigurationEnum.Production => "https://faqs.support.example/ESP/ERRORS/ESP_ERRORS.zip",
             _ => "https://stg-faqs.support.example/ESP/ERRORS/ESP_ERRORS.zip",
         };
 
-        public static readonly string WavesFaqZipUrl = IxdalinEnvironment.Configuration switch
+        public static string WavesFaqZipUrl { get; set; } = IxdalinEnvironment.Configuration switch
         {
             ConfigurationEnum.Production => "https://faqs.support.example/WAVES/FAQ/WAVES_FAQ.zip",
             _ => "https://stg-faqs.support.example/WAVES/FAQ/WAVES_FAQ.zip",
         };
 
-        public static readonly string SenseFaqZipUrl = IxdalinEnvironment.Configuration switch
+        public static string SenseFaqZipUrl { get; set; } = IxdalinEnvironment.Configuration switch
         {
             ConfigurationEnum.Production => "https://faqs.support.example/SENSE/FAQ/SENSE_FAQ.zip",
             _ => "https://stg-faqs.support.example/SENSE/FAQ/SENSE_FAQ.zip",
         };
 
-        public static readonly string HealthboxGoFaqZipUrl = IxdalinEnvironment.Configuration switch
+        public static string HealthboxGoFaqZipUrl { get; set; } = IxdalinEnvironment.Configuration switch
         {
             ConfigurationEnum.Production => "https://faqs.support.example/HEALTHBOX_GO/FAQ/HEALTHBOX_GO_FAQ.zip",
             _ => "https://stg-faqs.support.example/HEALTHBOX_GO/FAQ/HEALTHBOX_GO_FAQ.zip",
         };
 
-        public static readonly string GeneralOutdoorFaqZipUrl = IxdalinEnvironment.Configuration switch
+        public static string GeneralOutdoorFaqZipUrl { get; set; } = IxdalinEnvironment.Configuration switch
         {
             ConfigurationEnum.Production => "https://faqs.support.example/IXDALIN_CONNECT/FAQ/IXDALIN_CONNECT_FAQ.zip",
             _ => "https://stg-faqs.support.example/IXDALIN_CONNECT/FAQ/IXDALIN_CONNECT_FAQ.zip",
@@ -96,24 +96,24 @@ namespace Ixdalin.Mobile.Core.Ui.Constants
         /// <summary>
         /// This value does not depend on the configuration.
         /// </summary>
-        public static readonly string HomeFaqZipUrl = "";
+        public static string HomeFaqZipUrl { get; set; } = "";
 
         /// <summary>
         /// Non-production builds point this at the SENSE FAQ archive.
         /// </summary>
-        public static readonly string OutdoorFaqZipUrl = IxdalinEnvironment.Configuration switch
+        public static string OutdoorFaqZipUrl { get; set; } = IxdalinEnvironment.Configuration switch
         {
             ConfigurationEnum.Production => "",
             _ => "https://stg-faqs.support.example/SENSE/FAQ/SENSE_FAQ.zip",
         };
 
-        public static readonly string Skye1ErrorsZipUrl = IxdalinEnvironment.Configuration switch
+        public static string Skye1ErrorsZipUrl { get; set; } = IxdalinEnvironment.Configuration switch
         {
             ConfigurationEnum.Production => "https://faqs.support.example/SKYE/ERRORS/SKYE_ERRORS.zip",
             _ => "https://stg-faqs.support.example/SKYE/ERRORS/SKYE_ERRORS.zip",
         };
 
-        public static readonly string Skye2ErrorsZipUrl = IxdalinEnvironment.Configuration switch
+        public static string Skye2ErrorsZipUrl { get; set; } = IxdalinEnvironment.Configuration switch
         {
             ConfigurationEnum.Production => "https://faqs.support.example/SKYE2/ERRORS/SKYE2_ERRORS.zip",
             _ => "https://stg-faqs.support.example/SKYE2/ERRORS/SKYE2_ERRORS.zip",

@@ -11,9 +11,9 @@ public static class DeviceTypeExtensions
     public static string GetErrorFilePrefix(this DeviceType deviceType) =>
         deviceType switch
         {
-            DeviceType.OXY or DeviceType.OXYPRO or DeviceType.STELLAR => "ESP",
-            DeviceType.PLATINIUMA6 => "SKYE",
-            DeviceType.SKYE => "SKYE2",
+            DeviceType.Sense or DeviceType.Waves or DeviceType.HealthBoxGo => "ESP",
+            DeviceType.Skye => "SKYE",
+            DeviceType.Skye2 => "SKYE2",
             _ => string.Empty
         };
 }

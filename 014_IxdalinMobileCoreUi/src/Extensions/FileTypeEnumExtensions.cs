@@ -6,7 +6,7 @@ namespace Ixdalin.Mobile.Core.Ui.Extensions;
 public static class FileTypeEnumExtensions
 {
     /// <summary>
-    /// Unmapped types, including None, give an empty string.
+    /// Unmapped types, including Unknown, give an empty string.
     /// </summary>
     public static string GetUrl(this FileTypeEnum fileType)
     {

@@ -2,6 +2,7 @@ using System.Net;
 using System.Net.Sockets;
 using Ixdalin.Mobile.Core.Logic.Managers;
 using Ixdalin.Mobile.Core.Ui.Constants;
+using Microsoft.Maui.Devices;
 using Prism.Ioc;
 
 namespace Ixdalin.Mobile.Core.Ui.Helpers;
@@ -9,6 +10,11 @@ namespace Ixdalin.Mobile.Core.Ui.Helpers;
 public static class PermissionHelper
 {
     private static readonly ISettingsManager? _settingsManager;
+
+    /// <summary>
+    /// Where the prompting connection attempt goes: the broadcast address by default.
+    /// </summary>
+    public static IPAddress LocalNetworkPromptAddress { get; set; } = IPAddress.Parse("255.255.255.255");
     
     /// <summary>
     /// Resolved once from the Prism container, so the container must be built before this class is
@@ -23,7 +29,7 @@ public static class PermissionHelper
     /// Attempts to trigger an iOS local network prompt by making a network call 
     /// </summary>.
     /// <remarks>
-    /// This method attempts a connection attempt to the broadcast address ('255.255.255.255') on port 8052.
+    /// This method attempts a connection attempt to LocalNetworkPromptAddress (the broadcast address '255.255.255.255' by default) on port 8052.
     /// The attempt will definitely fail, but it will have triggered an iOS prompt asking for local network permissions by the user.
     /// </remarks>
     public static void TriggerLocalNetworkPromptOniOS()
@@ -39,7 +45,7 @@ public static class PermissionHelper
             {
                 // The connect always fails; the failure is ignored because the attempt alone makes
                 // iOS show the local network prompt.
-                client.Connect(IPAddress.Parse("255.255.255.255"), 8052);
+                client.Connect(LocalNetworkPromptAddress, 8052);
             }
             catch
             {

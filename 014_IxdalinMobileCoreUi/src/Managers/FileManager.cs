@@ -127,7 +127,7 @@ public abstract class FileManager : IFileManager
         if (filePath is null) return;
         var fileTypeQueryString = webClient.QueryString[FileTypeQueryString];
         if (fileTypeQueryString is null) return;
-        // If parsing fails, fileType stays None and the archive is left unzipped and in place.
+        // If parsing fails, fileType stays Unknown and the archive is left unzipped and in place.
         Enum.TryParse(fileTypeQueryString, out FileTypeEnum fileType);
         UnzipAndRemoveIfNecessary(filePath, fileType);
         // Uses the Last-Modified value cached by the check that triggered this download.
@@ -136,7 +136,7 @@ public abstract class FileManager : IFileManager
     
     private string GetFileUrl(FileTypeEnum fileType)
     {
-        if (fileType == FileTypeEnum.None)
+        if (fileType == FileTypeEnum.Unknown)
             throw new NotSupportedException("This file type is not supported");
 
         return fileType.GetUrl();
@@ -144,7 +144,7 @@ public abstract class FileManager : IFileManager
     
     private string GetLastDownloadDatePreferenceKey(FileTypeEnum fileType)
     {
-        if (fileType == FileTypeEnum.None)
+        if (fileType == FileTypeEnum.Unknown)
             throw new NotSupportedException("This file type is not supported");
         
         return $"{PreferenceConstants.LastDownloadDate}_{fileType}";
@@ -167,7 +167,7 @@ public abstract class FileManager : IFileManager
 
     private void UnzipAndRemoveIfNecessary(string filePath, FileTypeEnum fileType)
     {
-        if (fileType == FileTypeEnum.None) return;
+        if (fileType == FileTypeEnum.Unknown) return;
 
         // Unzip runs before the delete; a failed unzip is logged, yet the archive is still
         // removed.

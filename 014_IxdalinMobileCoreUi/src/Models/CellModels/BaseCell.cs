@@ -2,8 +2,17 @@ using System.Collections.Generic;
 using System.Linq;
 using Ixdalin.Mobile.Core.Ui.Utils;
 using Ixdalin.Mobile.Core.Ui.Validators;
+using Prism.Mvvm;
 
 namespace Ixdalin.Mobile.Core.Ui.Models.CellModels;
+
+/// <summary>
+/// Base of the list cell models: a bindable item that template selectors pick a view for by its
+/// type.
+/// </summary>
+public abstract class BaseCell : BindableBase
+{
+}
 
 /// <summary>
 /// Adds a typed Value with validation on top of the non-generic BaseCell. Validators run only from

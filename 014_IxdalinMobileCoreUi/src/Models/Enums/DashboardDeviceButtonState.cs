@@ -9,6 +9,10 @@ namespace Ixdalin.Mobile.Core.Ui.Models.Enums
         InProgress,
         On,
         Off,
-        Loading
+        Loading,
+        // Stopped before the end of its travel.
+        Default,
+        // Stopped at the end of its travel.
+        Reset
     }
 }
