@@ -48,6 +48,10 @@ namespace Ixdalin.Mobile.Sdk.Core.Models
     
     Dim,
     
-    TriState
+    TriState,
+
+    Skye2,
+
+    LIGHTHSV
   }
 }

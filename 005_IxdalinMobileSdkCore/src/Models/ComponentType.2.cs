@@ -33,6 +33,7 @@ namespace Ixdalin.Mobile.Sdk.Core.Models
     [ValidComponentSubType(ComponentSubType.Rgb)]
     [ValidComponentSubType(ComponentSubType.OnOff)]
     [ValidComponentSubType(ComponentSubType.WhiteTemp)]
+    [ValidComponentSubType(ComponentSubType.LIGHTHSV)]
     [DefaultComponentSubType(ComponentSubType.White)]
     Light,
     
@@ -43,6 +44,7 @@ namespace Ixdalin.Mobile.Sdk.Core.Models
     [ValidComponentSubType(ComponentSubType.Skye)]
     [ValidComponentSubType(ComponentSubType.Camargue)]
     [ValidComponentSubType(ComponentSubType.Tilt)]
+    [ValidComponentSubType(ComponentSubType.Skye2)]
     [DefaultComponentSubType(ComponentSubType.Skye)]
     Roof,
     

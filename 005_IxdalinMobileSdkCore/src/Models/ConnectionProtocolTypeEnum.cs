@@ -17,5 +17,11 @@ public enum ConnectionProtocolTypeEnum
   IO,
   [EnumMember(Value = "RadioTechnologySomfy")]
   [Description("RadioTechnologySomfy")]
-  RTS
+  RTS,
+  Ixdalin,
+  IotData,
+  REMOTE,
+  Cloud,
+  Local,
+  WifiRestLocal
 }

@@ -34,6 +34,8 @@ namespace Ixdalin.Mobile.Sdk.Core.Models
     [Description("FLUX")]
     Flux,
     [Description("SENSE_GLUE")]
-    SenseGlue
+    SenseGlue,
+    X,
+    Xl
   }
 }

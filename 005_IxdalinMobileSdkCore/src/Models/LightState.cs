@@ -7,5 +7,6 @@ public enum LightState
 {
   Off,
   On,
-  Error
+  Error,
+  Unknown
 }

@@ -36,5 +36,22 @@ public enum RoofStateEnum
   /// </summary>
   [EnumMember(Value = "ready_for_homing")]
   ReadyForCalibration,
-  Unknown
+  Unknown,
+  Undefined,
+  Idle,
+  ManuallyMoving,
+  Timeout,
+  Opening,
+  Closing,
+  MovingUp,
+  MovingDown,
+  Alert,
+  Shock,
+  Closed,
+  Opened,
+  Unlocked,
+  LockedUnsynced,
+  CurrentlyLifting,
+  CurrentlyClosing,
+  Ventilation
 }

@@ -127,6 +127,50 @@ namespace Ixdalin.Mobile.Sdk.Core.Models
 
     TouristicPlace,
 
-    WorkingRoom
+    WorkingRoom,
+
+    TeenagerRoom,
+
+    MasterBedroom,
+
+    SecondBedroom,
+
+    ParentsRoom,
+
+    DentalOffice,
+
+    PianoRoom,
+
+    Attic,
+
+    GroceryRoom,
+
+    WineRoom,
+
+    GuestRoom,
+
+    OpenSpaceRoom,
+
+    Amenity,
+
+    Cloakroom,
+
+    ConsultationRoom,
+
+    HomeOffice,
+
+    Loggia,
+
+    Orangery,
+
+    Stairwell,
+
+    Terrace,
+
+    UtilityRoom,
+
+    Veranda,
+
+    Workshop
   }
 }

@@ -21,5 +21,15 @@ public enum ScreenStateEnum
   [EnumMember(Value = "stopping_open")]
   IsStoppingOpen,
   [EnumMember(Value = "stopping_close")]
-  IsStoppingClose
+  IsStoppingClose,
+  Idle,
+  Opening,
+  Closing,
+  Open,
+  Close,
+  MovingUp,
+  MovingDown,
+  Stopping,
+  StoppingUp,
+  StoppingDown
 }

@@ -68,6 +68,9 @@ namespace Ixdalin.Mobile.Sdk.Core.Models
     ZoneAqi,
     [EnumMember(Value = "pressure")]
     [Description("press")]
-    Pressure
+    Pressure,
+    [EnumMember(Value = "homeOccupancy")]
+    [Description("homeoccupancy")]
+    HomeOccupancy
   }
 }

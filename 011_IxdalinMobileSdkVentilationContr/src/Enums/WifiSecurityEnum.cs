@@ -66,22 +66,10 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Enums
         Wpa3Enterprise,
 
         /// <summary>
-        /// WPA with EAP authentication (username and password), as Windows reports enterprise
-        /// networks.
+        /// WPA2 enterprise with AES and SHA-256, a network that asks for a username and password.
         /// </summary>
-        [Description("wpa_eap")]
-        [JsonProperty("wpa_eap")]
-        WpaEap,
-
         [Description("wpa2_ent_aes_sha256")]
         [JsonProperty("wpa2_ent_aes_sha256")]
-        WPA2_Ent_AES_SHA256,
-
-        /// <summary>
-        /// Any other security type.
-        /// </summary>
-        [Description("additional")]
-        [JsonProperty("additional")]
-        Additional
+        WPA2_Ent_AES_SHA256
     }
 }

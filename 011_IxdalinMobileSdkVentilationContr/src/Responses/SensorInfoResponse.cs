@@ -27,6 +27,6 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Responses
     /// List of supported parameters 
     /// </summary>
     [JsonProperty("parameter")]
-    public Dictionary<string, (string value, string unit)> Parameters { get; set; }
+    public Dictionary<string, (string unit, string value)> Parameters { get; set; }
   }
 }

@@ -325,7 +325,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services
             string password,
             WifiSecurityEnum security = WifiSecurityEnum.Open,
             string username = "",
-            int timeoutInSeconds = 40)
+            int seconds = 40)
         {
             // This check runs outside the timeout. A failure here surfaces directly as the
             // SdkException from GetWifiConfigurationAsync.
@@ -337,10 +337,10 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services
             }
 
             // timeout after 40s by default
-            var timeOutSource = new CancellationTokenSource(timeoutInSeconds * 1000).Token;
+            var timeOutSource = new CancellationTokenSource(seconds * 1000).Token;
             // Cancellation from either the caller or the timeout ends polling. Neither token is
             // passed to the HTTP calls, so an in-flight request is not aborted and cancellation
-            // takes effect only between attempts. Example: the default 40 s gives timeoutInSeconds * 1000 =
+            // takes effect only between attempts. Example: the default 40 s gives seconds * 1000 =
             // 40000 ms. The CancellationTokenSource objects are never disposed.
             var combinedSource = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken, timeOutSource);
 

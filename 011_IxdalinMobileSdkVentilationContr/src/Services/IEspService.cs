@@ -27,7 +27,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services
         /// Links the device to wifi.
         /// </summary>
         Task<WifiConfiguration> LinkDeviceToHomeWifiAsync(CancellationToken cancellationToken, string ssid, string password,
-            WifiSecurityEnum security = WifiSecurityEnum.Open, string username = "", int timeoutInSeconds = 15);
+            WifiSecurityEnum security = WifiSecurityEnum.Open, string username = "", int seconds = 15);
         #endregion
 
         #region Global

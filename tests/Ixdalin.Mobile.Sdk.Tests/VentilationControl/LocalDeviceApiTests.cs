@@ -120,7 +120,7 @@ public class LocalDeviceApiTests
         using var device = HomeWifiUnit(joins: true);
 
         var wifi = await Factory.CreateSenseServiceFor(Unit(device, "k"))
-            .LinkDeviceToHomeWifiAsync(CancellationToken.None, "Home", "secret", WifiSecurityEnum.Wpa2Psk, timeoutInSeconds: 10);
+            .LinkDeviceToHomeWifiAsync(CancellationToken.None, "Home", "secret", WifiSecurityEnum.Wpa2Psk, seconds: 10);
 
         Assert.Equal((WifiStateEnum.Connected, "Home", "10.0.0.7"), (wifi.Status, wifi.NetworkName, wifi.IpAddress));
         var connect = device.Requests.Single(r => r.Path == "/v1/wifi/client/connect");
@@ -135,7 +135,7 @@ public class LocalDeviceApiTests
         using var device = HomeWifiUnit(joins: false);
 
         var error = await Assert.ThrowsAsync<SdkException<string>>(() => Factory.CreateEspServiceFor(Unit(device, "k"))
-            .LinkDeviceToHomeWifiAsync(CancellationToken.None, "Home", "secret", WifiSecurityEnum.Wpa2Psk, timeoutInSeconds: 1));
+            .LinkDeviceToHomeWifiAsync(CancellationToken.None, "Home", "secret", WifiSecurityEnum.Wpa2Psk, seconds: 1));
 
         Assert.Equal(HttpStatusCode.ServiceUnavailable, error.StatusCode);
     }
