@@ -102,7 +102,7 @@ public class NetworkAccessor: INetworkAccessor
     {
         try
         {
-            var request = (HttpWebRequest)WebRequest.Create("https://data.sensor-cloud.example/");
+            var request = (HttpWebRequest)WebRequest.Create(_options.Value.DataServiceUrl);
             request.Timeout = 3000;
             // Redirects are not followed, so a redirect response counts as an answer from that
             // host itself.
@@ -110,7 +110,7 @@ public class NetworkAccessor: INetworkAccessor
             request.Method = "HEAD";
             await request.GetResponseAsync();
 
-            var request2 = (HttpWebRequest)WebRequest.Create("https://update.sensor-cloud.example/package");
+            var request2 = (HttpWebRequest)WebRequest.Create(_options.Value.UpdatePackageUrl);
             request2.Timeout = 3000;
             request2.AllowAutoRedirect = false;
             request2.Method = "GET";
@@ -222,7 +222,7 @@ public class NetworkAccessor: INetworkAccessor
             // WPA-EAP uses an enterprise profile, with the username and password stored separately
             // as EAP user data for all users. All other security types use the PSK profile, which
             // embeds the password.
-            if (wifiSecurity == WifiSecurityEnum.WpaEap)
+            if (wifiSecurity == WifiSecurityEnum.Wpa2Enterprise)
             {
                 var wpa2EnterpriseProfile = string.Format(NetworkProfiles.Wpa2EnterpriseUserData, SecurityElement.Escape(username), SecurityElement.Escape(password));
 
@@ -398,7 +398,7 @@ public class NetworkAccessor: INetworkAccessor
                                 {
                                     // "CO2 only" means CO2 is the single sensor with weight 1. Any
                                     // other combination is listed sensor by sensor.
-                                    if (sensors.PreferredSensors.Any(x => x.Sensor == Mobile.Sdk.Core.Models.SensorType.CO2 && x.Weight == 1)
+                                    if (sensors.PreferredSensors.Any(x => x.Sensor == Mobile.Sdk.Core.Models.SensorType.Co2 && x.Weight == 1)
                                         && sensors.PreferredSensors.Count(x => x.Weight == 1) == 1)
                                     {
                                         sensorsStr = "CO2 only";
@@ -409,10 +409,10 @@ public class NetworkAccessor: INetworkAccessor
                                     {
                                         config.SensorType = "SelectedSensors";
                                         config.Temperature = sensors.PreferredSensors.Any(x => x.Sensor == Mobile.Sdk.Core.Models.SensorType.Temperature && x.Weight == 1);
-                                        config.H2o = sensors.PreferredSensors.Any(x => x.Sensor == Mobile.Sdk.Core.Models.SensorType.Humidity && x.Weight == 1);
-                                        config.Voc = sensors.PreferredSensors.Any(x => x.Sensor == Mobile.Sdk.Core.Models.SensorType.VOC && x.Weight == 1);
-                                        config.Co2 = sensors.PreferredSensors.Any(x => x.Sensor == Mobile.Sdk.Core.Models.SensorType.CO2 && x.Weight == 1);
-                                        config.Lux = sensors.PreferredSensors.Any(x => x.Sensor == Mobile.Sdk.Core.Models.SensorType.Illuminance && x.Weight == 1);
+                                        config.H2o = sensors.PreferredSensors.Any(x => x.Sensor == Mobile.Sdk.Core.Models.SensorType.H2o && x.Weight == 1);
+                                        config.Voc = sensors.PreferredSensors.Any(x => x.Sensor == Mobile.Sdk.Core.Models.SensorType.Voc && x.Weight == 1);
+                                        config.Co2 = sensors.PreferredSensors.Any(x => x.Sensor == Mobile.Sdk.Core.Models.SensorType.Co2 && x.Weight == 1);
+                                        config.Lux = sensors.PreferredSensors.Any(x => x.Sensor == Mobile.Sdk.Core.Models.SensorType.Lux && x.Weight == 1);
                                         config.Noise = sensors.PreferredSensors.Any(x => x.Sensor == Mobile.Sdk.Core.Models.SensorType.Noise && x.Weight == 1);
                                         sensorsStr = (config.Temperature ? "Temperature," : "") +
                                                         (config.H2o ? "H2O," : "") +
@@ -430,7 +430,7 @@ public class NetworkAccessor: INetworkAccessor
 
                             if (manualDecision != null && manualDecision.Limits != null)
                             {
-                                var co2Limits = manualDecision.Limits.FirstOrDefault(x => x.Sensor == Mobile.Sdk.Core.Models.SensorType.CO2);
+                                var co2Limits = manualDecision.Limits.FirstOrDefault(x => x.Sensor == Mobile.Sdk.Core.Models.SensorType.Co2);
                                 if (co2Limits != null)
                                 {
                                     co2ThresholdsStr = $"• CO2 thresholds: {co2Limits.Low} ppm – {co2Limits.High} ppm";

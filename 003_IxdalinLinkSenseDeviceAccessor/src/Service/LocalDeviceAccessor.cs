@@ -54,7 +54,7 @@ public class LocalDeviceAccessor : ILocalDeviceAccessor
             {
                 // An expiry of DateTimeOffset.MaxValue keeps the key until it is overwritten or
                 // removed.
-                await _cache.SetStringAsync("ApiKey",
+                await _cache.SetStringAsync(_settings.DeviceApiKeyName,
                     result.ApiKey,
                     new DistributedCacheEntryOptions { AbsoluteExpiration = DateTimeOffset.MaxValue });
 
@@ -141,7 +141,7 @@ public class LocalDeviceAccessor : ILocalDeviceAccessor
                         // OnlyCO2 needs CO2 at weight 1 and no other sensor at weight 1. Sensors
                         // at other weights do not count, so CO2 at 1 and VOC at 0.5 still gives
                         // OnlyCO2.
-                        if (sensors.PreferredSensors.Any(x => x.Sensor == SensorType.CO_2 && x.Weight == 1) &&
+                        if (sensors.PreferredSensors.Any(x => x.Sensor == SensorType.Co2 && x.Weight == 1) &&
                             sensors.PreferredSensors.Count(x => x.Weight == 1) == 1)
                         {
                             config.SensorType = "OnlyCO2";
@@ -155,13 +155,13 @@ public class LocalDeviceAccessor : ILocalDeviceAccessor
                             config.Temperature = sensors.PreferredSensors.Any(x =>
                                 x.Sensor == SensorType.Temperature && x.Weight == 1);
                             config.H2o =
-                                sensors.PreferredSensors.Any(x => x.Sensor == SensorType.RH && x.Weight == 1);
-                            config.Voc = sensors.PreferredSensors.Any(x => x.Sensor == SensorType.VOC && x.Weight == 1);
-                            config.Co2 = sensors.PreferredSensors.Any(x => x.Sensor == SensorType.CO_2 && x.Weight == 1);
+                                sensors.PreferredSensors.Any(x => x.Sensor == SensorType.H2o && x.Weight == 1);
+                            config.Voc = sensors.PreferredSensors.Any(x => x.Sensor == SensorType.Voc && x.Weight == 1);
+                            config.Co2 = sensors.PreferredSensors.Any(x => x.Sensor == SensorType.Co2 && x.Weight == 1);
                             config.Lux = sensors.PreferredSensors.Any(x =>
-                                x.Sensor == SensorType.BrightnessLux && x.Weight == 1);
+                                x.Sensor == SensorType.Lux && x.Weight == 1);
                             config.Noise = sensors.PreferredSensors.Any(x =>
-                                x.Sensor == SensorType.NoiseDecibel && x.Weight == 1);
+                                x.Sensor == SensorType.Noise && x.Weight == 1);
                         }
                     }
                 }
@@ -170,7 +170,7 @@ public class LocalDeviceAccessor : ILocalDeviceAccessor
                 {
                     // Only the first CO2 limit is used. Without one, the threshold fields keep
                     // their defaults.
-                    var limit = manualDecision.Limits.FirstOrDefault(x => x.Sensor == SensorType.CO_2);
+                    var limit = manualDecision.Limits.FirstOrDefault(x => x.Sensor == SensorType.Co2);
                     if (limit != null)
                     {
                         config.CO2ThresholdsStart = limit.Low.ToString();
@@ -236,7 +236,7 @@ public class LocalDeviceAccessor : ILocalDeviceAccessor
                 password,
                 wifiSecurity,
                 WifiSecurityEnum.Wpa2Enterprise == wifiSecurity ? username : "",
-                timeoutInSeconds: 60);
+                seconds: 60);
 
             if (result.Status == WifiStateEnum.Connected)
             {

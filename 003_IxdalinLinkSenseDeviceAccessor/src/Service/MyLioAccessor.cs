@@ -254,7 +254,7 @@ namespace Ixdalin.Link.SenseDeviceAccessor.Service
                                         // CO2-only means CO2 is the single sensor with weight 1.
                                         // Any other weight-1 sensor falls through to the
                                         // selected-sensors branch.
-                                        if (getPolicyComfortSenseSettings.PreferredSensors.Any(x => x.Sensor == SensorType.CarbonDioxide && x.Weight == 1) && getPolicyComfortSenseSettings.PreferredSensors.Count(x => x.Weight == 1) == 1)
+                                        if (getPolicyComfortSenseSettings.PreferredSensors.Any(x => x.Sensor == SensorType.Co2 && x.Weight == 1) && getPolicyComfortSenseSettings.PreferredSensors.Count(x => x.Weight == 1) == 1)
                                         {
                                             deviceOperationModeAndSensor = "CO2 only";
                                             configurationDto.SensorType = "OnlyCO2";
@@ -264,11 +264,11 @@ namespace Ixdalin.Link.SenseDeviceAccessor.Service
                                         {
                                             configurationDto.SensorType = "SelectedSensors";
                                             configurationDto.Temperature = getPolicyComfortSenseSettings.PreferredSensors.Any(x => x.Sensor == SensorType.Temperature && x.Weight == 1);
-                                            configurationDto.H2o = getPolicyComfortSenseSettings.PreferredSensors.Any(x => x.Sensor == SensorType.Relative_humidity && x.Weight == 1);
+                                            configurationDto.H2o = getPolicyComfortSenseSettings.PreferredSensors.Any(x => x.Sensor == SensorType.H2o && x.Weight == 1);
                                             configurationDto.Voc = getPolicyComfortSenseSettings.PreferredSensors.Any(x => x.Sensor == SensorType.Voc && x.Weight == 1);
-                                            configurationDto.Co2 = getPolicyComfortSenseSettings.PreferredSensors.Any(x => x.Sensor == SensorType.CarbonDioxide && x.Weight == 1);
-                                            configurationDto.Lux = getPolicyComfortSenseSettings.PreferredSensors.Any(x => x.Sensor == SensorType.WhiteLight && x.Weight == 1);
-                                            configurationDto.Noise = getPolicyComfortSenseSettings.PreferredSensors.Any(x => x.Sensor == SensorType.Sound && x.Weight == 1);
+                                            configurationDto.Co2 = getPolicyComfortSenseSettings.PreferredSensors.Any(x => x.Sensor == SensorType.Co2 && x.Weight == 1);
+                                            configurationDto.Lux = getPolicyComfortSenseSettings.PreferredSensors.Any(x => x.Sensor == SensorType.Lux && x.Weight == 1);
+                                            configurationDto.Noise = getPolicyComfortSenseSettings.PreferredSensors.Any(x => x.Sensor == SensorType.Noise && x.Weight == 1);
 
                                             // This builds a comma list with a trailing comma, such
                                             // as "Temperature,CO2,", which the next line turns
@@ -286,7 +286,7 @@ namespace Ixdalin.Link.SenseDeviceAccessor.Service
                                 {
                                     // Only the first CO2 limit is shown; limits for other sensors
                                     // are ignored.
-                                    var co2LimitIfAny = getPolicyManualSenseSettings.Limits.FirstOrDefault(x => x.Sensor == SensorType.CarbonDioxide)!;
+                                    var co2LimitIfAny = getPolicyManualSenseSettings.Limits.FirstOrDefault(x => x.Sensor == SensorType.Co2)!;
 
                                     if (co2LimitIfAny != null)
                                     {

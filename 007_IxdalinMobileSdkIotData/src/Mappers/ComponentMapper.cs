@@ -18,7 +18,7 @@ namespace Ixdalin.Mobile.Sdk.IotData.Mappers
         /// <param name="source">Component response object from Digital Twin.</param>
         /// <param name="deviceType"> The device type which contains this component</param>
         /// <returns>Returns a Component model with the appropriate component type.</returns>
-        public static Component ToModel(this ComponentDto source, DeviceType deviceType = DeviceType.Undefined)
+        public static Component ToModel(this ComponentDto source, DeviceType deviceType = DeviceType.Unknown)
         {
             // Null when the type setters reject the subtype. Callers get null instead of an
             // exception.
@@ -28,7 +28,7 @@ namespace Ixdalin.Mobile.Sdk.IotData.Mappers
 
             // Only X, Xl and unspecified device types have a MAC and position in the key. Other
             // types return here without the key being parsed.
-            if (deviceType != DeviceType.Undefined && deviceType != DeviceType.X && deviceType != DeviceType.Xl)
+            if (deviceType != DeviceType.Unknown && deviceType != DeviceType.X && deviceType != DeviceType.Xl)
                 return component;
 
             // Unflatten MAC and position
@@ -62,14 +62,14 @@ namespace Ixdalin.Mobile.Sdk.IotData.Mappers
         /// </summary>
         public static ComponentDto ToComponentDto(this Component source)
         {
-            // An Undefined protocol is sent as null rather than as its description.
+            // An Unknown protocol is sent as null rather than as its description.
             var componentDto = new ComponentDto
             {
                 Id = source.Id,
                 Name = source.Name,
                 Type = source.ComponentType.ToString(),
                 SubType = source.ComponentSubType.ToString(),
-                ConnectionProtocolType = source.ConnectionProtocolType != ConnectionProtocolTypeEnum.Undefined
+                ConnectionProtocolType = source.ConnectionProtocolType != ConnectionProtocolTypeEnum.Unknown
                     ? source.ConnectionProtocolType.GetDescription()
                     : null,
                 Key = source.Key
@@ -136,12 +136,12 @@ namespace Ixdalin.Mobile.Sdk.IotData.Mappers
         private static Component CreateComponent(ComponentDto source)
         {
             // An unknown type string falls back to the enum default. A null subtype becomes
-            // Undefined.
-            var type = source.Type.ToEnum<ComponentType>().GetValueOrDefault();
+            // Unknown.
+            var type = source.Type.ToEnum<ComponentType>(false).GetValueOrDefault();
             var subType = source.SubType?.ToEnum<ComponentSubType>().GetValueOrDefault() ?? 
-                          ComponentSubType.Undefined;
+                          ComponentSubType.Unknown;
             var connectionProtocolType = source.ConnectionProtocolType
-                                             .ToEnumFromDescription<ConnectionProtocolTypeEnum>()
+                                             .ToEnumFromDescription<ConnectionProtocolTypeEnum>(false)
                                              .GetValueOrDefault();
 
             var component = new Component();

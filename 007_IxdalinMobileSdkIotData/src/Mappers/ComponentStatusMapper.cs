@@ -191,13 +191,13 @@ namespace Ixdalin.Mobile.Sdk.IotData.Mappers
                 case Dto.RoofStatus.StateEnum.AtTarget:
                     switch (roofStatus.Direction)
                     {
-                        case Dto.RoofStatus.DirectionEnum.Open:
+                        case Dto.RoofStatus.DirectionEnum.TiltOpening:
                             return RoofStateEnum.Opening;
-                        case Dto.RoofStatus.DirectionEnum.Close:
+                        case Dto.RoofStatus.DirectionEnum.TiltClosing:
                             return RoofStateEnum.Closing;
-                        case Dto.RoofStatus.DirectionEnum.Up:
+                        case Dto.RoofStatus.DirectionEnum.Stacking:
                             return RoofStateEnum.MovingUp;
-                        case Dto.RoofStatus.DirectionEnum.Down:
+                        case Dto.RoofStatus.DirectionEnum.Unstacking:
                             return RoofStateEnum.MovingDown;
                     }
                     // With no explicit direction, movement is inferred from the

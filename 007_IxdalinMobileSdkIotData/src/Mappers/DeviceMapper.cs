@@ -9,10 +9,10 @@ namespace Ixdalin.Mobile.Sdk.IotData.Mappers
         {
             var deviceType = source.ProductFamilySubType.ToEnumFromDescription<DeviceType>(false).GetValueOrDefault();
 
-            // The subtype "GLUE" is forced to AtmosUB whatever the description lookup returned.
+            // The subtype "GLUE" is forced to SenseGlue whatever the description lookup returned.
             if (source.ProductFamilySubType == "GLUE")
             {
-                deviceType = DeviceType.AtmosUB;
+                deviceType = DeviceType.SenseGlue;
             }
 
             return new Device

@@ -2,6 +2,7 @@ using System;
 using Ixdalin.DeviceCommunicator.Dto;
 using Ixdalin.Mobile.Sdk.Core.Models;
 using Ixdalin.Mobile.Sdk.IotData.Enums;
+using ComponentType = Ixdalin.DeviceCommunicator.Dto.ComponentType;
 
 namespace Ixdalin.Mobile.Sdk.IotData.Mappers
 {

@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using System;
+using System.Collections.Generic;
 
 namespace Ixdalin.Mobile.Sdk.IotData.Models
 {
@@ -17,5 +18,11 @@ namespace Ixdalin.Mobile.Sdk.IotData.Models
 
         [JsonProperty("deviceId")]
         public Guid DeviceId { get; set; }
+
+        [JsonProperty("type")]
+        public string Type { get; set; }
+
+        [JsonProperty("hardwareUnitIds")]
+        public IEnumerable<Guid> ComponentIds { get; set; }
     }
 }

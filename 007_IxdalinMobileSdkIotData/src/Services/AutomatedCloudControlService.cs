@@ -3,7 +3,6 @@ using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Serialization;
 using Refit;
 using Ixdalin.Mobile.Sdk.Core.Api;
-using Ixdalin.Mobile.Sdk.Core.Api.Exceptions;
 using Ixdalin.Mobile.Sdk.IotData.Models.AutomatedCloudControl;
 using System;
 using System.Collections.Generic;

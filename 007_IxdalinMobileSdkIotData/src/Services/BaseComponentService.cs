@@ -19,6 +19,7 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using Ixdalin.Mobile.Sdk.IotData.Mappers;
 using Ixdalin.Mobile.Sdk.IotData.Utils.SignalR;
+using RoofStatus = Ixdalin.Mobile.Sdk.Core.Models.RoofStatus;
 
 namespace Ixdalin.Mobile.Sdk.IotData.Services
 {
@@ -64,7 +65,7 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
         /// Posts the commands one after another and keeps their order in the result. It never uses
         /// the bulk endpoint, even for many commands.
         /// </summary>
-        protected async Task<ControlResult> ExecuteForAllComponentsSerial(IEnumerable<Component> components, Func<IEnumerable<Component>, IEnumerable<ComponentAction>> commandsAction, bool enableComponentMonitoring, List<ConnectionProtocolTypeEnum> supportedConnections = null, IComponentStatus status = null)
+        protected async Task<ControlResult> ExecuteForAllComponentsSerial(IEnumerable<Component> components, Func<IEnumerable<Component>, IEnumerable<ComponentAction>> commandsAction, bool enableComponentMonitoring = true, List<ConnectionProtocolTypeEnum> supportedConnections = null, IComponentStatus status = null)
         {
             var result = new ControlResult();
             // ToList runs the command factory once, so the loop does not enumerate it again.
@@ -77,7 +78,7 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
             return result;
         }
 
-        protected async Task<ControlResult> ExecuteForAllComponents(IEnumerable<Component> components, Func<IEnumerable<Component>, IEnumerable<ComponentAction>> commandsAction, bool enableComponentMonitoring, List<ConnectionProtocolTypeEnum> supportedConnections = null, IComponentStatus status = null)
+        protected async Task<ControlResult> ExecuteForAllComponents(IEnumerable<Component> components, Func<IEnumerable<Component>, IEnumerable<ComponentAction>> commandsAction, bool enableComponentMonitoring = true, List<ConnectionProtocolTypeEnum> supportedConnections = null, IComponentStatus status = null)
         {
             var result = new ControlResult();
             var commands = commandsAction(components);
@@ -96,12 +97,12 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
             return result;
         }
 
-        protected async Task<ControlResult> ExecuteForAllComponents<TArg>(IEnumerable<Component> components, TArg arg1, Func<IEnumerable<Component>, TArg, IEnumerable<ComponentAction>> commandsAction, bool enableComponentMonitoring, List<ConnectionProtocolTypeEnum> supportedConnections = null, IComponentStatus status = null)
+        protected async Task<ControlResult> ExecuteForAllComponents<TArg>(IEnumerable<Component> components, TArg arg1, Func<IEnumerable<Component>, TArg, IEnumerable<ComponentAction>> commandsAction, bool enableComponentMonitoring = true, List<ConnectionProtocolTypeEnum> supportedConnections = null, IComponentStatus status = null)
         {
             return await this.ExecuteForAllComponents(components, cps => commandsAction(cps, arg1), enableComponentMonitoring, supportedConnections, status);
         }
 
-        protected async Task<ControlResult> ExecuteForAllComponents<TArg, TKarg>(IEnumerable<Component> components, TArg arg1, TKarg arg2, Func<IEnumerable<Component>, TArg, TKarg, IEnumerable<ComponentAction>> commandsAction, bool enableComponentMonitoring, List<ConnectionProtocolTypeEnum> supportedConnections, IComponentStatus status = null)
+        protected async Task<ControlResult> ExecuteForAllComponents<TArg, TKarg>(IEnumerable<Component> components, TArg arg1, TKarg arg2, Func<IEnumerable<Component>, TArg, TKarg, IEnumerable<ComponentAction>> commandsAction, bool enableComponentMonitoring = true, List<ConnectionProtocolTypeEnum> supportedConnections = null, IComponentStatus status = null)
         {
             return await this.ExecuteForAllComponents(components, component => commandsAction(component, arg1, arg2), enableComponentMonitoring, supportedConnections, status);
         }

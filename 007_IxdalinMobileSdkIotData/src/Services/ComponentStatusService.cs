@@ -5,6 +5,10 @@ using Ixdalin.DeviceCommunicator.Dto;
 using Ixdalin.Mobile.Sdk.Core.Api;
 using Ixdalin.Mobile.Sdk.Core.Models;
 using Ixdalin.Mobile.Sdk.IotData.Mappers;
+using HeaterStatus = Ixdalin.DeviceCommunicator.Dto.HeaterStatus;
+using LightStatus = Ixdalin.DeviceCommunicator.Dto.LightStatus;
+using RoofStatus = Ixdalin.DeviceCommunicator.Dto.RoofStatus;
+using ScreenStatus = Ixdalin.DeviceCommunicator.Dto.ScreenStatus;
 
 namespace Ixdalin.Mobile.Sdk.IotData.Services;
 

@@ -3,7 +3,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Ixdalin.Mobile.Sdk.Core.Api;
 using Ixdalin.Mobile.Sdk.Core.Models;
-using Ixdalin.Mobile.Sdk.IotData.Api;
 
 namespace Ixdalin.Mobile.Sdk.IotData.Services;
 /// <summary>

@@ -30,7 +30,7 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
         private readonly IDataApi _dataApi;
         /// <summary>
         /// Set by GetDayWeekGraphAsync and kept across calls. It is only replaced when a response
-        /// carries comfort ticks, so a later Iris request without them reuses the ticks from an
+        /// carries comfort ticks, so a later Sense request without them reuses the ticks from an
         /// earlier call.
         /// </summary>
         private IEnumerable<Ticks> _comfortTicks;
@@ -133,9 +133,9 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
 
             foreach (var sensor in sensorList)
             {
-                // Iris devices skip HomeOccupancy, so no request is sent for it and it is absent
+                // Sense devices skip HomeOccupancy, so no request is sent for it and it is absent
                 // from the result.
-                if (deviceType != DeviceType.Iris || sensor != SensorType.HomeOccupancy)
+                if (deviceType != DeviceType.Sense || sensor != SensorType.HomeOccupancy)
                 {
 
                     // One request is sent per sensor, and the requests run in parallel. The result
@@ -214,22 +214,22 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
                         // The tick model depends on the sensor. Temperature fades at both ends,
                         // CO2, light and sound fade at the top, VOC has its own top fade, and
                         // every other sensor uses the plain step.
-                        if (sensor == SensorType.IndoorTemperature)
+                        if (sensor == SensorType.Temperature)
                         {
                             var step = ticks.ToMinMaxFadeModel();
                             sensorInfoSteps.Add(step);
                         }
-                        else if (sensor == SensorType.IndoorCO2 || sensor == SensorType.LightLux || sensor == SensorType.SoundLevel)
+                        else if (sensor == SensorType.Co2 || sensor == SensorType.Lux || sensor == SensorType.Noise)
                         {
                             var step = ticks.ToMaxFadeModel();
                             sensorInfoSteps.Add(step);
                         }
-                        else if (sensor == SensorType.IndoorVOC)
+                        else if (sensor == SensorType.Voc)
                         {
                             var step = ticks.ToMaxVOCFadeModel();
                             sensorInfoSteps.Add(step);
                         }
-                        else if (sensor == SensorType.FanSpeed)
+                        else if (sensor == SensorType.Airflow)
                         {
                             // Fan speed ends with null steps rather than an empty list, but only
                             // if at least one tick was returned. With no ticks, the list stays
@@ -287,9 +287,9 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
 
             var result = new Dictionary<SensorType, DataSeriesResponse>();
 
-            // Iris graphs read the comfort-index series, and all other devices read airflow. Both
+            // Sense graphs read the comfort-index series, and all other devices read airflow. Both
             // are stored under PollutionIndex.
-            var componentType = deviceType == DeviceType.Iris ? CI : AIRFLOW;
+            var componentType = deviceType == DeviceType.Sense ? CI : AIRFLOW;
 
             var comfortContent = await ApiRequestHttpResponseMessage(_dataApi.GetDataSeries(componentUri, componentType, startDate, endDate, interval)).ConfigureAwait(false);
 
@@ -297,7 +297,7 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
 
             // If the response has no component key, FirstOrDefault yields a default pair and the
             // stored value is null.
-            result[SensorType.PollutionIndex] = comfortModels.FirstOrDefault().Value;
+            result[SensorType.Pollution] = comfortModels.FirstOrDefault().Value;
 
             return result;
         }
@@ -445,9 +445,9 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
                     if (model.Sensor.ContainsKey(sensor))
                     {
                         var ticksObjects = model.Sensor[sensor].Axes.Ticks;
-                        // Comfort ticks are kept so that Iris can derive the pollution scale from
+                        // Comfort ticks are kept so that Sense can derive the pollution scale from
                         // them below.
-                        if (sensor.ToSensorType() == SensorType.Comfort)
+                        if (sensor.ToSensorType() == SensorType.ComfortIndex)
                         {
                             _comfortTicks = ticksObjects;
                         }
@@ -493,7 +493,7 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
 
                 // Pollution is the inverted comfort scale, with a fixed range of 0 to 100 and no
                 // unit.
-                if (deviceType == DeviceType.Iris && _comfortTicks != null)
+                if (deviceType == DeviceType.Sense && _comfortTicks != null)
                 {
                     var pollutionIndexInvertedTicks = _comfortTicks.InvertedTicks();
                     var pollutionSensorInfoSteps = new List<SensorInfoStep>();
@@ -502,8 +502,8 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
                         pollutionSensorInfoSteps.Add(ticks.ToModel());
                     }
 
-                    var pollutionSensorInfo = new SensorInfo { Name = "Pollution", Description = "Pollution index", Unit = string.Empty, Ymin = 0f, Ymax = 100f, Type = SensorType.PollutionIndex, SensorInfoSteps = pollutionSensorInfoSteps };
-                    sensorData.Add((SensorType.PollutionIndex, pollutionSensorInfo));
+                    var pollutionSensorInfo = new SensorInfo { Name = "Pollution", Description = "Pollution index", Unit = string.Empty, Ymin = 0f, Ymax = 100f, Type = SensorType.Pollution, SensorInfoSteps = pollutionSensorInfoSteps };
+                    sensorData.Add((SensorType.Pollution, pollutionSensorInfo));
                 }
 
                 deviceGraphData = new DeviceGraphData
@@ -531,15 +531,15 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
         }
 
         /// <summary>
-        /// Iris devices use the SENSOR component and all other devices use FAN.
+        /// Sense devices use the SENSOR component and all other devices use FAN.
         /// </summary>
-        private string GetDefaultComponentType(DeviceType deviceType) => deviceType == DeviceType.Iris ? SENSEPARAMETER : WAVESPARAMETER;
+        private string GetDefaultComponentType(DeviceType deviceType) => deviceType == DeviceType.Sense ? SENSEPARAMETER : WAVESPARAMETER;
 
         private string BuildComponentUri(DeviceType deviceType, string serial, string componentType = null, string componentKey = null)
         {
             componentType ??= GetDefaultComponentType(deviceType);
             componentKey ??= "0";
-            // For example, an Iris device with serial "A1" and the defaults gives
+            // For example, an Sense device with serial "A1" and the defaults gives
             // "{description}/A1/SENSOR/0".
             return $"{deviceType.GetDescription()}/{serial}/{componentType}/{componentKey}";
         }

@@ -25,7 +25,7 @@ internal class DeviceErrorService : BaseService, IDeviceErrorService
 
         // Null passes through when the API returns nothing, so callers can tell "no answer" from
         // "no failures".
-        return failures?.Where(f => f.Severity is FailureSeverityEnum.BlockingError or FailureSeverityEnum.SafetyError)?.ToList();
+        return failures?.Where(f => f.Severity is FailureSeverityEnum.Error or FailureSeverityEnum.Critical)?.ToList();
     }
 
     public async Task<List<ComponentFailure>?> GetComponentFailuresForComponentAsync(Component component)
@@ -37,7 +37,7 @@ internal class DeviceErrorService : BaseService, IDeviceErrorService
         if (component.ConnectedDeviceType != DeviceType.Somfy)
         {
             // For non-Somfy devices a null result becomes an empty list, unlike the Somfy path.
-            return failures?.Where(f => f.Severity is FailureSeverityEnum.BlockingError or FailureSeverityEnum.SafetyError)?.ToList() ?? new List<ComponentFailure>();
+            return failures?.Where(f => f.Severity is FailureSeverityEnum.Error or FailureSeverityEnum.Critical)?.ToList() ?? new List<ComponentFailure>();
         }
 
         if (failures == null || !failures.Any())

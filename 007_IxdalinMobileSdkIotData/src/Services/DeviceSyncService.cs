@@ -2,11 +2,9 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services;
 
 using Core;
 using Core.Api;
-using Core.Constants;
 using Core.Logging;
 using Core.Models;
 using Core.Models.DeviceSync;
-using IotData.Constants;
 using IotData.Enums;
 using IotData.Mappers;
 using IotData.Models.DeviceSync;

@@ -7,7 +7,6 @@ using Ixdalin.DeviceCommunicator.Dto;
 using Ixdalin.Mobile.Sdk.Core.Exceptions;
 using Ixdalin.Mobile.Sdk.Core.Logging;
 using Ixdalin.Mobile.Sdk.Core.Models;
-using Ixdalin.Mobile.Sdk.IotData.Api.Refit;
 using Ixdalin.Mobile.Sdk.IotData.Mappers;
 using Ixdalin.Mobile.Sdk.IotData.Models;
 using Ixdalin.Mobile.Sdk.IotData.Utils.SignalR;

@@ -15,9 +15,9 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
         /// <summary>
         /// Result keys are the Guids from the input; an id absent from the reply has no entry.
         /// </summary>
-        Task<Dictionary<Guid, bool>> IsConfigurable(List<(Guid, IdentifierType)> ids);
+        Task<Dictionary<Guid, bool>> IsConfigurable(List<(Guid ScreenId, IdentifierType screenIdentifierType)> ids);
 
-        Task<Configuration[]> GetConfigurations(List<(Guid, IdentifierType)> ids);
+        Task<Configuration[]> GetConfigurations(List<(Guid ScreenId, IdentifierType screenIdentifierType)> ids);
 
         /// <summary>
         /// Takes a List, while the API call sends an array body.

@@ -1,14 +1,9 @@
 using Ixdalin.DeviceCommunicator.Dto;
 using Ixdalin.Mobile.Sdk.Core.Api;
-using Ixdalin.Mobile.Sdk.Core.Attributes;
 using Ixdalin.Mobile.Sdk.Core.Exceptions;
 using Ixdalin.Mobile.Sdk.Core.Models;
-using Ixdalin.Mobile.Sdk.Core.Models.EventArgs;
-using Ixdalin.Mobile.Sdk.Implementations.CloudCommands;
 using Ixdalin.Mobile.Sdk.IotData.Models.Components;
-using Ixdalin.Mobile.Sdk.IotData.Models.Measurements;
 using Ixdalin.Mobile.Sdk.IotData.Requests.Components;
-using Ixdalin.Mobile.Sdk.IotData.Requests.Measurements;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,10 +1,6 @@
 using Ixdalin.DeviceCommunicator.Dto;
-using Ixdalin.Mobile.Sdk.Core.Cache;
 using Ixdalin.Mobile.Sdk.Core.Models;
-using Ixdalin.Mobile.Sdk.Core.Models.EventArgs;
-using Ixdalin.Mobile.Sdk.Implementations.CloudCommands;
 using Ixdalin.Mobile.Sdk.IotData.Models.Commands;
-using Ixdalin.Mobile.Sdk.IotData.Models.EventArgs;
 using System;
 using System.Threading.Tasks;
 using Ixdalin.Mobile.Sdk.Core.Services;

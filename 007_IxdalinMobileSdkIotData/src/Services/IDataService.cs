@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Ixdalin.Mobile.Sdk.Core.Models;
 using Ixdalin.Mobile.Sdk.IotData.Enums;
 using Ixdalin.Mobile.Sdk.IotData.Models;
-using Ixdalin.Mobile.Sdk.IotData.Models.Measurements;
 
 namespace Ixdalin.Mobile.Sdk.IotData.Services
 {

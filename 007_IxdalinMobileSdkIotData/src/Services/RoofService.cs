@@ -4,14 +4,12 @@ using System.Linq;
 using System.Threading.Tasks;
 using Prism.Events;
 using Ixdalin.DeviceCommunicator.Dto;
-using Ixdalin.Mobile.Sdk.Core.Constants;
 using Ixdalin.Mobile.Sdk.Core.Exceptions;
 using Ixdalin.Mobile.Sdk.Core.Logging;
 using Ixdalin.Mobile.Sdk.Core.Models;
 using Ixdalin.Mobile.Sdk.IotData.Mappers;
 using Ixdalin.Mobile.Sdk.IotData.Models;
 using Ixdalin.Mobile.Sdk.IotData.Utils.SignalR;
-using CollectionExtensions = Ixdalin.Mobile.Sdk.IotData.Extensions.CollectionExtensions;
 using RoofStatus = Ixdalin.Mobile.Sdk.Core.Models.RoofStatus;
 using RainSensorStatus = Ixdalin.Mobile.Sdk.Core.Models.RainSensorStatus;
 using RoofStatusDto = Ixdalin.DeviceCommunicator.Dto.RoofStatus;
@@ -56,7 +54,7 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
             }
             catch (Refit.ApiException apiException)
             {
-                throw new SdkException<string>(apiException.RequestMessage, apiException.HttpMethod, apiException.StatusCode);
+                throw new SdkException<string>(apiException.RequestMessage, apiException.HttpMethod, apiException.StatusCode, null);
             }
         }
 
@@ -74,7 +72,7 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
             }
             catch (Refit.ApiException apiException)
             {
-                throw new SdkException<string>(apiException.RequestMessage, apiException.HttpMethod, apiException.StatusCode);
+                throw new SdkException<string>(apiException.RequestMessage, apiException.HttpMethod, apiException.StatusCode, null);
             }
         }
 
@@ -95,16 +93,15 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
 
         public Task<ControlResult> SlideRoofsAsync(IList<Roof> roofs, int openPercentage)
         {
-            // Slide lists only the cloud protocol as preferred, while the other moves pass no
-            // preferred order.
-            return ExecuteForAllComponents(roofs, openPercentage, GetSlideCommands, preferredOrder: new List<ConnectionProtocolTypeEnum> { ConnectionProtocolTypeEnum.Cloud });
+            // Slide is limited to the cloud protocol, while the other moves pass no protocol list.
+            return ExecuteForAllComponents(roofs, openPercentage, GetSlideCommands, supportedConnections: new List<ConnectionProtocolTypeEnum> { ConnectionProtocolTypeEnum.Cloud });
         }
 
         public Task<ControlResult> RotateRoofsAsync(IList<Roof> roofs, RoofStatus status, double percentage)
         {
-            // Rotation may use cloud then local, and the given status is passed as the overwrite
-            // value for the result.
-            return ExecuteForAllComponents(roofs, status, percentage, GetRotateCommands, preferredOrder: new List<ConnectionProtocolTypeEnum> { ConnectionProtocolTypeEnum.Cloud, ConnectionProtocolTypeEnum.Local }, overwrite: status);
+            // Rotation may use cloud or local, and the given status is handed to the monitor, which
+            // derives the target tilt from it.
+            return ExecuteForAllComponents(roofs, status, percentage, GetRotateCommands, supportedConnections: new List<ConnectionProtocolTypeEnum> { ConnectionProtocolTypeEnum.Cloud, ConnectionProtocolTypeEnum.Local }, status: status);
         }
 
         public Task<ControlResult> StopRoofsAsync(IList<Roof> roofs)

@@ -70,7 +70,7 @@ internal class ScreenService : BaseComponentService, IScreenService
     {
         // Moving to a position is restricted to the local Wi-Fi REST protocol, unlike the other
         // movement commands.
-        return ExecuteForAllComponents(screens, position, GetMoveToPositionCommands, protocols: new List<ConnectionProtocolTypeEnum>() { ConnectionProtocolTypeEnum.WifiRestLocal });
+        return ExecuteForAllComponents(screens, position, GetMoveToPositionCommands, supportedConnections: new List<ConnectionProtocolTypeEnum>() { ConnectionProtocolTypeEnum.WifiRestLocal });
     }
 
     public Task<ControlResult> LockScreenAsync(List<Screen> screens, bool isLocked)
@@ -91,8 +91,7 @@ internal class ScreenService : BaseComponentService, IScreenService
 
     public Task<ControlResult> SaveMyPositionAsync(IList<Screen> screens, double position)
     {
-        // The local result is not serialized for this call, unlike the other commands.
-        return ExecuteForAllComponents(screens, position, GetSaveScreenMyPositionCommands, serializeResultOnLocal: false);
+        return ExecuteForAllComponents(screens, position, GetSaveScreenMyPositionCommands);
     }
 
     private IEnumerable<ComponentAction> GetMoveUpCommands(IEnumerable<Component> screens)

@@ -1,3 +1,5 @@
+using Ixdalin.Link.Utilities.Entities;
+
 namespace Ixdalin.Link.SenseDeviceAccessor.Contracts.Models;
 
 /// <summary>

@@ -43,7 +43,7 @@ namespace Ixdalin.Link.DeviceManager.Services.Devices.Commands.SaveDeviceConfigu
                     {
                         var ledSettings = await senseService.GetLedFeedbackSettingsAsync();
 
-                        var model = await senseService.SetLedFeedbackSettingsAsync(new LedFeedbackSettingsRequest
+                        await senseService.SetLedFeedbackSettingsAsync(new LedFeedbackSettingsRequest
                         {
                             DisplayTime = !request.LedIntervalChange ? ledSettings.DisplayTime : new DisplayTime
                             {
@@ -65,14 +65,14 @@ namespace Ixdalin.Link.DeviceManager.Services.Devices.Commands.SaveDeviceConfigu
                     // example, start "800" and end "1200" give Low 800 and High 1200.
                     if (request.CO2ThresholdsChange)
                     {
-                        var manualDecisionSettingsModel = await senseService.SetManualDecisionSettingsAsync(new ManualDecisionSettingsRequest
+                        await senseService.SetManualDecisionSettingsAsync(new ManualDecisionSettingsRequest
                         {
                             Enable = true,
                             Limits =
                             [
                                 new ManualSensorRequest
                                 {
-                                    Sensor = SensorType.CO2,
+                                    Sensor = SensorType.Co2,
                                     Low = int.Parse(request.CO2ThresholdsStart),
                                     High = int.Parse(request.CO2ThresholdsEnd)
                                 }
@@ -90,32 +90,32 @@ namespace Ixdalin.Link.DeviceManager.Services.Devices.Commands.SaveDeviceConfigu
                         if (request.SensorType == "OnlyCO2")
                         {
                             sensorWeights.Add(new SensorWeight { Sensor = SensorType.Temperature, Weight = 0 });
-                            sensorWeights.Add(new SensorWeight { Sensor = SensorType.Humidity, Weight = 0 });
+                            sensorWeights.Add(new SensorWeight { Sensor = SensorType.H2o, Weight = 0 });
                             sensorWeights.Add(new SensorWeight { Sensor = SensorType.Voc, Weight = 0 });
-                            sensorWeights.Add(new SensorWeight { Sensor = SensorType.CO2, Weight = 1 });
-                            sensorWeights.Add(new SensorWeight { Sensor = SensorType.Illumination, Weight = 0 });
-                            sensorWeights.Add(new SensorWeight { Sensor = SensorType.SoundPressure, Weight = 0 });
+                            sensorWeights.Add(new SensorWeight { Sensor = SensorType.Co2, Weight = 1 });
+                            sensorWeights.Add(new SensorWeight { Sensor = SensorType.Lux, Weight = 0 });
+                            sensorWeights.Add(new SensorWeight { Sensor = SensorType.Noise, Weight = 0 });
                         }
                         else if (request.SensorType == "ComfortIndex")
                         {
                             sensorWeights.Add(new SensorWeight { Sensor = SensorType.Temperature, Weight = 1 });
-                            sensorWeights.Add(new SensorWeight { Sensor = SensorType.Humidity, Weight = 1 });
+                            sensorWeights.Add(new SensorWeight { Sensor = SensorType.H2o, Weight = 1 });
                             sensorWeights.Add(new SensorWeight { Sensor = SensorType.Voc, Weight = 1 });
-                            sensorWeights.Add(new SensorWeight { Sensor = SensorType.CO2, Weight = 1 });
-                            sensorWeights.Add(new SensorWeight { Sensor = SensorType.Illumination, Weight = 1 });
-                            sensorWeights.Add(new SensorWeight { Sensor = SensorType.SoundPressure, Weight = 1 });
+                            sensorWeights.Add(new SensorWeight { Sensor = SensorType.Co2, Weight = 1 });
+                            sensorWeights.Add(new SensorWeight { Sensor = SensorType.Lux, Weight = 1 });
+                            sensorWeights.Add(new SensorWeight { Sensor = SensorType.Noise, Weight = 1 });
                         }
                         else if (request.SensorType == "SelectedSensors")
                         {
                             sensorWeights.Add(new SensorWeight { Sensor = SensorType.Temperature, Weight = request.Temperature ? 1 : 0 });
-                            sensorWeights.Add(new SensorWeight { Sensor = SensorType.Humidity, Weight = request.H2o ? 1 : 0 });
+                            sensorWeights.Add(new SensorWeight { Sensor = SensorType.H2o, Weight = request.H2o ? 1 : 0 });
                             sensorWeights.Add(new SensorWeight { Sensor = SensorType.Voc, Weight = request.Voc ? 1 : 0 });
-                            sensorWeights.Add(new SensorWeight { Sensor = SensorType.CO2, Weight = request.Co2 ? 1 : 0 });
-                            sensorWeights.Add(new SensorWeight { Sensor = SensorType.Illumination, Weight = request.Lux ? 1 : 0 });
-                            sensorWeights.Add(new SensorWeight { Sensor = SensorType.SoundPressure, Weight = request.Noise ? 1 : 0 });
+                            sensorWeights.Add(new SensorWeight { Sensor = SensorType.Co2, Weight = request.Co2 ? 1 : 0 });
+                            sensorWeights.Add(new SensorWeight { Sensor = SensorType.Lux, Weight = request.Lux ? 1 : 0 });
+                            sensorWeights.Add(new SensorWeight { Sensor = SensorType.Noise, Weight = request.Noise ? 1 : 0 });
                         }
 
-                        var response = await senseService.SetComfortIndexSettingsAsync(new ComfortIndexSettingsRequest
+                        await senseService.SetComfortIndexSettingsAsync(new ComfortIndexSettingsRequest
                         {
                             Default = false,
                             PreferredSensors = sensorWeights

@@ -1,4 +1,4 @@
-using Ixdalin.Link.SenseDeviceAccessor.Contracts.Models;
+using Ixdalin.Link.Utilities.Entities;
 
 namespace Ixdalin.Link.DeviceManager.Services.Devices.Queries.GetDeviceInformationForLinkUserToDevice;
 

@@ -49,7 +49,7 @@ namespace Ixdalin.Link.DeviceManager.Services.Devices.Queries.GetStoredHomeWifiN
                     SSID = activeSSIDResult?.Value.Value,
                     UserName = userNameResult.IsSuccess ? userNameResult.Value.Value : "",
                     Password = passwordResult.IsSuccess ? passwordResult.Value.Value : "",
-                    WifiSecurity = wifiSecurityResult.IsSuccess ? (WifiSecurityEnum)Enum.Parse(typeof(WifiSecurityEnum), wifiSecurityResult.Value.Value, true) : WifiSecurityEnum.Additional
+                    WifiSecurity = wifiSecurityResult.IsSuccess ? (WifiSecurityEnum)Enum.Parse(typeof(WifiSecurityEnum), wifiSecurityResult.Value.Value, true) : WifiSecurityEnum.Unknown
                 });
             }
         }

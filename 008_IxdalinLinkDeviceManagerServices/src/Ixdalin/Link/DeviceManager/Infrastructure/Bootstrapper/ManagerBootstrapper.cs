@@ -4,10 +4,7 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Ixdalin.Link.DeviceManager.Infrastructure.Services;
 using Ixdalin.Link.DeviceManager.Services.Devices.Queries.GetDevicesOverview;
-using Ixdalin.Link.NetworkAccessor.Extensions;
 using Ixdalin.Mobile.Sdk.VentilationControl;
-using Ixdalin.Link.DataAccessor.Extensions;
-using Ixdalin.Link.NetworkAccessor.Base;
 
 namespace Ixdalin.Link.DeviceManager.Infrastructure.Bootstrapper;
 
@@ -19,8 +16,7 @@ public static class ManagerBootstrapper
         // other assemblies are not registered here.
         services.AddMediatR(cfg => cfg.RegisterServicesFromAssembly(typeof(GetDevicesQuery).Assembly));
 
-        // Passes the same collection as receiver and argument.
-        services.AddLink(services);
+        services.AddLink();
 
         return services;
     }
