@@ -596,5 +596,27 @@ public abstract partial record RoofStatus : global::Ixdalin.DeviceCommunicator.D
         Ready = 9,
         [EnumMember(Value = "error")]
         Error = 10,
+        [EnumMember(Value = "idle")]
+        Idle = 11,
+        [EnumMember(Value = "auto_rain_closure")]
+        AutoRainClosure = 12,
+        [EnumMember(Value = "auto_temperature_closure")]
+        AutoTemperatureClosure = 13,
+        [EnumMember(Value = "auto_advanced_environment_closure")]
+        AutoAdvancedEnvironmentClosure = 14,
+        [EnumMember(Value = "auto_in_climate_closure")]
+        AutoInClimateClosure = 15,
+        [EnumMember(Value = "alert_closure")]
+        AlertClosure = 16,
+        [EnumMember(Value = "manual_action")]
+        ManualAction = 17,
+        [EnumMember(Value = "timeout")]
+        Timeout = 18,
+        [EnumMember(Value = "at_target")]
+        AtTarget = 19,
+        [EnumMember(Value = "buzzing")]
+        Buzzing = 20,
+        [EnumMember(Value = "shock")]
+        Shock = 21,
     }
 }
