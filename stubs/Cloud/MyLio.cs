@@ -1,0 +1,678 @@
+using Newtonsoft.Json.Linq;
+
+namespace Cloud;
+
+/// <summary>MyLio: users, registration, countries, companies, devices and their user roles, residences, rooms and hardware units.</summary>
+internal static partial class Api
+{
+    private static IEnumerable<Route> MyLioRoutes() => new[]
+    {
+        Get("mylio/api/users/info", c => Ok(UserJson(c.State, c.User))),
+        Post("mylio/api/users/info", UpdateUser),
+        Post("mylio/api/users/forgot-password-request", ForgotPassword, anonymous: true),
+        Post("mylio/api/registrationrequests/save", SaveRegistration, anonymous: true),
+        Post("mylio/api/registrationrequests/save-for-device", InviteOnDevice),
+        Post("mylio/api/registrationrequests/save-for-hardwareunits", InviteOnHardwareUnits),
+        Get("mylio/api/companies/details", GetCompany),
+        Post("mylio/api/companies/details/save", SaveCompany),
+        Get("mylio/api/countries", c => Ok(c.State.Countries.OrderBy(x => x.Name).Select(CountryJson)), anonymous: true),
+        Get("mylio/api/countries/by-code", c => Ok(c.State.Countries.OrderBy(x => x.Code).Select(CountryJson)), anonymous: true),
+        Post("mylio/api/countries/{country}/cities/search", SearchCities, anonymous: true),
+        Post("mylio/api/devices/devices-for-user", c => ListDevices(c, detailed: false)),
+        Post("mylio/api/devices/devices-for-user-detailed", c => ListDevices(c, detailed: true)),
+        Post("mylio/api/devices/user-roles/add", LinkDevice),
+        Delete("mylio/api/devices/user-roles/delete", UnlinkDevice),
+        Post("mylio/api/devices/user-roles/add-trusted-owner", ClaimDevices),
+        Post("mylio/api/devices/add-measurement/sense", c => AddMeasurement(c, "sense")),
+        Post("mylio/api/devices/add-measurement/waves", c => AddMeasurement(c, "waves")),
+        Get("mylio/api/devices/{deviceId}/user-details", GetDeviceDetails),
+        Post("mylio/api/devices/{deviceId}/user-details", UpdateDeviceDetails),
+        Get("mylio/api/devices/{warranty}/claim-details", GetClaimDetails),
+        Put("mylio/api/devices/{deviceId}/hardware-units", UpsertHardwareUnits),
+        Get("mylio/api/residences", c => Ok(ResidencesOf(c).Select(ResidenceJson))),
+        Post("mylio/api/residences/save", SaveResidence),
+        Post("mylio/api/residences/hardware-units/change-residence", MoveDevice),
+        Post("mylio/api/residences/hardware-unit-group", SaveRoom),
+        Delete("mylio/api/residences/hardware-unit-group/{roomId}", DeleteRoom),
+        Get("mylio/api/residences/{residenceId}", GetResidence),
+        Get("mylio/api/residences/{residenceId}/rooms", GetResidenceRooms),
+        Delete("mylio/api/residences/{residenceId}", DeleteResidence),
+        Get("mylio/api/rooms/{roomId}", c => FindRoom(c) is { } room ? Ok(RoomJson(room)) : NotFound("Unknown room")),
+        Put("mylio/api/rooms/{roomId}/hardware-units", AddRoomUnits),
+        Get("mylio/api/hardware-units/{id}", c => FindUnit(c) is { } unit ? Ok(UnitJson(unit)) : NotFound("Unknown hardware unit")),
+        Put("mylio/api/hardware-units/{id}", UpdateUnit),
+        Delete("mylio/api/hardware-units/{id}", DeleteUnit),
+        Get("mylio/api/hardware-units/{id}/metadata", GetMetadata),
+        Put("mylio/api/hardware-units/{id}/metadata", PutMetadata),
+        Put("mylio/api/hardware-units/{id}/metadata/qr-code", PutQrCode),
+        Delete("mylio/api/hardware-units/{id}/metadata/{key}", DeleteMetadata),
+    };
+
+    // ---- users, registration, companies, countries
+
+    private static JObject UserJson(CloudState state, User user)
+    {
+        var company = state.CompanyOf(user);
+        var initials = string.Concat(new[] { user.FirstName, user.LastName }.Where(n => !string.IsNullOrEmpty(n)).Select(n => char.ToUpperInvariant(n![0])));
+        return JObject.FromObject(new
+        {
+            id = user.Id,
+            firstName = user.FirstName,
+            lastName = user.LastName,
+            fullName = user.FullName,
+            emailAddress = user.EmailAddress,
+            address = user.Address,
+            card = new { description = user.EmailAddress, isCompany = false, name = user.FullName, initials, color = "#2E7D32" },
+            isSuperUser = false,
+            isCompanyAdmin = company != null,
+            isTrustedOwner = state.Devices.Any(d => d.Roles.GetValueOrDefault(user.Id) == "owner"),
+            hasActiveRegistrationRequest = user.HasActiveRegistrationRequest,
+            adminCompanyUserId = company != null ? user.Id.ToString() : null,
+            culture = user.Culture,
+            title = user.Title,
+            telephone = user.Telephone,
+            companies = company == null ? Array.Empty<object>() : new object[] { new { name = company.Name } },
+        });
+    }
+
+    private static Reply UpdateUser(Call c)
+    {
+        var user = c.User;
+        user.FirstName = c.Text("firstName") ?? user.FirstName;
+        user.LastName = c.Text("lastName") ?? user.LastName;
+        user.Title = c.Text("title") ?? user.Title;
+        user.Telephone = c.Text("telephone") ?? user.Telephone;
+        user.Address = c.Field("address") as JObject ?? user.Address;
+        return Success();
+    }
+
+    private static Reply ForgotPassword(Call c)
+    {
+        var user = c.State.UserByEmail(c.Text("emailAddress"));
+        if (user == null)
+        {
+            return Invalid("USER_NOT_FOUND", "No account uses this e-mail address.");
+        }
+
+        c.State.PasswordResetRequests.Add(new JObject { ["userId"] = user.Id, ["forUserPortal"] = c.Field("forUserPortal"), ["time"] = c.Now });
+        return Success();
+    }
+
+    private static Reply SaveRegistration(Call c)
+    {
+        var person = c.Field("registrationRequestCompanyUser") as JObject;
+        var account = person?["registrationUserAccount"];
+        var email = (string?)person?["emailAddress"];
+        if (string.IsNullOrWhiteSpace(email))
+        {
+            return Invalid("EMAIL_REQUIRED", "An e-mail address is required.");
+        }
+
+        if (c.State.UserByEmail(email) != null)
+        {
+            return Invalid("EMAIL_IN_USE", "An account already uses this e-mail address.");
+        }
+
+        if (string.IsNullOrEmpty((string?)account?["password"]) || (string?)account?["password"] != (string?)account?["passwordRepeat"])
+        {
+            return Invalid("PASSWORD_MISMATCH", "The passwords are empty or do not match.");
+        }
+
+        var user = new User
+        {
+            EmailAddress = email,
+            FirstName = (string?)person!["firstName"],
+            LastName = (string?)person["lastName"],
+            Telephone = (string?)person["telephone"],
+            Password = (string?)account!["password"],
+            HasActiveRegistrationRequest = true,
+        };
+        if (c.Field("registrationRequestCompany") is JObject companyRequest)
+        {
+            var company = new Company();
+            CopyCompany(companyRequest, company);
+            c.State.Companies.Add(company);
+            user.CompanyId = company.Id;
+        }
+
+        c.State.Users.Add(user);
+        c.State.RegistrationRequests.Add(new JObject { ["userId"] = user.Id, ["origin"] = c.Field("origin"), ["time"] = c.Now });
+        return Success();
+    }
+
+    private static Reply InviteOnDevice(Call c)
+    {
+        var device = c.State.Devices.FirstOrDefault(d => d.Id == ParseGuid(c.Text("deviceId")));
+        if (device == null || device.Roles.GetValueOrDefault(c.User.Id) != "owner")
+        {
+            return Forbidden("Only the owner of a device can invite users on it.");
+        }
+
+        foreach (var invited in c.Field("users")?.Children<JObject>() ?? Enumerable.Empty<JObject>())
+        {
+            c.State.RegistrationRequests.Add(new JObject { ["invitedBy"] = c.User.Id, ["deviceId"] = device.Id, ["user"] = invited });
+            if (c.State.UserByEmail((string?)invited["emailAddress"]) is { } existing)
+            {
+                device.Roles.TryAdd(existing.Id, "user");
+            }
+        }
+
+        return Success();
+    }
+
+    private static Reply InviteOnHardwareUnits(Call c)
+    {
+        var roles = c.Field("HardwareUnitRoles")?.Children<JObject>().ToList() ?? new List<JObject>();
+        var devices = roles.Select(r => c.State.Devices.FirstOrDefault(d => d.HardwareUnits.Any(u => u.Id == ParseGuid((string?)r["Key"])))).ToList();
+        if (devices.Any(d => d == null || d.Roles.GetValueOrDefault(c.User.Id) != "owner"))
+        {
+            return Forbidden("Only the owner of a hardware unit's device can invite users on it.");
+        }
+
+        foreach (var invited in c.Field("Users")?.Children<JObject>() ?? Enumerable.Empty<JObject>())
+        {
+            c.State.RegistrationRequests.Add(new JObject { ["invitedBy"] = c.User.Id, ["hardwareUnitRoles"] = new JArray(roles), ["user"] = invited });
+            if (c.State.UserByEmail((string?)invited.GetValue("emailAddress", StringComparison.OrdinalIgnoreCase)) is { } existing)
+            {
+                devices.ForEach(d => d!.Roles.TryAdd(existing.Id, "user"));
+            }
+        }
+
+        return Success();
+    }
+
+    private static JObject CompanyJson(Company company) => JObject.FromObject(new
+    {
+        name = company.Name, vatNumber = company.VatNumber, emailAddress = company.EmailAddress,
+        telephone = company.Telephone, address = company.Address, id = company.Id.ToString(),
+    });
+
+    private static void CopyCompany(JObject source, Company company)
+    {
+        company.Name = (string?)source["name"] ?? company.Name;
+        company.VatNumber = (string?)source["vatNumber"] ?? company.VatNumber;
+        company.EmailAddress = (string?)source["emailAddress"] ?? company.EmailAddress;
+        company.Telephone = (string?)source["telephone"] ?? company.Telephone;
+        company.Address = source["address"] as JObject ?? company.Address;
+    }
+
+    private static Reply GetCompany(Call c) =>
+        c.State.CompanyOf(c.User) is { } company ? Ok(CompanyJson(company)) : NotFound("The user belongs to no company.");
+
+    private static Reply SaveCompany(Call c)
+    {
+        var company = c.State.CompanyOf(c.User);
+        if (company == null)
+        {
+            company = new Company();
+            c.State.Companies.Add(company);
+            c.User.CompanyId = company.Id;
+        }
+
+        CopyCompany((JObject)c.Body!, company);
+        return Success();
+    }
+
+    private static object CountryJson(CountryInfo country) => new { id = country.Id, countryName = country.Name, code = country.Code };
+
+    private static Reply SearchCities(Call c)
+    {
+        var country = c.State.Countries.FirstOrDefault(x => string.Equals(x.Code, c["country"], StringComparison.OrdinalIgnoreCase) || x.Id == ParseGuid(c["country"]));
+        if (country == null)
+        {
+            return NotFound("Unknown country");
+        }
+
+        var paging = c.Field("pagedRequest");
+        var filter = (string?)paging?["filter"] ?? "";
+        var page = Math.Max(1, (int?)paging?["page"] ?? 1);
+        var pageSize = Math.Max(1, (int?)paging?["pageSize"] ?? 20);
+        var byPostalCode = string.Equals((string?)paging?["sort"]?["field"], "postalCode", StringComparison.OrdinalIgnoreCase);
+        var found = country.Cities
+            .Where(city => city.Name.Contains(filter, StringComparison.OrdinalIgnoreCase) || city.PostalCode.StartsWith(filter))
+            .OrderBy(city => byPostalCode ? city.PostalCode : city.Name).ToList();
+        if (string.Equals((string?)paging?["sort"]?["dir"], "desc", StringComparison.OrdinalIgnoreCase))
+        {
+            found.Reverse();
+        }
+
+        return Ok(new
+        {
+            data = found.Skip((page - 1) * pageSize).Take(pageSize).Select(city => new { id = city.Id, name = city.Name, postalCode = city.PostalCode }),
+            paging = new { page, pageSize, pageCount = (found.Count + pageSize - 1) / pageSize, totalRecordCount = found.Count },
+        });
+    }
+
+    // ---- devices
+
+    private static JObject DeviceJson(Call c, Device device, bool detailed)
+    {
+        var json = JObject.FromObject(new
+        {
+            id = device.Id,
+            serialNumber = device.SerialNumber,
+            warrantyNumber = device.WarrantyNumber,
+            productFamilyName = device.ProductFamilyType,
+            productFamilySubType = device.ProductFamilySubType,
+            productFamilyType = device.ProductFamilyType,
+            lastSeen = device.Samples.Count > 0 ? device.Samples.Max(s => s.Time).ToString("o") : null,
+            isOnline = device.IsOnline(c.Now),
+            name = device.Name,
+            deviceApiKey = device.DeviceApiKey,
+            hardwareUnitIds = device.HardwareUnits.Select(u => u.Id),
+            deviceUserFolderId = (string?)null,
+            information = device.Information,
+            description = device.Description,
+        });
+        if (detailed)
+        {
+            json["firmwareVersion"] = device.FirmwareVersion;
+            json["deviceNetworkInfos"] = device.NetworkInfos;
+        }
+
+        return json;
+    }
+
+    private static JObject DeviceDetailsJson(Call c, Device device)
+    {
+        var json = DeviceJson(c, device, detailed: true);
+        var residence = c.State.Residences.FirstOrDefault(r => r.Id == device.ResidenceId);
+        json["currentUserHasOwnerRole"] = device.Roles.GetValueOrDefault(c.User.Id) == "owner";
+        json["isRented"] = false;
+        json["rentersCanControl"] = false;
+        json["address"] = device.Address;
+        json["residence"] = residence == null ? null : JObject.FromObject(new { residence.Id, residence.Name, LastModifiedDate = residence.LastModified.ToString("o") });
+        json["hardwareUnits"] = new JArray(device.HardwareUnits.Select(UnitJson));
+        return json;
+    }
+
+    private static Reply ListDevices(Call c, bool detailed)
+    {
+        var families = c.Field("productFamilies")?.Values<string>().ToList() ?? new List<string?>();
+        var devices = c.State.DevicesOf(c.User)
+            .Where(d => families.Count == 0 || families.Contains(d.ProductFamilySubType, StringComparer.OrdinalIgnoreCase))
+            .Select(d => DeviceJson(c, d, detailed));
+        return Ok(new { deviceUserFolders = Array.Empty<object>(), devices });
+    }
+
+    private static Device? LinkedDevice(Call c, string idName = "deviceId")
+    {
+        var device = c.State.Devices.FirstOrDefault(d => d.Id == ParseGuid(c[idName]));
+        return device != null && device.Roles.ContainsKey(c.User.Id) ? device : null;
+    }
+
+    private static Reply GetDeviceDetails(Call c) =>
+        LinkedDevice(c) is { } device ? Ok(DeviceDetailsJson(c, device)) : NotFound("No device with this id is linked to the user.");
+
+    private static Reply GetClaimDetails(Call c) =>
+        c.State.Devices.FirstOrDefault(d => d.WarrantyNumber == c["warranty"]) is { } device
+            ? Ok(DeviceDetailsJson(c, device))
+            : NotFound("No device has this warranty number.");
+
+    private static Reply UpdateDeviceDetails(Call c)
+    {
+        if (LinkedDevice(c) is not { } device)
+        {
+            return NotFound("No device with this id is linked to the user.");
+        }
+
+        device.Name = c.Text("Name") ?? device.Name;
+        device.Description = c.Text("Description") ?? device.Description;
+        device.Address = c.Field("Address") as JObject ?? device.Address;
+        return Success();
+    }
+
+    private static Reply LinkDevice(Call c)
+    {
+        var serial = c.Text("serialNumber");
+        var device = c.State.Devices.FirstOrDefault(d => d.SerialNumber == serial);
+        if (device == null)
+        {
+            return Ok(new { success = false, message = $"No device has serial number {serial}.", deviceId = Guid.Empty });
+        }
+
+        if (c.Text("warrantyNumber") is { } warranty && warranty != device.WarrantyNumber)
+        {
+            return Ok(new { success = false, message = "The warranty number does not belong to this device.", deviceId = Guid.Empty });
+        }
+
+        // The first account linked to a device owns it; later ones become its users.
+        device.Roles[c.User.Id] = device.Roles.Count == 0 || device.Roles.GetValueOrDefault(c.User.Id) == "owner" ? "owner" : "user";
+        device.MacAddress = c.Text("macAddress") ?? device.MacAddress;
+        device.DeviceApiKey = c.Text("deviceApiKey") ?? device.DeviceApiKey;
+        UpsertUnits(device, c.Field("hardwareUnits"));
+        return Ok(new { success = true, message = (string?)null, deviceId = device.Id });
+    }
+
+    private static Reply UnlinkDevice(Call c)
+    {
+        var device = c.State.DevicesOf(c.User).FirstOrDefault(d => d.SerialNumber == c.Text("serialNumber")
+            && (c.Text("productFamily") is not { } family || string.Equals(family, d.ProductFamilySubType, StringComparison.OrdinalIgnoreCase)));
+        if (device == null)
+        {
+            return Failure("No such device is linked to the user.");
+        }
+
+        device.Roles.Remove(c.User.Id);
+        return Success();
+    }
+
+    private static Reply ClaimDevices(Call c)
+    {
+        var claims = c.Field("devices")?.Children<JObject>().ToList() ?? new List<JObject>();
+        var devices = claims.Select(claim => (claim, device: c.State.Devices.FirstOrDefault(d => d.Id == ParseGuid((string?)claim["id"])))).ToList();
+        if (devices.Count == 0 || devices.Any(d => d.device == null))
+        {
+            return Invalid("DEVICE_NOT_FOUND", "A claimed device does not exist");
+        }
+
+        foreach (var (claim, device) in devices)
+        {
+            device!.Roles[c.User.Id] = "owner";
+            device.Name = (string?)claim["name"] ?? device.Name;
+        }
+
+        return Success();
+    }
+
+    /// <summary>Setup and calibration reports: kept with the device; the room type and measured airflow feed the Data API.</summary>
+    private static Reply AddMeasurement(Call c, string kind)
+    {
+        var measurement = c.Field("deviceMeasurement");
+        var device = c.State.Devices.FirstOrDefault(d => d.SerialNumber == (string?)measurement?["device"]?["serialNumber"]);
+        if (device == null)
+        {
+            return Invalid("DEVICE_NOT_FOUND", "No device has this serial number.");
+        }
+
+        device.Reports.Add(new JObject { ["kind"] = kind, ["report"] = measurement, ["receivedBy"] = c.User.Id });
+        var data = measurement!["measurementInfo"]?["data"];
+        var roomType = (string?)data?["roomType"] ?? (string?)data?["outputFlowResult"]?["roomType"];
+        device.RoomType = string.IsNullOrEmpty(roomType) ? device.RoomType : roomType;
+        if ((double?)data?["totalConceptedRoomFlow"] is { } flow
+            && DateTime.TryParseExact((string?)measurement["measurementInfo"]?["measurementDate"], "dd/MM/yyyy HH:mm:ss", null, System.Globalization.DateTimeStyles.AssumeLocal, out var date))
+        {
+            device.Samples.Add(new Sample(date.ToUniversalTime(), "airflow", flow));
+        }
+
+        return Success();
+    }
+
+    // ---- hardware units
+
+    private static JObject UnitJson(Unit unit) => JObject.FromObject(new
+    {
+        id = unit.Id, name = unit.Name, type = unit.Type, subType = unit.SubType, connectionProtocolType = unit.ConnectionProtocolType, key = unit.Key,
+    });
+
+    private static void UpsertUnits(Device device, JToken? units)
+    {
+        foreach (var json in units?.Children<JObject>() ?? Enumerable.Empty<JObject>())
+        {
+            var id = ParseGuid((string?)json["id"]) is { } given && given != Guid.Empty ? given : Guid.NewGuid();
+            var unit = device.HardwareUnits.FirstOrDefault(u => u.Id == id);
+            if (unit == null)
+            {
+                device.HardwareUnits.Add(unit = new Unit { Id = id });
+            }
+
+            CopyUnit(json, unit);
+        }
+    }
+
+    private static void CopyUnit(JObject json, Unit unit)
+    {
+        unit.Name = (string?)json["name"] ?? unit.Name;
+        unit.Type = (string?)json["type"] ?? unit.Type;
+        unit.SubType = (string?)json["subType"] ?? unit.SubType;
+        unit.ConnectionProtocolType = (string?)json["connectionProtocolType"] ?? unit.ConnectionProtocolType;
+        unit.Key = (string?)json["key"] ?? unit.Key;
+    }
+
+    private static Reply UpsertHardwareUnits(Call c)
+    {
+        if (LinkedDevice(c) is not { } device)
+        {
+            return NotFound("No device with this id is linked to the user.");
+        }
+
+        UpsertUnits(device, c.Body);
+        return Success();
+    }
+
+    private static (Device Device, Unit Unit)? FindUnitOfUser(Call c)
+    {
+        var id = ParseGuid(c["id"]);
+        var device = c.State.DevicesOf(c.User).FirstOrDefault(d => d.HardwareUnits.Any(u => u.Id == id));
+        return device == null ? null : (device, device.HardwareUnits.First(u => u.Id == id));
+    }
+
+    private static Unit? FindUnit(Call c) => FindUnitOfUser(c)?.Unit;
+
+    private static Reply UpdateUnit(Call c)
+    {
+        if (FindUnit(c) is not { } unit)
+        {
+            return NotFound("Unknown hardware unit");
+        }
+
+        CopyUnit((JObject)c.Body!, unit);
+        return Success();
+    }
+
+    private static Reply DeleteUnit(Call c)
+    {
+        if (FindUnitOfUser(c) is not { } found)
+        {
+            return NotFound("Unknown hardware unit");
+        }
+
+        var (device, unit) = found;
+
+        device.HardwareUnits.Remove(unit);
+        c.State.Rooms.ForEach(r => r.UnitIds.Remove(unit.Id));
+        return Success();
+    }
+
+    private static Reply GetMetadata(Call c)
+    {
+        if (FindUnit(c) is not { } unit)
+        {
+            return NotFound("Unknown hardware unit");
+        }
+
+        var keys = c.Query["key"].Where(k => !string.IsNullOrEmpty(k)).ToList();
+        return Ok(unit.Metadata.Where(m => keys.Count == 0 || keys.Contains(m.Key)).Select(m => new { key = m.Key, value = m.Value }));
+    }
+
+    private static Reply PutMetadata(Call c)
+    {
+        if (FindUnit(c) is not { } unit)
+        {
+            return NotFound("Unknown hardware unit");
+        }
+
+        foreach (var item in c.Body?.Children<JObject>() ?? Enumerable.Empty<JObject>())
+        {
+            unit.Metadata[(string)item["key"]!] = (string?)item["value"] ?? "";
+        }
+
+        return Success();
+    }
+
+    /// <summary>The QR code holds "key=value" pairs separated by ';'.</summary>
+    private static Reply PutQrCode(Call c)
+    {
+        if (FindUnit(c) is not { } unit)
+        {
+            return NotFound("Unknown hardware unit");
+        }
+
+        var pairs = (c.Text("Code") ?? "").Split(';', StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split('=', 2)).ToList();
+        if (pairs.Count == 0 || pairs.Any(p => p.Length != 2))
+        {
+            return Invalid("QR_CODE_INVALID", "The QR code holds no key=value pairs.");
+        }
+
+        pairs.ForEach(p => unit.Metadata[p[0].Trim()] = p[1].Trim());
+        return Success();
+    }
+
+    private static Reply DeleteMetadata(Call c)
+    {
+        if (FindUnit(c) is not { } unit)
+        {
+            return NotFound("Unknown hardware unit");
+        }
+
+        return unit.Metadata.Remove(c["key"]) ? Success() : Failure("The hardware unit has no such metadata.");
+    }
+
+    // ---- residences and rooms
+
+    private static IEnumerable<Residence> ResidencesOf(Call c) => c.State.Residences.Where(r => r.OwnerId == c.User.Id);
+
+    private static object ResidenceJson(Residence residence) => new { id = residence.Id, name = residence.Name, lastModifiedDate = residence.LastModified.ToString("o") };
+
+    private static JObject RoomJson(Room room) => JObject.FromObject(new
+    {
+        roomId = room.Id, name = room.Name, deviceId = Guid.Empty, type = room.Type, hardwareUnitIds = room.UnitIds,
+    });
+
+    private static Residence? FindResidence(Call c) => ResidencesOf(c).FirstOrDefault(r => r.Id == ParseGuid(c["residenceId"]));
+
+    private static Room? FindRoom(Call c) =>
+        c.State.Rooms.FirstOrDefault(r => r.Id == ParseGuid(c["roomId"]) && ResidencesOf(c).Any(x => x.Id == r.ResidenceId));
+
+    private static Reply GetResidence(Call c)
+    {
+        if (FindResidence(c) is not { } residence)
+        {
+            return NotFound("Unknown residence");
+        }
+
+        var devices = c.State.Devices.Where(d => d.ResidenceId == residence.Id).ToList();
+        var json = JObject.FromObject(ResidenceJson(residence));
+        json["hardwareUnits"] = new JArray(devices.SelectMany(d => d.HardwareUnits).Select(UnitJson));
+        json["groups"] = new JArray(c.State.Rooms.Where(r => r.ResidenceId == residence.Id).Select(RoomJson));
+        json["devices"] = new JArray(devices.Select(d => DeviceJson(c, d, detailed: false)));
+        return Ok(json);
+    }
+
+    private static Reply GetResidenceRooms(Call c) =>
+        FindResidence(c) is { } residence ? Ok(new JArray(c.State.Rooms.Where(r => r.ResidenceId == residence.Id).Select(RoomJson))) : NotFound("Unknown residence");
+
+    private static Reply SaveResidence(Call c)
+    {
+        var id = ParseGuid(c.Text("id"));
+        var residence = id == null ? null : ResidencesOf(c).FirstOrDefault(r => r.Id == id);
+        if (id != null && residence == null)
+        {
+            return NotFound("Unknown residence");
+        }
+
+        if (string.IsNullOrWhiteSpace(c.Text("name")))
+        {
+            return Invalid("NAME_REQUIRED", "A residence needs a name.");
+        }
+
+        if (residence == null)
+        {
+            c.State.Residences.Add(residence = new Residence { OwnerId = c.User.Id });
+        }
+
+        residence.Name = c.Text("name");
+        residence.LastModified = c.Now;
+        return Success(residence.Id.ToString());
+    }
+
+    private static Reply DeleteResidence(Call c)
+    {
+        if (FindResidence(c) is not { } residence)
+        {
+            return NotFound("Unknown residence");
+        }
+
+        c.State.Residences.Remove(residence);
+        c.State.Rooms.RemoveAll(r => r.ResidenceId == residence.Id);
+        c.State.Devices.Where(d => d.ResidenceId == residence.Id).ToList().ForEach(d => d.ResidenceId = null);
+        return Success();
+    }
+
+    private static Reply MoveDevice(Call c)
+    {
+        var device = c.State.DevicesOf(c.User).FirstOrDefault(d => d.Id == ParseGuid(c.Text("deviceId")));
+        var target = ResidencesOf(c).FirstOrDefault(r => r.Id == ParseGuid(c.Text("residenceId")));
+        if (device == null || target == null)
+        {
+            return NotFound("Unknown device or residence");
+        }
+
+        var previous = c.State.Residences.FirstOrDefault(r => r.Id == device.ResidenceId);
+        device.ResidenceId = target.Id;
+        c.State.Rooms.Where(r => r.ResidenceId != target.Id).ToList().ForEach(r => r.UnitIds.RemoveAll(id => device.HardwareUnits.Any(u => u.Id == id)));
+        return Ok(new
+        {
+            success = true,
+            message = (string?)null,
+            previousResidence = previous == null ? null : new { previous.Id, previous.Name, LastModifiedDate = previous.LastModified.ToString("o") },
+        });
+    }
+
+    /// <summary>Creates a room, or updates it when the body carries the id of an existing one.</summary>
+    private static Reply SaveRoom(Call c)
+    {
+        var residence = ResidencesOf(c).FirstOrDefault(r => r.Id == ParseGuid(c.Text("residenceId")));
+        if (residence == null)
+        {
+            return NotFound("Unknown residence");
+        }
+
+        var id = ParseGuid(c.Text("id"));
+        var room = id == null ? null : c.State.Rooms.FirstOrDefault(r => r.Id == id && r.ResidenceId == residence.Id);
+        if (id != null && room == null)
+        {
+            return NotFound("Unknown room");
+        }
+
+        if (room == null)
+        {
+            c.State.Rooms.Add(room = new Room { ResidenceId = residence.Id });
+        }
+
+        room.Name = c.Text("name");
+        room.Type = c.Text("type");
+        room.UnitIds = c.Field("hardwareUnitIds")?.Values<string>().Select(ParseGuid).OfType<Guid>().ToList() ?? new List<Guid>();
+        residence.LastModified = c.Now;
+        return Ok(new { hardwareUnitGroupId = room.Id, success = true, message = (string?)null });
+    }
+
+    private static Reply DeleteRoom(Call c)
+    {
+        if (FindRoom(c) is not { } room)
+        {
+            return NotFound("Unknown room");
+        }
+
+        c.State.Rooms.Remove(room);
+        return Success();
+    }
+
+    private static Reply AddRoomUnits(Call c)
+    {
+        if (FindRoom(c) is not { } room)
+        {
+            return NotFound("Unknown room");
+        }
+
+        var ids = c.Body?.Values<string>().Select(ParseGuid).OfType<Guid>().ToList() ?? new List<Guid>();
+        var known = c.State.DevicesOf(c.User).SelectMany(d => d.HardwareUnits).Select(u => u.Id).ToHashSet();
+        if (ids.Any(id => !known.Contains(id)))
+        {
+            return Invalid("HARDWARE_UNIT_NOT_FOUND", "A hardware unit does not belong to the user's devices.");
+        }
+
+        room.UnitIds.AddRange(ids.Except(room.UnitIds));
+        return Success();
+    }
+}
