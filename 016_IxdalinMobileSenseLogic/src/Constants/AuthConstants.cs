@@ -12,9 +12,15 @@ public class AuthConstants : IAuthenticationConstants
     public const string ApiVersionIotData = "1.2";
     public const string ApiVersionVentilationControl = "1.0";
     /// <summary>
-    /// Address the phone talks to while joined to the device's own access point.
+    /// Address the phone talks to while joined to the device's own access point (a setting, so
+    /// runs on one machine can point it at 127.0.0.1 and a port).
     /// </summary>
-    public const string APNetworkIP = "192.168.4.1";
+    public static string APNetworkIP { get; set; } = "192.168.4.1";
+
+    /// <summary>
+    /// Base address of the cloud APIs read through ApiManagerUrl (a setting, like APNetworkIP).
+    /// </summary>
+    public static string ApiManagerBaseUrl { get; set; } = "https://api.vendor.example";
 
     public string GrantTypeAuthorize
     {
@@ -33,7 +39,7 @@ public class AuthConstants : IAuthenticationConstants
 
     public string ApiManagerUrl
     {
-        get => "https://api.vendor.example";
+        get => ApiManagerBaseUrl;
     }
 
     /// <summary>

@@ -1,5 +1,4 @@
 using Ixdalin.Mobile.Sdk.Core.Models;
-using Ixdalin.Mobile.Sdk.Core.Responses;
 using static Ixdalin.Mobile.Sense.Logic.Extensions.ObjectExtensions;
 
 namespace Ixdalin.Mobile.Sense.Logic.Extensions

@@ -40,7 +40,7 @@ namespace Ixdalin.Mobile.Sense.Logic.Extensions
         }
 
         /// <summary>
-        /// The default is one IAQ limit, from a low of 800 to a high of 1200.
+        /// The default is one indoor air quality (ZoneAqi) limit, from a low of 800 to a high of 1200.
         /// </summary>
         public static List<ManualSensorResponse> GetDefaultLimits()
         {
@@ -48,7 +48,7 @@ namespace Ixdalin.Mobile.Sense.Logic.Extensions
                 {
                     new ManualSensorResponse
                     {
-                        Sensor = SensorType.IAQ,
+                        Sensor = SensorType.ZoneAqi,
                         Low = 800,
                         High = 1200
                     }

@@ -28,18 +28,18 @@ namespace Ixdalin.Mobile.Sense.Logic.Extensions
         /// <returns></returns>
         public static string ZoneSizeToString(this SenseInstallationDetails details, AreaEnum areaUnit)
         {
-            // The label list depends on the building type. NotSet shows "-" and any other type
+            // The label list depends on the building type. Unknown shows "-" and any other type
             // throws.
             List<string> labels;
             switch (details.BuildingType)
             {
-                case Sdk.Core.Models.BuildingType.Private:
+                case Sdk.Core.Models.BuildingType.Residential:
                     labels = details.GetAreaPrivateValuesLabels(areaUnit);
                     break;
                 case Sdk.Core.Models.BuildingType.Public:
                     labels = details.GetAreaPublicValuesLabels(areaUnit);
                     break;
-                case Sdk.Core.Models.BuildingType.NotSet:
+                case Sdk.Core.Models.BuildingType.Unknown:
                     return UnknownValue;
                 default:
                     throw new NotSupportedException($"Building type {details.BuildingType} is not supported.");
@@ -59,13 +59,13 @@ namespace Ixdalin.Mobile.Sense.Logic.Extensions
             List<string> labels;
             switch (details.BuildingType)
             {
-                case Sdk.Core.Models.BuildingType.Private:
+                case Sdk.Core.Models.BuildingType.Residential:
                     labels = details.GetOccupationPrivateValuesLabels();
                     break;
                 case Sdk.Core.Models.BuildingType.Public:
                     labels = details.GetOccupationPublicValuesLabels();
                     break;
-                case Sdk.Core.Models.BuildingType.NotSet:
+                case Sdk.Core.Models.BuildingType.Unknown:
                     return UnknownValue;
                 default:
                     throw new NotSupportedException($"Building type {details.BuildingType} is not supported.");

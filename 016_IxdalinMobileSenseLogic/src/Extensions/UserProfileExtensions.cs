@@ -14,7 +14,7 @@ public static class UserProfileExtensions
                 return true;
             case ObjectExtensions.NullComparisonStateEnum.SINGLE_NULL:
                 return false;
-            case ObjectExtensions.NullComparisonStateEnum.NO_NULLS:
+            case ObjectExtensions.NullComparisonStateEnum.BOTH_NOT_NULL:
                 break;
         }
 

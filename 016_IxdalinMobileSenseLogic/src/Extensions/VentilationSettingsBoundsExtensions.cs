@@ -5,7 +5,7 @@ using Models.Configuration;
 using Sdk.Core.Models;
 
 /// <summary>
-/// Setting limits per device type; any type other than FLOWPLUS or FLOWSTART throws
+/// Setting limits per device type; any type other than Waves or HealthBoxGo throws
 /// NotSupportedException.
 /// </summary>
 public static class VentilationSettingsBoundsExtensions
@@ -17,20 +17,20 @@ public static class VentilationSettingsBoundsExtensions
     {
         return device switch
         {
-            DeviceType.FLOWPLUS or DeviceType.FLOWSTART => 5,
+            DeviceType.Waves or DeviceType.HealthBoxGo => 5,
             _ => throw new NotSupportedException("device is not yet supported.")
         };
     }
 
     /// <summary>
-    /// FLOWPLUS allows reduction up to 60 and FLOWSTART up to 30.
+    /// Waves allows reduction up to 60 and HealthBoxGo up to 30.
     /// </summary>
     public static int GetMaximumReductionLevel(this DeviceType type)
     {
         return type switch
         {
-            DeviceType.FLOWPLUS => 60,
-            DeviceType.FLOWSTART => 30,
+            DeviceType.Waves => 60,
+            DeviceType.HealthBoxGo => 30,
             _ => throw new NotSupportedException("type is not yet supported.")
         };
     }
@@ -39,20 +39,20 @@ public static class VentilationSettingsBoundsExtensions
     {
         return type switch
         {
-            DeviceType.FLOWPLUS or DeviceType.FLOWSTART => 10,
+            DeviceType.Waves or DeviceType.HealthBoxGo => 10,
             _ => throw new NotSupportedException("type is not yet supported.")
         };
     }
 
     /// <summary>
-    /// FLOWSTART has the higher ventilation ceiling, 50 against 30 for FLOWPLUS.
+    /// HealthBoxGo has the higher ventilation ceiling, 50 against 30 for Waves.
     /// </summary>
     public static int GetMaximumVentilationLevel(this DeviceType type)
     {
         return type switch
         {
-            DeviceType.FLOWPLUS => 30,
-            DeviceType.FLOWSTART => 50,
+            DeviceType.Waves => 30,
+            DeviceType.HealthBoxGo => 50,
             _ => throw new NotSupportedException("type is not yet supported.")
         };
     }

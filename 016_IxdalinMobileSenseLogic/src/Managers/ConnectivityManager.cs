@@ -12,6 +12,13 @@ namespace Ixdalin.Mobile.Sense.Logic.Managers
     public class ConnectivityManager : Interfaces.IConnectivityManager
     {
         private const string UpStatus = "UP";
+
+        /// <summary>
+        /// Address probed for internet access (a setting, so runs on one machine can point it at a
+        /// local listener).
+        /// </summary>
+        public static string InternetProbeUrl { get; set; } = "http://www.google.com";
+
         private readonly IDataService _dataService;
         private readonly ILogger _logger;
         private readonly HttpClient _httpClient;
@@ -30,7 +37,7 @@ namespace Ixdalin.Mobile.Sense.Logic.Managers
             try
             {
                 // test here, instead of our own URL because sometimes cloudflare messes with our site, and it gives operation cancelled from server.
-                var response = await _httpClient.GetAsync("http://www.google.com");
+                var response = await _httpClient.GetAsync(InternetProbeUrl);
                 return response.IsSuccessStatusCode;
             }
             catch (Exception ex)

@@ -7,7 +7,6 @@ using Ixdalin.Mobile.Sdk.IotData.Models;
 using Ixdalin.Mobile.Sdk.IotData.Services;
 using Ixdalin.Mobile.Sense.Logic.Constants;
 using Ixdalin.Mobile.Sense.Logic.Events;
-using Ixdalin.Mobile.Sense.Logic.Managers.Devices.Models;
 using Ixdalin.Mobile.Core.Logic.Managers;
 using Ixdalin.Mobile.Sense.Logic.Managers.Interfaces;
 
@@ -23,13 +22,13 @@ public class SetupSensorInfoManager : ISetupSensorInfoManager
     private readonly IDataService _dataService;
     private readonly List<SensorType> SupportedSensorTypes = new()
     {
-        SensorType.NIGHTBOOST,
-        SensorType.ANTIFREEZE_OFF,
-        SensorType.ANTIFREEZE_ON,
-        SensorType.EMC,
-        SensorType.PURIFYAIR,
-        SensorType.BOOST_OFF,
-        SensorType.BOOST_ON,
+        SensorType.ComfortIndex,
+        SensorType.Temperature,
+        SensorType.H2o,
+        SensorType.Voc,
+        SensorType.Co2,
+        SensorType.Lux,
+        SensorType.Noise,
     };
 
     public SetupSensorInfoManager(IEventAggregator eventAggregator, IDataService dataService, ILogger logger)

@@ -30,8 +30,8 @@ public class UnitsManager : IUnitsManager
             Flowrate = (FlowrateEnum)_settingsManager.GetSettingValue(UnitSettingsFlowrate, (int)FlowrateEnum.LiterPerSecond),
             Pressure = (PressureEnum)_settingsManager.GetSettingValue(UnitSettingsPressure, (int)PressureEnum.Pascal),
             Temperature = (TemperatureEnum)_settingsManager.GetSettingValue(UnitSettingsTemperature, (int)TemperatureEnum.Celsius),
-            Clock = (ClockEnum)_settingsManager.GetSettingValue<int>(UnitSettingsClock, (int)ClockEnum.Hour24),
-            Area = (AreaEnum)_settingsManager.GetSettingValue<int>(UnitSettingsArea, (int)AreaEnum.SquareMeters),
+            Clock = (ClockEnum)_settingsManager.GetSettingValue(UnitSettingsClock, (int)ClockEnum.Hour24),
+            Area = (AreaEnum)_settingsManager.GetSettingValue(UnitSettingsArea, (int)AreaEnum.SquareMeters),
         };
     }
 

@@ -42,7 +42,7 @@ internal class UserRegistrationManager : IUserRegistrationManager
     {
         try
         {
-            var result = await _userRegistrationService.SaveUserRegistrationAsync(installerRegistration, UserRegistrationOrigin.MyLio).ConfigureAwait(false);
+            var result = await _userRegistrationService.SaveUserRegistrationAsync(installerRegistration, UserRegistrationOrigin.WavesApp).ConfigureAwait(false);
             return result.AsResponse();
         }
         catch (SdkException<ValidationErrorResponse> sdkException)

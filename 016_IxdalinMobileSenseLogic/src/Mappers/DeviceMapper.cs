@@ -30,7 +30,7 @@ namespace Ixdalin.Mobile.Sense.Logic.Mappers
             // map, so it is matched by hand.
             if (source.DeviceType == "SKYE")
             {
-                destination.DeviceType = DeviceType.SENSE_SKYE;
+                destination.DeviceType = DeviceType.Skye;
             }
             else
             {
@@ -52,18 +52,19 @@ namespace Ixdalin.Mobile.Sense.Logic.Mappers
             };
 
             // How the code is sent depends on the device type: SKYE devices carry it as the serial
-            // number, the older sensors carry it as an API key, and other types ignore it.
+            // number, the devices authorised by knocking (Sense, Waves, HealthBoxGo) carry it as an
+            // API key, and other types ignore it.
             switch (device.DeviceType)
             {
-                case DeviceType.SENSE_SKYE:
+                case DeviceType.Skye:
                     // This changes the caller's device as well as the request, so the stored
                     // record keeps the code as its serial number.
                     device.SerialNumber = code;
                     request.SerialNumber = code;
                     break;
-                case DeviceType.OLD_SENSE:
-                case DeviceType.FRESHNESS_SENSOR_QLA2:
-                case DeviceType.BYPASS:
+                case DeviceType.Sense:
+                case DeviceType.Waves:
+                case DeviceType.HealthBoxGo:
                     request.DeviceApiKey = code;
                     break;
             }

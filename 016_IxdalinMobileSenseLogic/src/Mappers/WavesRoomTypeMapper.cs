@@ -19,27 +19,28 @@ namespace Ixdalin.Mobile.Sense.Logic.Mappers
                 case WavesRoomTypesEnum.Office:
                     return RoomType.Office;
                 case WavesRoomTypesEnum.Bathroom:
-                    return RoomType.Bathroom;
+                    return RoomType.BathRoom;
                 case WavesRoomTypesEnum.Fitness:
                     return RoomType.Fitness;
                 case WavesRoomTypesEnum.Storage:
-                    // The names differ on each side: Storage becomes StorageRoom and Classroom
-                    // becomes ClassRoom.
-                    return RoomType.StorageRoom;
+                    // The names differ on each side: Bathroom becomes BathRoom, OpenOffice an
+                    // Office, Nursery a Daycare, Classroom a School and BreakRoom a TeaRoom; a
+                    // Laboratory has no room type of its own and becomes Other.
+                    return RoomType.Storage;
                 case WavesRoomTypesEnum.OpenOffice:
-                    return RoomType.OpenOffice;
+                    return RoomType.Office;
                 case WavesRoomTypesEnum.Nursery:
-                    return RoomType.Nursery;
+                    return RoomType.Daycare;
                 case WavesRoomTypesEnum.MeetingRoom:
                     return RoomType.MeetingRoom;
                 case WavesRoomTypesEnum.Classroom:
-                    return RoomType.ClassRoom;
+                    return RoomType.School;
                 case WavesRoomTypesEnum.Laboratory:
-                    return RoomType.Laboratory;
+                    return RoomType.Other;
                 case WavesRoomTypesEnum.Kitchen:
                     return RoomType.Kitchen;
                 case WavesRoomTypesEnum.BreakRoom:
-                    return RoomType.BreakRoom;
+                    return RoomType.TeaRoom;
                 case WavesRoomTypesEnum.Custom:
                     return RoomType.Office;
                 default:

@@ -46,7 +46,7 @@ internal class VentilationProductBuilder
     {
         _builderObject.ImageUrl = "img_device_hbgo";
         _builderObject.Name = _i18NManager.Translate("product_hbgo").ToUpper();
-        _builderObject.DeviceType = DeviceType.HealthboxGo;
+        _builderObject.DeviceType = DeviceType.HealthBoxGo;
         return this;
     }
 

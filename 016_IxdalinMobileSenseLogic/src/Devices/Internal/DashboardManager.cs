@@ -14,6 +14,7 @@ using Ixdalin.Mobile.Core.Logic.Managers;
 using System.Collections.Concurrent;
 using System.Net.Http;
 using DeviceType = Ixdalin.Mobile.Sdk.Core.Models.DeviceType;
+using DayWeekOption = Ixdalin.Mobile.Sdk.IotData.Enums.DayWeekOption;
 using Ixdalin.Mobile.Sdk.Core.Logging;
 using Ixdalin.Mobile.Sdk.IotData.Models;
 using Ixdalin.Mobile.Sense.Logic.Extensions;
@@ -109,6 +110,25 @@ namespace Ixdalin.Mobile.Sense.Logic.Devices.Internal
             {
                 _logger.LogError(exception);
                 return exception.AsErrorResponse<DeviceDetails>();
+            }
+        }
+
+        /// <summary>
+        /// Asks the cloud for the device's details; online only when they say so. A failed request
+        /// is logged and counts as offline.
+        /// </summary>
+        public async Task<bool> IsDeviceOnlineAsync()
+        {
+            try
+            {
+                var details = await _deviceService.GetDeviceDetailsAsync(_device.DeviceId).ConfigureAwait(false);
+
+                return details.Online.GetValueOrDefault();
+            }
+            catch (Exception exception)
+            {
+                _logger.LogError(exception);
+                return false;
             }
         }
 
@@ -250,8 +270,8 @@ namespace Ixdalin.Mobile.Sense.Logic.Devices.Internal
         }
 
         /// <summary>
-        /// Requests ticks for the filter change sensor only, so the dictionary holds at most that
-        /// key.
+        /// Requests ticks for the pollution index only, the one the dashboard's pollution graph
+        /// reads, so the dictionary holds at most that key.
         /// </summary>
         public async Task<Response<ConcurrentDictionary<SensorType, TicksResult>>> GetTicksAsync()
         {
@@ -259,7 +279,7 @@ namespace Ixdalin.Mobile.Sense.Logic.Devices.Internal
             {
                 var sensorInfo = await _dataService.GetTicksAsync(new List<SensorType>()
                 {
-                    SensorType.NextFilterChange
+                    SensorType.Pollution
                 });
 
                 return sensorInfo.AsResponse();

@@ -85,9 +85,9 @@ internal class ESPAuthorisationManager : IAuthorisationManager
         
         try
         {
-            // The service is built without the manual code, and that code is stored only once
-            // validation returns true.
-            var service = _clientFactory.CreateEspServiceFor(new SecuredLocalConnectionInfo(ipAddress, null));
+            // The service is built with the manual code as its key, so validation checks that code,
+            // and the code is stored only once validation returns true.
+            var service = _clientFactory.CreateEspServiceFor(new SecuredLocalConnectionInfo(ipAddress, manualCode));
             
             var response = await service.ValidateAuthenticationKeyAsync().ExecuteBlockingCall().ConfigureAwait(false);
             if (response)
@@ -109,16 +109,16 @@ internal class ESPAuthorisationManager : IAuthorisationManager
 
     /// <summary>
     /// An empty address, or being joined to the device's own network, always falls back to the
-    /// fixed address 192.168.4.1. A supplied address is used only when the phone is not connected
-    /// to the device.
+    /// access-point address AuthConstants.APNetworkIP (192.168.4.1 by default). A supplied address
+    /// is used only when the phone is not connected to the device.
     /// </summary>
     private string ValidateIpAddress(bool isConnectedToDevice, string ipAddress)
     {
         if (ipAddress.IsNullOrEmpty())
         {
-            return "192.168.4.1";
+            return AuthConstants.APNetworkIP;
         }
         
-        return isConnectedToDevice ? "192.168.4.1" : ipAddress;
+        return isConnectedToDevice ? AuthConstants.APNetworkIP : ipAddress;
     }
 }

@@ -1,5 +1,4 @@
 using Ixdalin.Mobile.Sdk.Core.Models;
-using Ixdalin.Mobile.Sdk.Core.Extensions;
 using Ixdalin.Mobile.Sdk.VentilationControl.Models;
 using Ixdalin.Mobile.Sdk.VentilationControl.Responses;
 using Ixdalin.Mobile.Sdk.VentilationControl.Services;

@@ -148,7 +148,7 @@ internal class SenseConfigurationManager : ISenseConfigurationManager
 			Status = ReportStatusEnum.NotSynced,
 			Report = new ReportSenseSetupRequest
 			{
-				ProductFamily = ((DeviceType.SENSE).GetDescription()),
+				ProductFamily = ((DeviceType.Sense).GetDescription()),
 				FirmwareVersion = _device.FirmwareVersion,
 				MacAddress = _device.MacAddress,
 				SerialNumber = _device.SerialNumber,
@@ -440,7 +440,7 @@ internal class SenseConfigurationManager : ISenseConfigurationManager
 			// type or an address.
 			senseReport.Report.SetupDate = DateTime.UtcNow;
 
-			if (senseReport.Report.BuildingType == BuildingType.NotSet)
+			if (senseReport.Report.BuildingType == BuildingType.Unknown)
 			{
 				senseReport.Report.BuildingType = BuildingType.Residential;
 			}

@@ -9,6 +9,7 @@ using Ixdalin.Mobile.Sdk.VentilationControl.Services;
 
 using Ixdalin.Mobile.Core.Logic.Managers;
 
+using Ixdalin.Mobile.Sense.Logic.Constants;
 using Ixdalin.Mobile.Sense.Logic.Extensions;
 using Ixdalin.Mobile.Sense.Logic.Devices.Sense.Interfaces;
 
@@ -78,17 +79,17 @@ namespace Ixdalin.Mobile.Sense.Logic.Devices.Sense
         }
 
         /// <summary>
-        /// Uses the fixed address when the phone is connected directly to the device, and also when
-        /// no device address is known.
+        /// Uses the access-point address (AuthConstants.APNetworkIP) when the phone is connected
+        /// directly to the device, and also when no device address is known.
         /// </summary>
         private string GetIpAddress(bool isPhoneConnectedToDevice)
         {
             if(_device.IpAddress.IsNullOrEmpty())
             {
-                return "192.168.4.1";
+                return AuthConstants.APNetworkIP;
             }
 
-            return isPhoneConnectedToDevice ? "192.168.4.1" : _device.IpAddress;
+            return isPhoneConnectedToDevice ? AuthConstants.APNetworkIP : _device.IpAddress;
         }
     }
 }

@@ -65,7 +65,7 @@ namespace Ixdalin.Mobile.Sense.Logic.Devices.Sense
                 Type areaType = UnitsManager.GetPreferredUnitTypeArea();
                 // The converted value is cast back to int, so any fraction is dropped; for example
                 // 12.9 becomes 12.
-                response.ZoneSize = (int)areaType.Cast((double)response.ZoneSize);
+                response.ZoneSize = (int)Convert.ToDouble(areaType.Cast((double)response.ZoneSize));
 
                 return response.AsResponse();
             }

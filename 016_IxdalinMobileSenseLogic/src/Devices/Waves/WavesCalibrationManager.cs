@@ -78,9 +78,9 @@ internal class WavesCalibrationManager : ICalibrationManager
                 Result = new CalibrationResponse
                 {
                     Performed = calibrationStatus.Performed,
-                    MaxFlowRate = flowrateType.Cast((CubicMeterPerHour)calibrationStatus.MaxFlowRate),
-                    MaxPressure = pressureType.Cast((Pascal)calibrationStatus.MaxPressure),
-                    Pressure = pressureType.Cast((Pascal)calibrationStatus.Pressure)
+                    MaxFlowRate = Convert.ToDouble(flowrateType.Cast((CubicMeterPerHour)calibrationStatus.MaxFlowRate)),
+                    MaxPressure = Convert.ToDouble(pressureType.Cast((Pascal)calibrationStatus.MaxPressure)),
+                    Pressure = Convert.ToDouble(pressureType.Cast((Pascal)calibrationStatus.Pressure))
                 },
                 State = state.Id,
                 RequestedFlowrate = requestedFlowrate,
@@ -233,7 +233,7 @@ internal class WavesCalibrationManager : ICalibrationManager
 
                 wr.Report.CalibrationResult = calibrationResult;
                 wr.Report.CalibrationDate = DateTime.UtcNow;
-                wr.Report.State = isSuccess ? DeviceMeasurementStateEnum.Green : DeviceMeasurementStateEnum.Red;
+                wr.Report.State = isSuccess ? DeviceMeasurementStateEnum.InstalledWithSuccess : DeviceMeasurementStateEnum.InstalledWithErrors;
             }
             catch (System.Exception ex)
             {

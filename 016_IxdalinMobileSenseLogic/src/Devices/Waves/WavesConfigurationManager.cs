@@ -4,7 +4,6 @@ using System.Linq;
 using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
-using MonkeyCache.LiteDB;
 using Prism.Events;
 using Ixdalin.Mobile.Core.Logic.Managers;
 using Ixdalin.Mobile.Sdk.Core.Logging;
@@ -15,7 +14,6 @@ using Ixdalin.Mobile.Sdk.VentilationControl.Enums;
 using Ixdalin.Mobile.Sdk.VentilationControl.Models;
 using Ixdalin.Mobile.Sdk.VentilationControl.Responses;
 using Ixdalin.Mobile.Sdk.VentilationControl.Services;
-using Ixdalin.Mobile.Sdk.VentilationControl.Utils;
 using Ixdalin.Mobile.Sense.Constants;
 using Ixdalin.Mobile.Sense.Logic.Constants;
 using Ixdalin.Mobile.Sense.Logic.Devices.Internal.Interfaces;
@@ -206,7 +204,7 @@ namespace Ixdalin.Mobile.Sense.Logic.Devices.Waves
                 Status = ReportStatusEnum.NotSynced,
                 Report = new ReportWavesCalibrationRequest
                 {
-                    ProductFamily = DeviceType.SmileWaves.GetDescription(),
+                    ProductFamily = DeviceType.Waves.GetDescription(),
                     FirmwareVersion = _device.FirmwareVersion,
                     MacAddress = _device.MacAddress,
                     SerialNumber = _device.SerialNumber,

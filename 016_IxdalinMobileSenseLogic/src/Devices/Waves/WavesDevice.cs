@@ -1,7 +1,18 @@
+using System.Net.Http;
+using Prism.Events;
+using Ixdalin.Mobile.Core.Logic.Managers;
+using Ixdalin.Mobile.Sdk.Core.Logging;
+using Ixdalin.Mobile.Sdk.IotData.Services;
+using Ixdalin.Mobile.Sdk.VentilationControl.Services;
 using Ixdalin.Mobile.Sense.Logic.Devices.Enums;
+using Ixdalin.Mobile.Sense.Logic.Devices.Internal;
 using Ixdalin.Mobile.Sense.Logic.Devices.Sense.Interfaces;
+using Ixdalin.Mobile.Sense.Logic.Devices.Shared.Ventilation;
 using Ixdalin.Mobile.Sense.Logic.Managers;
+using Ixdalin.Mobile.Sense.Logic.Managers.Devices.Generic;
 using Ixdalin.Mobile.Sense.Logic.Managers.Interfaces;
+using Ixdalin.Mobile.Sense.Logic.Repositories;
+using Ixdalin.Mobile.Sense.Logic.Repositories.Interfaces;
 using IxdalinDevice = Ixdalin.Mobile.Sdk.Core.Models.Device;
 using Ixdalin.Mobile.Sense.Logic.Managers.Devices.Interfaces;
 
@@ -12,6 +23,47 @@ namespace Ixdalin.Mobile.Sense.Logic.Devices.Waves
     /// </summary>
     public class WavesDevice : IDevice
     {
+        /// <summary>
+        /// Builds every manager of the device once; the constellation manager is shared by the
+        /// configuration, dashboard and installation details managers, and the ventilation managers
+        /// talk to the device through its Waves service.
+        /// </summary>
+        internal WavesDevice(IxdalinDevice device,
+            DeviceConnectivityEnum connectivity,
+            DeviceOriginEnum origin,
+            IUnitsManager unitsManager,
+            ILocalConnectionInfoRepository localConnectionInfoRepository,
+            IEventAggregator eventAggregator,
+            IDeviceService deviceService,
+            IDataService dataService,
+            IDeviceRepository deviceRepository,
+            ISettingsManager settingsManager,
+            IUserManager userManager,
+            IReportManager reportManager,
+            IConnectivityManager connectivityManager,
+            IHttpClientFactory clientFactory,
+            IAiTipsService tipsService,
+            ILogger logger)
+        {
+            Device = device;
+            Id = device.DeviceId;
+            Connectivity = connectivity;
+            Origin = origin;
+
+            ESPConstellationManager constellationManager = new ESPConstellationManager(device.DeviceId, localConnectionInfoRepository, clientFactory, logger);
+            Func<Sdk.VentilationControl.Models.SecuredLocalConnectionInfo, IVentilationService> createVentilationService = connection => clientFactory.CreateWavesServiceFor(connection);
+            AuthorisationManager = new ESPAuthorisationManager(device.DeviceId, localConnectionInfoRepository, clientFactory, logger);
+            ConfigurationManager = new WavesConfigurationManager(device, localConnectionInfoRepository, eventAggregator, unitsManager, constellationManager, reportManager, settingsManager, userManager, clientFactory, logger, deviceService);
+            CalibrationManager = new WavesCalibrationManager(device, localConnectionInfoRepository, eventAggregator, unitsManager, reportManager, clientFactory, logger);
+            WifiLinkingManager = new ESPWifiLinkingManager(device.DeviceId, localConnectionInfoRepository, clientFactory, logger);
+            WifiConfigurationManager = new WifiConfigurationManager(device.DeviceId, localConnectionInfoRepository, deviceService, clientFactory, logger);
+            DeviceLinkingManager = new DeviceLinkingManager(device, localConnectionInfoRepository, deviceService, deviceRepository, eventAggregator, logger);
+            DashboardManager = new VentilationDashboardManager(device, localConnectionInfoRepository, dataService, deviceService, constellationManager, clientFactory, tipsService, logger, createVentilationService);
+            InstallationDetailsManager = new WavesInstallationDetailsManager(device.DeviceId, deviceService, localConnectionInfoRepository, unitsManager, constellationManager, connectivityManager, clientFactory, logger);
+            ErrorManager = new ErrorManager(device.DeviceId, localConnectionInfoRepository, clientFactory, logger);
+            VentilationSetupManager = new WavesVentilationSetupManager(device.DeviceId, localConnectionInfoRepository, clientFactory, logger, createVentilationService);
+        }
+
         /// <summary> The unique id of this device </summary>
         public Guid Id { get; }
 

@@ -78,7 +78,7 @@ public class DeviceFactory : IDeviceFactory
     #region Methods
 
     /// <summary>
-    /// Only myLio_Waves, Sense and HealthboxGo are supported; any other type throws
+    /// Only Waves, Sense and HealthBoxGo are supported; any other type throws
     /// NotSupportedException, so new product types need a case here.
     /// </summary>
     public IDevice CreateDeviceFor(Sdk.Core.Models.Device device, DeviceConnectivityEnum connectivity, DeviceOriginEnum origin)
@@ -92,14 +92,14 @@ public class DeviceFactory : IDeviceFactory
 
         switch (device.DeviceType)
         {
-            case DeviceType.myLio_Waves:
+            case DeviceType.Waves:
                 // Waves takes origin third and a different argument order from Sense and
                 // HealthboxGo; check each constructor when adding a dependency.
                 return new WavesDevice(device, connectivity, origin, _unitsManager, _localConnectionInfoRepository, 
                     _eventAggregator, _deviceService, _dataService, _deviceRepository, _settingsManager, _userManager, _reportManager, _connectivityManager, _clientFactory, _tipsService, _logger);
             case DeviceType.Sense:
                 return new SenseDevice(device, connectivity, _localConnectionInfoRepository, origin, _deviceRepository, _reportManager, _settingsManager, _eventAggregator,  _userManager, _deviceService,  _unitsManager, _dataService, _connectivityManager, _clientFactory, _tipsService, _logger);
-            case DeviceType.HealthboxGo:
+            case DeviceType.HealthBoxGo:
                 return new HealthboxGoDevice(device, connectivity, _localConnectionInfoRepository, origin, _deviceRepository,  _reportManager, _settingsManager, _eventAggregator, _userManager, _deviceService, _unitsManager, _dataService, _connectivityManager, _clientFactory, _tipsService, _logger);
 
             default:

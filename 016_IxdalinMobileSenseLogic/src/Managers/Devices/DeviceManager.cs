@@ -210,9 +210,9 @@ public class DeviceManager : IDeviceManager, INetworkDeviceManager, IMyLioDevice
         void PingSucceeded(IDevice locDevice, SecuredLocalConnectionInfo locLocalConnectionInfo, int locPingAmount)
         {
             locDevice.LocalConnectivity = LocalConnectivityEnum.Available;
-            // A local reply means at least OfflineLocalAvailable; Online still depends on the
+            // A local reply means at least LocalAPI; ServerAndLocalAPI still depends on the
             // cloud flag, with null taken as false.
-            locDevice.Connectivity = locDevice.Device.IsOnline.GetValueOrDefault()  ? DeviceConnectivityEnum.Online : DeviceConnectivityEnum.OfflineLocalAvailable;
+            locDevice.Connectivity = locDevice.Device.IsOnline.GetValueOrDefault()  ? DeviceConnectivityEnum.ServerAndLocalAPI : DeviceConnectivityEnum.LocalAPI;
             _localConnectionInfoRepository.SetLocalConnectionInfoForId(locDevice.Device.DeviceId, locLocalConnectionInfo);
             _logger.LogInfo($"DeviceManager: deviceId: {locDevice.Id}, deviceSerial: {locDevice.Device.SerialNumber}, updated connectionState: {locDevice.Connectivity}, pinged {locPingAmount} times");
         }
@@ -220,7 +220,7 @@ public class DeviceManager : IDeviceManager, INetworkDeviceManager, IMyLioDevice
         void PingFailed(IDevice locDevice, int locPingAmount =0 )
         {
             locDevice.LocalConnectivity = LocalConnectivityEnum.Unavailable;
-            locDevice.Connectivity = locDevice.Device.IsOnline.GetValueOrDefault()  ? DeviceConnectivityEnum.OfflineRelayAvailable : DeviceConnectivityEnum.Offline;
+            locDevice.Connectivity = locDevice.Device.IsOnline.GetValueOrDefault()  ? DeviceConnectivityEnum.Server : DeviceConnectivityEnum.None;
             // Clearing stored connection info keeps a device that did not answer from being
             // reached with an old address.
             _localConnectionInfoRepository.RemoveLocalConnectionInfoForId(locDevice.Device.DeviceId);
@@ -253,7 +253,7 @@ public class DeviceManager : IDeviceManager, INetworkDeviceManager, IMyLioDevice
             return;
         }
 
-        var localConnectionInfo = new SecuredLocalConnectionInfo(device.Device.IpAddress);
+        var localConnectionInfo = new SecuredLocalConnectionInfo(device.Device.IpAddress, null);
         espService = _clientFactory.CreateEspServiceFor(localConnectionInfo);
         
         var canReachDevice = false;

@@ -116,10 +116,10 @@ public class MyLioDeviceManager : IMyLioDeviceManager
             var details = await _deviceService.GetCurrentUserDevicesDetailedAsync(new UserDevicesRequest()
             {
                 ProductFamilies = new[] {
-                    DeviceType.MyLio_V1x.GetDescription(),
-                    DeviceType.MyLio_V2x.GetDescription(),
+                    DeviceType.Waves.GetDescription(),
+                    DeviceType.Sense.GetDescription(),
                     "GLUE",
-                    DeviceType.MyLEO.GetDescription()
+                    DeviceType.HealthBoxGo.GetDescription()
                 }
             }).ConfigureAwait(false);
 
@@ -136,9 +136,9 @@ public class MyLioDeviceManager : IMyLioDeviceManager
         Response<List<Device>> response;
         try
         {
-            // A device counts as reachable through the cloud only when IsOnline is true; null or
-            // false gives Offline.
-            var devices = _devices.Select(device => _deviceFactory.CreateDeviceFor(device, device.IsOnline.GetValueOrDefault() ? DeviceConnectivityEnum.CloudAPI : DeviceConnectivityEnum.Offline, DeviceOriginEnum.LinkedToUser)).ToList();
+            // A device counts as reachable through the cloud (Server) only when IsOnline is true;
+            // null or false gives None.
+            var devices = _devices.Select(device => _deviceFactory.CreateDeviceFor(device, device.IsOnline.GetValueOrDefault() ? DeviceConnectivityEnum.Server : DeviceConnectivityEnum.None, DeviceOriginEnum.LinkedToUser)).ToList();
             _deviceRepository.UpdateDevices(devices, DeviceOriginEnum.LinkedToUser);
             response = _devices.AsResponse();
         }
@@ -159,10 +159,10 @@ public class MyLioDeviceManager : IMyLioDeviceManager
             _devices = await _deviceService.GetCurrentUserDevicesAsync(new UserDevicesRequest()
             {
                 ProductFamilies = new[] {
-                    DeviceType.MyLio_V1x.GetDescription(),
-                    DeviceType.MyLio_V2x.GetDescription(),
+                    DeviceType.Waves.GetDescription(),
+                    DeviceType.Sense.GetDescription(),
                     "GLUE",
-                    DeviceType.MyLEO.GetDescription()
+                    DeviceType.HealthBoxGo.GetDescription()
                 }
             }).ConfigureAwait(false);
 

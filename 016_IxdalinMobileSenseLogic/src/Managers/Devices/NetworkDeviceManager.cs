@@ -52,7 +52,7 @@ public class NetworkDeviceManager : INetworkDeviceManager
         {
             // Each search replaces the whole network repository, so devices not found this time
             // are dropped from it.
-            IEnumerable<IxdalinDevice> ixdalinDevices = await _deviceSearchService.SearchAsync(new List<string>() { DeviceType.MyLio_V1x.GetDescription(), DeviceType.MyLio_V2x.GetDescription(), DeviceType.MyLEO.GetDescription() }, cancellationToken).ConfigureAwait(false);
+            IEnumerable<IxdalinDevice> ixdalinDevices = await _deviceSearchService.SearchAsync(new List<string>() { DeviceType.Waves.GetDescription(), DeviceType.Sense.GetDescription(), DeviceType.HealthBoxGo.GetDescription() }, cancellationToken).ConfigureAwait(false);
             var devices = ixdalinDevices.Select(rd => DeviceMapper.ToModel(rd)).ToList();
             _networkDeviceRepository.UpdateDevices(devices);
 
