@@ -11,8 +11,8 @@ internal sealed class CloudState
     public string Url { get; set; } = "http://127.0.0.1:5180";
     /// <summary>The API manager's subscriptions: one key per app.</summary>
     public List<string> SubscriptionKeys { get; set; } = new();
-    /// <summary>Bearer token → e-mail address of the user it signs in, until the sign-in stand-in issues tokens.</summary>
-    public Dictionary<string, string> AcceptedTokens { get; set; } = new();
+    /// <summary>The sign-in stand-in whose tokens are accepted.</summary>
+    public string SignInAuthority { get; set; } = "https://127.0.0.1:5443/";
     public int SeriesDays { get; set; } = 7;
     public int SeriesStepMinutes { get; set; } = 15;
     public Dictionary<string, ParameterInfo> Parameters { get; set; } = new();
@@ -48,9 +48,6 @@ internal sealed class CloudState
 
         return state;
     }
-
-    public User? UserForToken(string? token) =>
-        token != null && AcceptedTokens.TryGetValue(token, out var email) ? UserByEmail(email) : null;
 
     public User? UserByEmail(string? email) =>
         Users.FirstOrDefault(u => string.Equals(u.EmailAddress, email, StringComparison.OrdinalIgnoreCase));

@@ -1,5 +1,7 @@
 // Stand-in for the vendor's cloud: the API manager on 127.0.0.1 serving the MyLio (/mylio), Data (/dataapp) and AiTips (/aitips) APIs over in-memory state seeded from cloud.json.
 using Cloud;
+using Microsoft.AspNetCore.Authentication;
+using Microsoft.AspNetCore.Authentication.JwtBearer;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -11,13 +13,21 @@ var routes = Api.Routes();
 var builder = WebApplication.CreateSlimBuilder(args.Where(a => !a.EndsWith(".json")).ToArray());
 builder.Logging.SetMinimumLevel(LogLevel.Warning);
 builder.WebHost.UseUrls(builder.Configuration["urls"] ?? state.Url);
+// Bearer tokens are the sign-in stand-in's: checked against its signing keys, the user is the token's oid.
+builder.Services.AddAuthentication().AddJwtBearer(o =>
+{
+    o.Authority = builder.Configuration["SignInAuthority"] ?? state.SignInAuthority;
+    o.MapInboundClaims = false;
+    o.TokenValidationParameters.ValidateAudience = false;
+});
 var app = builder.Build();
 
 app.Run(async context =>
 {
     var request = context.Request;
     var text = await new StreamReader(request.Body).ReadToEndAsync();
-    var (status, reply) = Handle(request.Method, request.Path.Value ?? "/", request.Query, request.Headers, text);
+    var signedIn = await context.AuthenticateAsync(JwtBearerDefaults.AuthenticationScheme);
+    var (status, reply) = Handle(request.Method, request.Path.Value ?? "/", request.Query, request.Headers, text, signedIn.Principal?.FindFirst("oid")?.Value);
     context.Response.StatusCode = status;
     context.Response.ContentType = "application/json";
     await context.Response.WriteAsync(reply?.ToString(Formatting.None) ?? string.Empty);
@@ -28,7 +38,7 @@ app.Run();
 
 // The API manager's checks come first (subscription key, api-version), then the route's own
 // bearer-token check; every handler runs under the state lock.
-(int, JToken?) Handle(string method, string path, IQueryCollection query, IHeaderDictionary headers, string text)
+(int, JToken?) Handle(string method, string path, IQueryCollection query, IHeaderDictionary headers, string text, string? userId)
 {
     if (!state.SubscriptionKeys.Contains(headers["Ocp-Apim-Subscription-Key"].ToString()))
     {
@@ -50,8 +60,7 @@ app.Run();
 
         lock (state)
         {
-            var authorization = headers.Authorization.ToString();
-            var user = state.UserForToken(authorization.StartsWith("Bearer ") ? authorization["Bearer ".Length..] : null);
+            var user = state.Users.FirstOrDefault(u => u.Id.ToString() == userId);
             if (user == null && !route.Anonymous)
             {
                 return (401, new JObject { ["statusCode"] = 401, ["message"] = "Invalid or missing bearer token." });

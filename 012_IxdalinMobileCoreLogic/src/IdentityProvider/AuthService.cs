@@ -7,6 +7,7 @@ using Ixdalin.Mobile.Core.Logic.Managers;
 using Ixdalin.Mobile.Sdk.Core.Logging;
 using Ixdalin.Mobile.Sdk.Core.Models;
 using Microsoft.Identity.Client;
+using Microsoft.Identity.Client.Extensibility;
 
 namespace Ixdalin.Mobile.Core.Logic.IdentityProvider
 {
@@ -155,6 +156,10 @@ namespace Ixdalin.Mobile.Core.Logic.IdentityProvider
             }
             
             var authenticationResult = await _pca.AcquireTokenInteractive(_information.Scopes)
+#if !ANDROID
+                                                 // Off the phone no browser answers msal<ClientID>://auth: the host's window is the web UI.
+                                                 .WithCustomWebUi((ICustomWebUi)_locatorService.GetCurrentParentWindow())
+#endif
                                                  .ExecuteAsync()
                                                  .ConfigureAwait(false);
             _authResult = authenticationResult;
