@@ -1,7 +1,6 @@
 using Prism.Ioc;
 using Ixdalin.Mobile.Core.Logic.IdentityProvider;
 using Ixdalin.Mobile.Core.Ui;
-using Ixdalin.Mobile.Core.Ui.Base;
 using Ixdalin.Mobile.Core.Ui.Managers.Interfaces;
 using Ixdalin.Mobile.Core.Ui.Utils.Loggers;
 using Ixdalin.Mobile.Sdk.Core.Logging;
@@ -10,6 +9,7 @@ using Ixdalin.Mobile.Sense.DependencyContainers;
 using Ixdalin.Mobile.Sense.DependencyContainers.Interfaces;
 using Ixdalin.Mobile.Sense.Managers;
 using Ixdalin.Mobile.Sense.Managers.Interfaces;
+using Ixdalin.Mobile.Core.Ui.Utils.Loggers.Firebase;
 using Ixdalin.Mobile.Sense.UI.Dashboard;
 using Ixdalin.Mobile.Sense.UI.Main;
 using Ixdalin.Mobile.Sense.UI.Onboarding;

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Android.Content;
-using Android.OS;
 using CommunityToolkit.Maui;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Identity.Client;
@@ -14,9 +12,7 @@ using Microsoft.Maui.Controls.Hosting;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.Hosting;
 using Microsoft.Maui.LifecycleEvents;
-using Plugin.Firebase.Analytics;
-using Plugin.Firebase.Core.Platforms.Android;
-using Plugin.Firebase.Crashlytics;
+using Prism;
 using Prism.DryIoc;
 using Prism.Ioc;
 using Ixdalin.Mobile.Core.Logic.Managers;
@@ -24,10 +20,9 @@ using Ixdalin.Mobile.Core.Logic.MonkeyCache.FileStore;
 using Ixdalin.Mobile.Core.Ui.Managers;
 using Ixdalin.Mobile.Core.Ui.Utils;
 using Ixdalin.Mobile.Core.Ui.Utils.Loggers;
+using Ixdalin.Mobile.Core.Sense;
 using Ixdalin.Mobile.Sdk.Core.Api;
 using Ixdalin.Mobile.Sense.Constants;
-using Ixdalin.Mobile.Sense.Effects.NoScrollEffect;
-using Ixdalin.Mobile.Sense.Handlers;
 using Ixdalin.Mobile.Sense.Logic.Devices.Enums;
 using Ixdalin.Mobile.Sense.Logic.Events;
 using Ixdalin.Mobile.Sense.Logic.Extensions;
@@ -35,8 +30,6 @@ using Ixdalin.Mobile.Sense.Logic.Managers;
 using Ixdalin.Mobile.Sense.Logic.Managers.Devices.Interfaces;
 using Ixdalin.Mobile.Sense.Logic.Managers.Interfaces;
 using Ixdalin.Mobile.Sense.Managers.Interfaces;
-using Ixdalin.Mobile.Sense.Platforms.Android.Handlers;
-using Ixdalin.Mobile.Sense.Platforms.Android.Renderers;
 using Ixdalin.Mobile.Sense.UI.Base;
 using Ixdalin.Mobile.Sense.UI.Main;
 using Prism.Events;
@@ -44,9 +37,25 @@ using Prism.Navigation;
 using Ixdalin.Mobile.Core.Ui.Models.Enums;
 using Ixdalin.Mobile.Sdk.Core.Logging;
 using Ixdalin.Mobile.Sdk.Core.Models;
+using Ixdalin.Mobile.Sdk.IotData;
+using Ixdalin.Mobile.Sdk.VentilationControl;
+using Ixdalin.Mobile.Sense.Logic;
+using Ixdalin.Mobile.Sense.Logic.Models.Configuration;
+using SkiaSharp.Views.Maui.Controls.Hosting;
+using Ixdalin.Utility.DeviceSearch.Services;
 using Ixdalin.Mobile.Sense.Logic.Repositories.Interfaces;
 using AppEnum = Ixdalin.Mobile.Core.Ui.Models.Enums.AppEnum;
 using NamedSize = Microsoft.Maui.Controls.NamedSize;
+
+#if ANDROID
+using Android.Content;
+using Android.OS;
+using Plugin.Firebase.Analytics;
+using Plugin.Firebase.Core.Platforms.Android;
+using Plugin.Firebase.Crashlytics;
+using Ixdalin.Mobile.Sense.Platforms.Android.Handlers;
+using Ixdalin.Mobile.Sense.Platforms.Android.Renderers;
+#endif
 
 namespace Ixdalin.Mobile.Sense;
 
@@ -55,6 +64,58 @@ using Microsoft.Maui.Hosting;
 
 public static class MauiProgram
 {
+	/// <summary>
+	/// Builds the app: the toolkit and Skia set-up, the fonts, the container with every service and
+	/// page, and as first navigation the page OnInitialized chooses when the window is created.
+	/// </summary>
+	public static MauiApp CreateMauiApp()
+	{
+		var builder = MauiApp.CreateBuilder();
+		builder
+			.UseMauiApp<App>()
+			.UseMauiCommunityToolkit()
+			.UseSkiaSharp()
+			.UsePrism(prism => prism
+				.RegisterTypes(RegisterTypes)
+				.CreateWindow(navigationService => navigationService.NavigateAsync(OnInitialized())))
+			.ConfigureFonts(fonts =>
+			{
+				fonts.AddFont("SourceSansPro-Regular.ttf", "SourceSansPro-Regular");
+				fonts.AddFont("SourceSansPro-Italic.ttf", "SourceSansPro-Italic");
+				fonts.AddFont("SourceSansPro-Light.ttf", "SourceSansPro-Light");
+				fonts.AddFont("SourceSansPro-SemiBold.ttf", "SourceSansPro-SemiBold");
+				fonts.AddFont("SourceSansPro-Bold.ttf", "SourceSansPro-Bold");
+				fonts.AddFont("SenseIcons.ttf", "SenseIcons");
+			});
+#if ANDROID
+		builder
+			.RegisterFirebaseServices()
+			.ConfigureMauiHandlers(ConfigureHandlers);
+#endif
+
+		return builder.Build();
+	}
+
+	private static void RegisterTypes(IContainerRegistry containerRegistry)
+	{
+		PlatformRegistrations.RegisterTypes(containerRegistry);
+
+		var languages = Enum.GetValues<LanguageEnum>().Select(language => language.GetDescription()).ToArray();
+		containerRegistry.RegisterSenseCoreServices(languages, typeof(App));
+		containerRegistry.RegisterAppServices();
+		containerRegistry.RegisterViews();
+		containerRegistry.RegisterDependencyContainers();
+
+		containerRegistry.RegisterVentilationControlServices();
+		containerRegistry.RegisterIoTDataServices();
+		containerRegistry.RegisterSingleton<IDeviceSearchService, DeviceSearchService>();
+		containerRegistry.RegisterSingleton<ISettingsManager, SettingsManager>();
+		containerRegistry.RegisterSenseLogicServices();
+
+		containerRegistry.Register<INavigationService, CustomPageNavigationService>();
+	}
+
+#if ANDROID
 	private static MauiAppBuilder RegisterFirebaseServices(this MauiAppBuilder builder)
 	{
 		builder.ConfigureLifecycleEvents(events =>
@@ -91,6 +152,7 @@ public static class MauiProgram
 		handlers.AddHandler(typeof(Controls.StyleableLabel), typeof(StyleableLabelRenderer));
 		handlers.AddHandler(typeof(WhiteNavigationContentPage), typeof(WhiteNavigationContentPageHandler));
 	}
+#endif
 
 	/// <summary>
 	/// Runs startup setup and returns the first navigation URI: walkthrough, onboarding, device
@@ -157,7 +219,7 @@ public static class MauiProgram
 			{
 				// User refresh is started without awaiting so it does not delay the first page;
 				// its result only sets the log and analytics user id.
-				_ = Task.Factory.StartNew(async () =>
+				Task.Factory.StartNew(async () =>
 				{
 					var user = ContainerLocator.Container.Resolve<IUserManager>();
 					await user.UpdateCurrentUserAsync();
@@ -184,7 +246,7 @@ public static class MauiProgram
 				// Waits at most 10 seconds; the repository is read anyway, so devices cached
 				// earlier still count in the log.
 				completed = load.Wait(10000);
-				var logicalList = deviceRepository.GetDevices(DeviceOriginEnum.Cloud);
+				var logicalList = deviceRepository.GetDevices(DeviceOriginEnum.LinkedToUser);
 				var hasLogicalDevices = logicalList != null && logicalList.Any();
 
 				logger.LogEvent("[STARTUP] Retrieve devices", new Dictionary<string, string>
@@ -310,7 +372,7 @@ public static class MauiProgram
 
 	private static void SetEnvironment()
 	{
-		IxdalinEnvironment.SetApp(AppEnum.Core);
-		IxdalinEnvironment.SetConfiguration(ConfigurationEnum.Prod);
+		IxdalinEnvironment.SetApp(AppEnum.Sense);
+		IxdalinEnvironment.SetConfiguration(ConfigurationEnum.Production);
 	}
 }

@@ -1,7 +1,9 @@
 using Ixdalin.Mobile.Core.Logic.IdentityProvider;
 using Ixdalin.Mobile.Core.Ui.Managers;
 using Ixdalin.Mobile.Sense.Managers;
+#if ANDROID
 using Ixdalin.Mobile.Sense.Platforms.Android.Managers;
+#endif
 
 using Prism.Ioc;
 
@@ -11,6 +13,8 @@ public static class PlatformRegistrations
 {
     public static void RegisterTypes(IContainerRegistry containerRegistry)
     {
+        // The managers exist for Android only; a host of another platform registers its own.
+#if ANDROID
         // -----------------------
         //          APP
         // -----------------------
@@ -26,5 +30,6 @@ public static class PlatformRegistrations
 
         // Identity
         containerRegistry.Register<IParentWindowLocatorService, ParentWindowLocatorServiceAndroid>();
+#endif
     }
 }

@@ -171,6 +171,44 @@ namespace Ixdalin.Mobile.Sdk.Core.Models
 
     Veranda,
 
-    Workshop
+    Workshop,
+
+    BasementRoom,
+
+    Bathroom,
+
+    Bedroom,
+
+    DayCare,
+
+    Gym,
+
+    Laundry,
+
+    Living,
+
+    MultiPurposeHall,
+
+    Outdoor,
+
+    Recreation,
+
+    Religion,
+
+    Restroom,
+
+    RinseRoom,
+
+    Shed,
+
+    ShowerRoom,
+
+    StudyRoom,
+
+    Utility,
+
+    WaitingRoom,
+
+    Wellness
   }
 }

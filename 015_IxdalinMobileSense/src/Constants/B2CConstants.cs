@@ -10,6 +10,10 @@ namespace Ixdalin.Mobile.Sense.Constants
         /// </summary>
         public const string DataScheme = "msal00000000-0000-0000-0000-000000000000";
         public const string ClientID = "00000000-0000-0000-0000-000000000000";
+        /// <summary>
+        /// Host (and port) of the sign-in service: a setting, so runs on one machine can point it at 127.0.0.1 and a port.
+        /// </summary>
+        public static string Hostname { get; set; } = "identity-login.example";
 
         public static B2CInformation B2CInformation
         {
@@ -20,7 +24,7 @@ namespace Ixdalin.Mobile.Sense.Constants
                 return new B2CInformation
                 {
                     Tenant = "identity-tenant.example",
-                    Hostname = "identity-login.example",
+                    Hostname = Hostname,
                     ClientID = ClientID,
                     IxdalinOneBaseURL = "https://one.vendor.example",
                     MyLioUserBaseURL = "https://user.vendor.example",

@@ -3,6 +3,7 @@ using Microsoft.Maui.Controls;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Input;
 using ClearButtonVisibility = Microsoft.Maui.ClearButtonVisibility;
+using Font = Microsoft.Maui.Font;
 using Fonts = Ixdalin.Mobile.Sense.Utils.Fonts;
 using SenseColors = Ixdalin.Mobile.Sense.Constants.SenseColors;
 

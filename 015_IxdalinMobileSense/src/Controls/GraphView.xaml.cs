@@ -13,7 +13,7 @@ using Ixdalin.Mobile.Sense.Logic.Extensions;
 using Ixdalin.Mobile.Sense.Logic.Managers;
 using Ixdalin.Mobile.Sense.Logic.Models.Units;
 using Ixdalin.Mobile.Sense.UI.Dashboard;
-using Ixdalin.Mobile.Sense.Utils.Fonts;
+using static Ixdalin.Mobile.Sense.Utils.Fonts;
 using SkiaSharp;
 using SkiaSharp.Views.Maui;
 using SkiaSharp.Views.Maui.Controls;
@@ -349,7 +349,7 @@ public partial class GraphView : ContentView
                 case GraphViewTypeEnum.Dashboard:
                 default:
                     // Airo dashboards reserve a strip on the right for the coloured step bars.
-                    _stepsRightMargin = GraphData.DeviceType == DeviceType.Airo ? StepsRightMargin * _scale : 0;
+                    _stepsRightMargin = GraphData.DeviceType == DeviceType.Sense ? StepsRightMargin * _scale : 0;
 
                     _endXPosition = _imageInfo.Width - (BottomDotsRightMargin * _scale) - _stepsRightMargin;
                     _entriesXSpacing = _endXPosition / GraphData.Entries.Count;
@@ -372,11 +372,11 @@ public partial class GraphView : ContentView
 
                     switch (GraphData.DeviceType)
                     {
-                        case DeviceType.SenseHomeSensor:
-                        case DeviceType.Iris:
+                        case DeviceType.Waves:
+                        case DeviceType.HealthBoxGo:
                             DrawDashboardGraphTopBar();
                             break;
-                        case DeviceType.Airo:
+                        case DeviceType.Sense:
                             DrawSteps();
                             break;
                     }
@@ -408,8 +408,8 @@ public partial class GraphView : ContentView
     {
         var maxValue = GraphData.DeviceType switch
         {
-            DeviceType.SenseHomeSensor or DeviceType.Iris => _maxValue,
-            DeviceType.Airo => GraphData.SensorInfo != null ? GraphData.SensorInfo.Ymax - GraphData.SensorInfo.Ymin : _maxValue,
+            DeviceType.Waves or DeviceType.HealthBoxGo => _maxValue,
+            DeviceType.Sense => GraphData.SensorInfo != null ? GraphData.SensorInfo.Ymax - GraphData.SensorInfo.Ymin : _maxValue,
             _ => _maxValue
         };
         
@@ -482,7 +482,7 @@ public partial class GraphView : ContentView
         {
             var lastEntryValue = GraphData.Entries.LastOrDefault()?.Value ?? GraphData.SensorInfo.Ymin;
             var lastEntryStep = GetSensorInfoStep(lastEntryValue);
-            var lastEntryStepColor = GetStepColor(lastEntryStep != null ? lastEntryStep.ColorType.Value : SensorColorType.Neutral);
+            var lastEntryStepColor = GetStepColor(lastEntryStep != null ? lastEntryStep.ColorType.Value : SensorColorType.Unknown);
 
             _historyGraphFanIconPaint.Color = lastEntryStepColor;
             _historyGraphStepTitlePaint.Color = lastEntryStepColor;
@@ -684,7 +684,7 @@ public partial class GraphView : ContentView
                 }
 
                 // Draw Step Rectangle
-                if (step.ColorType != SensorColorType.Neutral)
+                if (step.ColorType != SensorColorType.Unknown)
                 {
                     _stepRectPaint.Color = GetStepColor((SensorColorType)step.ColorType);
                     // The bar is drawn 2 units in from the right edge, inside the reserved steps
@@ -1010,8 +1010,8 @@ public partial class GraphView : ContentView
             default:
                 switch (GraphData.DeviceType)
                 {
-                    case DeviceType.SenseHomeSensor:
-                    case DeviceType.Iris:
+                    case DeviceType.Waves:
+                    case DeviceType.HealthBoxGo:
                     {
                         var text = string.Format(PercentageFormat, GraphData.CurrentValue);
                         var valueBounds = GetTextBounds(text, _timePaint);
@@ -1070,8 +1070,8 @@ public partial class GraphView : ContentView
             
             switch (GraphData.DeviceType)
             {
-                case DeviceType.SenseHomeSensor:
-                case DeviceType.Iris:
+                case DeviceType.Waves:
+                case DeviceType.HealthBoxGo:
                     switch (GraphType)
                     {
                         case GraphViewTypeEnum.Dashboard:
@@ -1112,7 +1112,7 @@ public partial class GraphView : ContentView
                             break;
                     }
                     break;
-                case DeviceType.Airo:
+                case DeviceType.Sense:
                     if (GraphData.SensorInfo != null)
                     {
                         _maxValue = GraphData.SensorInfo.Ymax;
@@ -1150,7 +1150,7 @@ public partial class GraphView : ContentView
                     case TouchActionType.Pressed:
                         // Each press starts a new drag with an identity matrix, and only the
                         // pressing finger is followed.
-                        _matrix = SKMatrix.MakeIdentity();
+                        _matrix = SKMatrix.CreateIdentity();
 
                         _touchId = args.Id;
 
@@ -1228,7 +1228,7 @@ public partial class GraphView : ContentView
     {
         // The shared drag matrix is reset here, so each dashboard paint that draws events leaves
         // an identity matrix for the SetMatrix call at the end.
-        _matrix = SKMatrix.MakeIdentity();
+        _matrix = SKMatrix.CreateIdentity();
         return _matrix.MapRect(eventRect).Contains(_point);
     }
     #endregion
@@ -1641,9 +1641,9 @@ public partial class GraphView : ContentView
     {
         return color switch
         {
-            SensorColorType.Blue => SenseColors.BlueForeground.ToSKColor(),
-            SensorColorType.Orange => Colors.Orange.ToSKColor(),
-            SensorColorType.Red => SenseColors.ErrorTextRed.ToSKColor(),
+            SensorColorType.Normal => SenseColors.BlueForeground.ToSKColor(),
+            SensorColorType.Medium => Colors.Orange.ToSKColor(),
+            SensorColorType.High => SenseColors.ErrorTextRed.ToSKColor(),
             _ => SenseColors.TextDarkGrey.ToSKColor(),
         };
     }
@@ -1678,7 +1678,7 @@ public partial class GraphView : ContentView
     private (double temperature, string unit) GetTemperatureValueAndUnit(double value)
     {
         var unit = _unitsManager.GetPreferredUnitTypeTemperature();
-        var customUnit = unit.Cast((Temperature.Celsius)Convert.ToDouble(value, CultureInfo.InvariantCulture)) as CustomUnit;
+        var customUnit = unit.Cast((Logic.Models.Units.Temperature.Celsius)Convert.ToDouble(value, CultureInfo.InvariantCulture)) as CustomUnit;
         return (Math.Round(customUnit.Value, 1), customUnit.Unit);
     }
 

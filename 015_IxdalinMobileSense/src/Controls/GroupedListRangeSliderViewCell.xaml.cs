@@ -1,6 +1,5 @@
 using Ixdalin.Mobile.Sense.Constants;
 using Ixdalin.Mobile.Sense.Converters;
-using Ixdalin.Mobile.Sense.ViewModels.ViewCells;
 
 using Label = Microsoft.Maui.Controls.Label;
 using RangeSlider = Ixdalin.Mobile.Sense.Controls.RangeSlider;

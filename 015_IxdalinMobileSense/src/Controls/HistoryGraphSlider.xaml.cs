@@ -236,7 +236,7 @@ public partial class HistoryGraphSlider : ContentView
         switch (args.Type)
         {
             case TouchActionType.Pressed:
-                _matrix = SKMatrix.MakeIdentity();
+                _matrix = SKMatrix.CreateIdentity();
                 _touchId = args.Id;
                 _previousPoint = currentTouchPoint;
                 _point = currentTouchPoint;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using System.Windows.Input;
 using Microsoft.Maui.Controls;
 using Prism.Commands;
 using Ixdalin.Mobile.Sense.Constants;
@@ -11,7 +12,7 @@ using Ixdalin.Mobile.Sense.Managers;
 using Prism.Ioc;
 using SkiaSharp;
 using SkiaSharp.Views.Maui;
-using SkiaSharp.Views.Maui.Extensions;
+using static SkiaSharp.Views.Maui.Extensions;
 
 namespace Ixdalin.Mobile.Sense.Controls
 {
@@ -39,7 +40,7 @@ namespace Ixdalin.Mobile.Sense.Controls
         public static readonly BindableProperty MaxAchievableValueProperty = BindableProperty.Create(nameof(MaxAchievableValue), typeof(int?), typeof(HorizontalSlider),
             propertyChanged: MaxAchievableValuePropertyChanged);
 
-        public static readonly BindableProperty CommandMaxAchievableValueExceededProperty = BindableProperty.Create(nameof(CommandMaxAchievableValueExceeded), typeof(DelegateCommand<bool?>), typeof(HorizontalSlider));
+        public static readonly BindableProperty CommandMaxAchievableValueExceededProperty = BindableProperty.Create(nameof(CommandMaxAchievableValueExceeded), typeof(ICommand), typeof(HorizontalSlider));
 
         public static readonly BindableProperty StepProperty = BindableProperty.Create(nameof(Step), typeof(int), typeof(HorizontalSlider),
             propertyChanged: StepPropertyChanged);
@@ -65,7 +66,7 @@ namespace Ixdalin.Mobile.Sense.Controls
         public static readonly BindableProperty BalloonTextProperty =
             BindableProperty.Create(nameof(BalloonText), typeof(string), typeof(HorizontalSlider), propertyChanged: BalloonTextPropertyChanged);
 
-        public static readonly BindableProperty CommandValueChangedProperty = BindableProperty.Create(nameof(CommandValueChanged), typeof(DelegateCommand<int?>), typeof(HorizontalSlider));
+        public static readonly BindableProperty CommandValueChangedProperty = BindableProperty.Create(nameof(CommandValueChanged), typeof(ICommand), typeof(HorizontalSlider));
 
         /// <summary>
         /// The binding is two-way so the view model can see when a drag is in progress.
@@ -114,9 +115,9 @@ namespace Ixdalin.Mobile.Sense.Controls
             set => SetValue(MaxAchievableValueProperty, value);
         }
 
-        public DelegateCommand<bool?> CommandMaxAchievableValueExceeded
+        public ICommand CommandMaxAchievableValueExceeded
         {
-            get => (DelegateCommand<bool?>)GetValue(CommandMaxAchievableValueExceededProperty);
+            get => (ICommand)GetValue(CommandMaxAchievableValueExceededProperty);
             set => SetValue(CommandMaxAchievableValueExceededProperty, value);
         }
 
@@ -168,9 +169,9 @@ namespace Ixdalin.Mobile.Sense.Controls
             set => SetValue(BalloonTextProperty, value);
         }
 
-        public DelegateCommand<int?> CommandValueChanged
+        public ICommand CommandValueChanged
         {
-            get => (DelegateCommand<int?>)GetValue(CommandValueChangedProperty);
+            get => (ICommand)GetValue(CommandValueChangedProperty);
             set => SetValue(CommandValueChangedProperty, value);
         }
 
@@ -510,7 +511,7 @@ namespace Ixdalin.Mobile.Sense.Controls
                         RightLabel.Text = rightLabelWidest.Length > (RightTextMinimum?.Length ?? 0) ? rightLabelWidest : RightTextMinimum;
                     }
 
-                    var rightLabelWidth = RightLabel.Measure(int.MaxValue, HeightRequest).Request.Width;
+                    var rightLabelWidth = RightLabel.Measure(int.MaxValue, HeightRequest).Width;
                     // The right offset is 16 DIP of spacing, plus the label width, plus 4 DIP,
                     // then converted to pixels.
                     _offsetXEnd = (16 + (int)rightLabelWidth + 4) * _scale;
@@ -895,7 +896,7 @@ namespace Ixdalin.Mobile.Sense.Controls
 
                     IsMoving = true;
 
-                    _matrix = SKMatrix.MakeIdentity();
+                    _matrix = SKMatrix.CreateIdentity();
                     // The hit area is centred on the handle, spans the canvas height and is 2 ×
                     // _offsetXStart wide. The identity matrix leaves it unchanged after mapping.
                     var contactRectangle = new SKRect(_valueX - _offsetXStart, 0, _valueX + _offsetXStart, _imageInfo.Height);

@@ -358,7 +358,7 @@ public partial class ManualModeSlider : ContentView
         switch (args.Type)
         {
             case TouchActionType.Pressed:
-                _matrix = SKMatrix.MakeIdentity();
+                _matrix = SKMatrix.CreateIdentity();
                 
                 var dragCircleBounds = new SKRect(0, _valueY - _dragCircleRadius, _imageInfo.Width,
                     _valueY + _dragCircleRadius);

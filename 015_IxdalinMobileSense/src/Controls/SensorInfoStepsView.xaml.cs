@@ -4,7 +4,7 @@ using Ixdalin.Mobile.Sdk.IotData.Models;
 using Ixdalin.Mobile.Sense.Constants;
 using Ixdalin.Mobile.Sense.Extensions;
 using Ixdalin.Mobile.Sense.Helpers;
-using Ixdalin.Mobile.Sense.Utils.Fonts;
+using static Ixdalin.Mobile.Sense.Utils.Fonts;
 using SkiaSharp;
 using SkiaSharp.Views.Maui;
 
@@ -372,10 +372,10 @@ namespace Ixdalin.Mobile.Sense.Controls
         {
             return color switch
             {
-                SensorColorType.BlueNotFilled => SenseColors.BlueForeground.ToSKColor(),
-                SensorColorType.Orange => SenseColors.Orange.ToSKColor(),
-                SensorColorType.Red => SenseColors.ErrorTextRed.ToSKColor(),
-                SensorColorType.DarkGreyNotFilled => SenseColors.TextDarkGrey.ToSKColor(),
+                SensorColorType.Normal => SenseColors.BlueForeground.ToSKColor(),
+                SensorColorType.Medium => SenseColors.Orange.ToSKColor(),
+                SensorColorType.High => SenseColors.ErrorTextRed.ToSKColor(),
+                SensorColorType.Unknown => SenseColors.TextDarkGrey.ToSKColor(),
                 _ => SenseColors.TextDarkGrey.ToSKColor(),
             };
         }

@@ -127,22 +127,22 @@ namespace Ixdalin.Mobile.Sense.Controls
         {
             switch (view.DeviceType)
             {
-                case Sdk.Core.Models.DeviceType.LucyWifi:
-                    view.StepsCount = view.UserRole == RoleTypeEnum.User ? WavesEndUserStepsCount : WavesInstallerStepsCount;
+                case Sdk.Core.Models.DeviceType.Waves:
+                    view.StepsCount = view.UserRole == RoleTypeEnum.EndUser ? WavesEndUserStepsCount : WavesInstallerStepsCount;
                     break;
 
-                case Sdk.Core.Models.DeviceType.LucyWired:
-                    view.StepsCount = view.UserRole == RoleTypeEnum.User ? SenseEndUserStepsCount : SenseInstallerStepsCount;
+                case Sdk.Core.Models.DeviceType.Sense:
+                    view.StepsCount = view.UserRole == RoleTypeEnum.EndUser ? SenseEndUserStepsCount : SenseInstallerStepsCount;
                     // On this device a new building adds one extra step.
-                    if (view.BuildingType.HasValue && view.BuildingType == Sdk.Core.Models.BuildingType.New)
+                    if (view.BuildingType.HasValue && view.BuildingType == Sdk.Core.Models.BuildingType.Public)
                     {
                         view.StepsCount++;
                     }
 
                     break;
 
-                case Sdk.Core.Models.DeviceType.LucyC:
-                    view.StepsCount = view.UserRole == RoleTypeEnum.User ? HealthboxGoStepsCount : HealthboxGoInstallerStepsCount;
+                case Sdk.Core.Models.DeviceType.HealthBoxGo:
+                    view.StepsCount = view.UserRole == RoleTypeEnum.EndUser ? HealthboxGoStepsCount : HealthboxGoInstallerStepsCount;
                     break;
             }
 

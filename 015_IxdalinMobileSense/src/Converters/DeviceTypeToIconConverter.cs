@@ -15,10 +15,10 @@ public class DeviceTypeToIconConverter : IValueConverter
             case DeviceType.Waves:
                 return "\uE919";
 
-            case DeviceType.Ambient:
+            case DeviceType.Sense:
                 return "\uE910";
 
-            case DeviceType.Mercator:
+            case DeviceType.HealthBoxGo:
                 return "\uE934";
 
             default:

@@ -12,17 +12,17 @@ public class SensorColorTypeToColorConverter : IValueConverter
     {
         switch ((SensorColorType)value)
         {
-            case SensorColorType.Red:
+            case SensorColorType.High:
                 return SenseColors.ErrorTextRed;
 
-            case SensorColorType.Orange:
+            case SensorColorType.Medium:
                 return SenseColors.Orange;
 
-            case SensorColorType.Blue:
+            case SensorColorType.Normal:
                 return SenseColors.BlueForeground;
 
             // Grey and any unknown value both fall back to dark grey text.
-            case SensorColorType.Grey:
+            case SensorColorType.Unknown:
             default:
                 return SenseColors.TextDarkGrey;
         }

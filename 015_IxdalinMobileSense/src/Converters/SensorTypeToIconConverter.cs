@@ -1,5 +1,4 @@
 using System.Globalization;
-using Ixdalin.Mobile.Core.Ui.Converters.Base;
 using Ixdalin.Mobile.Sdk.Core.Models;
 
 namespace Ixdalin.Mobile.Sense.Converters;
@@ -15,28 +14,23 @@ public class SensorTypeToIconConverter : IValueConverter
         var sensorType = (SensorType)value!;
         switch (sensorType)
         {
-            case SensorType.Humidity:
+            case SensorType.H2o:
                 return "\uE959";
             case SensorType.Co2:
                 return "\uE917";
-            case SensorType.Pm25:
+            case SensorType.DustMass2_5:
                 return "\uE965";
-            case SensorType.Pm10:
+            case SensorType.DustMass10:
                 return "\uE957";
-            case SensorType.Hno2:
+            case SensorType.Airflow:
                 return "\uE938";
-            case SensorType.AirQuality:
+            case SensorType.ZoneAqi:
                 return "\uE944";
             case SensorType.Noise:
                 return "\uE92A";
-            // These four kinds share one glyph, so a change to it alters all of them.
             case SensorType.Voc:
-            case SensorType.VocCo2:
-            case SensorType.Aqi:
-            case SensorType.Aqi25Pm:
                 return "\uE920";
             case SensorType.Temperature:
-            case SensorType.TemperatureExt:
                 return "\uE935";
             // Unlisted kinds get an empty string, so the label shows nothing instead of failing.
             default:

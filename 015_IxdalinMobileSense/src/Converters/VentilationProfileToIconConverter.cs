@@ -1,5 +1,4 @@
 using System.Globalization;
-using Ixdalin.Mobile.Core.Ui.Converters.Base;
 using Ixdalin.Mobile.Sense.Logic.Models.Ventilation;
 
 namespace Ixdalin.Mobile.Sense.Converters;
@@ -16,13 +15,13 @@ public class VentilationProfileToIconConverter : IValueConverter
         switch (ventilationProfile)
         {
             // Invalid, Healthy and any unlisted profile all show the same glyph.
-            case VentilationProfileEnum.Invalid:
+            case VentilationProfileEnum.Unknown:
                 return "\uE93D";
-            case VentilationProfileEnum.Healthy:
+            case VentilationProfileEnum.Health:
                 return "\uE93D";
-            case VentilationProfileEnum.Break:
+            case VentilationProfileEnum.Intense:
                 return "\uE939";
-            case VentilationProfileEnum.NotHome:
+            case VentilationProfileEnum.Eco:
                 return "\uE90B";
             default:
                 return "\uE93D";

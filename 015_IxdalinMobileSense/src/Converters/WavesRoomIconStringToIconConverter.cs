@@ -1,5 +1,4 @@
 using System.Globalization;
-using Ixdalin.Mobile.Core.Ui.Converters.Base;
 using Ixdalin.Mobile.Sdk.VentilationControl.Enums;
 using Ixdalin.Mobile.Sense.Extensions;
 

@@ -1,5 +1,4 @@
 using System.Globalization;
-using Ixdalin.Mobile.Core.Ui.Converters.Base;
 using Ixdalin.Mobile.Sdk.VentilationControl.Enums;
 
 namespace Ixdalin.Mobile.Sense.Converters;
@@ -18,10 +17,9 @@ public class WiFiStrengthToIconNameConverter : IValueConverter
                 return "ic_wifi_none";
             case WifiStrengthEnum.Weak:
                 return "ic_wifi_weak";
-            case WifiStrengthEnum.Medium:
+            case WifiStrengthEnum.Fair:
                 return "ic_wifi_medium";
-            // Good maps to the "strong" image name, not a "good" one.
-            case WifiStrengthEnum.Good:
+            case WifiStrengthEnum.Strong:
                 return "ic_wifi_strong";
             // Unlisted strengths give an empty name, so no image is resolved.
             default:

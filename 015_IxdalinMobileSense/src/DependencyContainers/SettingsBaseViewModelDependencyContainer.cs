@@ -5,6 +5,7 @@ using Ixdalin.Mobile.Core.Ui.Managers;
 using Ixdalin.Mobile.Sdk.Core.Logging;
 using Ixdalin.Mobile.Sense.DependencyContainers.Interfaces;
 using Ixdalin.Mobile.Sense.Managers;
+using IPopupPageManager = Ixdalin.Mobile.Sense.Managers.IPopupPageManager;
 
 namespace Ixdalin.Mobile.Sense.DependencyContainers;
 

@@ -7,6 +7,7 @@ using Ixdalin.Mobile.Sdk.Core.Logging;
 using Ixdalin.Mobile.Sense.DependencyContainers.Interfaces;
 using Ixdalin.Mobile.Sense.Logic.Managers.Devices.Interfaces;
 using Ixdalin.Mobile.Sense.Managers;
+using IPopupPageManager = Ixdalin.Mobile.Sense.Managers.IPopupPageManager;
 
 namespace Ixdalin.Mobile.Sense.DependencyContainers;
 

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using Point = System.Drawing.Point;
 
 namespace Ixdalin.Mobile.Sense.Effects;
 

@@ -13,8 +13,8 @@ public static class AreaEnumExtensions
         // Values other than Metric and Imperial give an empty string instead of a key.
         return area switch
         {
-            AreaEnum.Metric => AreaEnumExtensions.TxtAreaM2,
-            AreaEnum.Imperial => AreaEnumExtensions.TxtFlowrateFt2,
+            AreaEnum.SquareMeters => AreaEnumExtensions.TxtAreaM2,
+            AreaEnum.SquareFeet => AreaEnumExtensions.TxtFlowrateFt2,
             _ => string.Empty
         };
     }

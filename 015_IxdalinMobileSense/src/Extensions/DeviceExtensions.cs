@@ -17,7 +17,7 @@ public static class DeviceExtensions
             DeviceType.Waves => new Version(device.FirmwareVersion) < Constants.Constants.MinimumCompleteWavesVersion,
             DeviceType.Sense => new Version(device.FirmwareVersion) < Constants.Constants.MinimumCompleteSenseVersion
                                 && device.ProductFamilySubtype != "GLUE",
-            DeviceType.HealthboxGo => new Version(device.FirmwareVersion) <
+            DeviceType.HealthBoxGo => new Version(device.FirmwareVersion) <
                                       Constants.Constants.MinimumCompleteHealthboxGoVersion,
             _ => throw new NotSupportedException($"{device.DeviceType} is not supported in {MethodBase.GetCurrentMethod()}")
         };

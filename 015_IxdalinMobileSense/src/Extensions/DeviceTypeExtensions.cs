@@ -13,7 +13,7 @@ public static class DeviceTypeExtensions
         // Translate is only called for known types. Any other type gives an empty string.
         return deviceType switch
         {
-            DeviceType.HealthboxGo => i18nManager.Translate("product_hbgo"),
+            DeviceType.HealthBoxGo => i18nManager.Translate("product_hbgo"),
             DeviceType.Waves => i18nManager.Translate("product_waves"),
             DeviceType.Sense => i18nManager.Translate("product_sense"),
             _ => string.Empty

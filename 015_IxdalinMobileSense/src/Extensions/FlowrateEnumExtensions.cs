@@ -13,9 +13,9 @@ public static class FlowrateEnumExtensions
         // Any value other than the three listed gives an empty string instead of a key.
         return flowrate switch
         {
-            FlowrateEnum.Imperial => FlowrateEnumExtensions.TxtFlowrateCfm,
-            FlowrateEnum.Litres => FlowrateEnumExtensions.TxtFlowrateLs,
-            FlowrateEnum.CubicMeters => FlowrateEnumExtensions.TxtFlowrateM3h,
+            FlowrateEnum.CubicFeetPerMinute => FlowrateEnumExtensions.TxtFlowrateCfm,
+            FlowrateEnum.LiterPerSecond => FlowrateEnumExtensions.TxtFlowrateLs,
+            FlowrateEnum.CubicMeterPerHour => FlowrateEnumExtensions.TxtFlowrateM3h,
             _ => string.Empty
         };
     }

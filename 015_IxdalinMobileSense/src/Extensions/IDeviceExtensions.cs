@@ -36,7 +36,7 @@ public static class IDeviceExtensions
         // example, a description of "WAVES" gives the prefix "Waves".
         return device.Device.DeviceType switch
         {
-            DeviceType.HealthboxGo => "HB_GO",
+            DeviceType.HealthBoxGo => "HB_GO",
             _ => device.GetDeviceTypeString().CapitaliseFirstLetter()
         };
     }
@@ -167,7 +167,7 @@ public static class IDeviceExtensions
         {
             DeviceType.Sense => SenseResetDelayInMilliseconds,
             DeviceType.Waves => WavesResetDelayInMilliseconds,
-            DeviceType.HealthboxGo => HealthboxGoResetDelayInMilliseconds,
+            DeviceType.HealthBoxGo => HealthboxGoResetDelayInMilliseconds,
             _ => throw new NotSupportedException($"Device type {device.Device.DeviceType} is not yet supported.")
         };
     }

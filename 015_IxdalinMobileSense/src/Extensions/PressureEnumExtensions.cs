@@ -13,7 +13,7 @@ public static class PressureEnumExtensions
         return pressure switch
         {
             PressureEnum.Pascal => PressureEnumExtensions.TxtPressurePa,
-            PressureEnum.InWC => PressureEnumExtensions.TxtPressureInwc,
+            PressureEnum.WaterColumn => PressureEnumExtensions.TxtPressureInwc,
             _ => string.Empty
         };
     }

@@ -16,8 +16,8 @@ public static class RepeatLedFeedbackEnumExtension
         // Every value other than the two named ones is shown as always on.
         return repeatLedFeedback switch
         {
-            RepeatLedFeedbackEnum.NoRepeating => i18nManager.Translate(RepeatLedFeedbackEnumExtension.TxtRepeatLedFeedbackNoRepeating),
-            RepeatLedFeedbackEnum.RepeatLedFeedbackNoRepeatingTime => string.Format(
+            RepeatLedFeedbackEnum.AlwaysOff => i18nManager.Translate(RepeatLedFeedbackEnumExtension.TxtRepeatLedFeedbackNoRepeating),
+            RepeatLedFeedbackEnum.TimeInterval => string.Format(
                 i18nManager.Translate(RepeatLedFeedbackEnumExtension.TxtRepeatLedFeedbackEveryMinutes), time),
             _ => i18nManager.Translate(RepeatLedFeedbackEnumExtension.TxtRepeatLedFeedbackAlwaysOn),
         };

@@ -48,14 +48,14 @@ public static class DashboardHelper
         // not listed gets the same default glyph as GetEventIcon.
         return type switch
         {
-            SensorType.Humidity => "\uE957",
-            SensorType.CO2 => "\uE959",
-            SensorType.VOC => "\uE917",
-            SensorType.Ventilation => "\uE938",
+            SensorType.H2o => "\uE957",
+            SensorType.Co2 => "\uE959",
+            SensorType.Voc => "\uE917",
+            SensorType.Airflow => "\uE938",
             SensorType.Temperature => "\uE965",
-            SensorType.Illumination => "\uE944",
+            SensorType.Lux => "\uE944",
             SensorType.Noise => "\uE92A",
-            SensorType.ComfortIndex or SensorType.AirQualityIndex => "\uE935",
+            SensorType.ComfortIndex or SensorType.ZoneAqi => "\uE935",
             SensorType.DustMass10 or SensorType.DustMass1_0 or SensorType.DustMass2_5 or SensorType.DustMass4_0 => "\uE920",
             _ => "\uE905"
         };
@@ -72,15 +72,15 @@ public static class DashboardHelper
         // translate, never an empty string.
         return type switch
         {
-            SensorType.Humidity => "dashboard_sensor_info_popup_h2o_title",
-            SensorType.CO2 => "dashboard_sensor_info_popup_co2_title",
-            SensorType.VOC => "dashboard_sensor_info_popup_voc_title",
-            SensorType.Ventilation => "dashboard_sensor_info_popup_airflow_title",
+            SensorType.H2o => "dashboard_sensor_info_popup_h2o_title",
+            SensorType.Co2 => "dashboard_sensor_info_popup_co2_title",
+            SensorType.Voc => "dashboard_sensor_info_popup_voc_title",
+            SensorType.Airflow => "dashboard_sensor_info_popup_airflow_title",
             SensorType.Temperature => "dashboard_sensor_info_popup_temperature_title",
-            SensorType.Illumination => "dashboard_sensor_info_popup_illumination_title",
+            SensorType.Lux => "dashboard_sensor_info_popup_illumination_title",
             SensorType.Noise => "dashboard_sensor_info_popup_noise_title",
             SensorType.ComfortIndex => "dashboard_sensor_info_popup_comfort_index_title",
-            SensorType.AirQualityIndex => "dashboard_sensor_info_popup_air_quality_index_title",
+            SensorType.ZoneAqi => "dashboard_sensor_info_popup_air_quality_index_title",
             SensorType.DustMass1_0 => "dashboard_sensor_dust_mass_1_0_title",
             SensorType.DustMass2_5 => "dashboard_sensor_dust_mass_2_5_title",
             SensorType.DustMass4_0 => "dashboard_sensor_dust_mass_4_0_title",
@@ -101,15 +101,15 @@ public static class DashboardHelper
         // "_short_description" pattern.
         return type switch
         {
-            SensorType.Humidity => "dashboard_sensor_info_popup_h2o_short_description",
-            SensorType.CO2 => "dashboard_sensor_info_popup_co2_short_description",
-            SensorType.VOC => "dashboard_sensor_info_popup_voc_short_description",
-            SensorType.Ventilation => "dashboard_sensor_info_popup_airflow_short_description",
+            SensorType.H2o => "dashboard_sensor_info_popup_h2o_short_description",
+            SensorType.Co2 => "dashboard_sensor_info_popup_co2_short_description",
+            SensorType.Voc => "dashboard_sensor_info_popup_voc_short_description",
+            SensorType.Airflow => "dashboard_sensor_info_popup_airflow_short_description",
             SensorType.Temperature => "dashboard_sensor_info_popup_temperature_short_description",
-            SensorType.Illumination => "dashboard_sensor_info_popup_illumination_short_description",
+            SensorType.Lux => "dashboard_sensor_info_popup_illumination_short_description",
             SensorType.Noise => "dashboard_sensor_info_popup_noise_short_description",
             SensorType.ComfortIndex => string.Empty,
-            SensorType.AirQualityIndex => "dashboard_sensor_info_popup_air_quality_index_short_description",
+            SensorType.ZoneAqi => "dashboard_sensor_info_popup_air_quality_index_short_description",
             SensorType.DustMass1_0 => "dashboard_sensor_dust_mass_1_0_subtitle",
             SensorType.DustMass2_5 => "dashboard_sensor_dust_mass_2_5_subtitle",
             SensorType.DustMass4_0 => "dashboard_sensor_dust_mass_4_0_subtitle",
@@ -129,14 +129,14 @@ public static class DashboardHelper
         // apart. AirQualityIndex and unknown types give an empty string.
         return type switch
         {
-            SensorType.Ventilation => "fancontroller",
+            SensorType.Airflow => "fancontroller",
             SensorType.Temperature => "temperature",
-            SensorType.Humidity => "humidity",
-            SensorType.CO2 or SensorType.VOC => "concentration",
+            SensorType.H2o => "humidity",
+            SensorType.Co2 or SensorType.Voc => "concentration",
             SensorType.DustMass10 => "pm10",
             SensorType.DustMass1_0 => "pm1_0",
             SensorType.DustMass2_5 => "pm2_5",
-            SensorType.Illumination => "lux",
+            SensorType.Lux => "lux",
             SensorType.Noise => "level",
             SensorType.ComfortIndex => "general",
             _ => string.Empty

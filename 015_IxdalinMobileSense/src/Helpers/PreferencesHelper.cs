@@ -13,14 +13,14 @@ public static class PreferencesHelper
     /// <param name="clock">The clock enum.</param>
     /// <exception cref="NotImplementedException"></exception>
     /// <returns>The datetime format by clock enum.</returns>
-    public static string GetDeviceDateTimeFormat(ClockEnum clock)
+    public static string GetDeviceDateTimeFormat(this ClockEnum clock)
     {
         // "tt" takes the AM/PM designator from the current culture. Any clock value other than the
         // two listed throws instead of falling back.
         return clock switch
         {
-            ClockEnum.Hours12 => "h:mm tt", // Use 12 hour system with AM/PM notation.
-            ClockEnum.Hours24 => "HH:mm", // Use 24 hour system
+            ClockEnum.AM_PM => "h:mm tt", // Use 12 hour system with AM/PM notation.
+            ClockEnum.Hour24 => "HH:mm", // Use 24 hour system
             _ => throw new NotImplementedException($"Clock format {clock} is not valid."),
         };
     }

@@ -13,4 +13,11 @@ public class CheckboxCell : BaseCell
 
     private string _url;
     public string Url { get => _url; set => SetProperty(ref _url, value, nameof(Url)); }
+
+    private Color _textColor;
+    public Color TextColor
+    {
+        get => _textColor;
+        set => SetProperty(ref _textColor, value);
+    }
 }

@@ -30,4 +30,11 @@ public class CountryCell : BaseCell
     private Country _country;
     private bool _isSelected;
     private ICommand _commandOnClick;
+
+    private Color _checkmarkColor;
+    public Color CheckmarkColor
+    {
+        get => _checkmarkColor;
+        set => SetProperty(ref _checkmarkColor, value);
+    }
 }

@@ -138,6 +138,42 @@ namespace Ixdalin.Mobile.Core.Ui.Models.CellModels
             set => SetProperty(ref _isEnabled, value);
         }
 
+
+        private string _iconExpand;
+        public string IconExpand
+        {
+            get => _iconExpand;
+            set => SetProperty(ref _iconExpand, value);
+        }
+
+        private bool _isExpandable;
+        public bool IsExpandable
+        {
+            get => _isExpandable;
+            set => SetProperty(ref _isExpandable, value);
+        }
+
+        private bool _isExpanded;
+        public bool IsExpanded
+        {
+            get => _isExpanded;
+            set => SetProperty(ref _isExpanded, value);
+        }
+
+        private LineBreakMode _lineBreakMode;
+        public LineBreakMode LineBreakMode
+        {
+            get => _lineBreakMode;
+            set => SetProperty(ref _lineBreakMode, value);
+        }
+
+        private int _maxLines;
+        public int MaxLines
+        {
+            get => _maxLines;
+            set => SetProperty(ref _maxLines, value);
+        }
+
         #endregion
         #region Constructor
 

@@ -62,6 +62,42 @@ namespace Ixdalin.Mobile.Core.Ui.Models.CellModels
             set => SetProperty(ref _showFormattedDescription, value);
         }
 
+
+        private Color _backgroundColor;
+        public Color BackgroundColor
+        {
+            get => _backgroundColor;
+            set => SetProperty(ref _backgroundColor, value);
+        }
+
+        private bool _hasSmallTopSpacing;
+        public bool HasSmallTopSpacing
+        {
+            get => _hasSmallTopSpacing;
+            set => SetProperty(ref _hasSmallTopSpacing, value);
+        }
+
+        private LayoutOptions _horizontalOptions;
+        public LayoutOptions HorizontalOptions
+        {
+            get => _horizontalOptions;
+            set => SetProperty(ref _horizontalOptions, value);
+        }
+
+        private bool _showSeparator;
+        public bool ShowSeparator
+        {
+            get => _showSeparator;
+            set => SetProperty(ref _showSeparator, value);
+        }
+
+        private Color _textColor;
+        public Color TextColor
+        {
+            get => _textColor;
+            set => SetProperty(ref _textColor, value);
+        }
+
         #endregion
         #region Constructor
 

@@ -44,6 +44,28 @@ namespace Ixdalin.Mobile.Core.Ui.Models.CellModels
             set => SetProperty(ref _commandOnToggle, value);
         }
 
+
+        private bool _isEnabled;
+        public bool IsEnabled
+        {
+            get => _isEnabled;
+            set => SetProperty(ref _isEnabled, value);
+        }
+
+        private Color _onColor;
+        public Color OnColor
+        {
+            get => _onColor;
+            set => SetProperty(ref _onColor, value);
+        }
+
+        private Color _titleColor;
+        public Color TitleColor
+        {
+            get => _titleColor;
+            set => SetProperty(ref _titleColor, value);
+        }
+
         #endregion
         #region Constructor
 

@@ -53,6 +53,21 @@ namespace Ixdalin.Mobile.Core.Ui.Models.CellModels
             set => SetProperty(ref _isEnabled, value);
         }
 
+
+        private bool _isEntryEnabled;
+        public bool IsEntryEnabled
+        {
+            get => _isEntryEnabled;
+            set => SetProperty(ref _isEntryEnabled, value);
+        }
+
+        private int _maxLength;
+        public int MaxLength
+        {
+            get => _maxLength;
+            set => SetProperty(ref _maxLength, value);
+        }
+
         #endregion
         #region Constructor
 

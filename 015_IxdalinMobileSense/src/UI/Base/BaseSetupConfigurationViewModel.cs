@@ -68,13 +68,13 @@ internal class BaseSetupConfigurationViewModel : SetupBaseViewModel, IInitialize
     }
 
     /// <inheritdoc />
-    public void OnAppearing()
+    public virtual void OnAppearing()
     {
         AddConnectionChangedEvent();
     }
 
     /// <inheritdoc />
-    public void OnDisappearing()
+    public virtual void OnDisappearing()
     {
         RemoveConnectionChangedEvent();
     }

@@ -20,6 +20,7 @@ public partial class DashboardPage : GradientContentPage
     public DashboardPage()
 	{
         InitializeComponent();
+        SensorsCurrentStatuses.ItemTemplate = SensorStatusTemplate;
 
         _eventAggregator = ContainerLocator.Container.Resolve<IEventAggregator>();
     }
@@ -38,11 +39,11 @@ public partial class DashboardPage : GradientContentPage
                 var viewModel = BindingContext as DashboardViewModel;
                 switch (viewModel.SensorColorType)
                 {
-                    case SensorColorType.Grey:
+                    case SensorColorType.Unknown:
                         return SenseColors.GradientGreyTop;
-                    case SensorColorType.Red:
+                    case SensorColorType.High:
                         return SenseColors.GradientRedTop;
-                    case SensorColorType.Orange:
+                    case SensorColorType.Medium:
                         return SenseColors.GradientOrangeTop;
                     default:
                         return SenseColors.GradientBlueTop;
@@ -62,11 +63,11 @@ public partial class DashboardPage : GradientContentPage
                 var viewModel = BindingContext as DashboardViewModel;
                 switch (viewModel.SensorColorType)
                 {
-                    case SensorColorType.Grey:
+                    case SensorColorType.Unknown:
                         return SenseColors.GradientGreyBottom;
-                    case SensorColorType.Red:
+                    case SensorColorType.High:
                         return SenseColors.GradientRedBottom;
-                    case SensorColorType.Orange:
+                    case SensorColorType.Medium:
                         return SenseColors.GradientOrangeBottom;
                     default:
                         return SenseColors.GradientBlueBottom;
@@ -234,7 +235,7 @@ public partial class DashboardPage : GradientContentPage
     {
         var parent = Parent;
 
-        if (parent is NavigationPage navigationPage)
+        if (parent is Microsoft.Maui.Controls.NavigationPage navigationPage)
         {
             // The separator flag is set to false and then to true. Setting only true could leave
             // the flag unchanged, and an unchanged value may not be re-applied to the bar after

@@ -39,6 +39,7 @@ using Ixdalin.Mobile.Sense.Logic.Models.Configuration;
 using Ixdalin.Mobile.Sense.Logic.Models.Ventilation;
 using Ixdalin.Mobile.Sense.Logic.Repositories.Interfaces;
 using Ixdalin.Mobile.Sense.Managers;
+using IPopupPageManager = Ixdalin.Mobile.Sense.Managers.IPopupPageManager;
 using Ixdalin.Mobile.Sense.Managers.Interfaces;
 using Ixdalin.Mobile.Sense.Models;
 using Ixdalin.Mobile.Sense.Models.CellModels;
@@ -202,8 +203,8 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
     public bool IsInitialising { get; set; } = false;
 
     public bool ShowCurrentStatus => SensorsCurrentStatuses.Any();
-    public bool IsVentilationDevice => CurrentDevice?.Device.DeviceType == DeviceType.DSA300 ||
-                                       CurrentDevice?.Device.DeviceType == DeviceType.DSA400;
+    public bool IsVentilationDevice => CurrentDevice?.Device.DeviceType == DeviceType.Waves ||
+                                       CurrentDevice?.Device.DeviceType == DeviceType.HealthBoxGo;
 
     public bool DashboardTipIsError => DashboardTip?.Type == DashboardTipTypeEnum.Error;
 
@@ -215,7 +216,7 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
         DashboardTip?.Type != DashboardTipTypeEnum.Error ||
         (DashboardTip?.Type == DashboardTipTypeEnum.Normal &&
          !string.IsNullOrEmpty(DashboardTip?.Url) &&
-         DashboardTip.ServerType == ServerTipTypeEnum.Link);
+         DashboardTip.ServerType == ServerTipTypeEnum.CallToAction);
 
     public ICommand CommandTipClicked { get; }
     public ICommand CommandCurrentStatus { get; }
@@ -247,7 +248,7 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
             // an earlier server result is cleared.
             if (value is DashboardConnectivityEnum.None or DashboardConnectivityEnum.LocalAPI)
             {
-                SensorColorType = SensorColorType.NoColor;
+                SensorColorType = SensorColorType.Unknown;
             }
         }
     }
@@ -300,7 +301,7 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
         }
     }
 
-    private SensorColorType _sensorColorType = SensorColorType.NoColor;
+    private SensorColorType _sensorColorType = SensorColorType.Unknown;
 
     public SensorColorType SensorColorType
     {
@@ -739,7 +740,7 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
                 // used.
                 if (IsInstalling || (_isWifiConfigSkipped && !IsInternetAvailable))
                 {
-                    Devices = _deviceRepository.GetDevices(DeviceOriginEnum.Myliohome);
+                    Devices = _deviceRepository.GetDevices(DeviceOriginEnum.LocalConnection);
 
                     if (!Devices.IsNullOrEmpty())
                     {
@@ -756,7 +757,7 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
                 }
                 else
                 {
-                    Devices = _deviceRepository.GetDevices(DeviceOriginEnum.Sense);
+                    Devices = _deviceRepository.GetDevices(DeviceOriginEnum.LinkedToUser);
 
                     if (!Devices.IsNullOrEmpty())
                     {
@@ -967,7 +968,7 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
 
             // Pollution ranges come from the tick endpoint and are fetched before switching to the
             // main thread, so the UI block has them ready.
-            if (CurrentDevice.Device.DeviceType == DeviceType.DSAC400)
+            if (CurrentDevice.Device.DeviceType == DeviceType.Sense)
             {
                 _pollutionSensorInfo = await GetPollutionSensorInfo();
             }
@@ -990,13 +991,13 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
 
                     switch (CurrentDevice.Device.DeviceType)
                     {
-                        case DeviceType.DSA300 or DeviceType.DSA400:
+                        case DeviceType.Waves or DeviceType.HealthBoxGo:
 
                             ventilationGraphDataDetails = graphData.Result.Data
-                                .FirstOrDefault(x => x.Item1 == SensorType.Ventilation).Item2;
+                                .FirstOrDefault(x => x.Item1 == SensorType.Airflow).Item2;
 
                             ventilationRoomCurrentStatus = CurrentStatusData.SensorData
-                                .FirstOrDefault(x => x.Item1 == SensorType.Ventilation).Item2;
+                                .FirstOrDefault(x => x.Item1 == SensorType.Airflow).Item2;
 
                             if (ventilationGraphDataDetails != null &&
                                 ventilationGraphDataDetails.ColorType != null)
@@ -1018,7 +1019,7 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
 
                             GraphData = new GraphDataModel()
                             {
-                                SensorType = SensorType.Ventilation,
+                                SensorType = SensorType.Airflow,
                                 Name = TxtVentilation,
                                 Entries = ventilationGraphDataDetails?.Values,
                                 CurrentValue = (float)(ventilationRoomCurrentStatus?.Value).GetValueOrDefault(),
@@ -1028,7 +1029,7 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
 
                             break;
 
-                        case DeviceType.DSAC400:
+                        case DeviceType.Sense:
                             pollutionGraphDataDetails = graphData.Result.Data
                                 .FirstOrDefault(x => x.Item1 == SensorType.Pollution).Item2;
 
@@ -1068,7 +1069,7 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
                     IsInitialising = true;
                     RaisePropertyChanged(nameof(ShowCurrentStatus));
                     RaisePropertyChanged(nameof(ShowInitialising));
-                    SensorColorType = SensorColorType.NoColor;
+                    SensorColorType = SensorColorType.Unknown;
 
                     if (HasLocalAPI)
                     {
@@ -1098,8 +1099,8 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
         {
             switch (CurrentDevice.Device.DeviceType)
             {
-                case DeviceType.DSA300:
-                case DeviceType.DSA400:
+                case DeviceType.Waves:
+                case DeviceType.HealthBoxGo:
                     // Room settings are loaded in the background and only for ventilation devices,
                     // and only when the local API is reachable.
                     Task.Run(ManualModeViewModel.LoadRoomSettingsAsync).Forget();
@@ -1286,7 +1287,7 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
                                     Math.Round(temperatureSensorValue.Value, 1).ToString());
                                 break;
 
-                            case SensorType.Ventilation:
+                            case SensorType.Airflow:
                                 ManualModeViewModel.CurrentManualModePercentage =
                                     (int)Math.Floor(Convert.ToDouble(parameter.Value.sensorValue,
                                         CultureInfo.InvariantCulture));
@@ -1364,14 +1365,14 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
 
             switch (CurrentDevice.Device.DeviceType)
             {
-                case DeviceType.DSA300 or DeviceType.DSA400:
+                case DeviceType.Waves or DeviceType.HealthBoxGo:
 
                     sensorInfo = sensorInfos
                         .OfType<SensorInfo>()
-                        .FirstOrDefault(x => x.Type == SensorType.Ventilation);
+                        .FirstOrDefault(x => x.Type == SensorType.Airflow);
                     break;
 
-                case DeviceType.DSAC400:
+                case DeviceType.Sense:
 
                     // Pollution ranges come from the tick endpoint rather than from the list
                     // passed in.
@@ -1533,7 +1534,7 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
         // Same device selection rules as in ReloadDashboardAsync.
         if (IsInstalling || (_isWifiConfigSkipped && !IsInternetAvailable))
         {
-            Devices = _deviceRepository.GetDevices(DeviceOriginEnum.Myliohome);
+            Devices = _deviceRepository.GetDevices(DeviceOriginEnum.LocalConnection);
 
             if (!Devices.IsNullOrEmpty())
             {
@@ -1548,7 +1549,7 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
         }
         else
         {
-            Devices = _deviceRepository.GetDevices(DeviceOriginEnum.Sense);
+            Devices = _deviceRepository.GetDevices(DeviceOriginEnum.LinkedToUser);
 
             if (!Devices.IsNullOrEmpty())
             {
@@ -1630,7 +1631,7 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
             // role shows the end-installation tip.
             Enum.TryParse(roleTypeString, out RoleTypeEnum userRoleType);
 
-            if (userRoleType == RoleTypeEnum.Plumber)
+            if (userRoleType == RoleTypeEnum.Installer)
             {
                 DashboardTip = new DashboardTip()
                 {
@@ -1700,7 +1701,7 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
 
             // The server's "no message" type counts as having no tip.
             if (tipResult.IsSuccess && (message = tipResult.Result?.Message) != null &&
-                message.Type != ServerTipTypeEnum.NoMessage)
+                message.Type != ServerTipTypeEnum.Unknown)
             {
                 var dashboardTip = new DashboardTip()
                 {
@@ -1744,7 +1745,7 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
                 case DashboardTipTypeEnum.Normal:
                     // Normal tips open details only when they are server links with a URL; other
                     // normal tips do nothing on tap.
-                    if (DashboardTip.ServerType == ServerTipTypeEnum.Link && !string.IsNullOrEmpty(DashboardTip.Url))
+                    if (DashboardTip.ServerType == ServerTipTypeEnum.CallToAction && !string.IsNullOrEmpty(DashboardTip.Url))
                     {
                         ShowTipDetails = true;
                     }
@@ -1761,7 +1762,7 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
                     // Clearing the role ends the plumber flow, so the end-installation tip is not
                     // shown again.
                     _settingsManager.SetSettingValue(PreferenceConstants.SelectedRole, String.Empty);
-                    Devices = _deviceRepository.GetDevices(DeviceOriginEnum.Sense);
+                    Devices = _deviceRepository.GetDevices(DeviceOriginEnum.LinkedToUser);
 
                     // Ending installation with no devices of the other origin goes to device
                     // setup; otherwise the dashboard reloads with those devices.

@@ -1,5 +1,4 @@
 using System.Windows.Input;
-using Ixdalin.Mobile.Core.Ui.Navigation;
 using Ixdalin.Mobile.Core.Ui.Utils;
 using Ixdalin.Mobile.Sdk.Core.Models;
 using Ixdalin.Mobile.Sdk.IotData.Enums;

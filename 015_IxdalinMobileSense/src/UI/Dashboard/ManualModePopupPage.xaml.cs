@@ -1,10 +1,8 @@
 using Prism.Ioc;
 using Ixdalin.Mobile.Core.Ui.UI;
 using Ixdalin.Mobile.Sense.Logic.Constants;
-using Ixdalin.Mobile.Sense.Logic.Ui.Dashboard;
-using Ixdalin.Mobile.Sense.Logic.Utils;
 using Ixdalin.Mobile.Sdk.Core.Models;
-using static Ixdalin.Mobile.Sense.Logic.Ui.Dashboard.ManualModePopupViewModel;
+using static Ixdalin.Mobile.Sense.UI.Dashboard.ManualModePopupViewModel;
 
 namespace Ixdalin.Mobile.Sense.UI.Dashboard;
 

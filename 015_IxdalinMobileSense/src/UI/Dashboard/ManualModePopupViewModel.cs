@@ -104,7 +104,7 @@ namespace Ixdalin.Mobile.Sense.UI.Dashboard
         {
             return type switch
             {
-                DeviceType.SenseGo => I18NManager.Translate("manual_mode_popup_message"),
+                DeviceType.Waves => I18NManager.Translate("manual_mode_popup_message"),
                 DeviceType.HealthBoxGo => I18NManager.Translate("manual_mode_popup_message_healthbox_go"),
                 _ => throw new NotSupportedException($"{type} is not supported"),
             };
@@ -114,7 +114,7 @@ namespace Ixdalin.Mobile.Sense.UI.Dashboard
         {
             return type switch
             {
-                DeviceType.SenseGo => I18NManager.Translate("manual_mode_popup_info_message"),
+                DeviceType.Waves => I18NManager.Translate("manual_mode_popup_info_message"),
                 DeviceType.HealthBoxGo => I18NManager.Translate("manual_mode_popup_info_message_healthbox_go"),
                 _ => throw new NotSupportedException($"{type} is not supported"),
             };

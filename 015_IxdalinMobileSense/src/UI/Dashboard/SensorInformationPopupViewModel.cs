@@ -260,11 +260,11 @@ public class SensorInformationPopupViewModel : BaseViewModel
                 Title = TxtTemperatureTitle;
                 Description = TxtTemperatureDescription;
                 break;
-            case SensorType.RelativehHmidity:
+            case SensorType.H2o:
                 Title = TxtH2oTitle;
                 Description = TxtH2oDescription;
                 break;
-            case SensorType.VolatileOrganicCompound:
+            case SensorType.Voc:
                 Title = TxtVocTitle;
                 Description = TxtVocDescription;
                 break;
@@ -272,38 +272,38 @@ public class SensorInformationPopupViewModel : BaseViewModel
                 Title = TxtCo2Title;
                 Description = TxtCo2Description;
                 break;
-            case SensorType.Petection:
+            case SensorType.Airflow:
                 Title = TxtAirflowTitle;
                 Description = TxtAirflowDescription;
                 break;
-            case SensorType.AcceptableAirQuality:
+            case SensorType.ComfortIndex:
                 Title = TxtComfortIndexTitle;
                 Description = TxtComfortIndexDescription;
                 break;
-            case SensorType.AirQuality:
+            case SensorType.ZoneAqi:
                 Title = TxtAirQualityIndexTitle;
                 Description = TxtAirQualityIndexDescription;
                 break;
-            case SensorType.Illumination:
+            case SensorType.Lux:
                 Title = TxtIlluminationTitle;
                 Description = TxtIlluminationDescription;
                 break;
-            case SensorType.Sound:
+            case SensorType.Noise:
                 Title = TxtSoundTitle;
                 Description = TxtSoundDescription;
                 break;
             // All four particle sizes share one title and description, so switching between them
             // changes no text.
-            case SensorType.ParticlePollution10: 
-            case SensorType.ParticlePollution1:
-            case SensorType.ParticlePollution25: 
-            case SensorType.ParticlePollution4:
+            case SensorType.DustMass10: 
+            case SensorType.DustMass1_0:
+            case SensorType.DustMass2_5: 
+            case SensorType.DustMass4_0:
                 Title = TxtParticlePollutionTitle;
                 Description = TxtParticlePollutionDescription;
                 break;
-            // Undefined and any value not listed leave Title and Description untouched, so they
+            // Unknown and any value not listed leave Title and Description untouched, so they
             // keep whatever text a previous sensor type put there.
-            case SensorType.Undefined:
+            case SensorType.Unknown:
             default:
                 break;
         }

@@ -4,7 +4,6 @@ using Ixdalin.Mobile.Sdk.IotData.Enums;
 using Ixdalin.Mobile.Sense.DependencyContainers.Interfaces;
 using Ixdalin.Mobile.Sense.Logic.Devices.Shared.Ventilation;
 using Ixdalin.Mobile.Sense.Logic.Managers.Devices.Interfaces;
-using Ixdalin.Mobile.Sense.Logic.Managers.ProductInfo.Interfaces;
 using Ixdalin.Mobile.Sense.Logic.Models.Ventilation;
 using Ixdalin.Mobile.Sense.UI.Base;
 using BaseViewModel = Ixdalin.Mobile.Sense.UI.Base.BaseViewModel;
@@ -36,7 +35,7 @@ public class VentilationProfileViewModel : BaseViewModel
     /// <summary>
     /// Blue until the dashboard supplies the measured air quality colour.
     /// </summary>
-    private SensorColorType _sensorColorType = SensorColorType.Blue;
+    private SensorColorType _sensorColorType = SensorColorType.Normal;
 
     #endregion
 
@@ -286,7 +285,7 @@ public class VentilationProfileViewModel : BaseViewModel
             {
                 // The following property changes drive bindings, so they are marshalled back to
                 // the main thread.
-                Device.BeginInvokeOnMainThread(() =>
+                Microsoft.Maui.Controls.Device.BeginInvokeOnMainThread(() =>
                 {
                     // CurrentProfile changes only after the unit confirms. Its setter then
                     // re-syncs SelectedProfile to the same value.

@@ -285,7 +285,7 @@ internal class MainViewModel : BaseViewModel, IInitialize, IPageLifecycleAware
     {
         // If remote devices exist, stopping the setup goes to the dashboard. Otherwise the user is
         // sent back to device type selection.
-        var hasAddedDevices = _deviceRepository.GetDevices(DeviceOriginEnum.Remote).IsNullOrEmpty() == false;
+        var hasAddedDevices = _deviceRepository.GetDevices(DeviceOriginEnum.LinkedToUser).IsNullOrEmpty() == false;
         if (hasAddedDevices)
         {
             _currentMenuItemCell = _dashboardCell;
@@ -327,7 +327,7 @@ internal class MainViewModel : BaseViewModel, IInitialize, IPageLifecycleAware
     private void UpdateMenuItems(bool selectFirstMenuItem, MenuItemEnum? selectMenuItem = null)
     {
         var isConfiguringDevice = _settingsManager.GetSettingValue(PreferenceConstants.IsConfiguringDevice, false);
-        var hasAddedDevices = _deviceRepository.GetDevices(DeviceOriginEnum.Remote).IsNullOrEmpty() == false;
+        var hasAddedDevices = _deviceRepository.GetDevices(DeviceOriginEnum.LinkedToUser).IsNullOrEmpty() == false;
 
         IList<MenuItemCell> configurationMenuItems;
         if (isConfiguringDevice)

@@ -1,4 +1,3 @@
-using Ixdalin.Mobile.Sense.Logic.Presenters.Onboarding;
 using Ixdalin.Mobile.Sense.UI.Base;
 
 namespace Ixdalin.Mobile.Sense.UI.Onboarding;

@@ -13,6 +13,7 @@ using Ixdalin.Mobile.Sense.DependencyContainers.Interfaces;
 using Ixdalin.Mobile.Sense.Logic.Managers;
 using Ixdalin.Mobile.Sense.Models.CellModels;
 using Ixdalin.Mobile.Sense.UI.Base;
+using Ixdalin.Mobile.Core.Ui.Models.CellModels;
 
 namespace Ixdalin.Mobile.Sense.UI.Onboarding
 {

@@ -1,7 +1,5 @@
 using Ixdalin.Mobile.Core.Ui.Converters;
-using Ixdalin.Mobile.Sense.Services.Interfaces;
 using Ixdalin.Mobile.Sense.UI.Base;
-using Ixdalin.Mobile.Sense.UI.MicrosoftLogin;
 using Ixdalin.Mobile.Sense.Utils;
 using Serilog;
 using Microsoft.Maui.Controls;
@@ -22,7 +20,7 @@ namespace Ixdalin.Mobile.Sense.UI.Onboarding
             // buttons stay in the visible area.
             On<iOS>().SetUseSafeArea(true);
             // Pages pushed from here show an empty back title on iOS instead of this page's title.
-            NavigationPage.SetBackButtonTitle(this, string.Empty);
+            Microsoft.Maui.Controls.NavigationPage.SetBackButtonTitle(this, string.Empty);
         }
 
     }

@@ -20,7 +20,6 @@ using Ixdalin.Mobile.Sense.Logic.Events;
 using Ixdalin.Mobile.Sense.Logic.Extensions;
 using Ixdalin.Mobile.Sense.Logic.Managers;
 using Ixdalin.Mobile.Sense.Logic.Managers.Devices.Interfaces;
-using Ixdalin.Mobile.Sense.Logic.Managers.DisabledDevices;
 using Ixdalin.Mobile.Sense.Logic.Managers.Interfaces;
 using Ixdalin.Mobile.Sense.Logic.Models.Configuration;
 using Ixdalin.Mobile.Sense.Logic.Repositories.Interfaces;
@@ -171,7 +170,7 @@ internal class OnboardingViewModel : BaseViewModel, IPageLifecycleAware
                 _eventAggregator.GetEvent<CacheSetupValues>().Publish();
 
                 IDeviceManager deviceManager = (IDeviceManager)ContainerLocator.Container.Resolve(typeof(IDeviceManager));
-                Response<List<Device>> devicesResponse = await deviceManager.LoadDevicesLinkedToAccountAsync();
+                Response<List<Sdk.Core.Models.Device>> devicesResponse = await deviceManager.LoadDevicesLinkedToAccountAsync();
 
                 // IsBusy is cleared before navigation, while IsLoadingUserInfo stays true until
                 // the finally block so the loading state covers the navigation call.
@@ -182,7 +181,7 @@ internal class OnboardingViewModel : BaseViewModel, IPageLifecycleAware
                     // Only devices of origin MyNext decide the route: with at least one, the role
                     // is forced to Installer and the dashboard opens; with none, or when loading
                     // the linked devices failed, device setup opens instead.
-                    List<Logic.Managers.Devices.Interfaces.IDevice>? foundDevices = _deviceRepository.GetDevices(DeviceOriginEnum.MyNext);
+                    List<Logic.Managers.Devices.Interfaces.IDevice>? foundDevices = _deviceRepository.GetDevices(DeviceOriginEnum.LinkedToUser);
                     if (!foundDevices.IsNullOrEmpty())
                     {
                         _settingsManager.SetSettingValue(PreferenceConstants.SelectedRole, RoleTypeEnum.Installer.ToString());
@@ -197,7 +196,7 @@ internal class OnboardingViewModel : BaseViewModel, IPageLifecycleAware
             {
                 // A failed installer check stops the flow here: no navigation happens and the user
                 // stays on this screen with the error shown.
-                HandleError(response: isInstallerResponse);
+                HandleError(responses: isInstallerResponse);
             }
         }
         finally

@@ -22,7 +22,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using InputCell = Ixdalin.Mobile.Sense.Models.CellModels.InputCell;
+using InputCell = Ixdalin.Mobile.Core.Ui.Models.CellModels.InputCell;
 
 namespace Ixdalin.Mobile.Sense.UI.Onboarding;
 

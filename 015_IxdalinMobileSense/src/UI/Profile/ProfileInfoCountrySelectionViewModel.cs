@@ -2,13 +2,9 @@ using System.Diagnostics.CodeAnalysis;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Prism.Navigation;
-using Ixdalin.Mobile.Core.Ui.Commands;
-using Ixdalin.Mobile.Core.Ui.Services;
 using Ixdalin.Mobile.Sdk.Core;
 using Ixdalin.Mobile.Sense.DependencyContainers.Interfaces;
-using Ixdalin.Mobile.Sense.Extensions.AppContext;
 using Ixdalin.Mobile.Sense.Logic.Managers;
-using Ixdalin.Mobile.Sense.Logic.Services;
 using Ixdalin.Mobile.Sense.UI.Onboarding;
 
 namespace Ixdalin.Mobile.Sense.UI.Profile

@@ -9,7 +9,6 @@ using Ixdalin.Mobile.Sense.Models.CellModels;
 using Ixdalin.Mobile.Sense.DependencyContainers.Interfaces;
 using System.Collections.Generic;
 using Ixdalin.Mobile.Sense.UI.Settings;
-using Ixdalin.Mobile.Sense.Logic.Extensions;
 using Ixdalin.Mobile.Sense.Extensions;
 using Ixdalin.Mobile.Core.Ui.Models.CellModels;
 using Ixdalin.Mobile.Sense.Managers.Interfaces;
@@ -93,7 +92,7 @@ internal class ProfileInfoViewModel : SettingsBaseViewModelTrackChanges, IInitia
         else
         {
             // Without a user profile no cells are built, and the empty-list state is shown.
-            HandleError(response: userResult);
+            HandleError(responses: userResult);
             IsEmptyList = true;
             IsBusy = false;
             return;
@@ -118,7 +117,7 @@ internal class ProfileInfoViewModel : SettingsBaseViewModelTrackChanges, IInitia
             {
                 // On a company error no cells are created at all. The cell fields stay null in
                 // that case.
-                HandleError(response: companyResponse);
+                HandleError(responses: companyResponse);
             }
         }
         // Create default user UI

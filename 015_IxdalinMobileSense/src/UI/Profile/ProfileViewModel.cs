@@ -1,4 +1,3 @@
-using CommunityToolkit.Maui.Core.Extensions;
 using Microsoft.Maui;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.ApplicationModel.Communication;
@@ -221,7 +220,7 @@ internal class ProfileViewModel : SettingsBaseViewModel, IInitializeAsync
         Response logoutResult = await _authenticationManager.LogoutAsync();
         if (!logoutResult.IsSuccess)
         {
-            HandleError(dependencyErrors: logoutResult);
+            HandleError(responses: logoutResult);
         }
         else
         {

@@ -10,9 +10,6 @@ using Ixdalin.Mobile.Sdk.VentilationControl;
 using Ixdalin.Mobile.Sense.DependencyContainers.Interfaces;
 using Ixdalin.Mobile.Sense.Models.CellModels;
 using Microsoft.Maui.Devices;
-using Ixdalin.Mobile.Core.Ui.Utils.IxdalinConverters;
-using Ixdalin.Mobile.Core.Ui.Utils.IxdalinValidators;
-using Ixdalin.Mobile.Core.Ui.Resx;
 using Ixdalin.Mobile.Sense.Logic.Extensions;
 using Prism.Navigation.Xaml;
 using Ixdalin.Mobile.Sense.UI.Base;
@@ -129,7 +126,7 @@ internal class SettingsBaseViewModel : BaseViewModel
         catch (Exception ex)
         {
             _logger.LogError(ex);
-            HandleError(null, null, null, null);
+            HandleError(errorMessage: null, errorCode: null);
             IsEmptyList = true;
         }
         finally

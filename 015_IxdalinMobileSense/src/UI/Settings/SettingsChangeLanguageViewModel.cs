@@ -6,6 +6,7 @@ using Ixdalin.Mobile.Sense.Logic.Events;
 using Ixdalin.Mobile.Sense.Logic.Models.Configuration;
 using Ixdalin.Mobile.Sdk.Core.Models;
 using Ixdalin.Mobile.Sense.Models.CellModels;
+using Ixdalin.Mobile.Core.Ui.Models.CellModels;
 
 namespace Ixdalin.Mobile.Sense.UI.Settings;
 
@@ -100,7 +101,7 @@ internal class SettingsChangeLanguageViewModel : SettingsBaseViewModel, IInitial
         _appLanguageGroup
             .OfType<GroupedListLanguageButtonCell>()
             .ToList()
-            .ForEach(x => x.IsSelected = locLanguage == x.CommandOnClickParameter);
+            .ForEach(x => x.IsSelected = Equals(locLanguage, x.CommandOnClickParameter));
     }
     #endregion
 }

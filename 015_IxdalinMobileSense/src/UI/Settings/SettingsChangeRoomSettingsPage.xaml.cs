@@ -1,5 +1,4 @@
 using Ixdalin.Mobile.Core.Ui.UI;
-using Ixdalin.Mobile.Core.Ui.ViewModels;
 
 namespace Ixdalin.Mobile.Sense.UI.Settings;
 

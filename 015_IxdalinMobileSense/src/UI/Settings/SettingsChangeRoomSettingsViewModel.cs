@@ -195,7 +195,7 @@ namespace Ixdalin.Mobile.Sense.UI.Settings
             {
                 // Unlike the sensor screen, a failed load here reports the errors without setting
                 // the empty list state.
-                HandleError(response: new Response[] { roomTypeResponse, deviceIconResponse });
+                HandleError(responses: new Response[] { roomTypeResponse, deviceIconResponse });
             }
         }
 

@@ -89,35 +89,35 @@ namespace Ixdalin.Mobile.Sense.UI.Settings
             // _unitSettings.
             _unitSettings = _unitsManager.GetUnitPreferences();
 
-            var devices = _deviceRepository.GetDevices(DeviceOriginEnum.All);
+            var devices = _deviceRepository.GetAllDevices();
 
             List<BaseCell> cells = new();
 
             // Flow rate and pressure appear only when at least one device of this type is in the
             // repository, whatever its origin.
-            if (devices.Any(x => x.Device.DeviceType == DeviceType.AuraBridge))
+            if (devices.Any(x => x.Device.DeviceType == DeviceType.Waves))
             {
-                _flowrateGroup = CreateCellsGroup(CreateFlowrateItems(), TxtFlowrateTitle, groupSeparatorLine: false, disableSelection: true);
+                _flowrateGroup = CreateCellsGroup(CreateFlowrateItems(), TxtFlowrateTitle, showHeaderSeparator: false);
                 cells.AddRange(_flowrateGroup);
 
-                _pressureGroup = CreateCellsGroup(CreatePressureItems(), TxtPressureTitle, groupSeparatorLine: false, disableSelection: true);
+                _pressureGroup = CreateCellsGroup(CreatePressureItems(), TxtPressureTitle, showHeaderSeparator: false);
                 cells.AddRange(_pressureGroup);
             }
 
             // Area appears only when at least one device of this type is in the repository, so a
             // user can see area without flow rate, or the reverse.
-            if(devices.Any(x => x.Device.DeviceType == DeviceType.BalanceBridge))
+            if(devices.Any(x => x.Device.DeviceType == DeviceType.Sense))
             {
-                _areaGroup = CreateCellsGroup(CreateAreaItems(), TxtAreaTitle, groupSeparatorLine: false, disableSelection: true);
+                _areaGroup = CreateCellsGroup(CreateAreaItems(), TxtAreaTitle, showHeaderSeparator: false);
                 cells.AddRange(_areaGroup);
             }
 
             // Temperature and clock are always shown, whatever devices exist.
-            _temperatureGroup = CreateCellsGroup(CreateTemperatureItems(), TxtTemperatureTitle, groupSeparatorLine: false, disableSelection: true);
+            _temperatureGroup = CreateCellsGroup(CreateTemperatureItems(), TxtTemperatureTitle, showHeaderSeparator: false);
             cells.AddRange(_temperatureGroup);
 
 
-            _clockGroup = CreateCellsGroup(CreateClockItems(), TxtClockTitle, groupSeparatorLine: false, disableSelection: true);
+            _clockGroup = CreateCellsGroup(CreateClockItems(), TxtClockTitle, showHeaderSeparator: false);
             cells.AddRange(_clockGroup);
 
             // The page order is flow rate, pressure, area, temperature, clock. Groups that are not
@@ -138,30 +138,30 @@ namespace Ixdalin.Mobile.Sense.UI.Settings
             {
                 Title = TxtFlowrateCubicMeters,
                 CommandOnClick = CommandChangeFlowrate,
-                CommandOnClickParameter = FlowrateEnum.M3,
+                CommandOnClickParameter = FlowrateEnum.CubicMeterPerHour,
                 ShowSeparator = true,
                 ShowRightArrow = false,
-                IsSelected = _unitSettings.Flowrate == FlowrateEnum.M3
+                IsSelected = _unitSettings.Flowrate == FlowrateEnum.CubicMeterPerHour
             };
 
             GroupedListButtonCell cellFlowrateLiters = new()
             {
                 Title = TxtFlowrateLiters,
                 CommandOnClick = CommandChangeFlowrate,
-                CommandOnClickParameter = FlowrateEnum.L,
+                CommandOnClickParameter = FlowrateEnum.LiterPerSecond,
                 ShowSeparator = true,
                 ShowRightArrow = false,
-                IsSelected = _unitSettings.Flowrate == FlowrateEnum.L
+                IsSelected = _unitSettings.Flowrate == FlowrateEnum.LiterPerSecond
             };
 
             GroupedListButtonCell cellFlowrateCubicFeet = new()
             {
                 Title = TxtFlowrateCubicFeet,
                 CommandOnClick = CommandChangeFlowrate,
-                CommandOnClickParameter = FlowrateEnum.ForthCubicFeetPerMinute,
+                CommandOnClickParameter = FlowrateEnum.CubicFeetPerMinute,
                 ShowSeparator = false,
                 ShowRightArrow = false,
-                IsSelected = _unitSettings.Flowrate == FlowrateEnum.ForthCubicFeetPerMinute
+                IsSelected = _unitSettings.Flowrate == FlowrateEnum.CubicFeetPerMinute
             };
 
             // At most one cell starts selected. None does if the stored value is not one of these
@@ -185,10 +185,10 @@ namespace Ixdalin.Mobile.Sense.UI.Settings
             {
                 Title = TxtPressureWaterColumn,
                 CommandOnClick = CommandChangePressure,
-                CommandOnClickParameter = PressureEnum.InchWaterColumn,
+                CommandOnClickParameter = PressureEnum.WaterColumn,
                 ShowSeparator = false,
                 ShowRightArrow = false,
-                IsSelected = _unitSettings.Pressure == PressureEnum.InchWaterColumn
+                IsSelected = _unitSettings.Pressure == PressureEnum.WaterColumn
             };
 
             return new List<BaseCell>() { cellPressurePascal, cellPressureInchWaterColumn };
@@ -200,10 +200,10 @@ namespace Ixdalin.Mobile.Sense.UI.Settings
             {
                 Title = TxtTemperatureCelsius,
                 CommandOnClick = CommandChangeTemperature,
-                CommandOnClickParameter = TemperatureEnum.Celcius,
+                CommandOnClickParameter = TemperatureEnum.Celsius,
                 ShowSeparator = true,
                 ShowRightArrow = false,
-                IsSelected = _unitSettings.Temperature == TemperatureEnum.Celcius
+                IsSelected = _unitSettings.Temperature == TemperatureEnum.Celsius
             };
 
             GroupedListButtonCell cellTemperatureFahrenheit = new()
@@ -225,20 +225,20 @@ namespace Ixdalin.Mobile.Sense.UI.Settings
             {
                 Title = TxtAreaSquareMeters,
                 CommandOnClick = CommandChangeArea,
-                CommandOnClickParameter = AreaEnum.M2,
+                CommandOnClickParameter = AreaEnum.SquareMeters,
                 ShowSeparator = true,
                 ShowRightArrow = false,
-                IsSelected = _unitSettings.Area == AreaEnum.M2
+                IsSelected = _unitSettings.Area == AreaEnum.SquareMeters
             };
 
             GroupedListButtonCell cellAreaSquareFeet = new()
             {
                 Title = TxtAreaSquareFeet,
                 CommandOnClick = CommandChangeArea,
-                CommandOnClickParameter = AreaEnum.Feet2,
+                CommandOnClickParameter = AreaEnum.SquareFeet,
                 ShowSeparator = true,
                 ShowRightArrow = false,
-                IsSelected = _unitSettings.Area == AreaEnum.Feet2
+                IsSelected = _unitSettings.Area == AreaEnum.SquareFeet
             };
 
             return new List<BaseCell>() { cellAreaSquareMeters, cellAreaSquareFeet };
@@ -260,10 +260,10 @@ namespace Ixdalin.Mobile.Sense.UI.Settings
             {
                 Title = TxtClockAmPm,
                 CommandOnClick = CommandChangeClock,
-                CommandOnClickParameter = ClockEnum.AmPm,
+                CommandOnClickParameter = ClockEnum.AM_PM,
                 ShowSeparator = false,
                 ShowRightArrow = false,
-                IsSelected = _unitSettings.Clock == ClockEnum.AmPm
+                IsSelected = _unitSettings.Clock == ClockEnum.AM_PM
             };
 
             return new List<BaseCell>() { cellClock24Hours, cellClockAmPm };

@@ -1,7 +1,5 @@
 using Ixdalin.Mobile.Sense.Controls;
 using Ixdalin.Mobile.Core.Ui.UI;
-using Ixdalin.Mobile.Sense.Resources.Resources;
-using Ixdalin.Mobile.Sense.ViewModels.Settings.Waves;
 using Prism.Navigation;
 
 namespace Ixdalin.Mobile.Sense.UI.Settings;

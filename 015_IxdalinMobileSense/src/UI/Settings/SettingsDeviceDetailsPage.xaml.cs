@@ -1,6 +1,5 @@
 using Microsoft.Maui.Controls.Xaml;
 using Ixdalin.Mobile.Core.Ui.UI;
-using Ixdalin.Mobile.Sense.Logic.ViewModel.Settings;
 
 namespace Ixdalin.Mobile.Sense.UI.Settings
 {

@@ -248,7 +248,7 @@ internal class SettingsDeviceDetailsViewModel : SettingsBaseViewModel, IInitiali
         // When the user navigates back on this view, we need to start the connection listener again
         if (parameters.GetNavigationMode() == NavigationMode.Back)
         {
-            _connectionListener.StartListeningToChanges(WifiConnectionHelper.GetPhoneWifiSsidAsync, AppLocationEnum.SettingsDetailsPage);
+            _connectionListener.StartListeningToChanges(WifiConnectionHelper.GetPhoneWifiSsidAsync, AppLocationEnum.Settings);
             
             var deviceName = parameters.GetValue<string>(NavigationUrlParameters.DeviceName);
             if (deviceName is not null)
@@ -286,7 +286,7 @@ internal class SettingsDeviceDetailsViewModel : SettingsBaseViewModel, IInitiali
     private GroupedListButtonCell CreateVentilationOrVisualisationCell() 
     {
         switch (_device!.Device.DeviceType) {
-            case DeviceType.Healthbox3 or DeviceType.Healthbox2:
+            case DeviceType.Waves or DeviceType.HealthBoxGo:
                 return new GroupedListButtonCell
                 {
                     Title = TxtVentilationSetup,
@@ -298,7 +298,7 @@ internal class SettingsDeviceDetailsViewModel : SettingsBaseViewModel, IInitiali
                         : SenseColors.LightGreyBackground,
                     TitleColor = _localApiAvailable ? Colors.Black : SenseColors.LightGreyBackground
                 };
-            case DeviceType.Healthbox3Sense:
+            case DeviceType.Sense:
                 return new GroupedListButtonCell
                 {
                     Title = TxtVisualisation,
@@ -360,9 +360,9 @@ internal class SettingsDeviceDetailsViewModel : SettingsBaseViewModel, IInitiali
             // throw, the same as in CreateVentilationOrVisualisationCell.
             var url = _device!.Device.DeviceType switch
             {
-                DeviceType.Healthbox3 => NavigationUrls.SettingsWavesInstallationDetails,
-                DeviceType.Healthbox3Sense => NavigationUrls.SettingsSenseInstallationDetails,
-                DeviceType.Healthbox2 => NavigationUrls.SettingsHealthboxGoInstallationDetails,
+                DeviceType.Waves => NavigationUrls.SettingsWavesInstallationDetails,
+                DeviceType.Sense => NavigationUrls.SettingsSenseInstallationDetails,
+                DeviceType.HealthBoxGo => NavigationUrls.SettingsHealthboxGoInstallationDetails,
                 _ => throw new NotSupportedException($"DeviceType is not yet supported.")
             };
 
@@ -482,7 +482,7 @@ internal class SettingsDeviceDetailsViewModel : SettingsBaseViewModel, IInitiali
         
         // Query the repository one last time to see if the user has no devices left
         // Because if so, we want to take the user back to the choose type page
-        var devices = _deviceRepository.GetDevices();
+        var devices = _deviceRepository.GetAllDevices();
         // With no devices left, the user goes to device type selection with the skip button
         // hidden. Otherwise the user returns to the previous page.
         if (devices.IsNullOrEmpty())

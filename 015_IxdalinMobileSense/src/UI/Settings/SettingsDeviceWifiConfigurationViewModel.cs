@@ -136,7 +136,7 @@ internal class SettingsDeviceWifiConfigurationViewModel : SettingsBaseViewModel,
             // is what picks SoftAp over WiFi here and later decides where reconfiguration
             // navigates.
             var isOnDeviceAccessPoint = isOnDeviceNetwork;
-            _communicationMode = isOnDeviceAccessPoint ? CommunicationModeEnum.SoftAp : CommunicationModeEnum.WiFi;
+            _communicationMode = isOnDeviceAccessPoint ? CommunicationModeEnum.AccessPoint : CommunicationModeEnum.Client;
 
             var clientModeResponse = await _device.WifiConfigurationManager.GetClientModeStatus();
 
@@ -170,7 +170,7 @@ internal class SettingsDeviceWifiConfigurationViewModel : SettingsBaseViewModel,
             // AP status is only a fallback when the phone is on the device's access point and no
             // stored configuration came back; it overwrites whatever client mode set for name and
             // MAC.
-            if (_wifiConfiguration is null && _communicationMode == CommunicationModeEnum.SoftAp)
+            if (_wifiConfiguration is null && _communicationMode == CommunicationModeEnum.AccessPoint)
             {
                 var apModeResponse = await _device.WifiConfigurationManager.GetAPModeStatus();
                 
@@ -187,7 +187,7 @@ internal class SettingsDeviceWifiConfigurationViewModel : SettingsBaseViewModel,
 
         var wifiConfigurationCells = CreateWifiConfigurationCells();
         
-        cells.AddRange(CreateCellsGroup(wifiConfigurationCells, showBorders: false, hasDividerRow: true, margin: false, roundedFrame:true));
+        cells.AddRange(CreateCellsGroup(wifiConfigurationCells, showFooterSeparator: false));
         cells.AddRange(CreateCellsGroup([
             new GroupedListButtonCell
             {
@@ -195,7 +195,7 @@ internal class SettingsDeviceWifiConfigurationViewModel : SettingsBaseViewModel,
                 TitleColor = SenseColors.BlueForeground,
                 CommandOnClick = CommandReconfigureWifi,
                 ShowRightArrow = false
-            }], showBorders: false, hasDividerRow: true, margin: false, roundedFrame: true));
+            }], showFooterSeparator: false));
         Items.ReplaceWith(cells);
     }
 
@@ -218,7 +218,7 @@ internal class SettingsDeviceWifiConfigurationViewModel : SettingsBaseViewModel,
             );
         }
         
-        if (_communicationMode == CommunicationModeEnum.WiFi)
+        if (_communicationMode == CommunicationModeEnum.Client)
         {
             var statusText = _deviceHasActiveInternetConnection ? TxtLinked : TxtLinkedNoInternet;
             var color = _deviceHasActiveInternetConnection ? SenseColors.BlueForeground : SenseColors.ErrorTextRed;
@@ -294,10 +294,10 @@ internal class SettingsDeviceWifiConfigurationViewModel : SettingsBaseViewModel,
             // nowhere.
             switch (_communicationMode)
             {
-                case CommunicationModeEnum.SoftAp:
+                case CommunicationModeEnum.AccessPoint:
                     await NavigationService.NavigateAsync(NavigationUrls.SetupSearchDevice);
                     break;
-                case CommunicationModeEnum.WiFi:
+                case CommunicationModeEnum.Client:
                     await NavigationService.NavigateAsync(NavigationUrls.LinkToHomeWiFiReconfigureSteps);
                     break;
             }
@@ -375,9 +375,9 @@ internal class SettingsDeviceWifiConfigurationViewModel : SettingsBaseViewModel,
     {
         return wifiStrength switch
         {
-            WifiStrengthEnum.Excellent => TxtStrong,
-            WifiStrengthEnum.Good => TxtFair,
-            WifiStrengthEnum.Fair => TxtWeak,
+            WifiStrengthEnum.Strong => TxtStrong,
+            WifiStrengthEnum.Fair => TxtFair,
+            WifiStrengthEnum.Weak => TxtWeak,
             _ => Dash
         };
     }

@@ -6,7 +6,6 @@ using System.Windows.Input;
 using Prism.Navigation;
 using Ixdalin.Mobile.Core.Logic.Managers;
 using Ixdalin.Mobile.Core.Ui.Models.CellModels;
-using Ixdalin.Mobile.Sdk.Core.Extensions;
 using Ixdalin.Mobile.Sdk.Core.Models;
 using Ixdalin.Mobile.Sdk.VentilationControl.Models;
 using Ixdalin.Mobile.Sense.Constants;
@@ -368,7 +367,7 @@ namespace Ixdalin.Mobile.Sense.UI.Settings
             };
 
             // Create the group
-            return CreateCellsGroup(items, hasTopSpacing: true);
+            return CreateCellsGroup(items, showTallHeader: true);
         }
 
         /// <summary>
@@ -416,7 +415,7 @@ namespace Ixdalin.Mobile.Sense.UI.Settings
                 fanSpeedCell,
                 countryCell,
                 configurationStateCell
-            }, hasTopSpacing: true);
+            }, showTallHeader: true);
         }
 
         /// <summary>
@@ -528,8 +527,8 @@ namespace Ixdalin.Mobile.Sense.UI.Settings
 
                 // Reconfiguring from this screen always runs as master, and the stored device type
                 // is always HealthBoxAdvance, whatever the device shown here is.
-                _settingsManager.SetSettingValue(PreferenceConstants.SelectedRole, RoleTypeEnum.Master.ToString());
-                _settingsManager.SetSettingValue(PreferenceConstants.SelectedDeviceType, DeviceType.HealthBoxAdvance.ToString());
+                _settingsManager.SetSettingValue(PreferenceConstants.SelectedRole, RoleTypeEnum.Installer.ToString());
+                _settingsManager.SetSettingValue(PreferenceConstants.SelectedDeviceType, DeviceType.HealthBoxGo.ToString());
 
                 // The configuration details carry this device to the country selection page, which
                 // is the first step of configuring again.

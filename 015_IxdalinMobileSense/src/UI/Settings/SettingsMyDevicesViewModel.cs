@@ -85,7 +85,7 @@ internal class SettingsMyDevicesViewModel : SettingsBaseViewModel, INavigationAw
 
         // Listening starts only after the first load, so connection changes do not arrive before
         // the groups exist.
-        _connectionListener.StartListeningToChanges(WifiConnectionHelper.GetPhoneWifiSsidAsync, AppLocationEnum.MyDevices);
+        _connectionListener.StartListeningToChanges(WifiConnectionHelper.GetPhoneWifiSsidAsync, AppLocationEnum.Settings);
     }
 
     #endregion
@@ -132,7 +132,7 @@ internal class SettingsMyDevicesViewModel : SettingsBaseViewModel, INavigationAw
         // follow this value until the next load.
         _hasValidInternetConnection = await _connectivityManager.HasValidInternetConnectionAsync();
 
-        var devices = _deviceRepository.GetDevices(DeviceOriginEnum.Remote);
+        var devices = _deviceRepository.GetDevices(DeviceOriginEnum.LinkedToUser);
 
         var senseDevicesSectionCells = new List<BaseCell>();
         var wavesDevicesSectionCells = new List<BaseCell>();
@@ -144,7 +144,7 @@ internal class SettingsMyDevicesViewModel : SettingsBaseViewModel, INavigationAw
         {
             senseDevicesSectionCells = await CreateDevicesSectionAsync(devices.Where(x => x.Device.DeviceType == Sdk.Core.Models.DeviceType.Sense));
             wavesDevicesSectionCells = await CreateDevicesSectionAsync(devices.Where(x => x.Device.DeviceType == Sdk.Core.Models.DeviceType.Waves));
-            healthboxGoDevicesSectionCells = await CreateDevicesSectionAsync(devices.Where(x => x.Device.DeviceType == Sdk.Core.Models.DeviceType.HealthboxGo));
+            healthboxGoDevicesSectionCells = await CreateDevicesSectionAsync(devices.Where(x => x.Device.DeviceType == Sdk.Core.Models.DeviceType.HealthBoxGo));
         }
 
         var showSenseFooterSeparator = true;

@@ -220,7 +220,7 @@ namespace Ixdalin.Mobile.Sense.UI.Settings
             }
             else
             {
-                HandleError(response: new Response[] { installationDetailsResponse, nameResponse, iconResponse });
+                HandleError(responses: new Response[] { installationDetailsResponse, nameResponse, iconResponse });
 
                 IsEmptyList = true;
             }
@@ -270,7 +270,7 @@ namespace Ixdalin.Mobile.Sense.UI.Settings
             var occupationCell = new GroupedListButtonCell
             {
                 Title = TxtOccupation,
-                Subtitle = installationDetails.Occupation == OccupationEnum.Empty
+                Subtitle = installationDetails.Occupation == 0
                     ? TxtEmptyIndicator
                     : $"{installationDetails.OccupationToString()} {TxtPersons}",
                 ShowRightArrow = false
@@ -354,7 +354,7 @@ namespace Ixdalin.Mobile.Sense.UI.Settings
                 var configurationDetails = new ConfigurationDetails { Device = _device };
                 _device.ConfigurationManager.StartConfiguringDevice();
 
-                _settingsManager.SetSettingValue(PreferenceConstants.SelectedRole, RoleTypeEnum.Initialiser.ToString());
+                _settingsManager.SetSettingValue(PreferenceConstants.SelectedRole, RoleTypeEnum.Installer.ToString());
                 _settingsManager.SetSettingValue(PreferenceConstants.SelectedDeviceType, DeviceType.Sense.ToString());
                 _settingsManager.SetSettingValue(PreferenceConstants.IsReconfiguringSense, true);
 

@@ -162,7 +162,7 @@ namespace Ixdalin.Mobile.Sense.UI.Settings
 
             // The cast below only holds for HealthboxGo managers, so the device type check guards
             // it even though H2O values are only loaded for that model.
-            if (H2oValueChanged() && _device.Device.DeviceType == DeviceType.HealthboxGo)
+            if (H2oValueChanged() && _device.Device.DeviceType == DeviceType.HealthBoxGo)
             {
                 response = await ((IHealthboxGoVentilationSetupManager)_device.VentilationSetupManager)
                     .SetH2oSensitivityAsync(_newH2oSensitivityValue);
@@ -189,7 +189,7 @@ namespace Ixdalin.Mobile.Sense.UI.Settings
         {
             switch (_device.Device.DeviceType)
             {
-                case DeviceType.HealthboxGo:
+                case DeviceType.HealthBoxGo:
                     {
                         await InitializeHealthboxItems();
                         break;
@@ -253,7 +253,7 @@ namespace Ixdalin.Mobile.Sense.UI.Settings
             // at 0, below every model's minimum (500 or 650).
             if (!co2MaxValue.IsSuccess || co2MaxValue.Result == 0)
             {
-                HandleError(null, co2MaxValue);
+                HandleError(null, responses: co2MaxValue);
                 IsEmptyList = true;
                 return false;
             }
@@ -270,7 +270,7 @@ namespace Ixdalin.Mobile.Sense.UI.Settings
                 .GetH2oSensitivityAsync();
             if (!h2oValue.IsSuccess)
             {
-                HandleError(null, h2oValue);
+                HandleError(null, responses: h2oValue);
                 IsEmptyList = true;
                 return false;
             }
@@ -292,7 +292,7 @@ namespace Ixdalin.Mobile.Sense.UI.Settings
             if (hasCo2Sensor)
             {
                 // Add all the cells needed to select the CO2.
-                var co2Cells = CreateCo2Items(DeviceType.HealthboxGo);
+                var co2Cells = CreateCo2Items(DeviceType.HealthBoxGo);
                 items.AddRange(co2Cells);
             }
 
@@ -435,7 +435,7 @@ namespace Ixdalin.Mobile.Sense.UI.Settings
             return type switch
             {
                 DeviceType.Waves => new(WavesCo2MinimumValue, WavesCo2MaximumValue),
-                DeviceType.HealthboxGo => new(HealthboxCo2MinimumValue, HealthboxCo2MaximumValue),
+                DeviceType.HealthBoxGo => new(HealthboxCo2MinimumValue, HealthboxCo2MaximumValue),
                 _ => throw new NotSupportedException($"{type} is not yet supported"),
             };
         }

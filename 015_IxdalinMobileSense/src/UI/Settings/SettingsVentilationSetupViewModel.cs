@@ -10,7 +10,8 @@ using Microsoft.Maui.Graphics;
 using Prism.AppModel;
 using Prism.Commands;
 using Prism.Navigation;
-using Ixdalin.Mobile.Core.Ui.Extensions;
+using Ixdalin.Mobile.Sense.Logic.Extensions;
+using static Ixdalin.Mobile.Core.Ui.Extensions.BindableBaseExtensions;
 using Ixdalin.Mobile.Core.Ui.Models.CellModels;
 using Ixdalin.Mobile.Sdk.Core.Models;
 using Ixdalin.Mobile.Sdk.VentilationControl.Models;
@@ -19,7 +20,6 @@ using Ixdalin.Mobile.Sense.Controls;
 using Ixdalin.Mobile.Sense.DependencyContainers.Interfaces;
 using Ixdalin.Mobile.Sense.Extensions;
 using Ixdalin.Mobile.Sense.Logic.Devices.Shared.Ventilation;
-using Ixdalin.Mobile.Sense.Logic.Extensions;
 using Ixdalin.Mobile.Sense.Logic.Managers;
 using Ixdalin.Mobile.Sense.Logic.Managers.Devices;
 using Ixdalin.Mobile.Sense.Logic.Managers.Devices.Interfaces;
@@ -365,7 +365,7 @@ namespace Ixdalin.Mobile.Sense.UI.Settings
                 items.AddRange(CreateMinimumVentilationGroup(minimumVentilationLevel));
                 
                 // Is sensor connected, does the device type have sensor
-                if (co2SensorConnected || _device.Device.DeviceType == DeviceType.Iros)
+                if (co2SensorConnected || _device.Device.DeviceType == DeviceType.HealthBoxGo)
                 {
                     items.AddRange(CreateCo2SensorSetupCell());
                 }
@@ -577,7 +577,7 @@ namespace Ixdalin.Mobile.Sense.UI.Settings
                     {
                         cell
                     },
-                hasSmallTopSpacing: false);
+                showTallHeader: false);
         }
 
         /// <summary>

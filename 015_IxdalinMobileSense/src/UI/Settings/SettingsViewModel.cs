@@ -8,7 +8,6 @@ using Microsoft.Maui.Graphics;
 using Prism.Common;
 using Prism.Events;
 using Prism.Navigation;
-using Prism.Services.Dialogs;
 using Ixdalin.Mobile.Core.Ui.Constants;
 using Ixdalin.Mobile.Core.Ui.Managers;
 using Ixdalin.Mobile.Core.Ui.Models.CellModels;
@@ -24,6 +23,7 @@ using Ixdalin.Mobile.Sense.Logic.Models.Configuration;
 using Ixdalin.Mobile.Sense.Logic.Repositories.Interfaces;
 using Ixdalin.Mobile.Sense.Models.CellModels;
 using Ixdalin.Mobile.Sense.Models.Enums;
+using Ixdalin.Mobile.Core.Ui.Models.Enums;
 
 namespace Ixdalin.Mobile.Sense.UI.Settings;
 
@@ -208,7 +208,7 @@ internal class SettingsViewModel : SettingsBaseViewModel, INavigationAware, IIni
     private void CheckDevicesAvailable()
     {
         // A null result from the repository counts as no devices, the same as an empty one.
-        _userHasLinkedDevices = !_deviceRepository.GetDevices().IsNullOrEmpty();
+        _userHasLinkedDevices = !_deviceRepository.GetAllDevices().IsNullOrEmpty();
     }
 
     /// <summary>
@@ -243,16 +243,16 @@ internal class SettingsViewModel : SettingsBaseViewModel, INavigationAware, IIni
     {
         string? currentLanguage = I18NManager.CurrentLanguage;
 
-        if (currentLanguage == LanguageEnum.nl.GetDescription())
+        if (currentLanguage == LanguageEnum.Dutch.GetDescription())
             return I18NManager.Translate("settings_app_language_dutch");
 
-        if (currentLanguage == LanguageEnum.fr.GetDescription())
+        if (currentLanguage == LanguageEnum.French.GetDescription())
             return I18NManager.Translate("settings_app_language_french");
 
-        if (currentLanguage == LanguageEnum.de.GetDescription())
+        if (currentLanguage == LanguageEnum.German.GetDescription())
             return I18NManager.Translate("settings_app_language_german");
 
-        if (currentLanguage == LanguageEnum.ru.GetDescription())
+        if (currentLanguage == LanguageEnum.Russian.GetDescription())
             return I18NManager.Translate("settings_app_language_russian");
 
         return I18NManager.Translate("settings_app_language_english");

@@ -1,6 +1,4 @@
 using Ixdalin.Mobile.Sense.Controls;
-using Ixdalin.Mobile.Sense.Resources.Resources;
-using Ixdalin.Mobile.Sense.ViewModels.Settings.Waves;
 
 namespace Ixdalin.Mobile.Sense.UI.Settings;
 

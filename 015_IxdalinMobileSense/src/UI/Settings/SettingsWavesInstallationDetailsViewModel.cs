@@ -313,7 +313,7 @@ internal class SettingsWavesInstallationDetailsViewModel : SettingsBaseViewModel
         
         // The room cell's click passes the device id, which is required for the change-zone
         // navigation in OnPersonaliseZoneIDAsync.
-        return CreateCellsGroup(cells: new List<BaseCell> { _roomTypeCell }, null, true, showSeparators: true);
+        return CreateCellsGroup(cells: new List<BaseCell> { _roomTypeCell }, null, true, showHeaderSeparator: true);
     }
     
     private List<BaseCell> CreateInstallationDetailsGroup(
@@ -349,7 +349,7 @@ internal class SettingsWavesInstallationDetailsViewModel : SettingsBaseViewModel
         {
             Value = Convert.ToInt32(_originalNominalFlowrate),
             MinValue = Convert.ToInt32(maximusCount * MinimumFlowRatePercentage),
-            MaxValue = Convert.ToInt32(preferredUnit.Cast((Flowrate.CubicMeterPerHour)MaximumFlowrateInCm3)),
+            MaxValue = Convert.ToInt32(preferredUnit.Cast((Logic.Models.Units.Flowrate.CubicMeterPerHour)MaximumFlowrateInCm3)),
             MaxAchievableValue = Convert.ToInt32(maximusCount),
             CommandMaxAchievableValueExceeded = CommandMaxAchievableFlowrateExceeded,
             Step = 1,
@@ -402,7 +402,7 @@ internal class SettingsWavesInstallationDetailsViewModel : SettingsBaseViewModel
                 zoneCell,
                 pressureCell,
             },
-            showSeparators: true);
+            showHeaderSeparator: true);
         
         return _installationDetailsGroup;
     }
@@ -429,7 +429,7 @@ internal class SettingsWavesInstallationDetailsViewModel : SettingsBaseViewModel
                 deviceTypeCell,
                 warrantyNumberCell
             },
-            showSeparators: true);
+            showHeaderSeparator: true);
     }
     
     private List<BaseCell> CreateFirmwareVersionGroup(WavesInstallationDetails installationDetails)
@@ -446,7 +446,7 @@ internal class SettingsWavesInstallationDetailsViewModel : SettingsBaseViewModel
             {
                 firmwareVersionCell
             },
-            showSeparators: true);
+            showHeaderSeparator: true);
     }
     
     private Task OnPersonaliseZoneIDAsync(Guid? deviceId)

@@ -4,13 +4,11 @@ using System.Windows.Input;
 using Prism.Navigation;
 using Ixdalin.Mobile.Core.Ui.Utils;
 using Ixdalin.Mobile.Sense.Constants;
-using Ixdalin.Mobile.Sense.UI.Setup.Base;
 using Ixdalin.Mobile.Sense.Logic.Models.Configuration;
 using Ixdalin.Mobile.Sense.DependencyContainers.Interfaces;
 using Ixdalin.Mobile.Sense.Models.CellModels;
 using Ixdalin.Mobile.Sense.Models.Enums;
 using Ixdalin.Mobile.Core.Ui.Models.CellModels;
-using Ixdalin.Mobile.Sense.Ui.Helpers;
 
 namespace Ixdalin.Mobile.Sense.UI.Setup;
 

@@ -117,7 +117,7 @@ namespace Ixdalin.Mobile.Sense.UI.Setup
         /// same way.
         /// </summary>
         public string TxtMainActionTitle => CalibrationStatus != null && CalibrationStatus.State == CalibrationStateEnum.Success
-            ? _userRoleType == RoleTypeEnum.HomeOwnerOrInstaller
+            ? _userRoleType == RoleTypeEnum.Installer
                 ? TxtFinish : TxtContinueTitle
             : TxtReconfigure;
 
@@ -300,7 +300,7 @@ namespace Ixdalin.Mobile.Sense.UI.Setup
         /// </summary>
         private void AddLinkToHomeWifiButton(List<BaseCell> items)
         {
-            if (!_linkedToHomeWifi && _userRoleType == RoleTypeEnum.HomeOwnerOrInstaller)
+            if (!_linkedToHomeWifi && _userRoleType == RoleTypeEnum.Installer)
             {
                 items.Add(new ButtonWithSubtitleCell
                 {
@@ -313,7 +313,7 @@ namespace Ixdalin.Mobile.Sense.UI.Setup
 
         private void AddFinishButton(List<BaseCell> items)
         {
-            if (CalibrationStatus?.State != CalibrationStateEnum.Success && _userRoleType == RoleTypeEnum.HomeOwnerOrInstaller)
+            if (CalibrationStatus?.State != CalibrationStateEnum.Success && _userRoleType == RoleTypeEnum.Installer)
             {
                 items.Add(new ButtonWithSubtitleCell
                 {
@@ -360,7 +360,7 @@ namespace Ixdalin.Mobile.Sense.UI.Setup
             {
                 // On success, any role other than HomeOwnerOrInstaller, including Installer, goes
                 // to the Wi-Fi linking flow instead of the dashboard.
-                return _userRoleType == RoleTypeEnum.HomeOwnerOrInstaller ? 
+                return _userRoleType == RoleTypeEnum.Installer ? 
                     OnFinishAsync() : 
                     OnLinkToHomeWiFiAsync();
             }
@@ -392,7 +392,7 @@ namespace Ixdalin.Mobile.Sense.UI.Setup
             // Go to the manual link page if the unit has no home network, or always for
             // HomeOwnerOrInstaller. Any other role whose unit already has a network continues to
             // the location check below.
-            if (!(wifiConfigurationResponse.IsSuccess && !string.IsNullOrEmpty(wifiConfigurationResponse.Result.NetworkName)) || _userRoleType == RoleTypeEnum.HomeOwnerOrInstaller)
+            if (!(wifiConfigurationResponse.IsSuccess && !string.IsNullOrEmpty(wifiConfigurationResponse.Result.NetworkName)) || _userRoleType == RoleTypeEnum.Installer)
             {
                 await NavigateToLinkToWiFi();
             }

@@ -144,16 +144,16 @@ namespace Ixdalin.Mobile.Sense.UI.Setup
             Enum.TryParse(roleType, out RoleTypeEnum userRoleType);
             
             // Retrieve building type
-            Response<SenseInstallationDetails> installationDetailsResponse = await _configurationDetails.Device.ConfigurationManager.GetSenseInstallationDetailsAsync();
+            Response<SenseInstallationDetails> installationDetailsResponse = await ((ISenseConfigurationManager)_configurationDetails.Device.ConfigurationManager).GetSenseInstallationDetailsAsync();
             Response<string> deviceNameResponse = await _configurationDetails.Device.InstallationDetailsManager.GetDeviceNameAsync();
             
             BuildingType building_type;
             RoomType room_type;
             if (installationDetailsResponse.IsSuccess && installationDetailsResponse.Result is not null)
             {
-                // A device reporting BuildingType.None is shown as Residential, because None has
+                // A device reporting BuildingType.Unknown is shown as Residential, because None has
                 // no segment of its own and would give an index of -1.
-                building_type = installationDetailsResponse.Result.BuildingType == BuildingType.None ? BuildingType.Residential : installationDetailsResponse.Result.BuildingType;
+                building_type = installationDetailsResponse.Result.BuildingType == BuildingType.Unknown ? BuildingType.Residential : installationDetailsResponse.Result.BuildingType;
                 // The room type is taken from the device as it stands and is not checked against
                 // the building type.
                 room_type = installationDetailsResponse.Result.RoomType;
@@ -310,7 +310,7 @@ namespace Ixdalin.Mobile.Sense.UI.Setup
 
             // We store the building type and zone type in the cache, which will be pushed to the cell later in the setup
             // We do not want to write this to the device yet, since we expect the user to go back to make changes
-            _configurationDetails.Device.ConfigurationManager.UpdateCachedSenseInstallationDetailsWithZoneType((BuildingType) _buildingTypeCell.ActiveSegmentIndex + 1, _selectedRoomType);
+            ((ISenseConfigurationManager)_configurationDetails.Device.ConfigurationManager).UpdateCachedSenseInstallationDetailsWithZoneType((BuildingType) _buildingTypeCell.ActiveSegmentIndex + 1, _selectedRoomType);
 
             // The icon write and the name write both run before either result is checked, so one
             // can succeed while the other fails.
@@ -356,7 +356,7 @@ namespace Ixdalin.Mobile.Sense.UI.Setup
                 switch (building_type)
                 {
                     // Residential
-                    case BuildingType.None:
+                    case BuildingType.Unknown:
                     // None is handled like Residential as a guard, although the segment mapping
                     // never produces it.
                     case BuildingType.Residential:

@@ -11,8 +11,6 @@ using Ixdalin.Mobile.Sense.Extensions;
 using Ixdalin.Mobile.Sense.Logic.Managers;
 using Ixdalin.Mobile.Sense.Models.CellModels;
 using Ixdalin.Mobile.Sense.Styles;
-using Ixdalin.Mobile.Sense.Styles.Colors;
-using Ixdalin.Mobile.Sense.Styles.Fonts;
 using Ixdalin.Mobile.Sense.UI.Base;
 
 namespace Ixdalin.Mobile.Sense.UI.Setup;
@@ -50,7 +48,7 @@ internal class ConfigurationChooseZoneIconViewModel : BaseSetupConfigurationView
 
     public ConfigurationChooseZoneIconViewModel(ISetupBaseViewModelDependencyContainer dependencyContainer,
         ICodeListManager codeListManager) :
-        base(dependencyContainer, shouldSkipToConfigurationAccessScreens: true)
+        base(dependencyContainer, showSkipButton: true)
     {
         _codeListManager = codeListManager;
         CommandTabResidential = new LockedCommand(OnTabResidential);

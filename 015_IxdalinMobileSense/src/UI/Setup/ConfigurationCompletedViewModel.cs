@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Prism.Navigation;
 using Ixdalin.Mobile.Core.Ui;
-using Ixdalin.Mobile.Core.Ui.Interfaces.Navigation;
 using Ixdalin.Mobile.Core.Ui.Managers;
 using Ixdalin.Mobile.Core.Ui.Models.CellModels;
 using Ixdalin.Mobile.Sdk.Core.Models;
@@ -18,7 +17,6 @@ using Ixdalin.Mobile.Sense.Logic.Managers.Devices.Interfaces;
 using Ixdalin.Mobile.Sense.Logic.Models.Configuration;
 using Ixdalin.Mobile.Sense.Models.CellModels;
 using Ixdalin.Mobile.Sense.Models.Enums;
-using Ixdalin.Mobile.Sense.Models.Extensions;
 using Ixdalin.Mobile.Core.Ui.Utils;
 
 namespace Ixdalin.Mobile.Sense.UI.Setup;
@@ -166,7 +164,7 @@ internal class ConfigurationCompletedViewModel : SetupBaseViewModel, IInitialize
         StepProgress = new SetupStepProgressCell
         {
             BuildingType = _configurationDetails.CurrentBuildingType,
-            CurrentStep  = deviceType == DeviceType.CentralUnit ? ConfigurationStepsEnum.LinkWithHomeWifi : ConfigurationStepsEnum.InstallDevice,
+            CurrentStep  = deviceType == DeviceType.Sense ? ConfigurationStepsEnum.LinkWithHomeWifi : ConfigurationStepsEnum.InstallDevice,
             UserRole     = _userRoleType,
             DeviceType   = _configurationDetails.Device.Device.DeviceType
         };
@@ -186,7 +184,7 @@ internal class ConfigurationCompletedViewModel : SetupBaseViewModel, IInitialize
         // Counts as connected only when the request succeeded, a network name is present and the
         // device has accepted the configuration; a stored name with any other status stays false.
         IsConnectedToHomeWifi = wifiConfigurationResponse.IsSuccess && !wifiConfigurationResponse.Result.NetworkName.IsNullOrEmpty() &&
-                                wifiConfigurationResponse.Result.Status == WifiStateEnum.ConfigurationAccepted;
+                                wifiConfigurationResponse.Result.Status == WifiStateEnum.Connected;
     }
 
     /// <summary>
@@ -196,9 +194,9 @@ internal class ConfigurationCompletedViewModel : SetupBaseViewModel, IInitialize
     {
         switch (deviceType)
         {
-            case DeviceType.CentralUnit:
+            case DeviceType.Sense:
                 return "ic_linking_success_sense";
-            case DeviceType.HealthBox:
+            case DeviceType.HealthBoxGo:
                 return "ic_configuration_success_healthbox_go";
         }
 

@@ -117,7 +117,7 @@ namespace Ixdalin.Mobile.Sense.UI.Setup
                 {
                     DeviceType.Waves => TxtWavesMessage,
                     DeviceType.Sense => TxtSenseMessage,
-                    DeviceType.HealthboxGo => TxtHealthboxGoMessage,
+                    DeviceType.HealthBoxGo => TxtHealthboxGoMessage,
                     _ => string.Empty
                 };
             }
@@ -196,7 +196,7 @@ namespace Ixdalin.Mobile.Sense.UI.Setup
                     Items.ReplaceWith(LoadSenseItems());
                     break;
 
-                case DeviceType.HealthboxGo:
+                case DeviceType.HealthBoxGo:
                     Items.ReplaceWith(LoadHealthBoxGoItems());
                     break;
             }
@@ -243,7 +243,7 @@ namespace Ixdalin.Mobile.Sense.UI.Setup
             switch (_selectedDeviceType)
             {
                 case DeviceType.Waves:
-                case DeviceType.HealthboxGo:
+                case DeviceType.HealthBoxGo:
                     // Only the cells built for this device type are read here. Area is kept as
                     // loaded for Waves and HealthboxGo, and flowrate and pressure are kept as
                     // loaded for Sense.
@@ -274,7 +274,7 @@ namespace Ixdalin.Mobile.Sense.UI.Setup
             {
                 // On retry the whole method runs again, so the units are saved a second time with
                 // the same values before the device is called again.
-                HandleError(retryMethod: OnContinueAsync, resultList: new Response[] { response });
+                HandleError(funcTryAgain: OnContinueAsync, responses: new Response[] { response });
                 IsBusy = false;
                 return;
             }
@@ -297,7 +297,7 @@ namespace Ixdalin.Mobile.Sense.UI.Setup
                 return response.Result;
             }
 
-            HandleError(resultList: new Response[] { response });
+            HandleError(responses: new Response[] { response });
             
             return string.Empty;
         }
@@ -359,7 +359,7 @@ namespace Ixdalin.Mobile.Sense.UI.Setup
             switch (_selectedDeviceType)
             {
                 case DeviceType.Waves:
-                case DeviceType.HealthboxGo:
+                case DeviceType.HealthBoxGo:
                     _flowrateCell = new SetupSegmentedControlCell
                     {
                         Title = TxtFlowrate,

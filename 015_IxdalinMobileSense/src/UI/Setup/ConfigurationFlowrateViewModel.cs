@@ -288,9 +288,9 @@ internal class ConfigurationFlowrateViewModel : BaseSetupConfigurationViewModel,
         // An unrecognised unit gives a maximum of 0, which pins the slider at 0.
         return _unitSettings.Flowrate switch
         {
-            FlowrateEnum.Cfm => FlowrateCfmMax,
-            FlowrateEnum.M3h => FlowrateM3hMax,
-            FlowrateEnum.L_s => FlowrateLsMax,
+            FlowrateEnum.CubicFeetPerMinute => FlowrateCfmMax,
+            FlowrateEnum.CubicMeterPerHour => FlowrateM3hMax,
+            FlowrateEnum.LiterPerSecond => FlowrateLsMax,
             _ => 0
         };
     }

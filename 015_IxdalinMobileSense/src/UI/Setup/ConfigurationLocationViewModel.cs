@@ -10,8 +10,6 @@ using Ixdalin.Mobile.Sense.DependencyContainers.Interfaces;
 using Ixdalin.Mobile.Sense.Extensions;
 using Ixdalin.Mobile.Sense.Logic.Managers;
 using Ixdalin.Mobile.Sense.Logic.Models.Configuration;
-using Ixdalin.Mobile.Sense.Logic.Models.DeviceClients;
-using Ixdalin.Mobile.Sense.Logic.Models.DeviceClients.Constellation;
 using Ixdalin.Mobile.Sense.Managers.Interfaces;
 using Ixdalin.Mobile.Sense.Models.CellModels;
 using Ixdalin.Mobile.Sense.Models.Enums;
@@ -19,7 +17,6 @@ using Ixdalin.Mobile.Sense.UI.Base;
 using Ixdalin.Mobile.Sense.Constants;
 using Prism.AppModel;
 using System.ComponentModel;
-using Ixdalin.Mobile.Sense.Models.CellModels.Interfaces;
 using Prism.Common;
 
 namespace Ixdalin.Mobile.Sense.UI.Setup;
@@ -338,13 +335,13 @@ internal class ConfigurationLocationViewModel : BaseSetupConfigurationViewModel,
         // Device types not listed here stay on this page after a successful save.
         switch (_selectedDeviceType)
         {
-            case DeviceType.ECO2:
+            case DeviceType.Waves:
                 await NavigationService.NavigateAsync(NavigationUrls.ConfigurationFlowrate, parameters);
                 break;
-            case DeviceType.HEALTHBOX3:
+            case DeviceType.Sense:
                 await NavigationService.NavigateAsync(NavigationUrls.ConfigurationChooseBuildingType, parameters);
                 break;
-            case DeviceType.ECO4:
+            case DeviceType.HealthBoxGo:
                 await NavigationService.NavigateAsync(NavigationUrls.ConfigurationHealthboxFlowrate, parameters);
                 break;
         }

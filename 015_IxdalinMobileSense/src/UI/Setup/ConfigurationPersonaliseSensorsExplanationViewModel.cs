@@ -131,8 +131,8 @@ internal class ConfigurationPersonaliseSensorsExplanationViewModel : BaseSetupCo
             {
                 SensorInfo = new ()
                 {
-                    SensorInfoSteps = setupInfos[SensorType.CalculatedComfortIndex].SensorInfoSteps,
-                    Unit = setupInfos[SensorType.CalculatedComfortIndex].Unit
+                    SensorInfoSteps = setupInfos[SensorType.ComfortIndex].SensorInfoSteps,
+                    Unit = setupInfos[SensorType.ComfortIndex].Unit
                 }
             },
             new SetupStyleableLabelCell
@@ -169,8 +169,8 @@ internal class ConfigurationPersonaliseSensorsExplanationViewModel : BaseSetupCo
             {
                 SensorInfo = new ()
                 {
-                    SensorInfoSteps = setupInfos[SensorType.AbsoluteHumidity].SensorInfoSteps,
-                    Unit = setupInfos[SensorType.AbsoluteHumidity].Unit
+                    SensorInfoSteps = setupInfos[SensorType.H2o].SensorInfoSteps,
+                    Unit = setupInfos[SensorType.H2o].Unit
                 }
             },
             new SetupStyleableLabelCell
@@ -226,8 +226,8 @@ internal class ConfigurationPersonaliseSensorsExplanationViewModel : BaseSetupCo
             {
                 SensorInfo = new ()
                 {
-                    SensorInfoSteps = setupInfos[SensorType.CombinedIllumination].SensorInfoSteps,
-                    Unit = setupInfos[SensorType.CombinedIllumination].Unit
+                    SensorInfoSteps = setupInfos[SensorType.Lux].SensorInfoSteps,
+                    Unit = setupInfos[SensorType.Lux].Unit
                 }
             },
             new SetupStyleableLabelCell
@@ -245,8 +245,8 @@ internal class ConfigurationPersonaliseSensorsExplanationViewModel : BaseSetupCo
             {
                 SensorInfo = new ()
                 {
-                    SensorInfoSteps = setupInfos[SensorType.Sound].SensorInfoSteps,
-                    Unit = setupInfos[SensorType.Sound].Unit
+                    SensorInfoSteps = setupInfos[SensorType.Noise].SensorInfoSteps,
+                    Unit = setupInfos[SensorType.Noise].Unit
                 }
             },
             new SetupStyleableLabelCell

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using CommunityToolkit.Maui.Core.Extensions;
 using Prism.Commands;
 using Prism.Common;
 using Prism.Navigation;
@@ -27,6 +26,7 @@ using Ixdalin.Mobile.Sense.Logic.Models.Sense;
 using Ixdalin.Mobile.Sense.Models.CellModels;
 using Ixdalin.Mobile.Sense.Models.Enums;
 using Ixdalin.Mobile.Sense.UI.Base;
+using Ixdalin.Mobile.Sdk.VentilationControl.Models;
 
 namespace Ixdalin.Mobile.Sense.UI.Setup;
 
@@ -133,13 +133,13 @@ internal class ConfigurationPersonaliseSensorsViewModel : BaseSetupConfiguration
         // enum's default value.
         Enum.TryParse(roleType, out _userRoleType);
         
-        var installationDetails = _configurationDetails.Device.ConfigurationManager.GetCachedSenseInstallationDetails();
+        var installationDetails = ((ISenseConfigurationManager)_configurationDetails.Device.ConfigurationManager).GetCachedSenseInstallationDetails();
 
         // The three reads run in sequence, and the busy indicator covers all of them.
         IsBusy = true;
-        var preferredSensorResponse = await _configurationDetails.Device.ConfigurationManager.GetComfortIndexSettingsAsync();
-        var manualDecisionSettingsResponse = await _configurationDetails.Device.ConfigurationManager.GetManualDecisionSettings();
-        var darkModeResponse = await _configurationDetails.Device.ConfigurationManager.GetDarkModeSettingsAsync();
+        var preferredSensorResponse = await ((ISenseConfigurationManager)_configurationDetails.Device.ConfigurationManager).GetComfortIndexSettingsAsync();
+        var manualDecisionSettingsResponse = await ((ISenseConfigurationManager)_configurationDetails.Device.ConfigurationManager).GetManualDecisionSettings();
+        var darkModeResponse = await ((ISenseConfigurationManager)_configurationDetails.Device.ConfigurationManager).GetDarkModeSettingsAsync();
         IsBusy = false;
         
         // The cells are built only when all three results are present. Otherwise the fields stay
@@ -410,9 +410,9 @@ internal class ConfigurationPersonaliseSensorsViewModel : BaseSetupConfiguration
         IsBusy = true;
         // The three updates are sent one after another, and each is sent even if an earlier one
         // failed. The combined result is judged afterwards.
-        var preferredSensorResponse = await _configurationDetails.Device.ConfigurationManager.UpdateComfortIndexSettingsAsync(_comfortIndexSettings);
-        var co2ColorSettingsResponse = await _configurationDetails.Device.ConfigurationManager.SetManualDecisionSettings(_manualDecisionSettings);
-        var darkModeResponse = await _configurationDetails.Device.ConfigurationManager.UpdateDarkModeSettingsAsync(_darkModeSettings);
+        var preferredSensorResponse = await ((ISenseConfigurationManager)_configurationDetails.Device.ConfigurationManager).UpdateComfortIndexSettingsAsync(_comfortIndexSettings);
+        var co2ColorSettingsResponse = await ((ISenseConfigurationManager)_configurationDetails.Device.ConfigurationManager).SetManualDecisionSettings(_manualDecisionSettings);
+        var darkModeResponse = await ((ISenseConfigurationManager)_configurationDetails.Device.ConfigurationManager).UpdateDarkModeSettingsAsync(_darkModeSettings);
 
         // A null CO2 response counts as success. The comfort index and dark mode responses must
         // both report success.
@@ -421,10 +421,10 @@ internal class ConfigurationPersonaliseSensorsViewModel : BaseSetupConfiguration
             && darkModeResponse.IsSuccess)
         {
             // Finish Configuration
-            _configurationDetails.Device.ConfigurationManager.FinishConfiguration();
+            ((ISenseConfigurationManager)_configurationDetails.Device.ConfigurationManager).FinishConfiguration();
 
             // Navigate to the next page
-            if (_userRoleType == RoleTypeEnum.Shared)
+            if (_userRoleType == RoleTypeEnum.Installer)
             {
                 IsBusy = false;
                 await NavigateToConfigurationCompleted();

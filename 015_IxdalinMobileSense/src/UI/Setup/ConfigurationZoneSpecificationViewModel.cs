@@ -161,7 +161,7 @@ internal class ConfigurationZoneSpecificationViewModel : BaseSetupConfigurationV
         _unitSettings = _unitsManager.GetUnitPreferences();
         // The cached details decide the slider ranges and the checkbox's start state, so they must
         // be read before the cells are built.
-        _installationDetails = _configurationDetails.Device.ConfigurationManager.GetCachedSenseInstallationDetails();
+        _installationDetails = ((ISenseConfigurationManager)_configurationDetails.Device.ConfigurationManager).GetCachedSenseInstallationDetails();
 
         // Every type other than Residential gets the public ranges: area 1–21 and occupancy 1–6,
         // instead of 1–100 and 1–10.
@@ -249,19 +249,19 @@ internal class ConfigurationZoneSpecificationViewModel : BaseSetupConfigurationV
         // Cache first, then push the cached details to the device; the push sends whatever is
         // cached, so the zone values must be written before the await. Value.Value is safe here
         // only because the command runs only when OnCanContinue found both sliders set above zero.
-        _configurationDetails.Device.ConfigurationManager.UpdateCachedSenseInstallationDetailsWithZoneDetails(
+        ((ISenseConfigurationManager)_configurationDetails.Device.ConfigurationManager).UpdateCachedSenseInstallationDetailsWithZoneDetails(
             _areaCell.Value.Value, _occupationCell.Value.Value,
             _possibilityToVentilateCell.IsChecked);
 
         var updateResponse =
-            await _configurationDetails.Device.ConfigurationManager.UpdateSenseInstallationDetailsWithCachedDetailsAsync();
+            await ((ISenseConfigurationManager)_configurationDetails.Device.ConfigurationManager).UpdateSenseInstallationDetailsWithCachedDetailsAsync();
 
         // On failure the busy flag is cleared before HandleError so the retry can run
         // OnContinueAsync again from the start, re-caching the same slider values.
         if(!updateResponse.IsSuccess)
         {
             IsBusy = false;
-            HandleError(onRetry: OnContinueAsync, apiResponse: updateResponse);
+            HandleError(funcTryAgain: OnContinueAsync, responses: updateResponse);
             return;
         }
 
@@ -279,11 +279,11 @@ internal class ConfigurationZoneSpecificationViewModel : BaseSetupConfigurationV
             return;
         }
 
-        _configurationDetails.Device.ConfigurationManager.FinishConfiguration();
+        ((ISenseConfigurationManager)_configurationDetails.Device.ConfigurationManager).FinishConfiguration();
 
         // The MFT role skips every Wi-Fi check and goes straight to the completed screen, after
         // configuration is already finished.
-        if(_userRoleType == RoleTypeEnum.MFT)
+        if(_userRoleType == RoleTypeEnum.Installer)
         {
             IsBusy = false;
             await NavigateToConfigurationCompleted();

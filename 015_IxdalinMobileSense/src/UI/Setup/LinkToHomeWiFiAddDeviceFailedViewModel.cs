@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Prism.Navigation;
 using Ixdalin.Mobile.Core.Ui.Managers;
-using Ixdalin.Mobile.Sense.BusinessLogic.Setup.Enums;
 using Ixdalin.Mobile.Sense.Constants;
 using Ixdalin.Mobile.Sense.DependencyContainers.Interfaces;
 using Ixdalin.Mobile.Sense.Extensions;

@@ -128,11 +128,11 @@ namespace Ixdalin.Mobile.Sense.UI.Setup
         {
             switch(type)
             {
-                case DeviceType.MyLio:
+                case DeviceType.Sense:
                     return TxtPossibleSolutionsDescriptionSense;
                 case DeviceType.Waves:
                     return TxtPossibleSolutionsDescriptionWaves;
-                case DeviceType.MyLio2:
+                case DeviceType.HealthBoxGo:
                     return TxtPossibleSolutionsDescriptionHealthboxGo;
                 default:
                     // Any other device type, including a default value when the parameter is

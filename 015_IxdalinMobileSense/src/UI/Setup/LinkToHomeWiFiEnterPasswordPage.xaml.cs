@@ -1,4 +1,3 @@
-using Ixdalin.Mobile.Sense.Logic.Setup;
 
 namespace Ixdalin.Mobile.Sense.UI.Setup
 {

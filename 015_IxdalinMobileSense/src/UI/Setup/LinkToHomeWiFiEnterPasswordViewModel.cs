@@ -15,6 +15,7 @@ using Ixdalin.Mobile.Sense.Extensions;
 using Ixdalin.Mobile.Sense.Logic.Managers.Devices.Interfaces;
 using Ixdalin.Mobile.Sense.Logic.Repositories.Interfaces;
 using Ixdalin.Mobile.Sense.Models.CellModels;
+using Ixdalin.Mobile.Core.Ui.Models.CellModels;
 
 namespace Ixdalin.Mobile.Sense.UI.Setup;
 

@@ -1,5 +1,4 @@
 using Ixdalin.Mobile.Sense.Controls;
-using Ixdalin.Mobile.Sense.UI.Setup.LinkToHomeWiFi;
 
 namespace Ixdalin.Mobile.Sense.UI.Setup;
 

@@ -110,7 +110,7 @@ internal class LinkToHomeWiFiReconfigureStepsExplanationViewModel : SetupBaseVie
     {
         DeviceType.Waves => WavesStepsIndexes,
         DeviceType.Sense => SenseStepsIndexes,
-        DeviceType.HealthboxGo => HealthboxGoStepsIndexes,
+        DeviceType.HealthBoxGo => HealthboxGoStepsIndexes,
         _ => null
     };
 
@@ -144,7 +144,7 @@ internal class LinkToHomeWiFiReconfigureStepsExplanationViewModel : SetupBaseVie
             case DeviceType.Sense:
                 Items.ReplaceWith(CreateCellsForSenseDevice());
                 break;
-            case DeviceType.HealthboxGo:
+            case DeviceType.HealthBoxGo:
                 Items.ReplaceWith(CreateCellsForHealthboxGoDevice());
                 break;
         }

@@ -1,4 +1,3 @@
-using Ixdalin.Mobile.Core.Ui.Framework;
 using Microsoft.Maui.Controls;
 
 namespace Ixdalin.Mobile.Sense.UI.Setup;

@@ -6,13 +6,11 @@ using Prism.Commands;
 using Prism.Navigation;
 using Ixdalin.Mobile.Core.Ui.Models.CellModels;
 using Ixdalin.Mobile.Core.Ui.Utils;
-using Ixdalin.Mobile.Sdk.Core.Extensions;
 using Ixdalin.Mobile.Sdk.Core.Logging;
 using Ixdalin.Mobile.Sense.Constants;
 using Ixdalin.Mobile.Sense.DependencyContainers.Interfaces;
 using Ixdalin.Mobile.Sense.Extensions;
 using Ixdalin.Mobile.Sense.Logic.Managers.Interfaces;
-using Ixdalin.Mobile.Sense.Logic.Models.Common;
 using Ixdalin.Mobile.Sense.Logic.Repositories.Interfaces;
 using Ixdalin.Mobile.Sense.Models.CellModels;
 using Ixdalin.Mobile.Sense.Models.Enums;
@@ -82,7 +80,7 @@ internal class LinkToHomeWiFiViewModel : SetupBaseViewModel, IInitializeAsync
 		if (_device == null)
 		{
 			_logger.LogEvent("Device is not in memory anymore");
-			HandleError(errorResponseCode: "E9000");
+			HandleError(errorCode: "E9000");
 			if (!isReconfigureWifiFlow)
 			{
 				IsBusy = false;
@@ -110,7 +108,7 @@ internal class LinkToHomeWiFiViewModel : SetupBaseViewModel, IInitializeAsync
 		}
 		else
 		{
-			HandleError(response: response);
+			HandleError(responses: response);
 			// This line reads response.Message without a null check, but the condition above lets
 			// a null response reach this branch.
 			_logger.LogEvent($"Wifi list for device: {_device?.Device?.SerialNumber} is empty.\n Response:\n{response.Message}");

@@ -5,9 +5,7 @@ using System.Windows.Input;
 using Prism.Common;
 using Prism.Navigation;
 using Ixdalin.Mobile.Core.Ui.Managers;
-using Ixdalin.Mobile.Sdk.Core.Helpers;
 using Ixdalin.Mobile.Sdk.Core.Models;
-using Ixdalin.Mobile.Sdk.Core.Models.Configuration;
 using Ixdalin.Mobile.Sdk.VentilationControl.Models;
 using Ixdalin.Mobile.Sense.Constants;
 using Ixdalin.Mobile.Sense.DependencyContainers.Interfaces;
@@ -234,13 +232,13 @@ internal class SetupAuthorisationViewModel : SetupBaseViewModel, IInitializeAsyn
                 // DeviceType needs its own case here, otherwise it throws.
                 switch (Device!.Device.DeviceType)
                 {
-                    case DeviceType.SenseV2:
+                    case DeviceType.Waves:
                         await SetupDeviceV2(device!);
                         break;
-                    case DeviceType.SenseV1:
+                    case DeviceType.Sense:
                         await SetupDeviceV1(device!);
                         break;
-                    case DeviceType.HealthboxGo:
+                    case DeviceType.HealthBoxGo:
                         await SetupDeviceV3(device!);
                         break;
                     default:
@@ -323,7 +321,7 @@ internal class SetupAuthorisationViewModel : SetupBaseViewModel, IInitializeAsyn
 
         // SenseV1 devices on deprecated software skip the country-selection flow entirely. Their
         // configuration is closed at once and the user goes straight to home Wi‑Fi linking.
-        if (Device.Device.IsDeprecatedSoftwareVersion() && Device.Device.DeviceType == DeviceType.SenseV1)
+        if (Device.Device.IsDeprecatedSoftwareVersion() && Device.Device.DeviceType == DeviceType.Sense)
         {
             ((ISenseConfigurationManager)Device.ConfigurationManager).FinishConfiguration();
             return NavigateToHomeLinkingFlow();
@@ -422,7 +420,7 @@ internal class SetupAuthorisationViewModel : SetupBaseViewModel, IInitializeAsyn
         var result = await Device!.ConfigurationManager.UpdateGlobalTimeZoneAsync(posixTimeZoneString);
         if (!result.IsSuccess)
         {
-            HandleError(null, SetupGlobalTimeZone, response: result);
+            HandleError(null, SetupGlobalTimeZone, responses: result);
         }
     }
 

@@ -80,7 +80,7 @@ internal class SetupCantActivateAuthorisationViewModel : SetupBaseViewModel, IIn
                 case DeviceType.Waves:
 
                     return TxtWavesActivateAuthorisationDescription;
-                case DeviceType.Sense2:
+                case DeviceType.Sense:
 
                     return TxtSenseActivateAuthorisationDescription;
                 case DeviceType.HealthBoxGo:
@@ -104,7 +104,7 @@ internal class SetupCantActivateAuthorisationViewModel : SetupBaseViewModel, IIn
                 case DeviceType.Waves:
 
                     return TxtWavesEnterCodeManuallyDescription;
-                case DeviceType.Sense2:
+                case DeviceType.Sense:
 
                     return TxtSenseEnterCodeManuallyDescription;
                 case DeviceType.HealthBoxGo:

@@ -315,7 +315,7 @@ internal class SetupCantFindYourDeviceViewModel : SetupBaseViewModel, IPageLifec
 				case DeviceType.Sense:
 					return SenseStepsIndexes;
 
-				case DeviceType.HealthboxGo:
+				case DeviceType.HealthBoxGo:
 					return HealthboxGoStepsIndexes;
 
 				default:
@@ -385,7 +385,7 @@ internal class SetupCantFindYourDeviceViewModel : SetupBaseViewModel, IPageLifec
 				Items.ReplaceWith(CreateCellsForSenseDevice());
 				break;
 
-			case DeviceType.HealthboxGo:
+			case DeviceType.HealthBoxGo:
 				Items.ReplaceWith(CreateCellsForHealthboxGoDevice());
 				break;
 		}

@@ -61,7 +61,7 @@ namespace Ixdalin.Mobile.Sense.UI.Setup
         {
           Title = TxtProfessionalInstaller,
           CommandOnClick = CommandSelectRole,
-          RoleType = RoleTypeEnum.ProfessionalInstaller
+          RoleType = RoleTypeEnum.Installer
         },
         new RoleCell
         {

@@ -1,4 +1,3 @@
-using Ixdalin.Mobile.Core.Ui.ViewModels.Setup;
 
 namespace Ixdalin.Mobile.Sense.UI.Setup;
 

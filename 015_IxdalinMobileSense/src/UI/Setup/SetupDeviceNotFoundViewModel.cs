@@ -19,7 +19,7 @@ internal class SetupDeviceNotFoundViewModel : SetupBaseViewModel, IInitialize
     private DeviceType _selectedDeviceType;
     
     public SetupDeviceNotFoundViewModel(ISetupBaseViewModelDependencyContainer dependencyContainer) : base(dependencyContainer,
-        showCloseButton: true)
+        showSkipButton: true)
     {
         CommandTryAgain = new LockedAsyncCommand(OnTryAgainAsync);
         CommandNavigateToFindDeviceHelp = new LockedAsyncCommand<int?>(OnNavigateToFindDeviceHelpAsync);

@@ -27,7 +27,7 @@ internal class SetupErrorDetailsViewModel : SetupBaseViewModel, IInitialize
     /// </summary>
     public SetupErrorDetailsViewModel(
         ISetupBaseViewModelDependencyContainer dependencyContainer,
-        IFileManager fileManager) : base(dependencyContainer, performFetchDevice: true)
+        IFileManager fileManager) : base(dependencyContainer, showSkipButton: true)
     {
         _fileManager = fileManager;
     }
@@ -73,7 +73,7 @@ internal class SetupErrorDetailsViewModel : SetupBaseViewModel, IInitialize
         // Done after stripping and before the CSS is added, so the styled page shown never carries
         // links back into the help folder.
         htmlValue = htmlValue.RemoveFolderBackNavigation();
-        HtmlString = _fileManager.AddCssToHtml(CssFileEnum.AllStandard, htmlValue);
+        HtmlString = _fileManager.AddCssToHtml(CssFileEnum.Configuration, htmlValue);
 
         TxtDescription = $"{TxtError} - {explanation}";
     }

@@ -84,7 +84,7 @@ internal class SetupErrorsListViewModel : SetupBaseViewModel, IInitialize, IPage
         _device = _deviceRepository.GetDeviceById(_deviceId);
         if (_device == null)
         {
-            HandleError(errorCode: "E9000", specificReturnCallAfterRetry: null, specificReturnCallAfterCancel: null);
+            HandleError(errorCode: "E9000", funcTryAgain: null, funcOk: null);
             IsBusy = false;
             return;
         }
@@ -124,7 +124,7 @@ internal class SetupErrorsListViewModel : SetupBaseViewModel, IInitialize, IPage
         _device = _deviceRepository.GetDeviceById(_deviceId);
         if (_device == null)
         {
-            HandleError(errorCode: "E9000", specificReturnCallAfterRetry: null, specificReturnCallAfterCancel: null);
+            HandleError(errorCode: "E9000", funcTryAgain: null, funcOk: null);
             // Resets the busy flag on this early exit; the caller resets it again afterwards.
             IsBusy = false;
             return;

@@ -5,10 +5,7 @@ using Prism.Events;
 using Prism.Navigation;
 
 using Ixdalin.Mobile.Core.Ui.Models.CellModels;
-using Ixdalin.Mobile.Core.Ui.Models.CellModels.Events;
 using Ixdalin.Mobile.Core.Ui.Utils;
-using Ixdalin.Mobile.Core.Ui.Utilsz;
-using Ixdalin.Mobile.Sdk.Control;
 using Ixdalin.Mobile.Sdk.Core.Models;
 using Ixdalin.Mobile.Sense.Constants;
 using Ixdalin.Mobile.Sense.DependencyContainers.Interfaces;
@@ -17,12 +14,8 @@ using Ixdalin.Mobile.Sense.Logic.Managers;
 using Ixdalin.Mobile.Sense.Logic.Managers.Interfaces;
 using Ixdalin.Mobile.Sense.Logic.Models;
 using Ixdalin.Mobile.Sense.Logic.Models.Configuration;
-using Ixdalin.Mobile.Sense.Logic.Utils.Extensions;
 using Ixdalin.Mobile.Sense.Models.CellModels;
-using Ixdalin.Mobile.Sense.Models.CellModels.Events;
 using Ixdalin.Mobile.Sense.Models.Enums;
-using Ixdalin.Mobile.Sense.Models.Enums.Locations;
-using Ixdalin.Mobile.Sense.UI.Setup.Cells;
 
 using Serilog;
 
@@ -134,7 +127,7 @@ class SetupSelectDeviceTypeViewModel : SetupBaseViewModel, IInitialize
             else
             {
                 // Not installer -> Default role possible
-                SettingsManager.SetSettingValue(PreferenceConstants.SelectedRole, RoleTypeEnum.Default.ToString());
+                SettingsManager.SetSettingValue(PreferenceConstants.SelectedRole, RoleTypeEnum.Unknown.ToString());
                 await NavigationService.NavigateAsync(NavigationUrls.SetupStartSearch);
             }
         }

@@ -109,11 +109,11 @@ internal class SetupSelectDeviceViewModel : SetupBaseViewModel, IInitialize, IPa
     public string TxtSubtitle =>
         _selectedDeviceType switch
         {
-            DeviceType.SenseProWaves =>
+            DeviceType.Waves =>
                 Items.OfType<SetupDeviceCell>().Count() > 1
                     ? TxtChooseWavesDeviceSubtitle
                     : TxtWavesDeviceFoundSubtitle,
-            DeviceType.SenseProSense =>
+            DeviceType.Sense =>
                 Items.OfType<SetupDeviceCell>().Count() > 1
                     ? TxtChooseSenseDeviceSubtitle
                     : TxtSenseDeviceFoundSubtitle,
@@ -209,7 +209,7 @@ internal class SetupSelectDeviceViewModel : SetupBaseViewModel, IInitialize, IPa
     /// </summary>
     private async Task OnIdentifyDeviceAsync(Guid? selectedDeviceId)
     {
-        if (_selectedDeviceType == DeviceType.SenseProSense && selectedDeviceId.HasValue)
+        if (_selectedDeviceType == DeviceType.Sense && selectedDeviceId.HasValue)
         {
             var device = _deviceRepository.GetDeviceById(selectedDeviceId.Value);
             // First throws if no listed cell has this id. Ids therefore have to come from cells

@@ -74,7 +74,7 @@ internal class SetupStartAuthorisationViewModel : BaseViewModel, IPageLifecycleA
             {
                 case DeviceType.Waves: return TxtWavesMessage;
                 case DeviceType.Sense: return TxtSenseMessage;
-                case DeviceType.HealthboxGO: return TxtHealthboxGoMessage;
+                case DeviceType.HealthBoxGo: return TxtHealthboxGoMessage;
                 default: return string.Empty;
             }
         }

@@ -13,7 +13,6 @@ namespace Ixdalin.Mobile.Sense.UI.Setup
     using Prism.Common;
     using Prism.Navigation;
     using Ixdalin.Mobile.Core.Logic.Managers;
-    using Ixdalin.Mobile.Logic.I18N;
     using Ixdalin.Mobile.Sense.Constants;
     using Ixdalin.Mobile.Sense.DependencyContainers.Interfaces;
     using Ixdalin.Mobile.Sense.Logic.Managers.Interfaces;
@@ -98,7 +97,7 @@ namespace Ixdalin.Mobile.Sense.UI.Setup
                         return TxtWavesStep3Subtitle;
                     case DeviceType.Sense:
                         return TxtSenseStep3Subtitle;
-                    case DeviceType.HealthboxGo:
+                    case DeviceType.HealthBoxGo:
                         return TxtHealthboxGoStep3Subtitle;
                 }
 

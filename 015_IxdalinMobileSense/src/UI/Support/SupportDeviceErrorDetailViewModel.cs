@@ -82,7 +82,7 @@ namespace Ixdalin.Mobile.Sense.UI.Support
 
             // Styling is added only after the HTML is stripped and relative paths are removed, so
             // the final markup is what gets styled.
-            HtmlString = _fileManager.AddCssToHtml(CssFileEnum.UnitsandErrors, file);
+            HtmlString = _fileManager.AddCssToHtml(CssFileEnum.Support, file);
 
             // An empty result after styling is reported through HandleError; the title, time and
             // explanation set above are left in place.

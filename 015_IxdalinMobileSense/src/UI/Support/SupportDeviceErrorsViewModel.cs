@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Prism.Common;
 using Prism.Navigation;
-using Ixdalin.Mobile.Core.Logic.Interfaces;
 using Ixdalin.Mobile.Core.Ui.Managers.Interfaces;
 using Ixdalin.Mobile.Core.Ui.Models.CellModels;
 using Ixdalin.Mobile.Sdk.Core.Models;
@@ -16,7 +15,6 @@ using Ixdalin.Mobile.Sense.Extensions;
 using Ixdalin.Mobile.Sense.Logic.Repositories.Interfaces;
 using Ixdalin.Mobile.Sense.Logic.Managers.Devices.Interfaces;
 using Ixdalin.Mobile.Sense.Models.CellModels;
-using Ixdalin.Mobile.Sense.Models.Entities.Devices;
 using Ixdalin.Mobile.Sense.Utils;
 
 namespace Ixdalin.Mobile.Sense.UI.Support;
@@ -73,7 +71,7 @@ internal class SupportDeviceErrorsViewModel : Settings.SettingsBaseViewModel, II
         {
             // The device id from navigation matched no stored device, so nothing can be loaded and
             // the empty-list message is shown.
-            HandleError(errorId: "E9000");
+            HandleError(errorCode: "E9000");
             IsEmptyList = true;
             return;
         }
@@ -86,7 +84,7 @@ internal class SupportDeviceErrorsViewModel : Settings.SettingsBaseViewModel, II
         // here because CreateItemsAsync is never reached.
         if (!deviceNameResponse.IsSuccess || deviceNameResponse.Result == null)
         {
-            HandleError(deviceNameResponse);
+            HandleError(responses: deviceNameResponse);
             IsEmptyList = true;
             IsBusy = false;
             return;
@@ -105,7 +103,7 @@ internal class SupportDeviceErrorsViewModel : Settings.SettingsBaseViewModel, II
 
         if (!errorListResponse.IsSuccess || errorListResponse.Result == null)
         {
-            HandleError(errorListResponse);
+            HandleError(responses: errorListResponse);
             IsEmptyList = true;
             return;
         }
@@ -159,7 +157,7 @@ internal class SupportDeviceErrorsViewModel : Settings.SettingsBaseViewModel, II
 
             items.AddRange(CreateCellsGroup(
                     errorCells, 
-                    showBottomSeparator: true
+                    showFooterSeparator: true
                 )
             );
         }
@@ -199,7 +197,7 @@ internal class SupportDeviceErrorsViewModel : Settings.SettingsBaseViewModel, II
         // On a failed restart the list is left as it was and only the error is reported.
         if (!response.IsSuccess)
         {
-            HandleError(response);
+            HandleError(responses: response);
         }
         else
         {

@@ -146,7 +146,7 @@ internal class SupportDeviceListViewModel : SettingsBaseViewModel, IInitializeAs
         // The flag is cleared here and set again by CreateCellWithAlerts for every device that
         // can't be reached locally, so it reflects only the latest load.
         _showDevicesUnavailableDisclaimer = false;
-        var devices = _deviceRepository.GetDevices(DeviceOriginEnum.Cloud);
+        var devices = _deviceRepository.GetDevices(DeviceOriginEnum.LinkedToUser);
 
         List<BaseCell> healthboxGoDevicesSectionCells = new List<BaseCell>();
         List<BaseCell> senseDevicesSectionCells = new List<BaseCell>();
@@ -157,8 +157,8 @@ internal class SupportDeviceListViewModel : SettingsBaseViewModel, IInitializeAs
         if (!devices.IsNullOrEmpty())
         {
             healthboxGoDevicesSectionCells = await CreateDevicesSectionAsync(devices.Where(x => x.Device.DeviceType == Sdk.Core.Models.DeviceType.HealthBoxGo));
-            senseDevicesSectionCells = await CreateDevicesSectionAsync(devices.Where(x => x.Device.DeviceType == Sdk.Core.Models.DeviceType.Sense1));
-            wavesDevicesSectionCells = await CreateDevicesSectionAsync(devices.Where(x => x.Device.DeviceType == Sdk.Core.Models.DeviceType.Waves1));
+            senseDevicesSectionCells = await CreateDevicesSectionAsync(devices.Where(x => x.Device.DeviceType == Sdk.Core.Models.DeviceType.Sense));
+            wavesDevicesSectionCells = await CreateDevicesSectionAsync(devices.Where(x => x.Device.DeviceType == Sdk.Core.Models.DeviceType.Waves));
         }
 
         // An empty section gets a centered "no devices" label in place of device cells and no

@@ -1,7 +1,5 @@
-using Ixdalin.Mobile.Core.Ui.Interfaces;
 using Ixdalin.Mobile.Core.Ui.UI;
 using Ixdalin.Mobile.Sense.Constants;
-using Ixdalin.Mobile.Sense.Logic.ViewModels.Support;
 
 namespace Ixdalin.Mobile.Sense.UI.Support;
 

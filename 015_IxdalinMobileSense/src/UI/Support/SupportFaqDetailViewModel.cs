@@ -66,7 +66,7 @@ internal class SupportFaqDetailViewModel : SettingsBaseViewModel, IInitialize
         htmlText = htmlText.RemoveFolderBackNavigation();
         // The document stylesheet is added to the HTML here, and the result is what the page
         // displays.
-        HtmlString = _fileManager.AddCssToHtml(CssFileEnum.Document, htmlText);
+        HtmlString = _fileManager.AddCssToHtml(CssFileEnum.Support, htmlText);
 
         // An empty result, whether from an empty file or from failed styling, is reported with the
         // E9402 code rather than showing a blank page.

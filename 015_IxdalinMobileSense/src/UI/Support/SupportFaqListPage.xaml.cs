@@ -1,6 +1,4 @@
-using Ixdalin.Mobile.Core.Ui.Interfaces;
 using Ixdalin.Mobile.Core.Ui.UI;
-using Ixdalin.Mobile.Sense.Logic.ViewModels.Support;
 
 namespace Ixdalin.Mobile.Sense.UI.Support;
 

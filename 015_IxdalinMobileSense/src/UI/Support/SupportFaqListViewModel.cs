@@ -41,7 +41,7 @@ namespace Ixdalin.Mobile.Sense.UI.Support
             {
                 switch (_faqType)
                 {
-                    case FaqEnum.General:
+                    case FaqEnum.GeneralSense:
                         return TxtFaqGeneral;
                     case FaqEnum.Sense:
                         return TxtFaqSense;

@@ -5,6 +5,7 @@ using Ixdalin.Mobile.Sense.DependencyContainers.Interfaces;
 using Ixdalin.Mobile.Sense.Models.CellModels;
 using Ixdalin.Mobile.Sense.UI.Settings;
 using System.Windows.Input;
+using Ixdalin.Mobile.Core.Ui.Models.CellModels;
 
 namespace Ixdalin.Mobile.Sense.UI.Support
 {
@@ -64,7 +65,7 @@ namespace Ixdalin.Mobile.Sense.UI.Support
                 Icon = "\uE921",
                 IconColor = SenseColors.BlueForeground,
                 CommandOnClick = CommandNavigateToFaq,
-                CommandOnClickParameter = FaqEnum.General,
+                CommandOnClickParameter = FaqEnum.GeneralSense,
             };
 
             GroupedListButtonCell faqHealthboxGo = new GroupedListButtonCell()

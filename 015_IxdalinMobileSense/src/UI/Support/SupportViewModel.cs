@@ -118,7 +118,7 @@ internal class SupportViewModel : SettingsBaseViewModel, IInitializeAsync, INavi
         // decide whether to act, so they must be refreshed each time the list is rebuilt.
         _isLocalApiAvailable = _supportManager.CheckAtLeastOneLocalApiAvailable();
         _hasValidInternetConnection = await _connectivityManager.HasValidInternetConnectionAsync();
-        _userHasLinkedDevices = !_deviceRepository.GetDevices().IsNullOrEmpty();
+        _userHasLinkedDevices = !_deviceRepository.GetAllDevices().IsNullOrEmpty();
 
         // Create disclaimer/error cells
         var disclaimerList = new List<BaseCell>();
@@ -150,7 +150,7 @@ internal class SupportViewModel : SettingsBaseViewModel, IInitializeAsync, INavi
 
         if (!disclaimerList.IsNullOrEmpty())
         {
-            items.AddRange(CreateCellsGroup(disclaimerList, showSeparator: false));
+            items.AddRange(CreateCellsGroup(disclaimerList, showHeaderSeparator: false));
         }
 
         // Create button cells
@@ -251,7 +251,7 @@ internal class SupportViewModel : SettingsBaseViewModel, IInitializeAsync, INavi
 
         // Top spacing is only needed when no disclaimer group sits above the buttons; with
         // disclaimers, that group already provides the gap.
-        items.AddRange(CreateCellsGroup(buttonItems, showTopSpacing: disclaimerList.IsNullOrEmpty(), showTopSeparator: true));
+        items.AddRange(CreateCellsGroup(buttonItems, showTallHeader: disclaimerList.IsNullOrEmpty(), showHeaderSeparator: true));
 
         // The whole list is replaced in one step so the view never shows a half-built set of
         // cells.

@@ -88,7 +88,7 @@ namespace Ixdalin.Mobile.Sense.UI.Settings.VisualisationSetup
 			{
 				Title          = TtNoRepeating,
 				ShowRightArrow = false,
-				IsSelected     = repeatLedFeedback == RepeatLedFeedbackEnum.None,
+				IsSelected     = repeatLedFeedback == RepeatLedFeedbackEnum.AlwaysOff,
 				CommandOnClick = CommandAlwaysOff
 			};
 
@@ -120,7 +120,7 @@ namespace Ixdalin.Mobile.Sense.UI.Settings.VisualisationSetup
 				RightText       = $"{{0}} {TxtTimeIntervalMin}",
 				BackgroundColor = Colors.White,
 				CommandValueChanged = CommandTimeIntervalValueChanged,
-				IsSelected          = repeatLedFeedback == RepeatLedFeedbackEnum.TimeBased
+				IsSelected          = repeatLedFeedback == RepeatLedFeedbackEnum.TimeInterval
 			};
 
 			// The list is rebuilt from scratch on each Initialize, so earlier cells are replaced
@@ -135,9 +135,9 @@ namespace Ixdalin.Mobile.Sense.UI.Settings.VisualisationSetup
 
 		private void OnAlwaysOff()
 		{
-			_eventAggregator.GetEvent<RepeatLedFeedbackChangedEvent>().Publish(DisplayTimeMapper.ToDisplayTime(RepeatLedFeedbackEnum.None));
+			_eventAggregator.GetEvent<RepeatLedFeedbackChangedEvent>().Publish(DisplayTimeMapper.ToDisplayTime(RepeatLedFeedbackEnum.AlwaysOff));
 
-			UpdateSelection(RepeatLedFeedbackEnum.None);
+			UpdateSelection(RepeatLedFeedbackEnum.AlwaysOff);
 		}
 
 		private void OnAlwaysOn(bool showAlert)
@@ -168,9 +168,9 @@ namespace Ixdalin.Mobile.Sense.UI.Settings.VisualisationSetup
 			// Every slider change publishes the new interval and switches the selection to time
 			// based, even if another mode was selected before.
 			_eventAggregator.GetEvent<RepeatLedFeedbackChangedEvent>()
-			                .Publish(DisplayTimeMapper.ToDisplayTime(RepeatLedFeedbackEnum.TimeBased, time));
+			                .Publish(DisplayTimeMapper.ToDisplayTime(RepeatLedFeedbackEnum.TimeInterval, time));
 
-			UpdateSelection(RepeatLedFeedbackEnum.TimeBased);
+			UpdateSelection(RepeatLedFeedbackEnum.TimeInterval);
 		}
 
 		/// <summary>
@@ -185,13 +185,13 @@ namespace Ixdalin.Mobile.Sense.UI.Settings.VisualisationSetup
 
 			switch (repeatLedFeedback)
 			{
-				case RepeatLedFeedbackEnum.None:
+				case RepeatLedFeedbackEnum.AlwaysOff:
 					_alwaysOffButtonCell.IsSelected = true;
 				break;
 				case RepeatLedFeedbackEnum.AlwaysOn:
 					_alwaysOnButtonCell.IsSelected = true;
 				break;
-				case RepeatLedFeedbackEnum.TimeBased:
+				case RepeatLedFeedbackEnum.TimeInterval:
 					_timeIntervalSliderCell.IsSelected = true;
 				break;
 			}

@@ -7,14 +7,14 @@ using System.Windows.Input;
 using Microsoft.Maui.Graphics;
 using Prism.AppModel;
 using Prism.Commands;
-using Ixdalin.Mobile.Core.Ui.Extensions;
+using Ixdalin.Mobile.Sense.Logic.Extensions;
+using static Ixdalin.Mobile.Core.Ui.Extensions.BindableBaseExtensions;
 using Ixdalin.Mobile.Sense.Constants;
 using Ixdalin.Mobile.Sense.Controls;
 using Ixdalin.Mobile.Sense.DependencyContainers.Interfaces;
 using Ixdalin.Mobile.Sense.Events;
 using Ixdalin.Mobile.Sense.Extensions;
 using Ixdalin.Mobile.Sense.Logic.Devices.Enums;
-using Ixdalin.Mobile.Sense.Logic.Extensions;
 using Ixdalin.Mobile.Sense.Logic.Managers;
 using Ixdalin.Mobile.Sense.Logic.Managers.Devices.Interfaces;
 using Ixdalin.Mobile.Sense.Logic.Mappers;
@@ -22,7 +22,6 @@ using Ixdalin.Mobile.Sense.Logic.Models.Sense;
 using Ixdalin.Mobile.Sense.Logic.Repositories.Interfaces;
 using Ixdalin.Mobile.Sense.Managers;
 using Ixdalin.Mobile.Sense.Models.CellModels;
-using Ixdalin.Mobile.Sense.UI.Settings.VisualisationSetup.UserControls;
 using Ixdalin.Mobile.Sdk.Core.Models;
 using Ixdalin.Mobile.Sdk.VentilationControl.Models;
 using Ixdalin.Mobile.Sdk.VentilationControl.Models.RedundantModel;
@@ -259,7 +258,7 @@ internal class SettingsVisualisationSetupViewModel : SettingsBaseViewModelTrackC
         else
         {
             var failureResponses = new Response[] { ledFeedbackSettingsResponse, darkModeResponse, preferredSensorResponse, manualDecisionSettingsResponse };
-            HandleError(response: failureResponses);
+            HandleError(responses: failureResponses);
             IsEmptyList = true;
         }
     }
@@ -423,8 +422,8 @@ internal class SettingsVisualisationSetupViewModel : SettingsBaseViewModelTrackC
                 {
                     _repeatLedFeedbackButtonCell,
                     _ledFeedbackSliderCell
-                }, title: TxtDisplayFeedbackTitle, showBackgroundCell: false, showBottomSpacing: true,
-            showSeparator: false, showTopSpacing: true, iconSource: "\ue90c", commandIcon: CommandShowLedFeedbackPopUp);
+                }, name: TxtDisplayFeedbackTitle, showFooterSeparator: true,
+            showHeaderSeparator: false, showTallHeader: true, icon: "\ue90c", commandIconTapped: CommandShowLedFeedbackPopUp);
     }
 
     private void OnLedFeedbackValueChanged(int? value)
@@ -508,8 +507,8 @@ internal class SettingsVisualisationSetupViewModel : SettingsBaseViewModelTrackC
                     _darkModeStartTimeCell,
                     _darkModeEndTimeCell,
                     _darkModeLedFeedbackSliderCell
-                }, title: TxtDarkModeTitle, showBackgroundCell: false, showBottomSpacing: true,
-            showSeparator: false, showTopSpacing: true);
+                }, name: TxtDarkModeTitle, showFooterSeparator: true,
+            showHeaderSeparator: false, showTallHeader: true);
 
         var descriptionCell = new GroupedListDescriptionCell
         {
@@ -581,8 +580,8 @@ internal class SettingsVisualisationSetupViewModel : SettingsBaseViewModelTrackC
             _darkModeStartTimeCell,
             _darkModeEndTimeCell,
             _darkModeLedFeedbackSliderCell
-        }, title: TxtDarkModeTitle, showBackgroundCell: false, showBottomSpacing: true,
-            showSeparator: false, showTopSpacing: true);
+        }, name: TxtDarkModeTitle, showFooterSeparator: true,
+            showHeaderSeparator: false, showTallHeader: true);
 
         // Add dark mode description
         var descriptionCell = new GroupedListDescriptionCell
@@ -640,12 +639,12 @@ internal class SettingsVisualisationSetupViewModel : SettingsBaseViewModelTrackC
                 Default = false,
                 PreferredSensors = new List<SensorWeight>
                 {
-                    new SensorWeight { Sensor = SensorType.RelativeHumidity },
+                    new SensorWeight { Sensor = SensorType.H2o },
                     new SensorWeight { Sensor = SensorType.Temperature },
                     new SensorWeight { Sensor = SensorType.Voc },
-                    new SensorWeight { Sensor = SensorType.CarbonDioxide },
-                    new SensorWeight { Sensor = SensorType.IndoorAirQuality },
-                    new SensorWeight { Sensor = SensorType.PresenceDetection }
+                    new SensorWeight { Sensor = SensorType.Co2 },
+                    new SensorWeight { Sensor = SensorType.ZoneAqi },
+                    new SensorWeight { Sensor = SensorType.HomeOccupancy }
                 }
             }, true);
 
@@ -662,8 +661,8 @@ internal class SettingsVisualisationSetupViewModel : SettingsBaseViewModelTrackC
 
         _co2RangeSliderCell = GroupedListRangeSliderCell.CreateDefaultCo2RangeSliderCell(
             TxtUnitPpm,
-            (int)_originalManualDecisionSettings.Limits.First(x => x.Sensor == SensorType.CarbonDioxide).Low,
-            (int)_originalManualDecisionSettings.Limits.First(x => x.Sensor == SensorType.CarbonDioxide).High,
+            (int)_originalManualDecisionSettings.Limits.First(x => x.Sensor == SensorType.Co2).Low,
+            (int)_originalManualDecisionSettings.Limits.First(x => x.Sensor == SensorType.Co2).High,
             false,
             SliderOnPropertyChanged,
             ApplyCo2Range
@@ -671,8 +670,7 @@ internal class SettingsVisualisationSetupViewModel : SettingsBaseViewModelTrackC
 
         var cellGroup = new List<BaseCell> { _preferredSensorsCell, _isCo2SensorOnlyCell, _co2RangeSliderCell };
 
-        var cells = CreateCellsGroup(cellGroup, title: TxtPreferredSensorTitle,
-            showBackgroundCell: false, showBottomSpacing: true, showSeparator: false, showTopSpacing: true);
+        var cells = CreateCellsGroup(cellGroup, name: TxtPreferredSensorTitle, showFooterSeparator: true, showHeaderSeparator: false, showTallHeader: true);
 
         var descriptionCell = new GroupedListDescriptionCell
         {
@@ -701,8 +699,8 @@ internal class SettingsVisualisationSetupViewModel : SettingsBaseViewModelTrackC
 
         _co2RangeSliderCell = GroupedListRangeSliderCell.CreateDefaultCo2RangeSliderCell(
             TxtUnitPpm,
-            (int)_originalManualDecisionSettings.Limits.First(x => x.Sensor == SensorType.CarbonDioxide).Low,
-            (int)_originalManualDecisionSettings.Limits.First(x => x.Sensor == SensorType.CarbonDioxide).High,
+            (int)_originalManualDecisionSettings.Limits.First(x => x.Sensor == SensorType.Co2).Low,
+            (int)_originalManualDecisionSettings.Limits.First(x => x.Sensor == SensorType.Co2).High,
             false,
             SliderOnPropertyChanged,
             ApplyCo2Range
@@ -715,8 +713,7 @@ internal class SettingsVisualisationSetupViewModel : SettingsBaseViewModelTrackC
             cellGroup.Add(_co2RangeSliderCell);
         }
 
-        var cells = CreateCellsGroup(cellGroup, title: TxtPreferredSensorTitle,
-            showBackgroundCell: false, showBottomSpacing: true, showSeparator: false, showTopSpacing: true);
+        var cells = CreateCellsGroup(cellGroup, name: TxtPreferredSensorTitle, showFooterSeparator: true, showHeaderSeparator: false, showTallHeader: true);
 
         var descriptionCell = new GroupedListDescriptionCell
         {
@@ -841,8 +838,8 @@ internal class SettingsVisualisationSetupViewModel : SettingsBaseViewModelTrackC
     {
         if (value.From is int from && value.To is int to)
         {
-            _newManualDecisionSettings.Limits.First(x => x.Sensor == SensorType.CarbonDioxide).Low = from;
-            _newManualDecisionSettings.Limits.First(x => x.Sensor == SensorType.CarbonDioxide).High = to;
+            _newManualDecisionSettings.Limits.First(x => x.Sensor == SensorType.Co2).Low = from;
+            _newManualDecisionSettings.Limits.First(x => x.Sensor == SensorType.Co2).High = to;
         }
     }
 

@@ -8,7 +8,6 @@ namespace Ixdalin.Mobile.Sense.UI.Setup.Configuration.HealthboxGo
     using Prism.Commands;
     using Prism.Events;
     using Prism.Navigation;
-    using Ixdalin.Mobile.Core.Ui.Interfaces.Navigation;
     using Ixdalin.Mobile.Core.Ui.Managers;
     using Ixdalin.Mobile.Core.Ui.Models.CellModels;
     using Ixdalin.Mobile.Core.Ui.Utils;
@@ -170,7 +169,7 @@ namespace Ixdalin.Mobile.Sense.UI.Setup.Configuration.HealthboxGo
                 if (await OnSetConfiguredStateAsync() &&
                     await OnSetFlowRate())
                 {
-                    if (_userRoleType == RoleTypeEnum.Finisher)
+                    if (_userRoleType == RoleTypeEnum.Installer)
                     {
                         // Busy is cleared before navigating to the completion screen. The finally
                         // block clears it again on every path, including exceptions and failed
@@ -249,7 +248,7 @@ namespace Ixdalin.Mobile.Sense.UI.Setup.Configuration.HealthboxGo
             var wifiConfigurationResponse = await _configurationDetails.Device.WifiConfigurationManager.GetWifiConfigurationAsync();
             // Finishers always go to the manual Wi-Fi link page. Other roles also go there when
             // the Wi-Fi configuration cannot be read or holds no network name.
-            if (!(wifiConfigurationResponse.IsSuccess && !wifiConfigurationResponse.Result.NetworkName.IsNullOrEmpty()) || _userRoleType == RoleTypeEnum.Finisher)
+            if (!(wifiConfigurationResponse.IsSuccess && !wifiConfigurationResponse.Result.NetworkName.IsNullOrEmpty()) || _userRoleType == RoleTypeEnum.Installer)
             {
                 await NavigateToLinkToWiFi();
             }
@@ -290,9 +289,9 @@ namespace Ixdalin.Mobile.Sense.UI.Setup.Configuration.HealthboxGo
                 // No retry action is given, so a failed boost only shows the error. The slider
                 // keeps the value the installer chose.
                 HandleError(
-                         txtMessage: null,
-                         buttonAction: null,
-                         negativeButtonAction: null,
+                         errorMessage: null,
+                         funcTryAgain: null,
+                         funcOk: null,
                          responses: result);
             }
 
