@@ -40,6 +40,12 @@ app.Run();
 // bearer-token check; every handler runs under the state lock.
 (int, JToken?) Handle(string method, string path, IQueryCollection query, IHeaderDictionary headers, string text, string? userId)
 {
+    // The API manager's front page answers anyone: the apps' internet checks ask it.
+    if ((method == "GET" || method == "HEAD") && path == "/")
+    {
+        return (200, new JObject { ["status"] = "UP" });
+    }
+
     if (!state.SubscriptionKeys.Contains(headers["Ocp-Apim-Subscription-Key"].ToString()))
     {
         return (401, new JObject { ["statusCode"] = 401, ["message"] = "Access denied due to missing or invalid subscription key." });

@@ -5,22 +5,14 @@ namespace Ixdalin.Link.Models
     using Microsoft.AspNetCore.Http;
     using Microsoft.Extensions.Configuration.UserSecrets;
     using Microsoft.Extensions.Hosting;
-    using Microsoft.Identity.Web;
-    using Microsoft.Identity.Web.UI;
 
-    using NetEscapades.Extensions.Logging.RollingFile;
 
     using Ixdalin.Link.DeviceManager;
     using Ixdalin.Link.DeviceManager.Services.Devices.Queries.GetDevicesOverview;
     using Ixdalin.Link.DeviceManager.Services.Devices.Queries.GetSenseDeviceWiFiNetworks;
     using Ixdalin.Link.Infrastructure.Helpers;
-    using Ixdalin.Link.InfrastructureSenseAccessor;
-    using Ixdalin.Link.NetworkAccessor.NetworkService;
-    using Ixdalin.Link.NetworkAccessor.NetworkService.Entity;
     using Ixdalin.Link.Pages;
     using Ixdalin.Link.SenseDeviceAccessor;
-    using Ixdalin.Link.Services;
-    using Ixdalin.Link.Utilities.DGateClient;
     using Ixdalin.Link.Utilities.Entities;
 
     using FluentValidation;
@@ -34,10 +26,7 @@ namespace Ixdalin.Link.Models
     using Newtonsoft.Json;
 
     using NeoSmart.Caching.Sqlite;
-    using NeoSmart.Caching.Sqlite.AspNetCore;
 
-    using Ixdalin.Link.Infrastructure.Http.HttpClientRetryHandler;
-    using Ixdalin.Link.Infrastructure.NetworkCommunication.Client;
     using System.Net.Sockets;
     using Ixdalin.Link.DeviceManager.Services.Devices.Queries.GetDeviceInformationForLinkUserToDevice;
 

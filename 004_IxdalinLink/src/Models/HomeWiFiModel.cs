@@ -5,16 +5,10 @@ namespace Ixdalin.Link.Models
     using Microsoft.AspNetCore.Http;
     using Microsoft.Extensions.Configuration.UserSecrets;
     using Microsoft.Extensions.Hosting;
-    using Microsoft.Identity.Web;
-    using Microsoft.Identity.Web.UI;
 
-    using NetEscapades.Extensions.Logging.RollingFile;
 
     using Ixdalin.Link.DeviceManager;
     using Ixdalin.Link.Infrastructure.Helpers;
-    using Ixdalin.Link.InfrastructureSenseAccessor;
-    using Ixdalin.Link.Services;
-    using Ixdalin.Link.Utilities.DGateClient;
     using Ixdalin.Link.Utilities.Entities;
 
     using ElectronNET.API;
@@ -27,9 +21,7 @@ namespace Ixdalin.Link.Models
     using Newtonsoft.Json;
 
     using NeoSmart.Caching.Sqlite;
-    using NeoSmart.Caching.Sqlite.AspNetCore;
 
-    using Ixdalin.Link.Infrastructure.Http.HttpClientRetryHandler;
     using Ixdalin.Mobile.Sdk.VentilationControl.Enums;
 
     /// <summary>

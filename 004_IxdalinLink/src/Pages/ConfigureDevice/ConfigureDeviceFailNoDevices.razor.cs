@@ -10,23 +10,10 @@ namespace Ixdalin.Link.Pages.ConfigureDevice
     using Microsoft.AspNetCore.Http;
     using Microsoft.Extensions.Configuration.UserSecrets;
     using Microsoft.Extensions.Hosting;
-    using Microsoft.Identity.Web;
-    using Microsoft.Identity.Web.UI;
 
-    using NetEscapades.Extensions.Logging.RollingFile;
 
-    using Ixdalin.Link.DeviceManager.HubInterface;
     using Ixdalin.Link.Models;
-    using Ixdalin.Link.NetworkAccessor.NetworkService;
-    using Ixdalin.Link.NetworkAccessor.NetworkService.Entity;
-    using Ixdalin.Link.RabbitMq;
-    using Ixdalin.Link.Services;
-    using Ixdalin.Link.Services.Http;
-    using Ixdalin.Link.SignalR;
-    using Ixdalin.Link.Utilities.DGateClient;
     using Ixdalin.Link.Utilities.Entities;
-    using Ixdalin.Link.Utilities.OS;
-    using Ixdalin.Link.Utilities.Repository;
 
     using ElectronNET.API;
     using ElectronNET.API.Entities;
@@ -46,24 +33,12 @@ namespace Ixdalin.Link.Pages.ConfigureDevice
     using Newtonsoft.Json;
 
     using NeoSmart.Caching.Sqlite;
-    using NeoSmart.Caching.Sqlite.AspNetCore;
 
     using Ixdalin.Link.DeviceManager;
-    using Ixdalin.Link.Helpers;
     using Ixdalin.Link.Infrastructure.Helpers;
-    using Ixdalin.Link.Infrastructure.Http.HttpClientRetryHandler;
-    using Ixdalin.Link.Infrastructure.Http.Responses;
-    using Ixdalin.Link.Infrastructure.NamedPipeCommunication;
-    using Ixdalin.Link.Infrastructure.NetworkCommunication.Client;
-    using Ixdalin.Link.Infrastructure.NetworkCommunication.Server;
     using Ixdalin.Link.SenseDeviceAccessor;
-    using Ixdalin.Link.Services.WebSocket;
     using System.Net.Sockets;
     using System.Security.Claims;
-    using Ixdalin.Link.Infrastructure.NetworkCommunication.Shared;
-    using Ixdalin.Link.Manager.Features.DiscoverAndConfigureSenseDevice.Services;
-    using Ixdalin.Link.Manager.Handlers.DeviceDataFlow.UserToSense;
-    using Ixdalin.Link.InfrastructureSenseAccessor;
 
 
     /// <summary>

@@ -24,7 +24,7 @@ public class _5_3_ConnectingSenseDeviceToWiFiFail : ComponentBase
     /// Only this one security value counts as enterprise. It controls the username field, the label
     /// text, the initial focus and the Next-button rule.
     /// </summary>
-    private bool IsEnterprise => WifiSecurity == WifiSecurityEnum.WPA2_Ent_AES_SHA256;
+    private bool IsEnterprise => WifiSecurity == WifiSecurityEnum.Wpa2Enterprise;
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
@@ -170,7 +170,7 @@ public class _5_3_ConnectingSenseDeviceToWiFiFail : ComponentBase
         {
             // This uses the same test as IsEnterprise. The ids passed here must match the
             // "Username" and "Password" id attributes set in BuildRenderTree.
-            if (WifiSecurity == WifiSecurityEnum.WPA2_Ent_AES_SHA256)
+            if (WifiSecurity == WifiSecurityEnum.Wpa2Enterprise)
                 await JS.InvokeVoidAsync("FocusOnField", "Username");
             else
                 await JS.InvokeVoidAsync("FocusOnField", "Password");
@@ -218,7 +218,7 @@ public class _5_3_ConnectingSenseDeviceToWiFiFail : ComponentBase
         // && binds tighter than ||, so a username is required only on the enterprise network type,
         // and a whitespace-only entry counts as empty.
         if (string.IsNullOrWhiteSpace(Password) ||
-            WifiSecurity == WifiSecurityEnum.WPA2_Ent_AES_SHA256 && string.IsNullOrWhiteSpace(UserName))
+            WifiSecurity == WifiSecurityEnum.Wpa2Enterprise && string.IsNullOrWhiteSpace(UserName))
             await JS.InvokeVoidAsync("DisableNextButton");
         else
             await JS.InvokeVoidAsync("EnableNextButton");

@@ -46,7 +46,7 @@ namespace Ixdalin.Link.Pages.Wizard
             if (firstRender)
             {
                 // focus on UserName (or Password if no UserName needed).
-                if (WifiSecurity == WifiSecurityEnum.WpaEnterprise)
+                if (WifiSecurity == WifiSecurityEnum.Wpa2Enterprise)
                 {
                     await JS.InvokeVoidAsync("FocusOnField", "Username");
                 }
@@ -100,7 +100,7 @@ namespace Ixdalin.Link.Pages.Wizard
         {
             // Enterprise networks need both fields; other security types need only a non-blank
             // password. Blank-only input keeps Next disabled.
-            if (string.IsNullOrWhiteSpace(Password) || (WifiSecurity == WifiSecurityEnum.WpaEnterprise && string.IsNullOrWhiteSpace(UserName)))
+            if (string.IsNullOrWhiteSpace(Password) || (WifiSecurity == WifiSecurityEnum.Wpa2Enterprise && string.IsNullOrWhiteSpace(UserName)))
             {
                 await JS.InvokeVoidAsync("DisableNextButton");
             }
