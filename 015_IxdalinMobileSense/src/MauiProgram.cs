@@ -302,9 +302,8 @@ public static class MauiProgram
 		var cityCacheManager = ContainerLocator.Container.Resolve<ICityCacheManager>();
 		reportManager.SyncReports(cityCacheManager.SearchCitiesForBelgium);
 
-		// Device setup is chosen whenever the check itself succeeded; the returned value is not
-		// inspected here.
-		if (completed2 && isInstallerUser.Result.IsSuccess)
+		// Device setup is chosen for an installer; anyone else, or a failed or slow check, goes to onboarding.
+		if (completed2 && isInstallerUser.Result.IsSuccess && isInstallerUser.Result.Result)
 		{
 			// Published before returning so setup values are cached ahead of the device-type page.
 			eventAggregator.GetEvent<CacheSetupValues>().Publish();

@@ -227,11 +227,12 @@ internal static partial class Api
         var filter = (string?)paging?["filter"] ?? "";
         var page = Math.Max(1, (int?)paging?["page"] ?? 1);
         var pageSize = Math.Max(1, (int?)paging?["pageSize"] ?? 20);
-        var byPostalCode = string.Equals((string?)paging?["sort"]?["field"], "postalCode", StringComparison.OrdinalIgnoreCase);
+        var sort = paging?["sort"] as JObject;
+        var byPostalCode = string.Equals((string?)sort?["field"], "postalCode", StringComparison.OrdinalIgnoreCase);
         var found = country.Cities
             .Where(city => city.Name.Contains(filter, StringComparison.OrdinalIgnoreCase) || city.PostalCode.StartsWith(filter))
             .OrderBy(city => byPostalCode ? city.PostalCode : city.Name).ToList();
-        if (string.Equals((string?)paging?["sort"]?["dir"], "desc", StringComparison.OrdinalIgnoreCase))
+        if (string.Equals((string?)sort?["dir"], "desc", StringComparison.OrdinalIgnoreCase))
         {
             found.Reverse();
         }

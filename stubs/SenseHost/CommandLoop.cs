@@ -465,6 +465,11 @@ public sealed partial class CommandLoop
             case Stepper stepper:
                 stepper.Value = double.Parse(value, CultureInfo.InvariantCulture);
                 return null;
+            case Ixdalin.Mobile.Sense.Controls.HorizontalSlider horizontalSlider:
+                // As when the finger lets go: the value, then the slider's value-changed command.
+                horizontalSlider.Value = int.Parse(value, CultureInfo.InvariantCulture);
+                horizontalSlider.CommandValueChanged?.Execute(horizontalSlider.Value);
+                return null;
         }
 
         return null;

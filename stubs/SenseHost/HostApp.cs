@@ -52,6 +52,11 @@ public sealed class HostApp
 
                 var context = new MauiContext(mauiApp.Services);
                 var application = mauiApp.Services.GetRequiredService<IApplication>();
+                // Elements not yet on a page (a popup's content) find the animation manager through the application;
+                // as on the phone it has its handler before its window is created, so the first page can animate when it appears.
+                var applicationHandler = new ApplicationHandler();
+                applicationHandler.SetMauiContext(context);
+                ((Application)application).Handler = applicationHandler;
                 var window = (Window)application.CreateWindow(new ActivationState(context));
                 var handler = new WindowHandler();
                 handler.SetMauiContext(context);
@@ -83,6 +88,12 @@ public sealed class HostApp
 
     /// <summary>The platform side of the window; the window needs one for its animations.</summary>
     private sealed class WindowHandler() : ElementHandler<Window, object>(ElementHandler.ElementMapper)
+    {
+        protected override object CreatePlatformElement() => new();
+    }
+
+    /// <summary>The platform side of the application.</summary>
+    private sealed class ApplicationHandler() : ElementHandler<Application, object>(ElementHandler.ElementMapper)
     {
         protected override object CreatePlatformElement() => new();
     }

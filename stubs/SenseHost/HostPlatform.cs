@@ -40,7 +40,8 @@ public sealed class HostPlatform
     public static void UseSandboxHome(string dataDirectory)
     {
         var home = Path.Combine(Path.GetFullPath(dataDirectory), "home");
-        Directory.CreateDirectory(home);
+        // As on the phone, the app's local data folder exists (else GetFolderPath gives an empty path).
+        Directory.CreateDirectory(Path.Combine(home, ".local", "share"));
         Environment.SetEnvironmentVariable("HOME", home);
         Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);

@@ -230,9 +230,9 @@ public static class PlatformManagers
             HostAlerts.Show(title, message, acceptButton, cancelButton);
     }
 
-    /// <summary>The console has no native window for a sign-in window to sit over.</summary>
+    /// <summary>The window the interactive sign-in opens in: the host's sign-in page, which MSAL drives as a custom web UI.</summary>
     private sealed class ParentWindowLocatorServiceHost : IParentWindowLocatorService
     {
-        public object? GetCurrentParentWindow() => null;
+        public object? GetCurrentParentWindow() => new SignIn.SignInBrowser(SignInWindow.AskAsync);
     }
 }

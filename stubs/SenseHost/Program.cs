@@ -5,6 +5,7 @@ using Ixdalin.Mobile.Sense.Constants;
 using Ixdalin.Mobile.Sense.Logic.Constants;
 using Ixdalin.Utility.DeviceSearch.Services;
 using SenseHost;
+using Serilog;
 
 // dotnet run --project stubs/SenseHost -- [--data-dir DIR] [--cloud URL] [--signin URL] [--device HOST:PORT] [--discovery HOST:PORT] [--wifi SSID] [--android-version N]
 var options = new Dictionary<string, string>();
@@ -27,6 +28,8 @@ var dataDirectory = options.GetValueOrDefault("data-dir")
 if (options.TryGetValue("cloud", out var cloud))
 {
     AuthConstants.ApiManagerBaseUrl = cloud.TrimEnd('/');
+    // The internet check asks the cloud's front page.
+    Ixdalin.Mobile.Sense.Logic.Managers.ConnectivityManager.InternetProbeUrl = cloud.TrimEnd('/') + "/";
 }
 
 if (options.TryGetValue("signin", out var signIn))
@@ -65,7 +68,11 @@ ui.UnhandledException += e =>
 HostPlatform.UseSandboxHome(dataDirectory);
 var platform = HostPlatform.Install(dataDirectory, typeof(App).Assembly, ui, output);
 platform.Wifi.CurrentSsid = options.GetValueOrDefault("wifi") ?? string.Empty;
-output.WriteLine($"[host] app data in {platform.DataDirectory}; type help for the commands");
+// As MainApplication on the phone: the app's log goes to its log file before the app is built.
+Log.Logger = new LoggerConfiguration().MinimumLevel.Debug()
+    .WriteTo.File(Ixdalin.Mobile.Core.Ui.Constants.LoggingConstants.LogFile, outputTemplate: "{Timestamp:HH:mm:ss.fff} [{Level}] {Message:l}{NewLine}{Exception}")
+    .CreateLogger();
+output.WriteLine($"[host] app data in {platform.DataDirectory}; log in {Ixdalin.Mobile.Core.Ui.Constants.LoggingConstants.LogFile}; type help for the commands");
 
 var app = await HostApp.StartAsync(ui, MauiProgram.CreateMauiApp, registry => PlatformManagers.Register(registry, platform), output);
 new CommandLoop(app, platform, Console.In, output).Run();

@@ -258,6 +258,10 @@ public sealed class Screen
             case Stepper stepper:
                 AddControl(TargetKind.Slider, stepper, _lastText, "stepper", $"{stepper.Value:0.##} ({stepper.Minimum:0.##}..{stepper.Maximum:0.##})", Disabled(stepper), indent);
                 return;
+            case Ixdalin.Mobile.Sense.Controls.HorizontalSlider horizontalSlider:
+                // The app's own drawn slider (zone size, occupation, flow rates).
+                AddControl(TargetKind.Slider, horizontalSlider, _lastText, "slider", $"{horizontalSlider.Value?.ToString() ?? "-"} ({horizontalSlider.MinValue}..{horizontalSlider.MaxValue})", Disabled(horizontalSlider), indent);
+                return;
             case ActivityIndicator { IsRunning: true }:
                 AddText("(busy)", texts, indent);
                 return;

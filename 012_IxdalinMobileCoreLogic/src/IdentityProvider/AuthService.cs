@@ -42,7 +42,7 @@ namespace Ixdalin.Mobile.Core.Logic.IdentityProvider
                        .WithIosKeychainSecurityGroup(B2CKeychainConstants.IOSKeyChainGroup);
             // Built without a parent window. A window is attached lazily before the first
             // interactive sign-in.
-            _pca            = _builder.Build();
+            _pca            = KeepTokenCache(_builder.Build());
             _information = information;
         }
 
@@ -151,7 +151,7 @@ namespace Ixdalin.Mobile.Core.Logic.IdentityProvider
                     // current window.
                     _builder = _builder.WithParentActivityOrWindow(() => _locatorService.GetCurrentParentWindow());
                 }
-                _pca            = _builder.Build();
+                _pca            = KeepTokenCache(_builder.Build());
                 _hasParentActivity = true;
             }
             
@@ -177,6 +177,26 @@ namespace Ixdalin.Mobile.Core.Logic.IdentityProvider
             }
 
             return null;
+        }
+
+        /// <summary>
+        /// On the phone MSAL keeps its token cache in the app's storage, so a signed-in user stays
+        /// signed in across starts; elsewhere MSAL keeps it in memory, so it is kept in the app's data here.
+        /// </summary>
+        private static IPublicClientApplication KeepTokenCache(IPublicClientApplication pca)
+        {
+#if !ANDROID
+            var path = System.IO.Path.Combine(Microsoft.Maui.Storage.FileSystem.AppDataDirectory, "msal.cache");
+            pca.UserTokenCache.SetBeforeAccess(args =>
+            {
+                if (System.IO.File.Exists(path)) args.TokenCache.DeserializeMsalV3(System.IO.File.ReadAllBytes(path));
+            });
+            pca.UserTokenCache.SetAfterAccess(args =>
+            {
+                if (args.HasStateChanged) System.IO.File.WriteAllBytes(path, args.TokenCache.SerializeMsalV3());
+            });
+#endif
+            return pca;
         }
 
         private void UpdateTokenInformation(AuthenticationResult authenticationResult)

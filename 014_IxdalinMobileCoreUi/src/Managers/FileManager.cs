@@ -297,6 +297,10 @@ public abstract class FileManager : IFileManager
         
         bool AreErrorFilesDownloaded(string locFilePrefix, string locLanguage)
         {
+            // Nothing has been downloaded before the first download creates the folder.
+            if (!DirectoryInfo.Exists)
+                return false;
+
             foreach (var fileInfo in DirectoryInfo.GetFiles())
             {
                 var fileName = fileInfo.Name;
@@ -326,7 +330,7 @@ public abstract class FileManager : IFileManager
         {
             // Names must have four parts separated by " - " and end in ".html", e.g. "ESP - Error
             // - en - E12.html"; matching is case-insensitive on the name.
-            var match = Regex.Match(locResourceName.ToLowerInvariant(), "(.*) - (.*) - (.*) - (.*).html");
+            var match = Regex.Match(locResourceName.Replace(EmbeddedResourcePath, string.Empty).ToLowerInvariant(), "(.*) - (.*) - (.*) - (.*).html");
             if (!match.Success)
                 return false;
 

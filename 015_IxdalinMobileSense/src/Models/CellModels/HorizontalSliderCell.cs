@@ -84,7 +84,8 @@ public class HorizontalSliderCell : BaseCell
     private bool _showSeparator;
     public bool ShowSeparator { get => _showSeparator; set => SetProperty(ref _showSeparator, value); }
 
-    private bool _isEnabled;
+    // Usable until a view model turns it off (as while a flow rate is being tried out).
+    private bool _isEnabled = true;
     public bool IsEnabled { get => _isEnabled; set => SetProperty(ref _isEnabled, value); }
 
     private bool _isSelected;

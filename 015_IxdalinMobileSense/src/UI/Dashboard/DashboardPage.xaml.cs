@@ -160,7 +160,7 @@ public partial class DashboardPage : GradientContentPage
             case "SensorColorType":
                 UpdateDashboardColor();
                 break;
-            case "CurrentSensorsStatuses":
+            case "ShowCurrentSensorsStatuses":
                 AnimateContainer(SensorsCurrentStatuses, (BindingContext as DashboardViewModel).ShowCurrentSensorsStatuses);
                 break;
             case "TipDetailContent":

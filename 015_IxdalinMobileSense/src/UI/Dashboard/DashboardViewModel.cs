@@ -831,6 +831,8 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
                     _hasChangedLocationPermissions = false;
                 }
 
+                UpdateConnectivityState();
+
                 #endregion
 
                 // Device information must finish first, because its result decides the bottom bar
@@ -1599,7 +1601,21 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
             _hasChangedLocationPermissions = false;
         }
 
+        UpdateConnectivityState();
+
         #endregion
+    }
+
+    /// <summary>
+    /// The phone's internet access and the current device's connectivity (from its connection
+    /// info) decide which APIs the dashboard loads from.
+    /// </summary>
+    private void UpdateConnectivityState()
+    {
+        IsInternetAvailable = Microsoft.Maui.Networking.Connectivity.Current.NetworkAccess == Microsoft.Maui.Networking.NetworkAccess.Internet;
+        DashboardState = CurrentDevice?.Device == null
+            ? DashboardConnectivityEnum.None
+            : Enum.Parse<DashboardConnectivityEnum>(CurrentDevice.Connectivity.ToString());
     }
 
     private void UpdateManualModeButton()

@@ -5,6 +5,7 @@ using Ixdalin.Mobile.Sdk.VentilationControl.Models;
 using Ixdalin.Mobile.Sense.Constants;
 using Ixdalin.Mobile.Sense.DependencyContainers.Interfaces;
 using Ixdalin.Mobile.Sense.Extensions;
+using Ixdalin.Mobile.Sense.Logic.Constants;
 using Ixdalin.Mobile.Sense.Logic.Managers.Devices.Interfaces;
 using Ixdalin.Mobile.Sense.Logic.Managers.Interfaces;
 using Ixdalin.Mobile.Sense.Logic.Repositories;
@@ -107,7 +108,7 @@ namespace Ixdalin.Mobile.Sense.UI.Setup
                     {
                         // This stores a fixed local address for the device id before navigating,
                         // so the linking step reaches the device at that address.
-                        _localConnectionInfoRepository.SetLocalConnectionInfoForId(device.Id, new SecuredLocalConnectionInfo("192.168.4.1", null));
+                        _localConnectionInfoRepository.SetLocalConnectionInfoForId(device.Id, new SecuredLocalConnectionInfo(AuthConstants.APNetworkIP, null));
                     }
                 }
                 

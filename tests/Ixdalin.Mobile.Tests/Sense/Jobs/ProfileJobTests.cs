@@ -1,0 +1,31 @@
+namespace Ixdalin.Mobile.Tests.Sense.Jobs;
+
+// One host at a time: each runs the app, the device and the cloud.
+[Collection("Sense jobs")]
+public class ProfileJobTests
+{
+    [Fact]
+    public async Task ProfileInfo_ReadsTheProfile_AndSavesTheChangesToTheCloud()
+    {
+        await using var run = await JobsRun.StartAsync();
+        await run.Do("menu", "Menu support");
+        await run.Do("tap Eva Peeters", "Account settings log out");
+        var profile = await run.Do("tap Account settings profile info", "po box");
+        Assert.Contains("entry \"Profile info first name\" = \"Eva\"", profile);
+
+        await run.Do($"type {JobsRun.Number(profile, "entry \"General optional\" = \"\\+32")} = +32 470 12 34 56", "po box");
+        await run.Do("type Profile info address street = Veldstraat", "po box");
+        await run.Do("tap Profile info address country", "Netherlands");
+        await run.Do("tap Netherlands", "po box");
+        await run.Do("type Profile info address city = Amsterdam", "po box");
+        await run.Do("tap 1", "General discard");
+        await run.Do("tap General save", "Account settings log out");
+
+        // Read again from the cloud.
+        var reread = await run.Do("tap Account settings profile info", "po box");
+        Assert.Contains("entry \"General optional\" = \"+32 470 12 34 56\"", reread);
+        Assert.Contains("Profile info address country | Netherlands", reread);
+        Assert.Contains("entry \"Profile info address street\" = \"Veldstraat\"", reread);
+        Assert.Contains("entry \"Profile info address city\" = \"Amsterdam\"", reread);
+    }
+}
