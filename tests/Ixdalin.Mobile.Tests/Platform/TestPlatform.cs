@@ -3,6 +3,9 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using Microsoft.Maui.Storage;
 
+// The app's container, settings and caches are process-wide, so the tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Ixdalin.Mobile.Tests.Platform;
 
 /// <summary>
