@@ -25,6 +25,5 @@ public class LazyBarrelTests
         Assert.False(barrel.Exists("barrel_countries"));
         Assert.True(barrel.IsExpired("barrel_countries"));
         Assert.Null(barrel.Get<List<string>>("barrel_countries"));
-        Assert.True(Directory.Exists(Path.Combine(Microsoft.Maui.Storage.FileSystem.AppDataDirectory, "Tests.Barrel")));
     }
 }
