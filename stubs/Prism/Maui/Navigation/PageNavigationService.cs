@@ -22,6 +22,9 @@ public class PageNavigationService : INavigationService
     internal const string RemovePageInstruction = "__RemovePage/";
     internal const string RemovePageSegment = "__RemovePage";
 
+    /// <summary>True while a navigation service pops a modal page, so the window tells its pops from the device's back button.</summary>
+    internal static bool PoppingModal { get; private set; }
+
     protected readonly IContainerProvider _container;
     protected readonly IApplication _application;
     protected readonly IEventAggregator _eventAggregator;
@@ -401,8 +404,23 @@ public class PageNavigationService : INavigationService
         }
     }
 
-    protected virtual Task<Page> DoPop(INavigation navigation, bool useModalNavigation, bool animated) =>
-        useModalNavigation ? navigation.PopModalAsync(animated) : navigation.PopAsync(animated);
+    protected virtual Task<Page> DoPop(INavigation navigation, bool useModalNavigation, bool animated)
+    {
+        if (!useModalNavigation)
+        {
+            return navigation.PopAsync(animated);
+        }
+
+        PoppingModal = true;
+        try
+        {
+            return navigation.PopModalAsync(animated);
+        }
+        finally
+        {
+            PoppingModal = false;
+        }
+    }
 
     protected virtual Page CreatePageFromSegment(string segment)
     {
