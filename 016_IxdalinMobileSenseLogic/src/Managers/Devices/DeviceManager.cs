@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using Microsoft.Maui.Networking;
+using Prism.Events;
 using Ixdalin.Mobile.Core.Logic.Managers;
 using Ixdalin.Mobile.Sdk.Core.Logging;
 using Ixdalin.Mobile.Sdk.Core.Models;
@@ -7,6 +8,7 @@ using Ixdalin.Mobile.Sdk.IotData.Services;
 using Ixdalin.Mobile.Sdk.VentilationControl.Models;
 using Ixdalin.Mobile.Sdk.VentilationControl.Services;
 using Ixdalin.Mobile.Sense.Logic.Devices.Enums;
+using Ixdalin.Mobile.Sense.Logic.Events;
 using Ixdalin.Mobile.Sense.Logic.Extensions;
 using Ixdalin.Mobile.Sense.Logic.Repositories;
 using Ixdalin.Mobile.Sense.Logic.Repositories.Interfaces;
@@ -44,7 +46,7 @@ public class DeviceManager : IDeviceManager, INetworkDeviceManager, IMyLioDevice
     
     /// <summary>
     /// Set once account details have been merged so connection checks skip refetching;
-    /// ResetConnectivityForAllDevices, ClearCache and ClearCacheAndReload clear it.
+    /// ResetConnectivityForAllDevices, ClearCache, ClearCacheAndReload and every reload of the devices clear it.
     /// </summary>
     private bool _hasAddedNetworkInfoToDevices = false;
 
@@ -58,7 +60,8 @@ public class DeviceManager : IDeviceManager, INetworkDeviceManager, IMyLioDevice
         ILocalConnectionInfoRepository localConnectionInfoRepository, 
         IDeviceService deviceService, 
         ILogger logger, 
-        IHttpClientFactory clientFactory)
+        IHttpClientFactory clientFactory,
+        IEventAggregator eventAggregator)
     {
         _networkDeviceManager = networkDeviceManager;
         _myLioDeviceManager = myLioDeviceManager;
@@ -67,6 +70,10 @@ public class DeviceManager : IDeviceManager, INetworkDeviceManager, IMyLioDevice
         _deviceService = deviceService;
         _logger = logger;
         _clientFactory = clientFactory;
+        // A reload the device list makes by itself (DeviceConfigurationChanged, as after a device is
+        // removed from the account) replaces the devices with new ones without network info, so the
+        // next connection check has to add it again.
+        eventAggregator.GetEvent<DevicesReloaded>().Subscribe(() => _hasAddedNetworkInfoToDevices = false);
     }
 
     #endregion
