@@ -168,6 +168,7 @@ public sealed class Device
                 ("GET", "/v1/decision/room/boost") => Boost(),
                 ("PUT", "/v1/decision/room/boost") => SetBoost(input),
                 ("PUT", "/v1/decision/room/sensor_presets") => SetSensorPresets(input),
+                ("PUT", "/v1/decision/comfort_index") => SetComfortIndex(input),
                 ("GET", _) when path.StartsWith("/v1/decision/") => Get(path["/v1/".Length..].Replace('/', '.')),
                 ("PUT", _) when path.StartsWith("/v1/decision/") => MergeInto(Node(path["/v1/".Length..].Replace('/', '.')), input),
 
@@ -553,5 +554,21 @@ public sealed class Device
         _connectingSince = _scanStartedAt = null;
         _accessPointEnabled = true;
         return Ok();
+    }
+
+    /// <summary>
+    /// Stores the comfort index; a preferred sensor keeps the device's own name when the written one
+    /// matches it but for case (the app writes "Avoc" for the device's "AVOC").
+    /// </summary>
+    private (int, JToken?) SetComfortIndex(JToken? input)
+    {
+        var known = (Node("decision.comfort_index.preferred_sensors") as JArray)?.Select(p => (string?)p["sensor"]).OfType<string>().ToList() ?? [];
+        foreach (var sensor in (input?["preferred_sensors"] as JArray ?? []).OfType<JObject>())
+        {
+            var name = (string?)sensor["sensor"];
+            sensor["sensor"] = known.FirstOrDefault(k => string.Equals(k, name, StringComparison.OrdinalIgnoreCase)) ?? name;
+        }
+
+        return MergeInto(Node("decision.comfort_index"), input);
     }
 }
