@@ -9,8 +9,9 @@ namespace Ixdalin.Mobile.Tests.Sense.Jobs;
 
 /// <summary>
 /// The signed-in user's app on free loopback ports: the sign-in, device and cloud stand-ins as
-/// processes (the cloud's devices reachable at the device stand-in's ports), Eva's
-/// account with the Sense and the Waves linked, and the host driven through its command loop. This
+/// processes (the cloud's devices reachable at the device stand-in's ports), the user's account
+/// with its devices linked (by default Eva's with the Sense and the Waves), and the host driven
+/// through its command loop. This
 /// process serves and opens no TLS connection (its trusted roots would be fixed before other tests set theirs).
 /// </summary>
 internal sealed class JobsRun : IAsyncDisposable
@@ -25,8 +26,11 @@ internal sealed class JobsRun : IAsyncDisposable
 
     public HostSession Host { get; private set; } = null!;
 
-    /// <summary>Starts everything and signs in; returns when the dashboard shows.</summary>
-    public static async Task<JobsRun> StartAsync()
+    /// <summary>
+    /// Starts everything and signs <paramref name="email"/> in (Eva by default), the owner of the devices with the
+    /// <paramref name="owned"/> serials (by default the Sense and the Waves); returns when the dashboard shows.
+    /// </summary>
+    public static async Task<JobsRun> StartAsync(string email = Email, string password = Password, params string[] owned)
     {
         var run = new JobsRun();
         var trusted = Path.Combine(run._directory, "trusted.pem");
@@ -39,14 +43,15 @@ internal sealed class JobsRun : IAsyncDisposable
         var devices = JObject.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(StandIn("SenseDevice"))!, "devices.json")));
         var cloud = JObject.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(StandIn("Cloud"))!, "cloud.json")));
         devices["DiscoveryPort"] = FreePort();
+        var userId = (string)cloud["Users"]!.First(u => (string?)u["EmailAddress"] == email)["Id"]!;
         foreach (var device in devices["Devices"]!)
         {
             device["Port"] = run.DevicePorts[(string)device["Type"]!] = FreePort();
             var serial = (string?)device.SelectToken("State.constellation.global.serial.value");
             var linked = cloud["Devices"]!.First(d => (string?)d["SerialNumber"] == serial);
             linked["NetworkInfos"]![0]!["ipAddress"] = $"127.0.0.1:{device["Port"]}";
-            // Eva owns the Sense and the Waves, as after their setup (linked through MyLio's user-roles/add).
-            linked["Roles"] = serial is "SN-SENSE-0001" or "SN-WAVES-0002" ? new JObject { [EvaId] = "owner" } : new JObject();
+            // The user owns them as after their setup (linked through MyLio's user-roles/add).
+            linked["Roles"] = (owned.Length > 0 ? owned : ["SN-SENSE-0001", "SN-WAVES-0002"]).Contains(serial) ? new JObject { [userId] = "owner" } : new JObject();
         }
 
         File.WriteAllText(Path.Combine(run._directory, "devices.json"), devices.ToString());
@@ -65,7 +70,7 @@ internal sealed class JobsRun : IAsyncDisposable
             RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, Environment = { ["SSL_CERT_FILE"] = trusted },
         })!);
         await run.Host.WaitForAsync("Onboarding login");
-        await run.Host.LoginAsync(Email, Password, "== (DashboardPage) ==");
+        await run.Host.LoginAsync(email, password, "== (DashboardPage) ==");
         await run.Host.WaitForAsync("Current status last measurement");
         return run;
     }

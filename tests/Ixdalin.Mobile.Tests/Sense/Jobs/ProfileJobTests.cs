@@ -28,4 +28,27 @@ public class ProfileJobTests
         Assert.Contains("entry \"Profile info address street\" = \"Veldstraat\"", reread);
         Assert.Contains("entry \"Profile info address city\" = \"Amsterdam\"", reread);
     }
+
+    [Fact]
+    public async Task ProfileInfo_OfAnInstaller_ReadsAndSavesTheCompanyDetails()
+    {
+        await using var run = await JobsRun.StartAsync("jan.claes@installer.test", "Install-2024!", "SN-SENSE-0001");
+        await run.Do("menu", "Menu support");
+        await run.Do("tap Jan Claes", "Account settings log out");
+        var profile = await run.Do("tap Account settings profile info", "po box");
+        Assert.Contains("entry \"Profile info company name\" = \"Claes Ventilatie BV\"", profile);
+
+        await run.Do("type Profile info company name = Claes Lucht BV", "po box");
+        await run.Do("type Profile info company email = office@claes-lucht.test", "po box");
+        await run.Do("type Profile info address street = Stationsstraat", "po box");
+        await run.Do("tap 1", "General discard");
+        await run.Do("tap General save", "Account settings log out");
+
+        // Read again from the cloud.
+        var reread = await run.Do("tap Account settings profile info", "po box");
+        Assert.Contains("entry \"Profile info company name\" = \"Claes Lucht BV\"", reread);
+        Assert.Contains("entry \"Profile info company email\" = \"office@claes-lucht.test\"", reread);
+        Assert.Contains("entry \"Profile info address street\" = \"Stationsstraat\"", reread);
+        Assert.Contains("entry \"Profile info company vat\" = \"BE0123456789\"", reread);
+    }
 }
