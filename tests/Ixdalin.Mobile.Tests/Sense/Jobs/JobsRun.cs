@@ -9,10 +9,10 @@ namespace Ixdalin.Mobile.Tests.Sense.Jobs;
 
 /// <summary>
 /// The signed-in user's app on free loopback ports: the sign-in, device and cloud stand-ins as
-/// processes (the cloud's devices reachable at the device stand-in's ports), the user's account
-/// with its devices linked (by default Eva's with the Sense and the Waves), and the host driven
-/// through its command loop. This
-/// process serves and opens no TLS connection (its trusted roots would be fixed before other tests set theirs).
+/// processes (the cloud's devices reachable at the device stand-in's ports and found by the LAN
+/// search), the user's account with its devices linked (by default Eva's with the Sense and the
+/// Waves), and the host driven through its command loop. This process serves and opens no TLS
+/// connection (its trusted roots would be fixed before other tests set theirs).
 /// </summary>
 internal sealed class JobsRun : IAsyncDisposable
 {
@@ -65,7 +65,7 @@ internal sealed class JobsRun : IAsyncDisposable
         Directory.CreateDirectory(phone);
         File.WriteAllText(Path.Combine(phone, "preferences.json"), """{ "": { "KEY_WALKTHROUGH_SHOWN": true, "host.location_permission": true } }""");
         run.Host = new HostSession(Process.Start(new ProcessStartInfo("dotnet", [StandIn("SenseHost"), "--data-dir", phone, "--cloud", run._cloudUrl,
-            "--signin", run._signInUrl, "--device", $"127.0.0.1:{run.DevicePorts["SENSE"]}", "--wifi", "Home"])
+            "--signin", run._signInUrl, "--device", $"127.0.0.1:{run.DevicePorts["SENSE"]}", "--wifi", "Home", "--discovery", $"127.0.0.1:{devices["DiscoveryPort"]}"])
         {
             RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, Environment = { ["SSL_CERT_FILE"] = trusted },
         })!);

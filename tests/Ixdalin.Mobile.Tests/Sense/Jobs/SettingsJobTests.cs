@@ -49,7 +49,7 @@ public class SettingsJobTests
     }
 
     [Fact]
-    public async Task Settings_InstallationDetails_HealthboxGoNameAndWavesRoomSettingsReachTheDevices_AlsoAfterAnotherDeviceIsRemoved()
+    public async Task Settings_InstallationDetails_NameRoomSettingsAndZoneIconsReachTheDevices_AlsoAfterADeviceIsRemoved()
     {
         await using var run = await JobsRun.StartAsync(JobsRun.Email, JobsRun.Password, "SN-SENSE-0001", "SN-WAVES-0002", "SN-HBGO-0003");
         await run.Do("menu", "Menu support");
@@ -83,6 +83,29 @@ public class SettingsJobTests
         Assert.Equal("BabyRoom", (string?)global.SelectToken("icon.value"));
         Assert.Equal("Bath Eva", (string?)global.SelectToken("device_name.value"));
         Assert.Contains("Bath Eva | Settings installation details personalise zone id", await run.Do("tap Settings device details installation details", "firmware version"));
+
+        // The Sense's zone icon changes in its reconfiguration (found on the LAN), started from its installation details.
+        await run.Do("tap 1", "unlink device");
+        await run.Do("back", "Settings my devices add device");
+        await run.Do("tap Sense R90", "unlink device");
+        await run.Do("tap Settings device details installation details", "firmware version");
+        await run.Do("tap Settings installation details change configuration", "General cancel");
+        await run.Do("tap General ok", "button \"Define role continue\"");
+        await run.Do("tap Define role continue", "(ConfigurationLocationPage)");
+        await run.Do("tap Define role continue", "zone name description");
+        await run.Do("tap Configuration choose building type zone icon", "Room type other");
+        await run.Do("tap Room type office", "zone name description");
+        await run.Do("tap Define role continue", "(ConfigurationZoneSpecificationPage)");
+        await run.Do("pick Configuration zone specification size zone = 40", "button \"Define role continue\"");
+        await run.Do("pick Configuration zone specification occupation = 4", "button \"Define role continue\"");
+        await run.Do("tap Define role continue", "Configuration calibration status finish");
+        await run.Do("tap Configuration calibration status finish", "(DashboardPage)");
+        Assert.Equal("Office", (string?)(await run.DeviceAsync("SENSE", "constellation/global")).SelectToken("icon.value"));
+        await run.Do("menu", "Menu support");
+        await run.Do("tap Menu settings", "Settings about legal disclaimer");
+        await run.Do("tap Settings my devices", "Settings my devices add device");
+        await run.Do("tap Sense R90", "unlink device");
+        Assert.Contains("Settings installation details zone type | Room type office", await run.Do("tap Settings device details installation details", "firmware version"));
     }
 
     [Fact]
