@@ -40,6 +40,7 @@ public sealed class Device
     private DateTime? _calibrationStartedAt;
     private string _calibrationId = "Uninitialized";
     private DateTime? _boostStartedAt;
+    private int _calibrationsErrored;
 
     public Device(JObject settings, string host)
     {
@@ -61,6 +62,9 @@ public sealed class Device
     private bool RequireApiKey => (bool?)_settings["RequireApiKey"] ?? true;
 
     private double Seconds(string name, double fallback) => (double?)_settings[name] ?? fallback;
+
+    /// <summary>"CalibrationErrors": how many calibrations end in the state "Error" (e.g. a blocked tube) before one succeeds.</summary>
+    private int CalibrationErrors => (int?)_settings["CalibrationErrors"] ?? 0;
 
     private JObject Global => (JObject)_state.SelectToken("constellation.global")!;
 
@@ -105,8 +109,8 @@ public sealed class Device
         {
             Advance();
 
-            // Once paired, only knocking and identification work without the key the device handed out.
-            if (RequireApiKey && _apiKey != null && apiKey != _apiKey && path is not ("/v1/global/knock" or "/v1/global/identification"))
+            // Once paired, only knocking, identification and the uptime (the app's ping) work without the key the device handed out.
+            if (RequireApiKey && _apiKey != null && apiKey != _apiKey && path is not ("/v1/global/knock" or "/v1/global/identification" or "/v1/global/uptime"))
             {
                 return (401, Error("unauthorized"));
             }
@@ -199,9 +203,17 @@ public sealed class Device
         if (_calibrationStartedAt is { } started && (now - started).TotalSeconds >= Seconds("CalibrationSeconds", 10))
         {
             _calibrationStartedAt = null;
-            _calibrationId = "Calibration done";
-            Node("device.calibration_result")!["performed"] = true;
-            _state["device"]!["device_state"] = "done";
+            if (_calibrationsErrored < CalibrationErrors)
+            {
+                _calibrationsErrored++;
+                _calibrationId = "Error";
+            }
+            else
+            {
+                _calibrationId = "Calibration done";
+                Node("device.calibration_result")!["performed"] = true;
+                _state["device"]!["device_state"] = "done";
+            }
         }
 
         if (_boostStartedAt is { } boosted && Node("decision.room.boost") is JObject boost &&
@@ -304,6 +316,7 @@ public sealed class Device
         _apiKey = null;
         _pressedAt = _autoPressAt = _scanStartedAt = _connectingSince = _calibrationStartedAt = _boostStartedAt = null;
         _calibrationId = "Uninitialized";
+        _calibrationsErrored = 0;
         _clockOffset = TimeSpan.Zero;
         ResetWifi();
         return Restart();
