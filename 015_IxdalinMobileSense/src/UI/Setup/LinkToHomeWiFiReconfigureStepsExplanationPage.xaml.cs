@@ -34,7 +34,11 @@ public partial class LinkToHomeWiFiReconfigureStepsExplanationPage : SetupBasePa
         // Waits one second after the page appears before scrolling.
         await System.Threading.Tasks.Task.Delay(1000);
 
-        var context = BindingContext as LinkToHomeWiFiReconfigureStepsExplanationViewModel;
+        // Left within that second, the page has no binding context any more (Prism clears it).
+        if (BindingContext is not LinkToHomeWiFiReconfigureStepsExplanationViewModel context) {
+            return;
+        }
+
         var step = context.SelectedStep;
         if (context.StepsIndexes != null) {
             MainThread.BeginInvokeOnMainThread(() => {

@@ -42,8 +42,13 @@ public partial class SetupCantFindYourDevicePage : SetupBasePage
     {
         await Task.Delay(1000);
 
-        SetupCantFindYourDeviceViewModel context = this.BindingContext as SetupCantFindYourDeviceViewModel;
-        int step = context!.SelectedStep;
+        // Left within that second, the page has no binding context any more (Prism clears it).
+        if (this.BindingContext is not SetupCantFindYourDeviceViewModel context)
+        {
+            return;
+        }
+
+        int step = context.SelectedStep;
 
         if (context.StepsIndexes != null)
         {
