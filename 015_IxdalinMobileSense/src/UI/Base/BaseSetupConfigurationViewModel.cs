@@ -217,9 +217,17 @@ internal class BaseSetupConfigurationViewModel : SetupBaseViewModel, IInitialize
         // A single token is shared by all checks until RemoveConnectionChangedEvent cancels it and
         // clears it. The next check then creates a fresh one.
         _cancellationTokenSource ??= new CancellationTokenSource();
+        var token = _cancellationTokenSource.Token;
         var devicesResult =
-            await ((INetworkDeviceManager)DeviceManager).FindDevicesOnNetworkByTypeAsync(_cancellationTokenSource.Token,
+            await ((INetworkDeviceManager)DeviceManager).FindDevicesOnNetworkByTypeAsync(token,
                 _configurationDetails.Device.Device.DeviceType);
+
+        // Left while searching (e.g. for the device's errors list): the search was stopped, the
+        // connection was not lost.
+        if (token.IsCancellationRequested)
+        {
+            return false;
+        }
 
         // The unit counts as reachable only when the scan succeeds and returns a device whose MAC
         // address equals the configured one. An empty or failed result shows the dialog.
