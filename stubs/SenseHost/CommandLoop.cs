@@ -187,8 +187,8 @@ public sealed partial class CommandLoop
 
     private string JoinWifi(string ssid)
     {
-        _platform.Wifi.CurrentSsid = ssid;
-        return $"[wifi] joined \"{ssid}\"";
+        _platform.Wifi.JoinAsync(ssid).GetAwaiter().GetResult();
+        return $"[wifi] joined \"{ssid}\"; the device at the hotspot address: {Ixdalin.Mobile.Sense.Logic.Constants.AuthConstants.APNetworkIP}";
     }
 
     /// <summary>A command on the screen's controls; runs on the UI thread.</summary>

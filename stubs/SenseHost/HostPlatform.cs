@@ -295,4 +295,20 @@ public sealed class HostConnectivity : IConnectivity
 public sealed class HostWifi
 {
     public string CurrentSsid { get; set; } = string.Empty;
+
+    /// <summary>The hotspot address the host is given (--device): the device at the access-point address unless another device's hotspot is joined.</summary>
+    public string? DeviceAddress { get; set; }
+
+    /// <summary>
+    /// Joins a network. A device's hotspot (its name holds the device's warranty number, as the app checks) puts that
+    /// device at the access-point address: the devices are the ones that answer the LAN search the host is given (--discovery).
+    /// </summary>
+    public async Task JoinAsync(string ssid)
+    {
+        CurrentSsid = ssid;
+        var devices = await Prism.Ioc.ContainerLocator.Container.Resolve<Ixdalin.Utility.DeviceSearch.Services.IDeviceSearchService>().SearchAsync(
+            [Ixdalin.Utility.DeviceSearch.DeviceTypes.Sense, Ixdalin.Utility.DeviceSearch.DeviceTypes.Waves, Ixdalin.Utility.DeviceSearch.DeviceTypes.HealhtboxGo], CancellationToken.None);
+        var hotspot = devices.FirstOrDefault(d => !string.IsNullOrEmpty(d.WarrantyNumber) && ssid.Contains(d.WarrantyNumber));
+        Ixdalin.Mobile.Sense.Logic.Constants.AuthConstants.APNetworkIP = hotspot?.IpAddress ?? DeviceAddress ?? Ixdalin.Mobile.Sense.Logic.Constants.AuthConstants.APNetworkIP;
+    }
 }

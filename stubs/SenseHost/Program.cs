@@ -68,6 +68,7 @@ ui.UnhandledException += e =>
 HostPlatform.UseSandboxHome(dataDirectory);
 var platform = HostPlatform.Install(dataDirectory, typeof(App).Assembly, ui, output);
 platform.Wifi.CurrentSsid = options.GetValueOrDefault("wifi") ?? string.Empty;
+platform.Wifi.DeviceAddress = device;
 // As MainApplication on the phone: the app's log goes to its log file before the app is built.
 Log.Logger = new LoggerConfiguration().MinimumLevel.Debug()
     .WriteTo.File(Ixdalin.Mobile.Core.Ui.Constants.LoggingConstants.LogFile, outputTemplate: "{Timestamp:HH:mm:ss.fff} [{Level}] {Message:l}{NewLine}{Exception}")
