@@ -107,4 +107,96 @@ public class SenseWizardTests
         await TapAsync(linked, "CommandInstallerFinish");
         await stack.ShownAsync("Dashboard");
     }
+
+    [Fact]
+    public async Task WhenTheLanSearchFindsNothing_TheNotFoundPageOffersHelp_AndTryingAgainFindsTheDevice()
+    {
+        var stack = await GetAsync();
+        stack.Wifi.Ssid = "Home";
+        await stack.NavigateAsync(NavigationUrls.MainPageSetupSelectDeviceType);
+        await TapAsync(await stack.ShownAsync("SetupSelectDeviceType"), "CommandSelectDeviceType", (DeviceType?)DeviceType.Sense);
+        var roles = await stack.ShownAsync("SetupDefineRole");
+        await TapAsync(roles, "CommandSelectRole", Get<System.Collections.IList>(roles, "Roles")[0]);
+        await TapAsync(roles, "CommandContinue");
+
+        // No device answers the LAN search (the query goes where none listens).
+        var discovery = Ixdalin.Utility.DeviceSearch.Services.DeviceSearchService.BroadcastPort;
+        Ixdalin.Utility.DeviceSearch.Services.DeviceSearchService.BroadcastPort = new Uri(stack.CloudUrl).Port;
+        object notFound;
+        try
+        {
+            await TapAsync(await stack.ShownAsync("SetupStartSearch"), "CommandSearch");
+            notFound = await stack.ShownAsync("SetupDeviceNotFound");
+        }
+        finally
+        {
+            Ixdalin.Utility.DeviceSearch.Services.DeviceSearchService.BroadcastPort = discovery;
+        }
+
+        // Each step opens the help at that step, for the device type chosen.
+        var step = Get<System.Collections.IEnumerable>(notFound, "Steps").OfType<StepCell>().ElementAt(2);
+        await TapAsync(notFound, "CommandNavigateToFindDeviceHelp", (int?)step.StepNumber);
+        var help = await stack.ShownAsync("SetupCantFindYourDevice");
+        Assert.Equal((3, 4), (Get<int>(help, "SelectedStep"), Get<int[]>(help, "StepsIndexes")[2]));
+        Assert.Contains(Get<System.Collections.IEnumerable>(help, "Items").OfType<SetupStyleableLabelCell>(), c => c.Text == "Cant find your device same network");
+
+        await Get<Prism.Navigation.INavigationService>(help, "NavigationService").GoBackAsync();
+        await TapAsync(await stack.ShownAsync("SetupDeviceNotFound"), "CommandTryAgain");
+        var select = await stack.ShownAsync("SetupSelectDevice");
+        Assert.Equal($"127.0.0.1:{stack.DevicePorts["SENSE"]}", Assert.Single(Get<System.Collections.IEnumerable>(select, "Items").OfType<SetupDeviceCell>()).Device.IpAddress);
+    }
+
+    [Fact]
+    public async Task User_ReconfiguresTheHomeWiFiOfAConfiguredSense_OverItsHotspot()
+    {
+        // The user's Sense, authorised and added to the account.
+        var (stack, device, authorised) = await AuthoriseAsync(DeviceType.Sense, "SENSE", 1);
+        await Get<Prism.Navigation.INavigationService>(authorised, "NavigationService").NavigateAsync("LinkToHomeWiFiAddDevicePage",
+            new Prism.Navigation.NavigationParameters { { "SelectedDeviceId", device.DeviceId } });
+        await stack.ShownAsync("LinkToHomeWiFiAddDeviceStatus", 60);
+        var linked = stack.Container.Resolve<Ixdalin.Mobile.Sense.Logic.Repositories.Interfaces.IDeviceRepository>().GetDeviceBySerialNumber(device.SerialNumber)!;
+        EventHandler<Prism.Services.PageDialogAlert> confirm = (_, alert) => alert.Answer(true);
+        Prism.Services.PageDialogService.AlertRequested += confirm;
+        try
+        {
+            // The device's settings, its Wi-Fi: on the home network, the user reconfigures it.
+            await stack.NavigateAsync($"/MainPage/{NavigationUrls.FormsNavigation}/{NavigationUrls.SettingsDeviceDetails}",
+                new Prism.Navigation.NavigationParameters { { "SelectedDeviceId", linked.Id } });
+            var details = await stack.ShownAsync("SettingsDeviceDetails");
+            await IdleAsync(details);
+            await TapAsync(details, "CommandNavigateToWifiConfiguration");
+            var settings = await stack.ShownAsync("SettingsDeviceWifiConfiguration");
+            await IdleAsync(settings);
+            await TapAsync(settings, "CommandReconfigureWifi");
+
+            // The steps: the phone joins the device's hotspot, then searches for it.
+            var steps = await stack.ShownAsync("LinkToHomeWiFiReconfigureSteps");
+            await IdleAsync(steps);
+            stack.Wifi.Ssid = "IXDALIN-" + device.WarrantyNumber;
+            await TapAsync(steps, "CommandSearch");
+            var wifi = await stack.ShownAsync("LinkToHomeWiFi", 60);
+            // When reconfiguring, the page shows no busy state while the device scans.
+            var cells = Get<System.Collections.IEnumerable>(wifi, "Items");
+            for (var i = 0; i < 100 && !cells.OfType<SetupWifiCell>().Any(); i++) await Task.Delay(100);
+            var guest = cells.OfType<SetupWifiCell>().Single(c => c.WifiModel.Name == "Guest");
+            await TapAsync(wifi, "CommandSelectWifi", guest.WifiModel);
+            var status = await stack.ShownAsync("LinkToHomeWiFiLinkingStatus", 60);
+            await IdleAsync(status);
+            Assert.Equal("Guest", (string?)(await stack.DeviceAsync("SENSE", "/v1/wifi/client/status", device.DeviceId))["ssid"]);
+
+            // Linked: the phone joins that network too; reconfiguration completed, back to the device's Wi-Fi settings.
+            stack.Wifi.Ssid = "Guest";
+            await TapAsync(status, "CommandContinue");
+            var success = await stack.ShownAsync("LinkToHomeWiFiReconfigureSuccess", 60);
+            await TapAsync(success, "CommandBackToSettings");
+            var wifiSettings = await stack.ShownAsync("SettingsDeviceWifiConfiguration");
+            await IdleAsync(wifiSettings);
+            Assert.Equal("Guest", Get<string>(wifiSettings, "_networkName"));
+        }
+        finally
+        {
+            Prism.Services.PageDialogService.AlertRequested -= confirm;
+            stack.Wifi.Ssid = "Home";
+        }
+    }
 }

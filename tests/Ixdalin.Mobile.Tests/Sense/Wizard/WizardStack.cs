@@ -71,12 +71,27 @@ internal sealed class WizardStack
             device["Port"] = FreePort(SocketType.Stream, ProtocolType.Tcp);
             device["PressButtonAfterSeconds"] = 1;
             device["CalibrationSeconds"] = 2;
+            if ((string?)device["Type"] == "WAVES")
+            {
+                // The Waves has a fan fault to read and clear, and its first calibration ends in an error.
+                ((JArray)device["State"]!["errors"]!).Add(new JObject { ["code"] = 133, ["time"] = "2026-12-12T09:00:00", ["description"] = "Fan blocked", ["severity"] = "critical" });
+                device["CalibrationErrors"] = 1;
+            }
             stack.DevicePorts[(string)device["Type"]!] = (int)device["Port"]!;
         }
         File.WriteAllText(Path.Combine(work, "devices.json"), devices.ToString());
         stack.Run(Dll("SenseDevice"), trusted, Path.Combine(work, "devices.json"));
+        // The cloud knows the devices at the stand-in's ports (the network they report to it).
+        var cloud = JObject.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(Dll("Cloud"))!, "cloud.json")));
+        foreach (var device in devices["Devices"]!)
+        {
+            var serial = (string?)device.SelectToken("State.constellation.global.serial.value");
+            cloud["Devices"]!.First(d => (string?)d["SerialNumber"] == serial)["NetworkInfos"]![0]!["ipAddress"] = $"127.0.0.1:{device["Port"]}";
+        }
+
+        File.WriteAllText(Path.Combine(work, "cloud.json"), cloud.ToString());
         stack.CloudUrl = $"http://127.0.0.1:{FreePort(SocketType.Stream, ProtocolType.Tcp)}";
-        stack.Run(Dll("Cloud"), trusted, $"--urls={stack.CloudUrl}", $"--SignInAuthority={signInUrl}/");
+        stack.Run(Dll("Cloud"), trusted, Path.Combine(work, "cloud.json"), $"--urls={stack.CloudUrl}", $"--SignInAuthority={signInUrl}/");
         foreach (var port in stack.DevicePorts.Values.Append(new Uri(stack.CloudUrl).Port)) await WaitForPortAsync(port);
 
         AuthConstants.ApiManagerBaseUrl = stack.CloudUrl;
