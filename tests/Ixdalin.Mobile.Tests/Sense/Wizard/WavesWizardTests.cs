@@ -11,7 +11,7 @@ namespace Ixdalin.Mobile.Tests.Sense.Wizard;
 public class WavesWizardTests
 {
     [Fact]
-    public async Task Installer_SetsTheWavesFlowRate_AndCalibratesIt()
+    public async Task Installer_ReadsAndClearsTheWavesErrors_SetsItsFlowRate_AndCalibratesItAgainAfterACalibrationError()
     {
         var (stack, device, authorised) = await AuthoriseAsync(DeviceType.Waves, "WAVES", 0);
         // Not calibrated yet: the main action configures it.
