@@ -50,6 +50,12 @@ public sealed class HostApp
                 ContainerLocator.Container.Resolve(typeof(IEventAggregator));
                 registerPlatform(ContainerLocator.Current);
 
+                // MAUI's own animation clock (no platform here) fires on the thread pool, racing the UI thread's
+                // animations; as on the phone its ticks run on the UI thread.
+                var ticker = mauiApp.Services.GetRequiredService<Microsoft.Maui.Animations.IAnimationManager>().Ticker;
+                var fire = ticker.Fire;
+                ticker.Fire = () => ui.DispatchAnimationTick(fire!);
+
                 var context = new MauiContext(mauiApp.Services);
                 var application = mauiApp.Services.GetRequiredService<IApplication>();
                 // Elements not yet on a page (a popup's content) find the animation manager through the application;

@@ -18,6 +18,7 @@ public sealed class UiThread : IDispatcher, IDispatcherProvider
     private int _pending;
     private int _requestsInFlight;
     private long _lastActivity = Stopwatch.GetTimestamp();
+    private int _animationTickQueued;
 
     public UiThread()
     {
@@ -45,6 +46,19 @@ public sealed class UiThread : IDispatcher, IDispatcherProvider
         Touch();
         _queue.Add(action);
         return true;
+    }
+
+    /// <summary>
+    /// Queues one tick of the animation clock, as the phone's frame callbacks run on its main thread. Ticks
+    /// are not the app's activity (animations such as the dashboard's dots run on), so they leave the
+    /// settled state alone; a tick still waiting is not queued twice.
+    /// </summary>
+    public void DispatchAnimationTick(Action tick)
+    {
+        if (Interlocked.Exchange(ref _animationTickQueued, 1) == 0)
+        {
+            _queue.Add(new AnimationTick(this, tick).Run);
+        }
     }
 
     public bool DispatchDelayed(TimeSpan delay, Action action)
@@ -127,6 +141,20 @@ public sealed class UiThread : IDispatcher, IDispatcherProvider
         SynchronizationContext.SetSynchronizationContext(SynchronizationContext);
         foreach (var action in _queue.GetConsumingEnumerable())
         {
+            if (action.Target is AnimationTick)
+            {
+                try
+                {
+                    action();
+                }
+                catch (Exception e)
+                {
+                    UnhandledException?.Invoke(e);
+                }
+
+                continue;
+            }
+
             try
             {
                 action();
@@ -160,6 +188,15 @@ public sealed class UiThread : IDispatcher, IDispatcherProvider
         public override void Send(SendOrPostCallback d, object? state) => thread.Invoke(() => d(state));
 
         public override SynchronizationContext CreateCopy() => this;
+    }
+
+    private sealed class AnimationTick(UiThread thread, Action tick)
+    {
+        public void Run()
+        {
+            Volatile.Write(ref thread._animationTickQueued, 0);
+            tick();
+        }
     }
 
     /// <summary>A timer whose ticks run on the UI thread.</summary>
