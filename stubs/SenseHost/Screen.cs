@@ -262,6 +262,10 @@ public sealed class Screen
                 // The app's own drawn slider (zone size, occupation, flow rates).
                 AddControl(TargetKind.Slider, horizontalSlider, _lastText, "slider", $"{horizontalSlider.Value?.ToString() ?? "-"} ({horizontalSlider.MinValue}..{horizontalSlider.MaxValue})", Disabled(horizontalSlider), indent);
                 return;
+            case Ixdalin.Mobile.Sense.Controls.GraphView { GraphData: { } graph }:
+                // The app's own drawn graph (dashboard and history): what it plots.
+                AddText(GraphText(graph), texts, indent);
+                return;
             case ActivityIndicator { IsRunning: true }:
                 AddText("(busy)", texts, indent);
                 return;
@@ -633,6 +637,19 @@ public sealed class Screen
         SemanticProperties.GetDescription(button) is { Length: > 0 } description ? description
         : !string.IsNullOrEmpty(button.AutomationId) ? button.AutomationId
         : button.Source is FileImageSource file ? Path.GetFileNameWithoutExtension(file.File) : "image";
+
+    private static string GraphText(Ixdalin.Mobile.Sense.UI.Dashboard.GraphDataModel graph)
+    {
+        var entries = graph.Entries ?? [];
+        var name = string.IsNullOrEmpty(graph.Name) ? graph.SensorType.ToString() : graph.Name;
+        if (entries.Count == 0)
+        {
+            return $"(graph {name}: no points)";
+        }
+
+        var last = entries.Last().Value is { } value ? $"{value.ToString("0.#", System.Globalization.CultureInfo.InvariantCulture)} {graph.SensorInfo?.Unit}".TrimEnd() : "-";
+        return $"(graph {name}: {entries.Count} points, {entries[0].DateTime:ddd HH:mm} to {entries[^1].DateTime:ddd HH:mm}, last {last})";
+    }
 
     private static string WebSource(WebViewSource? source) => source switch
     {
