@@ -10,7 +10,8 @@ public class SensorColorTypeToColorConverter : IValueConverter
 {
     public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
     {
-        switch ((SensorColorType)value)
+        // The bound colour type is nullable (a reading with no matching step has none).
+        switch ((SensorColorType?)value)
         {
             case SensorColorType.High:
                 return SenseColors.ErrorTextRed;
@@ -21,7 +22,7 @@ public class SensorColorTypeToColorConverter : IValueConverter
             case SensorColorType.Normal:
                 return SenseColors.BlueForeground;
 
-            // Grey and any unknown value both fall back to dark grey text.
+            // Grey, no value and any unknown value fall back to dark grey text.
             case SensorColorType.Unknown:
             default:
                 return SenseColors.TextDarkGrey;
