@@ -11,12 +11,15 @@ namespace Ixdalin.Mobile.Sense.Controls;
 [XamlCompilation(XamlCompilationOptions.Compile)]
 public partial class NavigationBar
 {
+    // The bar only shows the values the dashboard sets, so they bind one way: a two-way binding wrote a
+    // value back into the view model while it was changing them off the UI thread (a device switch could
+    // leave the dropdown off).
     public static readonly BindableProperty TitleProperty = BindableProperty.Create(
         nameof(Title),
         typeof(string),
         typeof(NavigationBar),
         null,
-        BindingMode.TwoWay,
+        BindingMode.OneWay,
         null,
         TitlePropertyChanged
     );
@@ -26,7 +29,7 @@ public partial class NavigationBar
         typeof(string),
         typeof(NavigationBar),
         null,
-        BindingMode.TwoWay,
+        BindingMode.OneWay,
         null,
         IconPropertyChanged
     );
@@ -40,7 +43,7 @@ public partial class NavigationBar
         typeof(bool),
         typeof(NavigationBar),
         false,
-        BindingMode.TwoWay,
+        BindingMode.OneWay,
         null,
         IsDropDownVisiblePropertyChanged
     );
@@ -64,7 +67,7 @@ public partial class NavigationBar
         typeof(string),
         typeof(NavigationBar),
         null,
-        BindingMode.TwoWay,
+        BindingMode.OneWay,
         null,
         RightIconPropertyChanged
     );
@@ -77,7 +80,7 @@ public partial class NavigationBar
         typeof(bool),
         typeof(NavigationBar),
         false,
-        BindingMode.TwoWay,
+        BindingMode.OneWay,
         null,
         IsRightIconVisiblePropertyChanged
     );
@@ -91,7 +94,7 @@ public partial class NavigationBar
         typeof(bool),
         typeof(NavigationBar),
         true,
-        BindingMode.TwoWay,
+        BindingMode.OneWay,
         null,
         IsRightIconEnabledPropertyChanged
     );
