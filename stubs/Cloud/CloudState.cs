@@ -121,6 +121,10 @@ internal sealed class Band
     /// <summary>NORMAL, MEDIUM or HIGH.</summary>
     public string AP { get; set; } = "NORMAL";
     public string? Advice { get; set; }
+    /// <summary>A page that tells more about the advice.</summary>
+    public string? Url { get; set; }
+    /// <summary>Answers to the advice when it is a question; the user's answer is stored as tip feedback.</summary>
+    public List<string>? Options { get; set; }
     public int Severity => AP switch { "HIGH" => 2, "MEDIUM" => 1, _ => 0 };
 }
 

@@ -180,24 +180,27 @@ internal static partial class Api
     }
 
     /// <summary>The advice of the worst band a parameter is in now, leaving out tips the user already answered.</summary>
-    private static (string Id, string Text, bool Advice) Tip(Call c, Device device, DateTime now)
+    private static (string Id, string Text, Band? Band) Tip(Call c, Device device, DateTime now)
     {
         var answered = c.State.TipFeedbacks.Where(f => (string?)f["serial"] == device.SerialNumber).Select(f => (string?)f["message_id"]).ToHashSet();
         var worst = ComfortParameters(c.State, device)
             .Select(p => (Parameter: p, Band: c.State.Parameters[p].Rate(Latest(device, p, now)!.Value)))
             .Where(x => x.Band.Severity > 0 && x.Band.Advice != null && !answered.Contains($"{x.Parameter}:{x.Band.Label}"))
             .OrderByDescending(x => x.Band.Severity).FirstOrDefault();
-        return worst.Parameter == null ? ("all-good", AllGood, false) : ($"{worst.Parameter}:{worst.Band.Label}", worst.Band.Advice!, true);
+        return worst.Parameter == null ? ("all-good", AllGood, null) : ($"{worst.Parameter}:{worst.Band.Label}", worst.Band.Advice!, worst.Band);
     }
+
+    /// <summary>A band with answer options asks its advice as a question; one with a page links to it.</summary>
+    private static JObject TipMessage(string id, string text, Band? band) => JObject.FromObject(new
+    {
+        id, type = band == null ? "INFO" : band.Options != null ? "QUESTION" : "CALL_TO_ACTION", action = band?.Url != null ? "OPEN_URL" : "NONE",
+        url = band?.Url, text, options = band?.Options ?? new List<string>(), zone = "0",
+    });
 
     private static JToken TipJson(Call c, Device device, DateTime now)
     {
-        var (id, text, advice) = Tip(c, device, now);
-        return JObject.FromObject(new
-        {
-            AI_text = text,
-            message = new { id, type = advice ? "CALL_TO_ACTION" : "INFO", action = "NONE", url = (string?)null, text, options = Array.Empty<string>(), zone = "0" },
-        });
+        var (id, text, band) = Tip(c, device, now);
+        return new JObject { ["AI_text"] = text, ["message"] = TipMessage(id, text, band) };
     }
 
     /// <summary>A trigger marks each moment a parameter left its normal band.</summary>
@@ -283,9 +286,10 @@ internal static partial class Api
             ["type"] = device.RoomType,
             ["parameter"] = JObject.FromObject(new { AP = WorstAp(state, device, now), profile = device.Profile, time = sensors.Max(p => Latest(device, p, now)!.Time) }),
         };
-        var (id, text, advice) = Tip(c, device, now);
-        var message = JObject.FromObject(new { id, type = advice ? "CALL_TO_ACTION" : "INFO", text, action = "NONE", zone = "0", url = (string?)null, options = Array.Empty<string>() });
-        var graphParameter = device.ProductFamilyType != "SENSE" && sensors.Contains("airflow") ? "airflow" : ComfortIndex;
+        var (id, text, band) = Tip(c, device, now);
+        var message = TipMessage(id, text, band);
+        // The app plots the pollution index for a Sense and the airflow for the ventilation units.
+        var graphParameter = device.ProductFamilyType != "SENSE" && sensors.Contains("airflow") ? "airflow" : Pollution;
         var (abscis, values) = Buckets(state, device, graphParameter, HourStart(now).AddHours(-23), now, TimeSpan.FromHours(1));
         var sensorValues = new JObject();
         foreach (var p in sensors)
@@ -310,7 +314,8 @@ internal static partial class Api
             }),
             ["zoneViews"] = new JObject
             {
-                ["0"] = new JObject { ["zone"] = zone, ["sensors"] = new JArray(sensors), ["sensor"] = sensorValues, ["output"] = new JObject { ["AI_text"] = text, ["message"] = message } },
+                // The graphed parameter is listed (the app finds the graph by it); only measured ones have current values.
+                ["0"] = new JObject { ["zone"] = zone, ["sensors"] = new JArray(sensors.Append(graphParameter).Distinct()), ["sensor"] = sensorValues, ["output"] = new JObject { ["AI_text"] = text, ["message"] = message } },
             },
         });
     }
