@@ -47,6 +47,12 @@ public sealed class Device
         _host = host;
         Port = (int)settings["Port"]!;
         _state = (JObject)settings["State"]!.DeepClone();
+        // A device set up before the stand-in starts has joined its home network ("JoinedNetwork").
+        if ((string?)settings["JoinedNetwork"] is { Length: > 0 } joined)
+        {
+            _clientSsid = joined;
+            _clientStatus = "connected";
+        }
     }
 
     public int Port { get; }

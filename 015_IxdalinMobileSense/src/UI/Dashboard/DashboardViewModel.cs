@@ -803,13 +803,6 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
 
                 #region Devices
 
-                // The tip load is fire-and-forget and reads DashboardState, which can still be
-                // None here, so it may miss the local API Wi-Fi check.
-                _ = Task.Run(async () =>
-                {
-                    await LoadDashboardTipAsync();
-                });
-
                 if (CurrentDevice?.Device != null)
                 {
                     ShowProfileButton = IsVentilationDevice;
@@ -832,6 +825,13 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
                 }
 
                 UpdateConnectivityState();
+
+                // The tip load is fire-and-forget; it starts once the connectivity state is known,
+                // as it reads DashboardState (the local API Wi-Fi check) and the internet state.
+                _ = Task.Run(async () =>
+                {
+                    await LoadDashboardTipAsync();
+                });
 
                 #endregion
 
