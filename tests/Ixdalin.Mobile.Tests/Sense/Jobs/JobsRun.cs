@@ -25,8 +25,11 @@ internal sealed class JobsRun : IAsyncDisposable
 
     public HostSession Host { get; private set; } = null!;
 
-    /// <summary>Starts everything and signs in; returns when the dashboard shows.</summary>
-    public static async Task<JobsRun> StartAsync()
+    /// <summary>
+    /// Starts everything and signs in; returns when the dashboard shows. <paramref name="seed"/> may change
+    /// the devices' and the cloud's settings (devices.json, cloud.json) before the stand-ins start.
+    /// </summary>
+    public static async Task<JobsRun> StartAsync(Action<JObject, JObject>? seed = null)
     {
         var run = new JobsRun();
         var trusted = Path.Combine(run._directory, "trusted.pem");
@@ -49,6 +52,7 @@ internal sealed class JobsRun : IAsyncDisposable
             linked["Roles"] = serial is "SN-SENSE-0001" or "SN-WAVES-0002" ? new JObject { [EvaId] = "owner" } : new JObject();
         }
 
+        seed?.Invoke(devices, cloud);
         File.WriteAllText(Path.Combine(run._directory, "devices.json"), devices.ToString());
         File.WriteAllText(Path.Combine(run._directory, "cloud.json"), cloud.ToString());
         run._cloudUrl = $"http://127.0.0.1:{FreePort()}";
