@@ -7,6 +7,7 @@ using Ixdalin.Mobile.Sdk.Core.Events;
 using Ixdalin.Mobile.Sdk.Core.Exceptions;
 using Ixdalin.Mobile.Sdk.Core.Models;
 using Ixdalin.Mobile.Sdk.IotData;
+using Ixdalin.Mobile.Sdk.IotData.Enums;
 using Ixdalin.Mobile.Sdk.IotData.Services;
 using Microsoft.Extensions.DependencyInjection;
 using Prism.Events;
@@ -27,6 +28,7 @@ public class IotDataCloudServiceTests : IDisposable
     private (int Status, string Body) _reply = (200, "[]");
     private readonly EventAggregator _events = new();
     private readonly IResidenceService _residences;
+    private readonly IDataService _data;
 
     public IotDataCloudServiceTests()
     {
@@ -42,12 +44,18 @@ public class IotDataCloudServiceTests : IDisposable
         {
             Url = _url + "mylio", Key = "sub-key", Version = "1.2", Language = "nl-BE",
         });
+        RestServiceFactory.AddConfiguration(ApiConfigurationConstants.Data, new ApiConfiguration
+        {
+            Url = _url + "dataapp", Key = "sub-key", Version = "1.2", Language = "nl-BE",
+        });
         RestServiceFactory.SetTokenCallback(() => Task.FromResult("token-1"));
         RestServiceFactory.SetEventAggregator(_events);
 
         var services = new ServiceCollection();
         services.RegisterIoTDataServices();
-        _residences = services.BuildServiceProvider().GetRequiredService<IResidenceService>();
+        var provider = services.BuildServiceProvider();
+        _residences = provider.GetRequiredService<IResidenceService>();
+        _data = provider.GetRequiredService<IDataService>();
     }
 
     private async Task ServeAsync()
@@ -71,6 +79,7 @@ public class IotDataCloudServiceTests : IDisposable
     {
         _listener.Close();
         RestServiceFactory.RemoveConfiguration(ApiConfigurationConstants.Mylio);
+        RestServiceFactory.RemoveConfiguration(ApiConfigurationConstants.Data);
     }
 
     [Fact]
@@ -115,5 +124,35 @@ public class IotDataCloudServiceTests : IDisposable
 
         Assert.Equal(HttpStatusCode.Unauthorized, error.StatusCode);
         Assert.Equal(1, unauthorized);
+    }
+
+    [Fact]
+    public async Task DayHistoryOfASense_GivesEachSensorItsSeriesAndBands_AndThePollutionBandsMirrorTheComfortIndex()
+    {
+        _reply = (200, """
+            {"sensors":["indoorTemperature","comfortIndex"],"abscis":["2024-05-01T10:00:00Z","2024-05-01T11:00:00Z"],
+             "sensor":{
+               "indoorTemperature":{"unit":"°C","value":[17.5,21],"axes":{"ymin":10,"ymax":35,"title":"Temperature","subtitle":"°C","ticks":[
+                 {"min":null,"max":18,"label":"Too low","AP":"MEDIUM"},{"min":18,"max":25,"label":"Good","AP":"NORMAL"},{"min":25,"max":null,"label":"Too high","AP":"HIGH"}]}},
+               "comfortIndex":{"unit":"%","value":[60,80],"axes":{"ymin":0,"ymax":100,"title":"Comfort index","subtitle":"%","ticks":[
+                 {"min":null,"max":40,"label":"Low","AP":"HIGH"},{"min":40,"max":70,"label":"Medium","AP":"MEDIUM"},{"min":70,"max":null,"label":"High","AP":"NORMAL"}]}}}}
+            """);
+
+        var day = await _data.GetDayWeekGraphAsync(DeviceType.Sense, "SN-1", DayWeekOption.Day, "0");
+
+        Assert.Equal("/dataapp/app/SENSE/SN-1/zone/0/history/day", Assert.Single(_requests).Path);
+        var temperature = day.Data.Single(d => d.Item1 == SensorType.Temperature).Item2.Values;
+        Assert.Equal(new float?[] { 17.5f, 21f }, temperature.Select(p => p.Value));
+        Assert.Equal(new DateTime(2024, 5, 1, 11, 0, 0, DateTimeKind.Utc), temperature[1].DateTime.ToUniversalTime());
+        Assert.Equal(new float?[] { 60f, 80f }, day.Data.Single(d => d.Item1 == SensorType.ComfortIndex).Item2.Values.Select(p => p.Value));
+
+        // The outer temperature bands are open-ended.
+        var bands = day.SensorInfo.Single(s => s.Item1 == SensorType.Temperature).Item2.SensorInfoSteps;
+        Assert.Equal(new (float?, float?)[] { (null, 18f), (18f, 25f), (25f, null) }, bands.Select(b => (b.LowerMargin, b.UpperMargin)));
+        // Pollution is the comfort index upside down: a low comfort is a high pollution.
+        var pollution = day.SensorInfo.Single(s => s.Item1 == SensorType.Pollution).Item2;
+        Assert.Equal((0f, 100f), (pollution.Ymin, pollution.Ymax));
+        Assert.Equal(new (string, SensorColorType, float?, float?)[] { ("High", SensorColorType.High, 60f, null), ("Medium", SensorColorType.Medium, 30f, 60f), ("Low", SensorColorType.Normal, null, 30f) },
+            pollution.SensorInfoSteps.Select(b => (b.Label, b.ColorType!.Value, b.LowerMargin, b.UpperMargin)));
     }
 }
