@@ -29,8 +29,9 @@ internal sealed class JobsRun : IAsyncDisposable
     /// <summary>
     /// Starts everything and signs <paramref name="email"/> in (Eva by default), the owner of the devices with the
     /// <paramref name="owned"/> serials (by default the Sense and the Waves); returns when the dashboard shows.
+    /// <paramref name="seed"/> may change the devices' and the cloud's settings (devices.json, cloud.json) before the stand-ins start.
     /// </summary>
-    public static async Task<JobsRun> StartAsync(string email = Email, string password = Password, params string[] owned)
+    public static async Task<JobsRun> StartAsync(Action<JObject, JObject>? seed = null, string email = Email, string password = Password, params string[] owned)
     {
         var run = new JobsRun();
         var trusted = Path.Combine(run._directory, "trusted.pem");
@@ -54,6 +55,7 @@ internal sealed class JobsRun : IAsyncDisposable
             linked["Roles"] = (owned.Length > 0 ? owned : ["SN-SENSE-0001", "SN-WAVES-0002"]).Contains(serial) ? new JObject { [userId] = "owner" } : new JObject();
         }
 
+        seed?.Invoke(devices, cloud);
         File.WriteAllText(Path.Combine(run._directory, "devices.json"), devices.ToString());
         File.WriteAllText(Path.Combine(run._directory, "cloud.json"), cloud.ToString());
         run._cloudUrl = $"http://127.0.0.1:{FreePort()}";

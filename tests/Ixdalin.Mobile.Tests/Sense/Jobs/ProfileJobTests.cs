@@ -32,7 +32,7 @@ public class ProfileJobTests
     [Fact]
     public async Task ProfileInfo_OfAnInstaller_ReadsAndSavesTheCompanyDetails()
     {
-        await using var run = await JobsRun.StartAsync("jan.claes@installer.test", "Install-2024!", "SN-SENSE-0001");
+        await using var run = await JobsRun.StartAsync(null, "jan.claes@installer.test", "Install-2024!", "SN-SENSE-0001");
         await run.Do("menu", "Menu support");
         await run.Do("tap Jan Claes", "Account settings log out");
         var profile = await run.Do("tap Account settings profile info", "po box");

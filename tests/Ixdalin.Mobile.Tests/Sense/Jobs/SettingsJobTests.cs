@@ -51,7 +51,7 @@ public class SettingsJobTests
     [Fact]
     public async Task Settings_InstallationDetails_NameRoomSettingsAndZoneIconsReachTheDevices_AlsoAfterADeviceIsRemoved()
     {
-        await using var run = await JobsRun.StartAsync(JobsRun.Email, JobsRun.Password, "SN-SENSE-0001", "SN-WAVES-0002", "SN-HBGO-0003");
+        await using var run = await JobsRun.StartAsync(null, JobsRun.Email, JobsRun.Password, "SN-SENSE-0001", "SN-WAVES-0002", "SN-HBGO-0003");
         await run.Do("menu", "Menu support");
         await run.Do("tap Menu settings", "Settings about legal disclaimer");
         await run.Do("tap Settings my devices", "Settings my devices add device");
