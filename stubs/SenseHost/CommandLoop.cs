@@ -238,6 +238,16 @@ public sealed partial class CommandLoop
             return $"\"{target.Name}\" is disabled";
         }
 
+        // A control on a swipe view's revealed item: the phone's swipe view takes the tap and invokes the item.
+        for (var parent = (target.Element as Element)?.Parent; parent is not null; parent = parent.Parent)
+        {
+            if (parent is SwipeItemView swipeItem)
+            {
+                swipeItem.OnInvoked();
+                return null;
+            }
+        }
+
         switch (target.Element)
         {
             case Button button:

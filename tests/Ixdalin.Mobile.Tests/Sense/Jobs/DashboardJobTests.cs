@@ -48,8 +48,11 @@ public class DashboardJobTests
         var page = await run.Do("tap The CO2 level is rising", "(web page");
         Assert.Contains("(web page https://www.vendor.example/en/tips/ventilation)", page);
 
-        await run.Do($"tap {JobsRun.Number(page, IconButton)}", "button \"button\"");
-        var day = await run.Do($"tap {JobsRun.Number(sense, "button \"button\"") + 1}", "(graph Comfort index");
+        var closed = await run.Do($"tap {JobsRun.Number(page, IconButton)}", "button \"button\"");
+        // The hide button the tip swipes in.
+        var hidden = await run.Do($"tap {JobsRun.Number(closed, "button \"DASHBOARD TIP HIDE\"")}", "button \"button\"");
+        Assert.DoesNotContain("DASHBOARD TIP HIDE", hidden);
+        var day = await run.Do($"tap {JobsRun.Number(hidden, "button \"button\"") + 1}", "(graph Comfort index");
         Assert.Matches(@"\(graph Humidity: 24 points, .* last 65 %\)", day);
         Assert.Matches(@"\(graph CO2: 28 points, .* last 1000 ppm\)", await run.Do("tap Dashboard history week", "(graph Comfort index"));
     }
