@@ -91,6 +91,8 @@ internal class SupportDeviceErrorsViewModel : Settings.SettingsBaseViewModel, II
         }
 
         TxtTitle = deviceNameResponse.Result;
+        // The page's title is bound before this runs; TxtTitle has no notifying setter.
+        RaisePropertyChanged(nameof(TxtTitle));
 
         await ExecuteSafelyAsync(CreateItemsAsync);
     }

@@ -13,6 +13,7 @@ public class SupportJobTests
 
         Assert.Contains("Waves", await run.Do("tap Support device failure title", "Waves"));
         var errors = await run.Do("tap Sense R90", "refresh device");
+        Assert.Contains("== Sense R90 (SupportDeviceErrorsPage) ==", errors);
         Assert.Contains("102 - Sensor communication lost | A sensor or fan of the device does not answer as it should.", errors);
         Assert.Contains("web page", await run.Do("tap 102 - Sensor communication lost", "web page"));
 
