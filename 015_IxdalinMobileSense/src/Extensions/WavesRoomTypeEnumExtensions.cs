@@ -237,6 +237,7 @@ public static class WavesRoomTypeEnumExtensions
                 return "room_type_market";
 
             case RoomType.DayCare:
+            case RoomType.Daycare:
                 return "room_type_daycare";
 
             case RoomType.School:
@@ -273,6 +274,7 @@ public static class WavesRoomTypeEnumExtensions
                 return "room_type_cinema";
 
             case RoomType.MultiPurposeHall:
+            case RoomType.MultipurposeHall:
                 return "room_type_multipurpose_hall";
 
             case RoomType.Library:
@@ -324,6 +326,7 @@ public static class WavesRoomTypeEnumExtensions
                 return "room_type_bathroom";
 
             case RoomType.ShowerRoom:
+            case RoomType.Shower:
                 return "room_type_shower_room";
 
             case RoomType.LaundryRoom:
@@ -333,6 +336,7 @@ public static class WavesRoomTypeEnumExtensions
                 return "room_type_toilet";
 
             case RoomType.Bedroom:
+            case RoomType.BedRoom:
                 return "room_type_bedroom";
 
             case RoomType.KidsRoom:
@@ -348,6 +352,7 @@ public static class WavesRoomTypeEnumExtensions
                 return "room_type_storage";
 
             case RoomType.BasementRoom:
+            case RoomType.Basement:
                 return "room_type_basement";
 
             case RoomType.DiningRoom:
@@ -381,6 +386,7 @@ public static class WavesRoomTypeEnumExtensions
                 return "room_type_studio_flat";
 
             case RoomType.StudyRoom:
+            case RoomType.Study:
                 return "room_type_study";
 
             case RoomType.Garden:
