@@ -67,7 +67,11 @@ public class SenseWizardTests
         await IdleAsync(building);
         Get<SetupSegmentedControlCell>(building, "_buildingTypeCell").ActiveSegmentIndex = 1;
         await TapAsync(building, "CommandSelectZoneIcon");
-        await TapAsync(await stack.ShownAsync("ConfigurationChooseZoneIcon"), "CommandSelectZoneIcon", (RoomType?)RoomType.Office);
+        var zoneIcons = await stack.ShownAsync("ConfigurationChooseZoneIcon");
+        // The code list's Shower and MultipurposeHall show their zone names, as the other rooms do.
+        Assert.Equal(2, Get<System.Collections.IEnumerable>(zoneIcons, "Items").OfType<Ixdalin.Mobile.Core.Ui.Models.CellModels.GroupedListButtonCell>()
+            .Count(c => c.CommandOnClickParameter is RoomType.Shower or RoomType.MultipurposeHall && c.Title != "[]"));
+        await TapAsync(zoneIcons, "CommandSelectZoneIcon", (RoomType?)RoomType.Office);
         Assert.Same(building, await stack.ShownAsync("ConfigurationChooseBuildingType"));
         Get<Ixdalin.Mobile.Core.Ui.Models.CellModels.InputCell>(building, "_zoneNameCell").Value = "Vergaderzaal";
         await TapAsync(building, "CommandContinue");
