@@ -87,7 +87,7 @@ internal sealed class SenseRun : IAsyncDisposable
         await WaitForPortAsync(new Uri(CloudUrl).Port);
     }
 
-    private static async Task WaitForPortAsync(int port)
+    internal static async Task WaitForPortAsync(int port)
     {
         for (var i = 0; i < 300; i++)
         {
@@ -116,7 +116,7 @@ internal sealed class SenseRun : IAsyncDisposable
     }
 
     /// <summary>A stand-in's build output: stubs/NAME/bin/CONFIGURATION/TFM/NAME.dll, beside this project's.</summary>
-    private static string StandIn(string name)
+    internal static string StandIn(string name)
     {
         var root = new DirectoryInfo(Output);
         while (!File.Exists(Path.Combine(root.FullName, "Directory.Build.props")))
@@ -128,7 +128,7 @@ internal sealed class SenseRun : IAsyncDisposable
         return Path.Combine(root.FullName, "stubs", name, "bin", output.Parent!.Name, output.Name, name + ".dll");
     }
 
-    private static int FreePort()
+    internal static int FreePort()
     {
         var probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();

@@ -19,6 +19,7 @@ using Newtonsoft.Json.Linq;
 using Prism.Ioc;
 using Prism.Navigation;
 using IPopupPageManager = Ixdalin.Mobile.Sense.Managers.IPopupPageManager;
+using static Ixdalin.Mobile.Tests.Sense.Onboarding.SenseRun;
 
 namespace Ixdalin.Mobile.Tests.Sense.Wizard;
 
@@ -226,15 +227,6 @@ internal sealed class WizardStack
         using var socket = new Socket(AddressFamily.InterNetwork, type, protocol);
         socket.Bind(new IPEndPoint(IPAddress.Loopback, 0));
         return ((IPEndPoint)socket.LocalEndPoint!).Port;
-    }
-
-    private static async Task WaitForPortAsync(int port)
-    {
-        for (var i = 0; i < 300; i++)
-        {
-            try { using var client = new TcpClient(); await client.ConnectAsync(IPAddress.Loopback, port); return; }
-            catch (SocketException) { await Task.Delay(100); }
-        }
     }
 
     public sealed class PhoneWifi : IDeviceWifiSettingsManager
