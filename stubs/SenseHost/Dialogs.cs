@@ -59,7 +59,7 @@ public static class HostAlerts
     }
 }
 
-/// <summary>The open popups (shown by the popup manager); a popup leaves the list when it closes.</summary>
+/// <summary>The open popups (every popup shown, see Popup.Shown); a popup leaves the list when it closes.</summary>
 public static class HostPopups
 {
     private static readonly List<Popup> Open = [];

@@ -1,12 +1,11 @@
-// Stand-in for the Android managers that PlatformRegistrations registers (popup pages, Wi-Fi settings, status bar, location, PDF, assets, keyboard, dialogs, parent window), for a phone that is this console.
+// Stand-in for the Android managers that PlatformRegistrations registers (Wi-Fi settings, status bar, location, PDF, assets, keyboard, dialogs, parent window), for a phone that is this console.
 using CommunityToolkit.Maui.Views;
 using Ixdalin.Mobile.Core.Logic.IdentityProvider;
 using Ixdalin.Mobile.Core.Logic.Managers;
 using Ixdalin.Mobile.Core.Ui.Managers;
 using Ixdalin.Mobile.Sense.Managers;
-using Ixdalin.Mobile.Sense.UI.Loading;
+using Ixdalin.Mobile.Sense.Platforms.Android.Managers;
 using Microsoft.Maui.ApplicationModel;
-using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;
 using Prism.Ioc;
 using SkiaSharp;
@@ -16,10 +15,11 @@ namespace SenseHost;
 
 public static class PlatformManagers
 {
-    /// <summary>Registers the host's managers as PlatformRegistrations registers Android's (one popup manager serves both interfaces).</summary>
+    /// <summary>Registers the host's managers as PlatformRegistrations registers Android's, and Android's own popup manager (it serves both interfaces).</summary>
     public static void Register(IContainerRegistry containerRegistry, HostPlatform platform)
     {
-        var popupPageManager = new PopupPageManagerHost();
+        var popupPageManager = new PopupPageManagerAndroid();
+        Popup.Shown += HostPopups.Opened;
         containerRegistry.RegisterInstance(typeof(IPopupPageManager), popupPageManager);
         containerRegistry.RegisterInstance(typeof(Ixdalin.Mobile.Core.Ui.Managers.IPopupPageManager), popupPageManager);
         containerRegistry.RegisterInstance(typeof(IDeviceWifiSettingsManager), new DeviceWifiSettingsManagerHost(platform.Wifi, platform.Output));
@@ -30,96 +30,6 @@ public static class PlatformManagers
         containerRegistry.RegisterInstance(typeof(IKeyboardManager), new KeyboardManagerHost());
         containerRegistry.RegisterInstance(typeof(IDialogManager), new DialogManagerHost());
         containerRegistry.RegisterInstance(typeof(IParentWindowLocatorService), new ParentWindowLocatorServiceHost());
-    }
-
-    /// <summary>
-    /// As on Android: the loading popup and one other popup, each shown over the main page on the main
-    /// thread; HidePage closes the last other popup. The open popups are what the host's screen shows.
-    /// </summary>
-    private sealed class PopupPageManagerHost : IPopupPageManager
-    {
-        private Popup? _popupView;
-        private LoadingPage? _loadingPage;
-
-        private static Page? MainPage => Application.Current?.Windows.FirstOrDefault()?.Page;
-
-        public void ShowLoadingPage(string? message = null)
-        {
-            if (_loadingPage != null)
-            {
-                return;
-            }
-
-            MainThread.BeginInvokeOnMainThread(() =>
-            {
-                if (MainPage is { } page)
-                {
-                    _loadingPage = new LoadingPage(message);
-                    Show(page, _loadingPage);
-                }
-            });
-        }
-
-        public void HideLoadingPage()
-        {
-            MainThread.BeginInvokeOnMainThread(() =>
-            {
-                if (MainPage != null && _loadingPage != null)
-                {
-                    _loadingPage.Dismiss();
-                    _loadingPage = null;
-                }
-            });
-        }
-
-        public void HidePage()
-        {
-            MainThread.BeginInvokeOnMainThread(() =>
-            {
-                _popupView?.Close();
-                _popupView = null;
-            });
-        }
-
-        public void ShowContentPage(ContentPage page) => ShowContentPage(page, false);
-
-        /// <summary>The page's content and binding context move into a popup; the page itself is never shown.</summary>
-        public void ShowContentPage(ContentPage page, bool closeOnBackButton)
-        {
-            MainThread.BeginInvokeOnMainThread(() =>
-            {
-                if (MainPage is { } mainPage)
-                {
-                    _popupView = new Popup
-                    {
-                        Color = Colors.Transparent,
-                        Content = page.Content,
-                        BindingContext = page.BindingContext,
-                        CanBeDismissedByTappingOutsideOfPopup = closeOnBackButton,
-                    };
-                    Show(mainPage, _popupView);
-                }
-            });
-        }
-
-        public void ShowContentPopup(Popup popup, bool closeOnBackButton)
-        {
-            MainThread.BeginInvokeOnMainThread(() =>
-            {
-                if (MainPage is { } mainPage)
-                {
-                    _popupView = popup;
-                    popup.CanBeDismissedByTappingOutsideOfPopup = closeOnBackButton;
-                    Show(mainPage, popup);
-                }
-            });
-        }
-
-        private static void Show(Page page, Popup popup)
-        {
-            page.ShowPopup(popup);
-            HostPopups.Opened(popup);
-        }
     }
 
     /// <summary>The phone's Wi-Fi settings: opening them tells the user to join a network with the host's "wifi" command.</summary>

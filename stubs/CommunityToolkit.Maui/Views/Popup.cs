@@ -42,6 +42,9 @@ public class Popup : Element
 
     public event EventHandler<PopupClosedEventArgs>? Closed;
 
+    /// <summary>Not the toolkit's: raised for every popup shown, so the phone's stand-in knows which is on top.</summary>
+    public static event Action<Popup>? Shown;
+
     /// <summary>Closes the popup: it leaves the page it was shown on and <see cref="Closed"/> is raised with the result.</summary>
     public void Close(object? result = null)
     {
@@ -60,6 +63,7 @@ public class Popup : Element
         Parent = page;
         IsOpen = true;
         Opened?.Invoke(this, new PopupOpenedEventArgs());
+        Shown?.Invoke(this);
     }
 
     protected override void OnBindingContextChanged()
