@@ -250,9 +250,8 @@ internal class ConfigurationFlowrateViewModel : BaseSetupConfigurationViewModel,
         IsBusy = true;
 
         // The translated room name becomes the device name, so it follows the app's current
-        // language. It is the zone name, as the room settings use it; the flow-rate label of the
-        // list is longer than the 19 bytes the device keeps and ended up cut ("Room type flowrate ").
-        var deviceName = I18NManager.Translate(_selectedRoomType.ToRoomType().GetZoneNameTranslationKey());
+        // language.
+        var deviceName = I18NManager.Translate(_selectedRoomType.GetZoneNameTranslationKeyForFlowRates());
 
         var setRoomTypeResponse = await ((IWavesConfigurationManager)_configurationDetails.Device.ConfigurationManager).SetRoomTypeAsync(_selectedRoomType);
         var updateDeviceNameResponse = await _configurationDetails.Device.ConfigurationManager.UpdateGlobalConstellationDeviceNameAsync(deviceName);

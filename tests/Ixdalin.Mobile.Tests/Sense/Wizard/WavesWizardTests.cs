@@ -64,6 +64,6 @@ public class WavesWizardTests
         var room = await stack.DeviceAsync("WAVES", "/v1/decision/room", device.DeviceId);
         // 45 l/s, the unit chosen on the country page, is 162 m³/h on the device.
         Assert.Equal(162, (int)room["nominal"]!);
-        Assert.Equal("Room type bathroom", (string?)(await stack.DeviceAsync("WAVES", "/v1/constellation/global", device.DeviceId))["device_name"]!["value"]);
+        Assert.Equal("Bathroom", (string?)(await stack.DeviceAsync("WAVES", "/v1/constellation/global", device.DeviceId))["device_name"]!["value"]);
     }
 }
