@@ -173,39 +173,13 @@ namespace Ixdalin.Mobile.Sdk.Core.Models
 
     Workshop,
 
-    BasementRoom,
-
-    Bathroom,
-
-    Bedroom,
-
-    DayCare,
-
     Gym,
-
-    Laundry,
-
-    Living,
-
-    MultiPurposeHall,
 
     Outdoor,
 
-    Recreation,
-
     Religion,
 
-    Restroom,
-
     RinseRoom,
-
-    Shed,
-
-    ShowerRoom,
-
-    StudyRoom,
-
-    Utility,
 
     WaitingRoom,
 

@@ -66,13 +66,13 @@ public static class WavesRoomTypeEnumExtensions
             case RoomType.Market:
                 return "\uE925";
 
-            case RoomType.DayCare:
+            case RoomType.Daycare:
                 return "\uE90E";
 
             case RoomType.School:
                 return "\uE91D";
 
-            case RoomType.Restroom:
+            case RoomType.RestRoom:
                 return "\uE954";
 
             case RoomType.OfficeBuilding:
@@ -102,7 +102,7 @@ public static class WavesRoomTypeEnumExtensions
             case RoomType.Cinema:
                 return "\uE928";
 
-            case RoomType.MultiPurposeHall:
+            case RoomType.MultipurposeHall:
                 return "\uE913";
 
             case RoomType.Library:
@@ -152,7 +152,7 @@ public static class WavesRoomTypeEnumExtensions
             case RoomType.RinseRoom:
                 return "\uE94E";
 
-            case RoomType.ShowerRoom:
+            case RoomType.Shower:
                 return "\uE953";
 
             case RoomType.LaundryRoom:
@@ -161,7 +161,7 @@ public static class WavesRoomTypeEnumExtensions
             case RoomType.Toilet:
                 return "\uE926";
 
-            case RoomType.Bedroom:
+            case RoomType.BedRoom:
             case RoomType.StudioFlat:
                 return "\uE964";
 
@@ -169,7 +169,7 @@ public static class WavesRoomTypeEnumExtensions
                 return "\uE92F";
 
             case RoomType.Office:
-            case RoomType.StudyRoom:
+            case RoomType.Study:
                 return "\uE936";
 
             case RoomType.PlayRoom:
@@ -178,7 +178,7 @@ public static class WavesRoomTypeEnumExtensions
             case RoomType.Storage:
                 return "\uE915";
 
-            case RoomType.BasementRoom:
+            case RoomType.Basement:
                 return "\uE93C";
 
             case RoomType.DiningRoom:
@@ -236,14 +236,13 @@ public static class WavesRoomTypeEnumExtensions
             case RoomType.Market:
                 return "room_type_market";
 
-            case RoomType.DayCare:
             case RoomType.Daycare:
                 return "room_type_daycare";
 
             case RoomType.School:
                 return "room_type_school";
 
-            case RoomType.Restroom:
+            case RoomType.RestRoom:
                 return "room_type_restroom";
 
             case RoomType.OfficeBuilding:
@@ -273,7 +272,6 @@ public static class WavesRoomTypeEnumExtensions
             case RoomType.Cinema:
                 return "room_type_cinema";
 
-            case RoomType.MultiPurposeHall:
             case RoomType.MultipurposeHall:
                 return "room_type_multipurpose_hall";
 
@@ -325,7 +323,6 @@ public static class WavesRoomTypeEnumExtensions
             case RoomType.RinseRoom:
                 return "room_type_bathroom";
 
-            case RoomType.ShowerRoom:
             case RoomType.Shower:
                 return "room_type_shower_room";
 
@@ -335,7 +332,6 @@ public static class WavesRoomTypeEnumExtensions
             case RoomType.Toilet:
                 return "room_type_toilet";
 
-            case RoomType.Bedroom:
             case RoomType.BedRoom:
                 return "room_type_bedroom";
 
@@ -351,7 +347,6 @@ public static class WavesRoomTypeEnumExtensions
             case RoomType.Storage:
                 return "room_type_storage";
 
-            case RoomType.BasementRoom:
             case RoomType.Basement:
                 return "room_type_basement";
 
@@ -385,7 +380,6 @@ public static class WavesRoomTypeEnumExtensions
             case RoomType.StudioFlat:
                 return "room_type_studio_flat";
 
-            case RoomType.StudyRoom:
             case RoomType.Study:
                 return "room_type_study";
 

@@ -28,7 +28,7 @@ namespace Ixdalin.Mobile.Sense.UI.Setup
     {
         private const RoomType DefaultPublicRoomType = RoomType.Religion;
 
-        private const RoomType DefaultResidentialRoomType = RoomType.Bedroom;
+        private const RoomType DefaultResidentialRoomType = RoomType.BedRoom;
 
         private SetupSegmentedControlCell _buildingTypeCell;
 
