@@ -16,7 +16,8 @@ public static class ManagerBootstrapper
         // other assemblies are not registered here.
         services.AddMediatR(cfg => cfg.RegisterServicesFromAssembly(typeof(GetDevicesQuery).Assembly));
 
-        services.AddLink();
+        // Passes the same collection as receiver and argument.
+        services.AddLink(services);
 
         return services;
     }

@@ -14,7 +14,8 @@ public static class LinkServiceCollectionExtensions
     /// cache accessor (ConfigureLocalKeyValueStore): the network accessor on the PC's Wi-Fi interface,
     /// the "SenseDeviceConfiguration" settings, the HTTP client factory and the DeviceMapping profile.
     /// </summary>
-    public static IServiceCollection AddLink(this IServiceCollection services)
+    /// <param name="linkServices">The caller passes the same collection as <paramref name="services"/>.</param>
+    public static IServiceCollection AddLink(this IServiceCollection services, IServiceCollection linkServices)
     {
         services.AddAutoMapper(typeof(DeviceMapping));
         services.AddHttpClient();
