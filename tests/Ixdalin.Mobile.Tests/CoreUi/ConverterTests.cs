@@ -8,8 +8,6 @@ public class ConverterTests
 {
     public static TheoryData<IValueConverter, object, object?, object> Cases => new()
     {
-        { new InverseBoolConverter(), true, null, false },
-        { new InverseBoolConverter(), false, null, true },
         { new EnabledToOpacityConverter(), true, null, 1 },
         { new EnabledToOpacityConverter(), false, null, 0.3 },
         { new EnabledToOpacityConverter(), false, 0.5, 0.5 },

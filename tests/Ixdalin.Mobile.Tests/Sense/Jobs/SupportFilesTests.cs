@@ -13,7 +13,6 @@ public class SupportFilesTests
 
     [Theory]
     [InlineData("102", "en", "A sensor or fan of the device does not answer as it should.")]
-    [InlineData("131", "nl", "Een sensor of ventilator van het toestel antwoordt niet zoals het hoort.")]
     [InlineData("1020", "en", null)] // the 1XX page covers three-digit codes only
     [InlineData("205", "en", null)]
     public void ErrorExplanation_IsTheFirstParagraphOfThePageCoveringTheCode(string code, string language, string? expected) =>

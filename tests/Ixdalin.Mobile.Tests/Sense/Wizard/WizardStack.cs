@@ -96,6 +96,8 @@ internal sealed class WizardStack
         foreach (var port in stack.DevicePorts.Values.Append(new Uri(stack.CloudUrl).Port)) await WaitForPortAsync(port);
 
         AuthConstants.ApiManagerBaseUrl = stack.CloudUrl;
+        // The internet check asks the cloud's front page, as the host points it.
+        ConnectivityManager.InternetProbeUrl = stack.CloudUrl + "/";
         B2CConstants.Hostname = new Uri(signInUrl).Authority;
         AuthConstants.APNetworkIP = $"127.0.0.1:{stack.DevicePorts["SENSE"]}";
         DeviceSearchService.BroadcastAddress = IPAddress.Loopback;
