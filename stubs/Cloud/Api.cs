@@ -50,7 +50,6 @@ internal static partial class Api
 
     private static Route Get(string template, Func<Call, Reply> handler, bool anonymous = false) => new("GET", template, anonymous, handler);
     private static Route Post(string template, Func<Call, Reply> handler, bool anonymous = false) => new("POST", template, anonymous, handler);
-    private static Route Put(string template, Func<Call, Reply> handler) => new("PUT", template, false, handler);
     private static Route Delete(string template, Func<Call, Reply> handler) => new("DELETE", template, false, handler);
 
     private static Reply Ok(object body) => new(200, body as JToken ?? JToken.FromObject(body));

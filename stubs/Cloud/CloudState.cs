@@ -20,9 +20,6 @@ internal sealed class CloudState
     public List<Company> Companies { get; set; } = new();
     public List<CountryInfo> Countries { get; set; } = new();
     public List<Device> Devices { get; set; } = new();
-    public List<Residence> Residences { get; set; } = new();
-    public List<Room> Rooms { get; set; } = new();
-    public List<Alert> Alerts { get; set; } = new();
     public List<JObject> RegistrationRequests { get; } = new();
     public List<JObject> PasswordResetRequests { get; } = new();
     public List<JObject> TipFeedbacks { get; } = new();
@@ -39,11 +36,6 @@ internal sealed class CloudState
         {
             error["time"] = now.AddHours(-((double?)error["HoursAgo"] ?? 0)).ToString("o");
             error.Remove("HoursAgo");
-        }
-
-        foreach (var alert in state.Alerts)
-        {
-            alert.Timestamp = now.AddHours(-alert.HoursAgo);
         }
 
         return state;
@@ -146,7 +138,6 @@ internal sealed class Device
     public string Profile { get; set; } = "standard";
     public JArray NetworkInfos { get; set; } = new();
     public JObject? Address { get; set; }
-    public Guid? ResidenceId { get; set; }
     /// <summary>User id → "owner" or "user".</summary>
     public Dictionary<Guid, string> Roles { get; set; } = new();
     public List<Unit> HardwareUnits { get; set; } = new();
@@ -206,35 +197,4 @@ internal sealed class Unit
     public string? SubType { get; set; }
     public string? ConnectionProtocolType { get; set; }
     public string? Key { get; set; }
-    public Dictionary<string, string> Metadata { get; set; } = new();
-}
-
-internal sealed class Residence
-{
-    public Guid Id { get; set; } = Guid.NewGuid();
-    public Guid OwnerId { get; set; }
-    public string? Name { get; set; }
-    public DateTime LastModified { get; set; }
-}
-
-internal sealed class Room
-{
-    public Guid Id { get; set; } = Guid.NewGuid();
-    public Guid ResidenceId { get; set; }
-    public string? Name { get; set; }
-    public string? Type { get; set; }
-    public List<Guid> UnitIds { get; set; } = new();
-}
-
-internal sealed class Alert
-{
-    public string AlertId { get; set; } = Guid.NewGuid().ToString();
-    public string SerialNumber { get; set; } = "";
-    public string Title { get; set; } = "";
-    public string Description { get; set; } = "";
-    /// <summary>NOT_SEEN, VIEWED or DELETED.</summary>
-    public string State { get; set; } = "NOT_SEEN";
-    public int HoursAgo { get; set; }
-    public DateTime Timestamp { get; set; }
-    public string? AssociationId { get; set; }
 }

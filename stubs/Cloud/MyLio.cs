@@ -2,7 +2,7 @@ using Newtonsoft.Json.Linq;
 
 namespace Cloud;
 
-/// <summary>MyLio: users, registration, countries, companies, devices and their user roles, residences, rooms and hardware units.</summary>
+/// <summary>MyLio: users, registration, countries, companies, devices with their hardware units and user roles.</summary>
 internal static partial class Api
 {
     private static IEnumerable<Route> MyLioRoutes() => new[]
@@ -12,7 +12,6 @@ internal static partial class Api
         Post("mylio/api/users/forgot-password-request", ForgotPassword, anonymous: true),
         Post("mylio/api/registrationrequests/save", SaveRegistration, anonymous: true),
         Post("mylio/api/registrationrequests/save-for-device", InviteOnDevice),
-        Post("mylio/api/registrationrequests/save-for-hardwareunits", InviteOnHardwareUnits),
         Get("mylio/api/companies/details", GetCompany),
         Post("mylio/api/companies/details/save", SaveCompany),
         Get("mylio/api/countries", c => Ok(c.State.Countries.OrderBy(x => x.Name).Select(CountryJson)), anonymous: true),
@@ -28,24 +27,6 @@ internal static partial class Api
         Get("mylio/api/devices/{deviceId}/user-details", GetDeviceDetails),
         Post("mylio/api/devices/{deviceId}/user-details", UpdateDeviceDetails),
         Get("mylio/api/devices/{warranty}/claim-details", GetClaimDetails),
-        Put("mylio/api/devices/{deviceId}/hardware-units", UpsertHardwareUnits),
-        Get("mylio/api/residences", c => Ok(ResidencesOf(c).Select(ResidenceJson))),
-        Post("mylio/api/residences/save", SaveResidence),
-        Post("mylio/api/residences/hardware-units/change-residence", MoveDevice),
-        Post("mylio/api/residences/hardware-unit-group", SaveRoom),
-        Delete("mylio/api/residences/hardware-unit-group/{roomId}", DeleteRoom),
-        Get("mylio/api/residences/{residenceId}", GetResidence),
-        Get("mylio/api/residences/{residenceId}/rooms", GetResidenceRooms),
-        Delete("mylio/api/residences/{residenceId}", DeleteResidence),
-        Get("mylio/api/rooms/{roomId}", c => FindRoom(c) is { } room ? Ok(RoomJson(room)) : NotFound("Unknown room")),
-        Put("mylio/api/rooms/{roomId}/hardware-units", AddRoomUnits),
-        Get("mylio/api/hardware-units/{id}", c => FindUnit(c) is { } unit ? Ok(UnitJson(unit)) : NotFound("Unknown hardware unit")),
-        Put("mylio/api/hardware-units/{id}", UpdateUnit),
-        Delete("mylio/api/hardware-units/{id}", DeleteUnit),
-        Get("mylio/api/hardware-units/{id}/metadata", GetMetadata),
-        Put("mylio/api/hardware-units/{id}/metadata", PutMetadata),
-        Put("mylio/api/hardware-units/{id}/metadata/qr-code", PutQrCode),
-        Delete("mylio/api/hardware-units/{id}/metadata/{key}", DeleteMetadata),
     };
 
     // ---- users, registration, companies, countries
@@ -160,27 +141,6 @@ internal static partial class Api
         return Success();
     }
 
-    private static Reply InviteOnHardwareUnits(Call c)
-    {
-        var roles = c.Field("HardwareUnitRoles")?.Children<JObject>().ToList() ?? new List<JObject>();
-        var devices = roles.Select(r => c.State.Devices.FirstOrDefault(d => d.HardwareUnits.Any(u => u.Id == ParseGuid((string?)r["Key"])))).ToList();
-        if (devices.Any(d => d == null || d.Roles.GetValueOrDefault(c.User.Id) != "owner"))
-        {
-            return Forbidden("Only the owner of a hardware unit's device can invite users on it.");
-        }
-
-        foreach (var invited in c.Field("Users")?.Children<JObject>() ?? Enumerable.Empty<JObject>())
-        {
-            c.State.RegistrationRequests.Add(new JObject { ["invitedBy"] = c.User.Id, ["hardwareUnitRoles"] = new JArray(roles), ["user"] = invited });
-            if (c.State.UserByEmail((string?)invited.GetValue("emailAddress", StringComparison.OrdinalIgnoreCase)) is { } existing)
-            {
-                devices.ForEach(d => d!.Roles.TryAdd(existing.Id, "user"));
-            }
-        }
-
-        return Success();
-    }
-
     private static JObject CompanyJson(Company company) => JObject.FromObject(new
     {
         name = company.Name, vatNumber = company.VatNumber, emailAddress = company.EmailAddress,
@@ -277,12 +237,10 @@ internal static partial class Api
     private static JObject DeviceDetailsJson(Call c, Device device)
     {
         var json = DeviceJson(c, device, detailed: true);
-        var residence = c.State.Residences.FirstOrDefault(r => r.Id == device.ResidenceId);
         json["currentUserHasOwnerRole"] = device.Roles.GetValueOrDefault(c.User.Id) == "owner";
         json["isRented"] = false;
         json["rentersCanControl"] = false;
         json["address"] = device.Address;
-        json["residence"] = residence == null ? null : JObject.FromObject(new { residence.Id, residence.Name, LastModifiedDate = residence.LastModified.ToString("o") });
         json["hardwareUnits"] = new JArray(device.HardwareUnits.Select(UnitJson));
         return json;
     }
@@ -428,252 +386,5 @@ internal static partial class Api
         unit.SubType = (string?)json["subType"] ?? unit.SubType;
         unit.ConnectionProtocolType = (string?)json["connectionProtocolType"] ?? unit.ConnectionProtocolType;
         unit.Key = (string?)json["key"] ?? unit.Key;
-    }
-
-    private static Reply UpsertHardwareUnits(Call c)
-    {
-        if (LinkedDevice(c) is not { } device)
-        {
-            return NotFound("No device with this id is linked to the user.");
-        }
-
-        UpsertUnits(device, c.Body);
-        return Success();
-    }
-
-    private static (Device Device, Unit Unit)? FindUnitOfUser(Call c)
-    {
-        var id = ParseGuid(c["id"]);
-        var device = c.State.DevicesOf(c.User).FirstOrDefault(d => d.HardwareUnits.Any(u => u.Id == id));
-        return device == null ? null : (device, device.HardwareUnits.First(u => u.Id == id));
-    }
-
-    private static Unit? FindUnit(Call c) => FindUnitOfUser(c)?.Unit;
-
-    private static Reply UpdateUnit(Call c)
-    {
-        if (FindUnit(c) is not { } unit)
-        {
-            return NotFound("Unknown hardware unit");
-        }
-
-        CopyUnit((JObject)c.Body!, unit);
-        return Success();
-    }
-
-    private static Reply DeleteUnit(Call c)
-    {
-        if (FindUnitOfUser(c) is not { } found)
-        {
-            return NotFound("Unknown hardware unit");
-        }
-
-        var (device, unit) = found;
-
-        device.HardwareUnits.Remove(unit);
-        c.State.Rooms.ForEach(r => r.UnitIds.Remove(unit.Id));
-        return Success();
-    }
-
-    private static Reply GetMetadata(Call c)
-    {
-        if (FindUnit(c) is not { } unit)
-        {
-            return NotFound("Unknown hardware unit");
-        }
-
-        var keys = c.Query["key"].Where(k => !string.IsNullOrEmpty(k)).ToList();
-        return Ok(unit.Metadata.Where(m => keys.Count == 0 || keys.Contains(m.Key)).Select(m => new { key = m.Key, value = m.Value }));
-    }
-
-    private static Reply PutMetadata(Call c)
-    {
-        if (FindUnit(c) is not { } unit)
-        {
-            return NotFound("Unknown hardware unit");
-        }
-
-        foreach (var item in c.Body?.Children<JObject>() ?? Enumerable.Empty<JObject>())
-        {
-            unit.Metadata[(string)item["key"]!] = (string?)item["value"] ?? "";
-        }
-
-        return Success();
-    }
-
-    /// <summary>The QR code holds "key=value" pairs separated by ';'.</summary>
-    private static Reply PutQrCode(Call c)
-    {
-        if (FindUnit(c) is not { } unit)
-        {
-            return NotFound("Unknown hardware unit");
-        }
-
-        var pairs = (c.Text("Code") ?? "").Split(';', StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split('=', 2)).ToList();
-        if (pairs.Count == 0 || pairs.Any(p => p.Length != 2))
-        {
-            return Invalid("QR_CODE_INVALID", "The QR code holds no key=value pairs.");
-        }
-
-        pairs.ForEach(p => unit.Metadata[p[0].Trim()] = p[1].Trim());
-        return Success();
-    }
-
-    private static Reply DeleteMetadata(Call c)
-    {
-        if (FindUnit(c) is not { } unit)
-        {
-            return NotFound("Unknown hardware unit");
-        }
-
-        return unit.Metadata.Remove(c["key"]) ? Success() : Failure("The hardware unit has no such metadata.");
-    }
-
-    // ---- residences and rooms
-
-    private static IEnumerable<Residence> ResidencesOf(Call c) => c.State.Residences.Where(r => r.OwnerId == c.User.Id);
-
-    private static object ResidenceJson(Residence residence) => new { id = residence.Id, name = residence.Name, lastModifiedDate = residence.LastModified.ToString("o") };
-
-    private static JObject RoomJson(Room room) => JObject.FromObject(new
-    {
-        roomId = room.Id, name = room.Name, deviceId = Guid.Empty, type = room.Type, hardwareUnitIds = room.UnitIds,
-    });
-
-    private static Residence? FindResidence(Call c) => ResidencesOf(c).FirstOrDefault(r => r.Id == ParseGuid(c["residenceId"]));
-
-    private static Room? FindRoom(Call c) =>
-        c.State.Rooms.FirstOrDefault(r => r.Id == ParseGuid(c["roomId"]) && ResidencesOf(c).Any(x => x.Id == r.ResidenceId));
-
-    private static Reply GetResidence(Call c)
-    {
-        if (FindResidence(c) is not { } residence)
-        {
-            return NotFound("Unknown residence");
-        }
-
-        var devices = c.State.Devices.Where(d => d.ResidenceId == residence.Id).ToList();
-        var json = JObject.FromObject(ResidenceJson(residence));
-        json["hardwareUnits"] = new JArray(devices.SelectMany(d => d.HardwareUnits).Select(UnitJson));
-        json["groups"] = new JArray(c.State.Rooms.Where(r => r.ResidenceId == residence.Id).Select(RoomJson));
-        json["devices"] = new JArray(devices.Select(d => DeviceJson(c, d, detailed: false)));
-        return Ok(json);
-    }
-
-    private static Reply GetResidenceRooms(Call c) =>
-        FindResidence(c) is { } residence ? Ok(new JArray(c.State.Rooms.Where(r => r.ResidenceId == residence.Id).Select(RoomJson))) : NotFound("Unknown residence");
-
-    private static Reply SaveResidence(Call c)
-    {
-        var id = ParseGuid(c.Text("id"));
-        var residence = id == null ? null : ResidencesOf(c).FirstOrDefault(r => r.Id == id);
-        if (id != null && residence == null)
-        {
-            return NotFound("Unknown residence");
-        }
-
-        if (string.IsNullOrWhiteSpace(c.Text("name")))
-        {
-            return Invalid("NAME_REQUIRED", "A residence needs a name.");
-        }
-
-        if (residence == null)
-        {
-            c.State.Residences.Add(residence = new Residence { OwnerId = c.User.Id });
-        }
-
-        residence.Name = c.Text("name");
-        residence.LastModified = c.Now;
-        return Success(residence.Id.ToString());
-    }
-
-    private static Reply DeleteResidence(Call c)
-    {
-        if (FindResidence(c) is not { } residence)
-        {
-            return NotFound("Unknown residence");
-        }
-
-        c.State.Residences.Remove(residence);
-        c.State.Rooms.RemoveAll(r => r.ResidenceId == residence.Id);
-        c.State.Devices.Where(d => d.ResidenceId == residence.Id).ToList().ForEach(d => d.ResidenceId = null);
-        return Success();
-    }
-
-    private static Reply MoveDevice(Call c)
-    {
-        var device = c.State.DevicesOf(c.User).FirstOrDefault(d => d.Id == ParseGuid(c.Text("deviceId")));
-        var target = ResidencesOf(c).FirstOrDefault(r => r.Id == ParseGuid(c.Text("residenceId")));
-        if (device == null || target == null)
-        {
-            return NotFound("Unknown device or residence");
-        }
-
-        var previous = c.State.Residences.FirstOrDefault(r => r.Id == device.ResidenceId);
-        device.ResidenceId = target.Id;
-        c.State.Rooms.Where(r => r.ResidenceId != target.Id).ToList().ForEach(r => r.UnitIds.RemoveAll(id => device.HardwareUnits.Any(u => u.Id == id)));
-        return Ok(new
-        {
-            success = true,
-            message = (string?)null,
-            previousResidence = previous == null ? null : new { previous.Id, previous.Name, LastModifiedDate = previous.LastModified.ToString("o") },
-        });
-    }
-
-    /// <summary>Creates a room, or updates it when the body carries the id of an existing one.</summary>
-    private static Reply SaveRoom(Call c)
-    {
-        var residence = ResidencesOf(c).FirstOrDefault(r => r.Id == ParseGuid(c.Text("residenceId")));
-        if (residence == null)
-        {
-            return NotFound("Unknown residence");
-        }
-
-        var id = ParseGuid(c.Text("id"));
-        var room = id == null ? null : c.State.Rooms.FirstOrDefault(r => r.Id == id && r.ResidenceId == residence.Id);
-        if (id != null && room == null)
-        {
-            return NotFound("Unknown room");
-        }
-
-        if (room == null)
-        {
-            c.State.Rooms.Add(room = new Room { ResidenceId = residence.Id });
-        }
-
-        room.Name = c.Text("name");
-        room.Type = c.Text("type");
-        room.UnitIds = c.Field("hardwareUnitIds")?.Values<string>().Select(ParseGuid).OfType<Guid>().ToList() ?? new List<Guid>();
-        residence.LastModified = c.Now;
-        return Ok(new { hardwareUnitGroupId = room.Id, success = true, message = (string?)null });
-    }
-
-    private static Reply DeleteRoom(Call c)
-    {
-        if (FindRoom(c) is not { } room)
-        {
-            return NotFound("Unknown room");
-        }
-
-        c.State.Rooms.Remove(room);
-        return Success();
-    }
-
-    private static Reply AddRoomUnits(Call c)
-    {
-        if (FindRoom(c) is not { } room)
-        {
-            return NotFound("Unknown room");
-        }
-
-        var ids = c.Body?.Values<string>().Select(ParseGuid).OfType<Guid>().ToList() ?? new List<Guid>();
-        var known = c.State.DevicesOf(c.User).SelectMany(d => d.HardwareUnits).Select(u => u.Id).ToHashSet();
-        if (ids.Any(id => !known.Contains(id)))
-        {
-            return Invalid("HARDWARE_UNIT_NOT_FOUND", "A hardware unit does not belong to the user's devices.");
-        }
-
-        room.UnitIds.AddRange(ids.Except(room.UnitIds));
-        return Success();
     }
 }
