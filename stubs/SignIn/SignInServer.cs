@@ -34,7 +34,7 @@ public static class SignInServer
 
         var app = builder.Build();
         var codes = new ConcurrentDictionary<string, Grant>();
-        var refreshTokens = new ConcurrentDictionary<string, Grant>();
+        var usedRefreshTokens = new ConcurrentDictionary<string, bool>();
         string Issuer(HttpRequest request) => $"https://{request.Host}/";
 
         app.MapGet("/.well-known/openid-configuration", (HttpRequest request) => Results.Json(new Dictionary<string, object>
@@ -86,7 +86,25 @@ public static class SignInServer
             + "<input name=\"username\" placeholder=\"Email\"/><input name=\"password\" type=\"password\"/><button>Sign in</button></form></body></html>",
             "text/html", statusCode: error is null ? 200 : 401);
 
-        // authorization_code (with PKCE where the client sent a challenge) and refresh_token; a refresh token is used once.
+        // A refresh token is its grant signed with the certificate's key (kept across starts), so a restarted stand-in honours it.
+        string RefreshToken(Grant grant)
+        {
+            var body = WebEncoders.Base64UrlEncode(RandomNumberGenerator.GetBytes(16)) + "."
+                + WebEncoders.Base64UrlEncode(JsonSerializer.SerializeToUtf8Bytes(grant with { User = grant.User with { Password = "" } }));
+            return $"{body}.{WebEncoders.Base64UrlEncode(key.SignData(Encoding.ASCII.GetBytes(body), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1))}";
+        }
+
+        bool Redeem(string token, out Grant? grant)
+        {
+            var parts = token.Split('.');
+            var signed = parts.Length == 3 && key.VerifyData(Encoding.ASCII.GetBytes($"{parts[0]}.{parts[1]}"), WebEncoders.Base64UrlDecode(parts[2]), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1)
+                ? JsonSerializer.Deserialize<Grant>(WebEncoders.Base64UrlDecode(parts[1])) : null;
+            var user = users.FirstOrDefault(u => u.Id == signed?.User.Id);
+            grant = user is null ? null : signed! with { User = user };
+            return grant is not null && usedRefreshTokens.TryAdd(parts[0], true);
+        }
+
+        // authorization_code (with PKCE where the client sent a challenge) and refresh_token; a refresh token is used once (while the stand-in runs).
         async Task<IResult> Token(HttpRequest request, string? tenant, string? policy)
         {
             var form = await request.ReadFormAsync();
@@ -95,7 +113,7 @@ public static class SignInServer
             var granted = form["grant_type"] == "authorization_code"
                 ? codes.TryRemove(form["code"].ToString(), out grant)
                   && (grant.Challenge is null || WebEncoders.Base64UrlEncode(SHA256.HashData(Encoding.ASCII.GetBytes(form["code_verifier"].ToString()))) == grant.Challenge)
-                : form["grant_type"] == "refresh_token" && refreshTokens.TryRemove(form["refresh_token"].ToString(), out grant);
+                : form["grant_type"] == "refresh_token" && Redeem(form["refresh_token"].ToString(), out grant);
             if (!granted || grant!.ClientId != clientId)
                 return Results.Json(new { error = "invalid_grant", error_description = "The code or refresh token is unknown, used or not this client's." }, statusCode: 400);
 
@@ -106,8 +124,7 @@ public static class SignInServer
                 ["name"] = grant.User.Name, ["emails"] = new[] { grant.User.Email }, ["tid"] = grant.Tenant, ["tfp"] = grant.Policy,
                 ["scp"] = grant.Scope, ["iat"] = now.ToUnixTimeSeconds(), ["nbf"] = now.ToUnixTimeSeconds(), ["exp"] = now.Add(lifetime).ToUnixTimeSeconds(),
             };
-            var refreshToken = WebEncoders.Base64UrlEncode(RandomNumberGenerator.GetBytes(32));
-            refreshTokens[refreshToken] = grant;
+            var refreshToken = RefreshToken(grant);
             // client_info is how B2C names the account to MSAL: uid "<object id>-<policy>", utid the tenant.
             var clientInfo = JsonSerializer.SerializeToUtf8Bytes(new { uid = grant.Policy is null ? $"{grant.User.Id}" : $"{grant.User.Id}-{grant.Policy}", utid = grant.Tenant });
             return Results.Json(new Dictionary<string, object?>

@@ -17,6 +17,9 @@ public class OnboardingJobTests
             await host.LoginAsync(email, password, afterLogin);
         }
 
+        // As scripts/start-sense.sh does on each start: the app signs in silently with a refresh token the last sign-in process issued.
+        await run.RestartSignInAsync();
+
         await using var next = await run.StartHostAsync();
         Assert.Contains(nextStart, next.FirstScreen);
     }

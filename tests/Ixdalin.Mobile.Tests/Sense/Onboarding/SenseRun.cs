@@ -45,6 +45,13 @@ internal sealed class SenseRun : IAsyncDisposable
     /// <summary>Another sign-in service (its own key); the cloud restarted to trust only it refuses the first one's tokens.</summary>
     public async Task TrustOtherSignInAsync() => await StartCloudAsync(await StartSignInAsync("other.pem"), "other.pem");
 
+    /// <summary>The sign-in service stopped and started again on its port with its certificate, as each run of scripts/start-sense.sh starts it.</summary>
+    public async Task RestartSignInAsync()
+    {
+        _signIns.ForEach(Stop);
+        await StartSignInAsync("signin.pem", new Uri(SignInUrl).Port);
+    }
+
     public async Task<HostSession> StartHostAsync()
     {
         var start = new ProcessStartInfo("dotnet", [StandIn("SenseHost"), "--data-dir", DataDirectory, "--cloud", CloudUrl, "--signin", SignInUrl])
@@ -56,10 +63,10 @@ internal sealed class SenseRun : IAsyncDisposable
         return session;
     }
 
-    private async Task<string> StartSignInAsync(string certificate)
+    private async Task<string> StartSignInAsync(string certificate, int? onPort = null)
     {
         var certificatePath = Path.Combine(_directory, certificate);
-        var port = FreePort();
+        var port = onPort ?? FreePort();
         _signIns.Add(Process.Start(new ProcessStartInfo("dotnet", [StandIn("SignIn"), $"--Port={port}", $"--Certificate={certificatePath}"])
             { RedirectStandardOutput = true, RedirectStandardError = true })!);
         await WaitForPortAsync(port);
