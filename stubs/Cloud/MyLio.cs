@@ -110,7 +110,7 @@ internal static partial class Api
 
         if (c.State.UserByEmail(email) != null)
         {
-            return Invalid("EMAIL_IN_USE", "An account already uses this e-mail address.");
+            return Invalid("E1059", "An account already uses this e-mail address."); // the app's IoTDataErrorConstants.EmailAlreadyExists
         }
 
         if (string.IsNullOrEmpty((string?)account?["password"]) || (string?)account?["password"] != (string?)account?["passwordRepeat"])

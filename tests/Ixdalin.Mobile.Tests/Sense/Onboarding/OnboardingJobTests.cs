@@ -61,14 +61,16 @@ public class OnboardingJobTests
         Assert.Contains("[browser] opens https://", await host.SendAsync("tap Register end", "users/register"));
     }
 
-    [Fact]
-    public async Task InstallerRegistration_RefusesAnEmptyRequiredField_AndCreatesTheAccount()
+    [Theory]
+    [InlineData("piet@bouw.test", "(AccountCreatedPage)")]
+    [InlineData("jan.claes@installer.test", "An account already uses this e-mail address.")]
+    public async Task InstallerRegistration_RefusesAnEmptyRequiredField_AndCreatesTheAccount_OrShowsTheEmailInUse(string email, string shown)
     {
         await using var run = await SenseRun.StartAsync();
         await using var host = await run.StartHostAsync();
         await host.SendAsync("tap Onboarding register", "(RegistrationSelectionPage)");
         await host.SendAsync("tap Register professional", "(RegisterPage)");
-        foreach (var (field, value) in new[] { ("email", "piet@bouw.test"), ("password", "Bouw-2024!"), ("repeat password", "Bouw-2024!"),
+        foreach (var (field, value) in new[] { ("email", email), ("password", "Bouw-2024!"), ("repeat password", "Bouw-2024!"),
                      ("first name", "Piet"), ("last name", "Maes"), ("company name", "Maes Bouw"), ("company email", "info@maesbouw.test"), ("company vat", "BE0123456749"),
                  })
         {
@@ -86,8 +88,9 @@ public class OnboardingJobTests
         // The register button is disabled while a required field is empty.
         await host.SendAsync("type Register company name = ", "button \"Onboarding register\" (disabled)");
         await host.SendAsync("type Register company name = Maes Bouw", "button \"Onboarding register\"\n");
-        await host.SendAsync("tap Onboarding register", "(AccountCreatedPage)");
-        await host.WaitForAsync("piet@bouw.test");
+        // A new address creates the account; one in use is refused on the e-mail field, not in a general alert.
+        Assert.DoesNotContain("alert:", await host.SendAsync("tap Onboarding register", shown));
+        await host.SendAsync("show", email);
     }
 
     [Fact]
