@@ -54,7 +54,7 @@ namespace Ixdalin.Mobile.Core.Ui.Models.CellModels
         }
 
 
-        private bool _isEntryEnabled;
+        private bool _isEntryEnabled = true;
         public bool IsEntryEnabled
         {
             get => _isEntryEnabled;
