@@ -341,7 +341,7 @@ public sealed partial class CommandLoop
         }
         else
         {
-            var entries = screen.Targets.Where(t => t.Kind == TargetKind.Entry && t.Element is VisualElement { IsEnabled: true }).ToList();
+            var entries = screen.Targets.Where(t => t.Kind == TargetKind.Entry && t.Element is VisualElement { IsEnabled: true } and not InputView { IsReadOnly: true }).ToList();
             if (entries.Count != 1)
             {
                 return "which entry? type X = TEXT";
@@ -359,6 +359,11 @@ public sealed partial class CommandLoop
         if (target.Element is VisualElement { IsEnabled: false })
         {
             return $"\"{target.Name}\" is disabled";
+        }
+
+        if (target.Element is InputView { IsReadOnly: true })
+        {
+            return $"\"{target.Name}\" is read-only";
         }
 
         var input = (InputView)target.Element!;
