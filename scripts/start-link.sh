@@ -28,6 +28,7 @@ cloud = json.load(open('stubs/Cloud/cloud.json'))
 installer = next(u for u in cloud['Users'] if u.get('CompanyId'))
 devices = json.load(open('stubs/SenseDevice/devices.json'))['Devices']
 lan = next(d for d in devices if d['Type'] == 'SENSE')
+lan.pop('JoinedNetwork', None)  # Link's devices report no Wi-Fi joined at start (the Sense app's seed joins its Sense to Home)
 known = next(d for d in cloud['Devices'] if d['SerialNumber'] == lan['State']['constellation']['global']['serial']['value'])
 known['Roles'] = {installer['Id']: 'owner'}
 for info in known.get('NetworkInfos', []):

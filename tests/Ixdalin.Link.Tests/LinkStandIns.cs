@@ -48,6 +48,7 @@ public sealed class LinkStandIns : IDisposable
         var installer = cloud["Users"]!.First(u => u["CompanyId"]?.Type == JTokenType.String);
         var lan = (JObject)JObject.Parse(File.ReadAllText(Path.Combine(Root, "stubs/SenseDevice/devices.json")))["Devices"]!
             .First(d => (string?)d["Type"] == "SENSE");
+        lan.Remove("JoinedNetwork"); // Link's devices report no Wi-Fi joined at start (the Sense app's seed joins its Sense to Home)
         var known = cloud["Devices"]!.First(d => (string?)d["SerialNumber"] == (string?)lan.SelectToken("State.constellation.global.serial.value"));
         known["Roles"] = new JObject { [(string)installer["Id"]!] = "owner" };
         var added = (JObject)known.DeepClone();

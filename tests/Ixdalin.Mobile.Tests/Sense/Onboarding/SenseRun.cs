@@ -29,7 +29,7 @@ internal sealed class SenseRun : IAsyncDisposable
     /// <summary>MSAL's token cache, which the host keeps in the app's data.</summary>
     public string TokenCache => Path.Combine(DataDirectory, "files", "msal.cache");
 
-    /// <param name="deviceOwner">The user (e-mail address) the cloud has the Sense device linked to, as the app's setup links it.</param>
+    /// <param name="deviceOwner">The user (e-mail address) the cloud has the Sense device linked to, as the app's setup links it; none links it to no one.</param>
     public static async Task<SenseRun> StartAsync(bool walkthroughShown = true, string? deviceOwner = null)
     {
         var run = new SenseRun { _deviceOwner = deviceOwner };
@@ -78,11 +78,8 @@ internal sealed class SenseRun : IAsyncDisposable
     {
         StopCloud();
         var settings = JObject.Parse(await File.ReadAllTextAsync(Path.Combine(Path.GetDirectoryName(StandIn("Cloud"))!, "cloud.json")));
-        if (_deviceOwner is not null)
-        {
-            var owner = (string)settings["Users"]!.First(u => (string?)u["EmailAddress"] == _deviceOwner)["Id"]!;
-            settings["Devices"]!.First(d => (string?)d["SerialNumber"] == "SN-SENSE-0001")["Roles"] = new JObject { [owner] = "owner" };
-        }
+        var owner = (string?)settings["Users"]!.FirstOrDefault(u => (string?)u["EmailAddress"] == _deviceOwner)?["Id"];
+        settings["Devices"]!.First(d => (string?)d["SerialNumber"] == "SN-SENSE-0001")["Roles"] = owner is null ? new JObject() : new JObject { [owner] = "owner" };
 
         var settingsPath = Path.Combine(_directory, "cloud.json");
         await File.WriteAllTextAsync(settingsPath, settings.ToString());

@@ -72,6 +72,7 @@ internal sealed class WizardStack
             device["Port"] = FreePort(SocketType.Stream, ProtocolType.Tcp);
             device["PressButtonAfterSeconds"] = 1;
             device["CalibrationSeconds"] = 2;
+            ((JObject)device).Remove("JoinedNetwork"); // new devices: the wizard sets them up
             if ((string?)device["Type"] == "WAVES")
             {
                 // The Waves has a fan fault to read and clear, and its first calibration ends in an error.
@@ -87,7 +88,9 @@ internal sealed class WizardStack
         foreach (var device in devices["Devices"]!)
         {
             var serial = (string?)device.SelectToken("State.constellation.global.serial.value");
-            cloud["Devices"]!.First(d => (string?)d["SerialNumber"] == serial)["NetworkInfos"]![0]!["ipAddress"] = $"127.0.0.1:{device["Port"]}";
+            var known = cloud["Devices"]!.First(d => (string?)d["SerialNumber"] == serial);
+            known["NetworkInfos"]![0]!["ipAddress"] = $"127.0.0.1:{device["Port"]}";
+            known["Roles"] = new JObject();
         }
 
         File.WriteAllText(Path.Combine(work, "cloud.json"), cloud.ToString());
