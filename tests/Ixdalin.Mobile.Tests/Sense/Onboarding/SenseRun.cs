@@ -29,7 +29,7 @@ internal sealed class SenseRun : IAsyncDisposable
     /// <summary>MSAL's token cache, which the host keeps in the app's data.</summary>
     public string TokenCache => Path.Combine(DataDirectory, "files", "msal.cache");
 
-    /// <param name="deviceOwner">The user (e-mail address) the cloud has the Sense device linked to, as the app's setup links it.</param>
+    /// <param name="deviceOwner">The user (e-mail address) the cloud has the Sense device linked to, as the app's setup links it; none links it to no one.</param>
     public static async Task<SenseRun> StartAsync(bool walkthroughShown = true, string? deviceOwner = null)
     {
         var run = new SenseRun { _deviceOwner = deviceOwner };
@@ -45,6 +45,13 @@ internal sealed class SenseRun : IAsyncDisposable
     /// <summary>Another sign-in service (its own key); the cloud restarted to trust only it refuses the first one's tokens.</summary>
     public async Task TrustOtherSignInAsync() => await StartCloudAsync(await StartSignInAsync("other.pem"), "other.pem");
 
+    /// <summary>The sign-in service stopped and started again on its port with its certificate, as each run of scripts/start-sense.sh starts it.</summary>
+    public async Task RestartSignInAsync()
+    {
+        _signIns.ForEach(Stop);
+        await StartSignInAsync("signin.pem", new Uri(SignInUrl).Port);
+    }
+
     public async Task<HostSession> StartHostAsync()
     {
         var start = new ProcessStartInfo("dotnet", [StandIn("SenseHost"), "--data-dir", DataDirectory, "--cloud", CloudUrl, "--signin", SignInUrl])
@@ -56,10 +63,10 @@ internal sealed class SenseRun : IAsyncDisposable
         return session;
     }
 
-    private async Task<string> StartSignInAsync(string certificate)
+    private async Task<string> StartSignInAsync(string certificate, int? onPort = null)
     {
         var certificatePath = Path.Combine(_directory, certificate);
-        var port = FreePort();
+        var port = onPort ?? FreePort();
         _signIns.Add(Process.Start(new ProcessStartInfo("dotnet", [StandIn("SignIn"), $"--Port={port}", $"--Certificate={certificatePath}"])
             { RedirectStandardOutput = true, RedirectStandardError = true })!);
         await WaitForPortAsync(port);
@@ -71,11 +78,8 @@ internal sealed class SenseRun : IAsyncDisposable
     {
         StopCloud();
         var settings = JObject.Parse(await File.ReadAllTextAsync(Path.Combine(Path.GetDirectoryName(StandIn("Cloud"))!, "cloud.json")));
-        if (_deviceOwner is not null)
-        {
-            var owner = (string)settings["Users"]!.First(u => (string?)u["EmailAddress"] == _deviceOwner)["Id"]!;
-            settings["Devices"]!.First(d => (string?)d["SerialNumber"] == "SN-SENSE-0001")["Roles"] = new JObject { [owner] = "owner" };
-        }
+        var owner = (string?)settings["Users"]!.FirstOrDefault(u => (string?)u["EmailAddress"] == _deviceOwner)?["Id"];
+        settings["Devices"]!.First(d => (string?)d["SerialNumber"] == "SN-SENSE-0001")["Roles"] = owner is null ? new JObject() : new JObject { [owner] = "owner" };
 
         var settingsPath = Path.Combine(_directory, "cloud.json");
         await File.WriteAllTextAsync(settingsPath, settings.ToString());
