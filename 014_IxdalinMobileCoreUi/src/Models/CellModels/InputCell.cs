@@ -61,7 +61,7 @@ namespace Ixdalin.Mobile.Core.Ui.Models.CellModels
             set => SetProperty(ref _isEntryEnabled, value);
         }
 
-        private int _maxLength;
+        private int _maxLength = int.MaxValue;
         public int MaxLength
         {
             get => _maxLength;
