@@ -115,8 +115,8 @@ public sealed class Device
         {
             Advance();
 
-            // Once paired, only knocking, identification and the uptime (the app's ping) work without the key the device handed out.
-            if (RequireApiKey && _apiKey != null && apiKey != _apiKey && path is not ("/v1/global/knock" or "/v1/global/identification" or "/v1/global/uptime"))
+            // Once paired, a call with another key than the one the device handed out is refused; one without a key is served, as the programs call on the home network.
+            if (RequireApiKey && _apiKey != null && !string.IsNullOrEmpty(apiKey) && apiKey != _apiKey && path is not ("/v1/global/knock" or "/v1/global/identification" or "/v1/global/uptime"))
             {
                 return (401, Error("unauthorized"));
             }

@@ -1,4 +1,5 @@
 using Bunit;
+using MediatR;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
@@ -7,6 +8,8 @@ using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json.Linq;
 using Ixdalin.Link.DataAccessor.Contracts.Abstractions;
 using Ixdalin.Link.DataAccessor.Contracts.Models;
+using Ixdalin.Link.DeviceManager.Services.Devices.Commands.AuthorizeSenseDevice;
+using Ixdalin.Link.DeviceManager.Services.Devices.Commands.SaveDeviceConfiguration;
 using Ixdalin.Link.DeviceManager.Services.Devices.Queries.GetDevicesOverview;
 using IndexPage = Ixdalin.Link.Pages.Index;
 
@@ -101,6 +104,19 @@ public sealed class LinkPagesTests : IDisposable
         page.WaitForAssertion(() => Assert.Contains("Done", page.Find("#tblConfigureDeviceProcess").TextContent), Wait);
 
         var led = await _standIns.Device(_standIns.LanDevice, "/v1/decision/led_feedback");
+        Assert.Equal((true, 20), ((bool)led["display_time"]!["enable"]!, (int)led["display_time"]!["time"]!));
+    }
+
+    [Fact]
+    public async Task Configures_a_device_it_has_authorised()
+    {
+        var mediator = _scope.ServiceProvider.GetRequiredService<IMediator>();
+        var apiKey = (await mediator.Send(new AuthorizeSenseDeviceCommand())).Value;
+
+        // Link calls the paired device on the home network without its key.
+        var saved = await mediator.Send(new SaveDeviceConfigurationCommand { IpAddress = _standIns.NewDevice, LedIntervalChange = true, LedIntervalType = "Every", LedIntervalEvery = "20" });
+        Assert.True(saved.IsSuccess);
+        var led = await _standIns.Device(_standIns.NewDevice, "/v1/decision/led_feedback", apiKey);
         Assert.Equal((true, 20), ((bool)led["display_time"]!["enable"]!, (int)led["display_time"]!["time"]!));
     }
 

@@ -99,7 +99,6 @@ public class DeviceManager : IDeviceManager, INetworkDeviceManager, IMyLioDevice
         device.CachedDeviceName = deviceDetails.Name;
         device.Device.WarrantyNumber = deviceDetails.WarrantyNumber;
         device.Device.IsOnline = deviceDetails.Online;
-        device.Device.DeviceApiKey = deviceDetails.DeviceApiKey;
 
         // Only the first network entry is used; a null or empty list leaves the existing IP, MAC
         // and SSID unchanged.
@@ -261,9 +260,7 @@ public class DeviceManager : IDeviceManager, INetworkDeviceManager, IMyLioDevice
             return;
         }
 
-        // With the key the cloud keeps for a device of the account (sent when it was added; see
-        // AddDeviceDetailsToDevice).
-        var localConnectionInfo = new SecuredLocalConnectionInfo(device.Device.IpAddress, device.Device.DeviceApiKey);
+        var localConnectionInfo = new SecuredLocalConnectionInfo(device.Device.IpAddress, null);
         espService = _clientFactory.CreateEspServiceFor(localConnectionInfo);
         
         var canReachDevice = false;
