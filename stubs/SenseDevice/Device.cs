@@ -262,7 +262,7 @@ public sealed class Device
     private (int, JToken?) Knock()
     {
         var pressAfter = (double?)_settings["PressButtonAfterSeconds"];
-        if (_pressedAt == null && _autoPressAt == null && pressAfter != null)
+        if ((_pressedAt == null || DateTime.UtcNow - _pressedAt > PairingWindow) && _autoPressAt == null && pressAfter != null)
         {
             _autoPressAt = DateTime.UtcNow.AddSeconds(pressAfter.Value);
         }
@@ -277,7 +277,7 @@ public sealed class Device
         var start = (bool?)input?["start"] ?? false;
         Console.WriteLine($"{Describe()}: identification {(start ? "started, LEDs blinking" : "stopped")}");
         var pressAfter = (double?)_settings["PressButtonAfterSeconds"];
-        if (start && _pressedAt == null && _autoPressAt == null && pressAfter != null)
+        if (start && (_pressedAt == null || DateTime.UtcNow - _pressedAt > PairingWindow) && _autoPressAt == null && pressAfter != null)
         {
             _autoPressAt = DateTime.UtcNow.AddSeconds(pressAfter.Value);
         }
