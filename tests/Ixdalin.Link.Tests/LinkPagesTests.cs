@@ -1,3 +1,4 @@
+using System.Reflection;
 using Bunit;
 using MediatR;
 using Microsoft.AspNetCore.Components.Web;
@@ -11,6 +12,7 @@ using Ixdalin.Link.DataAccessor.Contracts.Models;
 using Ixdalin.Link.DeviceManager.Services.Devices.Commands.AuthorizeSenseDevice;
 using Ixdalin.Link.DeviceManager.Services.Devices.Commands.SaveDeviceConfiguration;
 using Ixdalin.Link.DeviceManager.Services.Devices.Queries.GetDevicesOverview;
+using Ixdalin.Link.Models;
 using IndexPage = Ixdalin.Link.Pages.Index;
 
 // The Link page keeps its model static and the REST and discovery settings are static too: one test at a time.
@@ -26,13 +28,17 @@ public sealed class LinkPagesTests : IDisposable
 {
     private static readonly TimeSpan Wait = TimeSpan.FromSeconds(60);
     private readonly LinkStandIns _standIns = new();
-    private readonly Loopback _internet = new(_ => "{}");
+    private readonly Loopback _internet;
+    private bool _offline;
     private readonly WebApplicationFactory<Program> _app;
     private readonly IServiceScope _scope;
     private readonly BunitContext _context = new();
 
     public LinkPagesTests()
     {
+        _internet = new(_ => _offline ? null : "{}");
+        // Each test is a new start of Link: the page's static model starts empty (no Wi-Fi or device of an earlier wizard pass).
+        typeof(IndexPage).GetProperty("PageModel", BindingFlags.NonPublic | BindingFlags.Static)!.SetValue(null, new DeviceOverviewPageModel());
         Environment.SetEnvironmentVariable("LINK_WIFI_SETTINGS", _standIns.WifiSettings);
         var settings = new Dictionary<string, string>
         {
@@ -123,19 +129,7 @@ public sealed class LinkPagesTests : IDisposable
     [Fact]
     public async Task Wizard_adds_the_new_device_to_the_home_wifi_and_the_account()
     {
-        var page = _context.Render<IndexPage>();
-        Table(page);
-
-        await page.FindAll("button").First(x => x.TextContent.Contains("Add Device")).ClickAsync(new MouseEventArgs());
-        page.WaitForElement("input[name=newDevice]", Wait).Change("SENSE_W-100004");
-        await page.Find("#mainModalView .next-button").ClickAsync(new MouseEventArgs());
-        page.WaitForElement("#Name", Wait).Input("Hallway");
-        await page.Find("#mainModalView .next-button").ClickAsync(new MouseEventArgs());
-        await page.WaitForElement("#mainModalView .next-button", Wait).ClickAsync(new MouseEventArgs());
-        page.WaitForElement("#wifi_Home", Wait).Change("Home");
-        await page.Find("#mainModalView .next-button").ClickAsync(new MouseEventArgs());
-        page.WaitForElement("#Password", Wait).Input("home-secret");
-        await page.Find("#mainModalView .next-button").ClickAsync(new MouseEventArgs());
+        var page = await AddNewDevice();
 
         page.WaitForAssertion(() => Assert.Contains("is connected to WiFi Home and linked to My Lio", page.Markup), Wait);
         Assert.Contains("SN-SENSE-0004", await _standIns.CloudDevices());
@@ -143,6 +137,21 @@ public sealed class LinkPagesTests : IDisposable
         var device = await _standIns.Device(_standIns.NewDevice, "/v1/constellation/global", apiKey);
         var wifi = await _standIns.Device(_standIns.NewDevice, "/v1/wifi/client/status", apiKey);
         Assert.Equal(("Hallway", "Home"), ((string)device["device_name"]!["value"]!, (string)wifi["ssid"]!));
+    }
+
+    [Fact]
+    public async Task Retry_after_a_failed_internet_check_links_the_device_just_set_up()
+    {
+        _offline = true;
+        var page = await AddNewDevice();
+        page.WaitForAssertion(() => Assert.Contains("does not reach the internet", page.Markup), Wait);
+
+        _offline = false;
+        await page.FindAll("button").First(x => x.TextContent == "Retry").ClickAsync(new MouseEventArgs());
+        page.WaitForAssertion(() => Assert.Contains("linked to My Lio", page.Markup), Wait);
+        var listed = (await _standIns.CloudPost("mylio/api/devices/devices-for-user-detailed", new { productFamilies = new[] { "SENSE" } }))["devices"]!
+            .Single(x => (string?)x["serialNumber"] == "SN-SENSE-0004");
+        Assert.Equal(_scope.ServiceProvider.GetRequiredService<IDistributedCache>().GetString("ApiKey"), (string?)listed["deviceApiKey"]);
     }
 
     [Fact]
@@ -164,6 +173,24 @@ public sealed class LinkPagesTests : IDisposable
         page.WaitForAssertion(() => Assert.Contains("The Sense device is connected to WiFi Home", page.Markup), Wait);
         var apiKey = _scope.ServiceProvider.GetRequiredService<IDistributedCache>().GetString("ApiKey");
         Assert.Equal("Home", (string)(await _standIns.Device(_standIns.NewDevice, "/v1/wifi/client/status", apiKey))["ssid"]!);
+    }
+
+    /// <summary>The wizard on the page: the new device, named Hallway, sent the home Wi-Fi.</summary>
+    private async Task<IRenderedComponent<IndexPage>> AddNewDevice()
+    {
+        var page = _context.Render<IndexPage>();
+        Table(page);
+        await page.FindAll("button").First(x => x.TextContent.Contains("Add Device")).ClickAsync(new MouseEventArgs());
+        page.WaitForElement("input[name=newDevice]", Wait).Change("SENSE_W-100004");
+        await page.Find("#mainModalView .next-button").ClickAsync(new MouseEventArgs());
+        page.WaitForElement("#Name", Wait).Input("Hallway");
+        await page.Find("#mainModalView .next-button").ClickAsync(new MouseEventArgs());
+        await page.WaitForElement("#mainModalView .next-button", Wait).ClickAsync(new MouseEventArgs());
+        page.WaitForElement("#wifi_Home", Wait).Change("Home");
+        await page.Find("#mainModalView .next-button").ClickAsync(new MouseEventArgs());
+        page.WaitForElement("#Password", Wait).Input("home-secret");
+        await page.Find("#mainModalView .next-button").ClickAsync(new MouseEventArgs());
+        return page;
     }
 
     /// <summary>The rows the page last sent to the devices table script.</summary>

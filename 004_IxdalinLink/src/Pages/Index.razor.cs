@@ -562,6 +562,16 @@ public partial class Index : ComponentBase
                 return;
             }
 
+            // DeviceInfo is set only when the local query succeeded. If it did not, the My Lio
+            // link below is skipped and the flow still ends as connected.
+            if (deviceInfoResult.IsSuccess && resultConnectToHomeWifi.IsSuccess)
+            {
+                PageModel.DeviceInfo = deviceInfoResult.Value;
+                PageModel.DeviceInfo.Description = PageModel.DeviceName;
+                // Recorded as the network name captured before leaving for the device's own Wi-Fi.
+                PageModel.DeviceInfo.Network = PageModel.LocalNetworkInfo.Name;
+            }
+
             // Checked only after joining the home network, because the checks run against the
             // network this computer is on.
             var resultNetworkPrerequisites =
@@ -573,16 +583,6 @@ public partial class Index : ComponentBase
                 StateHasChanged();
                 await JS.InvokeVoidAsync("ShowMainModalView");
                 return;
-            }
-
-            // DeviceInfo is set only when the local query succeeded. If it did not, the My Lio
-            // link below is skipped and the flow still ends as connected.
-            if (deviceInfoResult.IsSuccess && resultConnectToHomeWifi.IsSuccess)
-            {
-                PageModel.DeviceInfo = deviceInfoResult.Value;
-                PageModel.DeviceInfo.Description = PageModel.DeviceName;
-                // Recorded as the network name captured before leaving for the device's own Wi-Fi.
-                PageModel.DeviceInfo.Network = PageModel.LocalNetworkInfo.Name;
             }
 
             // A reconfiguration stops here. The device is already linked to My Lio.
