@@ -115,8 +115,8 @@ public sealed class Device
         {
             Advance();
 
-            // Once paired, only knocking, identification and the uptime (the app's ping) work without the key the device handed out.
-            if (RequireApiKey && _apiKey != null && apiKey != _apiKey && path is not ("/v1/global/knock" or "/v1/global/identification" or "/v1/global/uptime"))
+            // Once paired, a call with another key than the one the device handed out is refused; one without a key is served, as the programs call on the home network.
+            if (RequireApiKey && _apiKey != null && !string.IsNullOrEmpty(apiKey) && apiKey != _apiKey && path is not ("/v1/global/knock" or "/v1/global/identification" or "/v1/global/uptime"))
             {
                 return (401, Error("unauthorized"));
             }
@@ -262,7 +262,7 @@ public sealed class Device
     private (int, JToken?) Knock()
     {
         var pressAfter = (double?)_settings["PressButtonAfterSeconds"];
-        if (_pressedAt == null && _autoPressAt == null && pressAfter != null)
+        if ((_pressedAt == null || DateTime.UtcNow - _pressedAt > PairingWindow) && _autoPressAt == null && pressAfter != null)
         {
             _autoPressAt = DateTime.UtcNow.AddSeconds(pressAfter.Value);
         }
@@ -277,7 +277,7 @@ public sealed class Device
         var start = (bool?)input?["start"] ?? false;
         Console.WriteLine($"{Describe()}: identification {(start ? "started, LEDs blinking" : "stopped")}");
         var pressAfter = (double?)_settings["PressButtonAfterSeconds"];
-        if (start && _pressedAt == null && _autoPressAt == null && pressAfter != null)
+        if (start && (_pressedAt == null || DateTime.UtcNow - _pressedAt > PairingWindow) && _autoPressAt == null && pressAfter != null)
         {
             _autoPressAt = DateTime.UtcNow.AddSeconds(pressAfter.Value);
         }
