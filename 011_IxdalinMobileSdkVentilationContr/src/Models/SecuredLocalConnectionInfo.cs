@@ -6,7 +6,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Models
     /// </summary>
     public class SecuredLocalConnectionInfo
     {
-        public SecuredLocalConnectionInfo(string ipAddress, string apiKey)
+        public SecuredLocalConnectionInfo(string ipAddress, string apiKey = null)
         {
             IpAddress = ipAddress;
             ApiKey = apiKey;

@@ -260,7 +260,7 @@ public class DeviceManager : IDeviceManager, INetworkDeviceManager, IMyLioDevice
             return;
         }
 
-        var localConnectionInfo = new SecuredLocalConnectionInfo(device.Device.IpAddress, null);
+        var localConnectionInfo = new SecuredLocalConnectionInfo(device.Device.IpAddress);
         espService = _clientFactory.CreateEspServiceFor(localConnectionInfo);
         
         var canReachDevice = false;
