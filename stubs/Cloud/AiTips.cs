@@ -8,7 +8,6 @@ internal static partial class Api
     private static IEnumerable<Route> AiTipsRoutes() => new[]
     {
         Post("aitips/aitips/feedbacks", TipFeedback),
-        Post("aitips/feedbacks", TipFeedback),
     };
 
     private static Reply TipFeedback(Call c)

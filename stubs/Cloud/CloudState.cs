@@ -21,7 +21,6 @@ internal sealed class CloudState
     public List<CountryInfo> Countries { get; set; } = new();
     public List<Device> Devices { get; set; } = new();
     public List<JObject> RegistrationRequests { get; } = new();
-    public List<JObject> PasswordResetRequests { get; } = new();
     public List<JObject> TipFeedbacks { get; } = new();
 
     public static CloudState Load(JObject settings, DateTime now)
@@ -30,12 +29,6 @@ internal sealed class CloudState
         foreach (var device in state.Devices)
         {
             device.Advance(now.AddDays(-state.SeriesDays), now, state.SeriesStepMinutes);
-        }
-
-        foreach (var error in state.Devices.SelectMany(d => d.Errors))
-        {
-            error["time"] = now.AddHours(-((double?)error["HoursAgo"] ?? 0)).ToString("o");
-            error.Remove("HoursAgo");
         }
 
         return state;
@@ -144,7 +137,6 @@ internal sealed class Device
     /// <summary>Seed of the measurement series: parameter → daily wave around a base value.</summary>
     public Dictionary<string, Wave> Series { get; set; } = new();
     public List<Sample> Samples { get; } = new();
-    public List<JObject> Errors { get; set; } = new();
     public List<JObject> Reports { get; } = new();
 
     public bool IsOnline(DateTime now) => Samples.Count > 0 && now - Samples.Max(s => s.Time) < TimeSpan.FromHours(1);

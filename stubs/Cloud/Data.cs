@@ -1,4 +1,3 @@
-using System.Globalization;
 using Newtonsoft.Json.Linq;
 
 namespace Cloud;
@@ -15,15 +14,11 @@ internal static partial class Api
 
     private static IEnumerable<Route> DataRoutes() => new[]
     {
-        Get("dataapp/health", c => Ok(new { status = "UP" }), anonymous: true),
         Get("dataapp/app/ticks/{parameter}", GetTicks),
         Get("dataapp/app/{deviceType}/{serial}/home", GetHome),
         Get("dataapp/app/{deviceType}/{serial}/zone/{zone}/history/{span}", GetHistory),
         Get("dataapp/data/status", c => PerComponent(c, "component_uris", (d, now) => StatusJson(c.State, d, now))),
         Get("dataapp/data/aitips", c => PerComponent(c, "component_uris", (d, now) => TipJson(c, d, now))),
-        Get("dataapp/data/triggers", GetTriggers),
-        Get("dataapp/data/series", GetSeries),
-        Get("dataapp/devices/{productFamily}/{serial}/errors", c => DataDevice(c, c["serial"], out var d) ?? Ok(new JArray(d!.Errors))),
     };
 
     /// <summary>The linked device with this serial, its series brought up to now; or the error reply.</summary>
@@ -226,49 +221,12 @@ internal static partial class Api
         }
     }
 
-    private static DateTime? Date(Call c, string name) =>
-        DateTime.TryParse(c.Query[name], CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal, out var date) ? date : null;
-
-    private static Reply GetTriggers(Call c)
-    {
-        if (Date(c, "start_date") is not { } from)
-        {
-            return new Reply(400, new JObject { ["error"] = "start_date is required" });
-        }
-
-        var to = Date(c, "end_date") ?? c.Now;
-        string? name = c.Query["trigger_name"];
-        return PerComponent(c, "component_uri", (device, _) =>
-            new JArray(Triggers(c.State, device, from, to).Where(t => name == null || (string?)t["type"] == name)));
-    }
-
-    // ---- series, home, history
+    // ---- home, history
 
     private static JObject AxesJson(string parameter, ParameterInfo info) => JObject.FromObject(new
     {
         ymin = info.YMin, ymax = info.YMax, title = info.Title, subtitle = info.Unit, ticks = TicksJson(info), plotname = parameter,
     });
-
-    private static Reply GetSeries(Call c)
-    {
-        var parameter = c.Query["parameters"].ToString().Trim('[', ']');
-        if (!c.State.Parameters.TryGetValue(parameter, out var info))
-        {
-            return NotFound($"Unknown parameter {parameter}");
-        }
-
-        var to = Date(c, "end_date") ?? c.Now;
-        var from = Date(c, "start_date") ?? to.AddDays(-1);
-        var interval = int.TryParse(c.Query["interval"], out var hours) && hours > 0 ? hours : to - from > TimeSpan.FromDays(2) ? 6 : 1;
-        return PerComponent(c, "component_uri", (device, _) =>
-        {
-            var (abscis, values) = Buckets(c.State, device, parameter, HourStart(from), to, TimeSpan.FromHours(interval));
-            return JObject.FromObject(new
-            {
-                component_uri = c.Query["component_uri"].ToString(), parameter, abscis = abscis.Select(a => a.ToString("o")), values, axes = AxesJson(parameter, info),
-            });
-        });
-    }
 
     private static Reply GetHome(Call c)
     {

@@ -9,24 +9,19 @@ internal static partial class Api
     {
         Get("mylio/api/users/info", c => Ok(UserJson(c.State, c.User))),
         Post("mylio/api/users/info", UpdateUser),
-        Post("mylio/api/users/forgot-password-request", ForgotPassword, anonymous: true),
         Post("mylio/api/registrationrequests/save", SaveRegistration, anonymous: true),
-        Post("mylio/api/registrationrequests/save-for-device", InviteOnDevice),
         Get("mylio/api/companies/details", GetCompany),
         Post("mylio/api/companies/details/save", SaveCompany),
         Get("mylio/api/countries", c => Ok(c.State.Countries.OrderBy(x => x.Name).Select(CountryJson)), anonymous: true),
-        Get("mylio/api/countries/by-code", c => Ok(c.State.Countries.OrderBy(x => x.Code).Select(CountryJson)), anonymous: true),
         Post("mylio/api/countries/{country}/cities/search", SearchCities, anonymous: true),
         Post("mylio/api/devices/devices-for-user", c => ListDevices(c, detailed: false)),
         Post("mylio/api/devices/devices-for-user-detailed", c => ListDevices(c, detailed: true)),
         Post("mylio/api/devices/user-roles/add", LinkDevice),
         Delete("mylio/api/devices/user-roles/delete", UnlinkDevice),
-        Post("mylio/api/devices/user-roles/add-trusted-owner", ClaimDevices),
         Post("mylio/api/devices/add-measurement/sense", c => AddMeasurement(c, "sense")),
         Post("mylio/api/devices/add-measurement/waves", c => AddMeasurement(c, "waves")),
         Get("mylio/api/devices/{deviceId}/user-details", GetDeviceDetails),
         Post("mylio/api/devices/{deviceId}/user-details", UpdateDeviceDetails),
-        Get("mylio/api/devices/{warranty}/claim-details", GetClaimDetails),
     };
 
     // ---- users, registration, companies, countries
@@ -64,18 +59,6 @@ internal static partial class Api
         user.Title = c.Text("title") ?? user.Title;
         user.Telephone = c.Text("telephone") ?? user.Telephone;
         user.Address = c.Field("address") as JObject ?? user.Address;
-        return Success();
-    }
-
-    private static Reply ForgotPassword(Call c)
-    {
-        var user = c.State.UserByEmail(c.Text("emailAddress"));
-        if (user == null)
-        {
-            return Invalid("USER_NOT_FOUND", "No account uses this e-mail address.");
-        }
-
-        c.State.PasswordResetRequests.Add(new JObject { ["userId"] = user.Id, ["forUserPortal"] = c.Field("forUserPortal"), ["time"] = c.Now });
         return Success();
     }
 
@@ -118,26 +101,6 @@ internal static partial class Api
 
         c.State.Users.Add(user);
         c.State.RegistrationRequests.Add(new JObject { ["userId"] = user.Id, ["origin"] = c.Field("origin"), ["time"] = c.Now });
-        return Success();
-    }
-
-    private static Reply InviteOnDevice(Call c)
-    {
-        var device = c.State.Devices.FirstOrDefault(d => d.Id == ParseGuid(c.Text("deviceId")));
-        if (device == null || device.Roles.GetValueOrDefault(c.User.Id) != "owner")
-        {
-            return Forbidden("Only the owner of a device can invite users on it.");
-        }
-
-        foreach (var invited in c.Field("users")?.Children<JObject>() ?? Enumerable.Empty<JObject>())
-        {
-            c.State.RegistrationRequests.Add(new JObject { ["invitedBy"] = c.User.Id, ["deviceId"] = device.Id, ["user"] = invited });
-            if (c.State.UserByEmail((string?)invited["emailAddress"]) is { } existing)
-            {
-                device.Roles.TryAdd(existing.Id, "user");
-            }
-        }
-
         return Success();
     }
 
@@ -263,11 +226,6 @@ internal static partial class Api
     private static Reply GetDeviceDetails(Call c) =>
         LinkedDevice(c) is { } device ? Ok(DeviceDetailsJson(c, device)) : NotFound("No device with this id is linked to the user.");
 
-    private static Reply GetClaimDetails(Call c) =>
-        c.State.Devices.FirstOrDefault(d => d.WarrantyNumber == c["warranty"]) is { } device
-            ? Ok(DeviceDetailsJson(c, device))
-            : NotFound("No device has this warranty number.");
-
     private static Reply UpdateDeviceDetails(Call c)
     {
         if (LinkedDevice(c) is not { } device)
@@ -313,24 +271,6 @@ internal static partial class Api
         }
 
         device.Roles.Remove(c.User.Id);
-        return Success();
-    }
-
-    private static Reply ClaimDevices(Call c)
-    {
-        var claims = c.Field("devices")?.Children<JObject>().ToList() ?? new List<JObject>();
-        var devices = claims.Select(claim => (claim, device: c.State.Devices.FirstOrDefault(d => d.Id == ParseGuid((string?)claim["id"])))).ToList();
-        if (devices.Count == 0 || devices.Any(d => d.device == null))
-        {
-            return Invalid("DEVICE_NOT_FOUND", "A claimed device does not exist");
-        }
-
-        foreach (var (claim, device) in devices)
-        {
-            device!.Roles[c.User.Id] = "owner";
-            device.Name = (string?)claim["name"] ?? device.Name;
-        }
-
         return Success();
     }
 

@@ -27,7 +27,7 @@ public class IotDataCloudServiceTests : IDisposable
     private readonly List<(string Path, NameValueCollection Headers)> _requests = new();
     private (int Status, string Body) _reply = (200, "[]");
     private readonly EventAggregator _events = new();
-    private readonly IResidenceService _residences;
+    private readonly IUserService _user;
     private readonly IDataService _data;
 
     public IotDataCloudServiceTests()
@@ -54,7 +54,7 @@ public class IotDataCloudServiceTests : IDisposable
         var services = new ServiceCollection();
         services.RegisterIoTDataServices();
         var provider = services.BuildServiceProvider();
-        _residences = provider.GetRequiredService<IResidenceService>();
+        _user = provider.GetRequiredService<IUserService>();
         _data = provider.GetRequiredService<IDataService>();
     }
 
@@ -83,44 +83,13 @@ public class IotDataCloudServiceTests : IDisposable
     }
 
     [Fact]
-    public async Task ResidenceReplyIsMappedWithHeadersSent()
-    {
-        var residenceId = Guid.NewGuid();
-        var lightId = Guid.NewGuid();
-        var roomId = Guid.NewGuid();
-        _reply = (200, $$"""
-            {"id":"{{residenceId}}","name":"Home","lastModifiedDate":"2024-05-01",
-             "hardwareUnits":[{"id":"{{lightId}}","name":"Lamp","type":"Light","subType":"White","key":"a1b2c3d4e5f6-3"},
-                              {"id":"{{Guid.NewGuid()}}","name":"No key","type":"Light","subType":"White"}],
-             "groups":[{"roomId":"{{roomId}}","name":"Kitchen","type":"Kitchen","hardwareUnitIds":["{{lightId}}"]}],
-             "devices":[]}
-            """);
-
-        var residence = await _residences.GetResidenceAsync(residenceId);
-
-        var (path, headers) = Assert.Single(_requests);
-        Assert.Equal($"/mylio/api/residences/{residenceId}", path);
-        Assert.Equal("nl-BE", headers["accept-language"]);
-        Assert.Equal("sub-key", headers["Ocp-Apim-Subscription-Key"]);
-        Assert.Equal("1.2", headers["api-version"]);
-        Assert.Equal("Bearer token-1", headers["Authorization"]);
-
-        Assert.Equal("Home", residence.Name);
-        var light = Assert.IsType<Light>(Assert.Single(residence.Components));
-        Assert.Equal(("A1:B2:C3:D4:E5:F6", 3), (light.MacAddress, light.Position));
-        var room = Assert.Single(residence.Rooms);
-        Assert.Equal((RoomType.Kitchen, "Kitchen"), (room.Type, room.Name));
-        Assert.Same(light, Assert.Single(room.Components));
-    }
-
-    [Fact]
     public async Task UnauthorizedReplyPublishesEventAndThrows()
     {
         var unauthorized = 0;
         _events.GetEvent<UserUnauthorizedEvent>().Subscribe(() => unauthorized++);
         _reply = (401, "");
 
-        var error = await Assert.ThrowsAsync<SdkException<string>>(() => _residences.GetCurrentUserResidencesAsync());
+        var error = await Assert.ThrowsAsync<SdkException<string>>(() => _user.GetUserAsync());
 
         Assert.Equal(HttpStatusCode.Unauthorized, error.StatusCode);
         Assert.Equal(1, unauthorized);
