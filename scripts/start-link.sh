@@ -39,7 +39,9 @@ glob = new['State']['constellation']['global']
 glob['serial']['value'], glob['warranty']['value'], glob['device_name']['value'] = 'SN-SENSE-0004', 'W-100004', 'Sense'
 added = copy.deepcopy(known)
 added.update(Id='d1000000-0000-4000-8000-000000000004', SerialNumber='SN-SENSE-0004', WarrantyNumber='W-100004',
-             MacAddress=new['Mac'], Roles={}, NetworkInfos=[], Errors=[])
+             MacAddress=new['Mac'], Roles={}, Errors=[])
+for info in added['NetworkInfos']:  # where it will be on the home Wi-Fi; seen only once linked to an account
+    info.update(ipAddress=f'127.0.0.1:{new_port}', macAddress=new['Mac'], id='b1000000-0000-4000-8000-000000000004')
 cloud['Devices'].append(added)
 cloud['Url'] = f'http://127.0.0.1:{cloud_port}'
 json.dump(cloud, open(f'{run}/cloud.json', 'w'), indent=1)
