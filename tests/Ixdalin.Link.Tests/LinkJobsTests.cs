@@ -45,9 +45,10 @@ public class LinkJobsTests
     [Theory]
     [InlineData("Home", WifiSecurityEnum.Wpa2Psk, "home-password")]
     [InlineData("Office", WifiSecurityEnum.Wpa2Enterprise, "office-password")]
+    [InlineData("Guest", WifiSecurityEnum.Open, "typed-anyway")]
     public async Task Joins_the_device_network_and_back_home_with_the_profile_of_its_security(string home, WifiSecurityEnum security, string password)
     {
-        var link = LinkTestHost.Start(Nowhere, Nowhere, LinkTestHost.Wifi("SENSE_AAA111"));
+        var link = LinkTestHost.Start(Nowhere, Nowhere, LinkTestHost.Wifi("SENSE_AAA111", "Guest"));
 
         Assert.True((await link.Send(new ConnectToSenseDeviceNetworkCommand { SSID = "SENSE_AAA111" })).IsSuccess);
         Assert.Equal("SENSE_AAA111", (await link.Send(new GetCurrentNetworkNameQuery())).Value.Name);

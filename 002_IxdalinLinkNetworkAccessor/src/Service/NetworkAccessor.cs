@@ -220,8 +220,8 @@ public class NetworkAccessor: INetworkAccessor
         try
         {
             // WPA-EAP uses an enterprise profile, with the username and password stored separately
-            // as EAP user data for all users. All other security types use the PSK profile, which
-            // embeds the password.
+            // as EAP user data for all users. An open network uses the open profile, without the
+            // password; all other security types use the PSK profile, which embeds the password.
             if (wifiSecurity == WifiSecurityEnum.Wpa2Enterprise)
             {
                 var wpa2EnterpriseProfile = string.Format(NetworkProfiles.Wpa2EnterpriseUserData, SecurityElement.Escape(username), SecurityElement.Escape(password));
@@ -235,7 +235,9 @@ public class NetworkAccessor: INetworkAccessor
             }
             else
             {
-                var profile = string.Format(NetworkProfiles.Wpa2Psk, SecurityElement.Escape(ssid), hexadecimalSsid, SecurityElement.Escape(password));
+                var profile = wifiSecurity == WifiSecurityEnum.Open
+                    ? string.Format(NetworkProfiles.Open, SecurityElement.Escape(ssid), hexadecimalSsid)
+                    : string.Format(NetworkProfiles.Wpa2Psk, SecurityElement.Escape(ssid), hexadecimalSsid, SecurityElement.Escape(password));
 
                 _wLanInterface.SetProfile(WlanProfileFlags.AllUser, profile, true);
             }
