@@ -259,15 +259,22 @@ public sealed class Device
         return Ok();
     }
 
-    private (int, JToken?) Knock()
+    private bool PairingWindowOpen => _pressedAt is { } pressed && DateTime.UtcNow - pressed <= PairingWindow;
+
+    /// <summary>With PressButtonAfterSeconds, a pairing attempt has the button pressed that long after, unless a press is due or its window is still open.</summary>
+    private void ScheduleAutoPress()
     {
         var pressAfter = (double?)_settings["PressButtonAfterSeconds"];
-        if ((_pressedAt == null || DateTime.UtcNow - _pressedAt > PairingWindow) && _autoPressAt == null && pressAfter != null)
+        if (!PairingWindowOpen && _autoPressAt == null && pressAfter != null)
         {
             _autoPressAt = DateTime.UtcNow.AddSeconds(pressAfter.Value);
         }
+    }
 
-        return _pressedAt is { } pressed && DateTime.UtcNow - pressed <= PairingWindow
+    private (int, JToken?) Knock()
+    {
+        ScheduleAutoPress();
+        return PairingWindowOpen
             ? (200, new JObject { ["authenticated"] = true, ["api_key"] = _apiKey })
             : (200, new JObject { ["authenticated"] = false });
     }
@@ -276,10 +283,9 @@ public sealed class Device
     {
         var start = (bool?)input?["start"] ?? false;
         Console.WriteLine($"{Describe()}: identification {(start ? "started, LEDs blinking" : "stopped")}");
-        var pressAfter = (double?)_settings["PressButtonAfterSeconds"];
-        if (start && (_pressedAt == null || DateTime.UtcNow - _pressedAt > PairingWindow) && _autoPressAt == null && pressAfter != null)
+        if (start)
         {
-            _autoPressAt = DateTime.UtcNow.AddSeconds(pressAfter.Value);
+            ScheduleAutoPress();
         }
 
         return Ok();
