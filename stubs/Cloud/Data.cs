@@ -17,8 +17,8 @@ internal static partial class Api
         Get("dataapp/app/ticks/{parameter}", GetTicks),
         Get("dataapp/app/{deviceType}/{serial}/home", GetHome),
         Get("dataapp/app/{deviceType}/{serial}/zone/{zone}/history/{span}", GetHistory),
-        Get("dataapp/data/status", c => PerComponent(c, "component_uris", (d, now) => StatusJson(c.State, d, now))),
-        Get("dataapp/data/aitips", c => PerComponent(c, "component_uris", (d, now) => TipJson(c, d, now))),
+        Get("dataapp/data/status", c => PerComponent(c, (d, now) => StatusJson(c.State, d, now))),
+        Get("dataapp/data/aitips", c => PerComponent(c, (d, now) => TipJson(c, d, now))),
     };
 
     /// <summary>The linked device with this serial, its series brought up to now; or the error reply.</summary>
@@ -40,10 +40,10 @@ internal static partial class Api
     }
 
     /// <summary>Answers {uri: value} for each of the comma-separated "{type}/{serial}/{component}/{key}" URIs.</summary>
-    private static Reply PerComponent(Call c, string name, Func<Device, DateTime, JToken> value)
+    private static Reply PerComponent(Call c, Func<Device, DateTime, JToken> value)
     {
         var result = new JObject();
-        foreach (var uri in c.Query[name].ToString().Split(',', StringSplitOptions.RemoveEmptyEntries))
+        foreach (var uri in c.Query["component_uris"].ToString().Split(',', StringSplitOptions.RemoveEmptyEntries))
         {
             var parts = uri.Split('/');
             if (parts.Length < 2)
@@ -59,7 +59,7 @@ internal static partial class Api
             result[uri] = value(device!, c.Now);
         }
 
-        return result.Count == 0 ? new Reply(400, new JObject { ["error"] = $"{name} is required" }) : Ok(result);
+        return result.Count == 0 ? new Reply(400, new JObject { ["error"] = "component_uris is required" }) : Ok(result);
     }
 
     // ---- values
