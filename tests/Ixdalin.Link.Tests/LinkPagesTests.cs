@@ -164,11 +164,7 @@ public sealed class LinkPagesTests : IDisposable
 
         // It joins the device's set-up Wi-Fi, authorises and, the device being named, goes on to the home Wi-Fi.
         await page.Find("#btnReconfigureSingleDevice").ClickAsync(new MouseEventArgs());
-        await page.WaitForElement("#mainModalView .next-button", Wait).ClickAsync(new MouseEventArgs());
-        page.WaitForElement("#wifi_Home", Wait).Change("Home");
-        await page.Find("#mainModalView .next-button").ClickAsync(new MouseEventArgs());
-        page.WaitForElement("#Password", Wait).Input("home-secret");
-        await page.Find("#mainModalView .next-button").ClickAsync(new MouseEventArgs());
+        await SendHomeWifi(page);
 
         page.WaitForAssertion(() => Assert.Contains("The Sense device is connected to WiFi Home", page.Markup), Wait);
         var apiKey = _scope.ServiceProvider.GetRequiredService<IDistributedCache>().GetString("ApiKey");
@@ -185,12 +181,18 @@ public sealed class LinkPagesTests : IDisposable
         await page.Find("#mainModalView .next-button").ClickAsync(new MouseEventArgs());
         page.WaitForElement("#Name", Wait).Input("Hallway");
         await page.Find("#mainModalView .next-button").ClickAsync(new MouseEventArgs());
+        await SendHomeWifi(page);
+        return page;
+    }
+
+    /// <summary>The wizard's last steps: on from the device's step, the home Wi-Fi chosen and its password sent.</summary>
+    private static async Task SendHomeWifi(IRenderedComponent<IndexPage> page)
+    {
         await page.WaitForElement("#mainModalView .next-button", Wait).ClickAsync(new MouseEventArgs());
         page.WaitForElement("#wifi_Home", Wait).Change("Home");
         await page.Find("#mainModalView .next-button").ClickAsync(new MouseEventArgs());
         page.WaitForElement("#Password", Wait).Input("home-secret");
         await page.Find("#mainModalView .next-button").ClickAsync(new MouseEventArgs());
-        return page;
     }
 
     /// <summary>The rows the page last sent to the devices table script.</summary>
