@@ -1,4 +1,3 @@
-using System.Collections.Specialized;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -24,7 +23,7 @@ public class IotDataCloudServiceTests : IDisposable
 {
     private readonly HttpListener _listener = new();
     private readonly string _url;
-    private readonly List<(string Path, NameValueCollection Headers)> _requests = new();
+    private readonly List<string> _requests = new();
     private (int Status, string Body) _reply = (200, "[]");
     private readonly EventAggregator _events = new();
     private readonly IUserService _user;
@@ -66,7 +65,7 @@ public class IotDataCloudServiceTests : IDisposable
             try { context = await _listener.GetContextAsync(); }
             catch (Exception) { return; }
 
-            _requests.Add((context.Request.Url!.AbsolutePath, new NameValueCollection(context.Request.Headers)));
+            _requests.Add(context.Request.Url!.AbsolutePath);
             var body = Encoding.UTF8.GetBytes(_reply.Body);
             context.Response.StatusCode = _reply.Status;
             context.Response.ContentType = "application/json";
@@ -109,7 +108,7 @@ public class IotDataCloudServiceTests : IDisposable
 
         var day = await _data.GetDayWeekGraphAsync(DeviceType.Sense, "SN-1", DayWeekOption.Day, "0");
 
-        Assert.Equal("/dataapp/app/SENSE/SN-1/zone/0/history/day", Assert.Single(_requests).Path);
+        Assert.Equal("/dataapp/app/SENSE/SN-1/zone/0/history/day", Assert.Single(_requests));
         var temperature = day.Data.Single(d => d.Item1 == SensorType.Temperature).Item2.Values;
         Assert.Equal(new float?[] { 17.5f, 21f }, temperature.Select(p => p.Value));
         Assert.Equal(new DateTime(2024, 5, 1, 11, 0, 0, DateTimeKind.Utc), temperature[1].DateTime.ToUniversalTime());
