@@ -255,7 +255,7 @@ internal class ConfigurationFlowrateViewModel : BaseSetupConfigurationViewModel,
 
         var setRoomTypeResponse = await ((IWavesConfigurationManager)_configurationDetails.Device.ConfigurationManager).SetRoomTypeAsync(_selectedRoomType);
         var updateDeviceNameResponse = await _configurationDetails.Device.ConfigurationManager.UpdateGlobalConstellationDeviceNameAsync(deviceName);
-        var updateIconResponse = await _configurationDetails.Device.ConfigurationManager.UpdateGlobalConstellationIconAsync(_selectedRoomType.ToString());
+        var updateIconResponse = await _configurationDetails.Device.ConfigurationManager.UpdateGlobalConstellationIconAsync(_selectedRoomType.ToRoomType().ToString());
         // Value.Value throws if the slider value is null.
         var configureFlowrateResponse = await ((IWavesConfigurationManager)_configurationDetails.Device.ConfigurationManager).ConfigureFlowrateAsync(_selectedRoomType, _flowrateCell.Value.Value);
 

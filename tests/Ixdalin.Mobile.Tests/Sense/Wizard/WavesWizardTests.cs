@@ -64,6 +64,10 @@ public class WavesWizardTests
         var room = await stack.DeviceAsync("WAVES", "/v1/decision/room", device.DeviceId);
         // 45 l/s, the unit chosen on the country page, is 162 m³/h on the device.
         Assert.Equal(162, (int)room["nominal"]!);
-        Assert.Equal("Bathroom", (string?)(await stack.DeviceAsync("WAVES", "/v1/constellation/global", device.DeviceId))["device_name"]!["value"]);
+        var global = await stack.DeviceAsync("WAVES", "/v1/constellation/global", device.DeviceId);
+        Assert.Equal("Bathroom", (string?)global["device_name"]!["value"]);
+        // The icon is the room's RoomType name, as the zone icon readers parse it.
+        Assert.Equal(RoomType.BathRoom,
+            Enum.Parse<RoomType>((string)global["icon"]!["value"]!));
     }
 }
