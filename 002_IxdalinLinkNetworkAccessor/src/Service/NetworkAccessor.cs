@@ -82,7 +82,7 @@ public class NetworkAccessor: INetworkAccessor
                 // Prefers a network with a real name over Windows' placeholder description. The
                 // adapter is then matched by comparing its Id, parsed as a Guid, with the
                 // connection's adapter id.
-                var networkStatus = networkStatuses.FirstOrDefault(x => x.Description != "Unidentified network");
+                var networkStatus = networkStatuses.FirstOrDefault(x => x.Description != "Unidentified network") ?? networkStatuses.First();
                 var connection = networkStatus.Connections.FirstOrDefault();
                 var networkInterfce = networkInterfaces.FirstOrDefault(x => Guid.Parse(x.Id) == connection.AdapterId);
                 networkInfo.Name = networkStatus?.Description;
