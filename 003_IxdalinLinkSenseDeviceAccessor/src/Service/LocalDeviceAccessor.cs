@@ -91,7 +91,7 @@ public class LocalDeviceAccessor : ILocalDeviceAccessor
         catch (Exception exception)
         {
             _logger.LogError(exception, exception.Message);
-            throw exception;
+            throw;
         }
     }
 
