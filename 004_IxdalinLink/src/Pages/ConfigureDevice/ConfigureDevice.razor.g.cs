@@ -738,7 +738,7 @@ namespace Ixdalin.Link.Pages.ConfigureDevice
 
     protected override async Task OnInitializedAsync()
     {
-        Model = new ConfigureDeviceViewModel();
+        Model ??= new ConfigureDeviceViewModel();
         EC = new EditContext(Model);
         EC.OnFieldChanged += ConfigureDeviceContext_OnFieldChanged;
         await base.OnInitializedAsync();
@@ -748,7 +748,7 @@ namespace Ixdalin.Link.Pages.ConfigureDevice
     {
         if (parameters.ToDictionary().Any(x => x.Key == nameof(Model) && x.Value != null) && Model != null)
         {
-            EC = new EditContext(Model);
+            EC = new EditContext(parameters.GetValueOrDefault<ConfigureDeviceViewModel>(nameof(Model)));
             EC.OnFieldChanged -= ConfigureDeviceContext_OnFieldChanged;
             EC.OnFieldChanged += ConfigureDeviceContext_OnFieldChanged;
         }
