@@ -24,9 +24,29 @@ namespace Ixdalin.Mobile.Sdk.Core.Models
             get => _components;
             set
             {
+                if (_components != null)
+                {
+                    _components.CollectionChanged -= ComponentsOnCollectionChanged;
+                    foreach (Component component in _components)
+                    {
+                        component.PropertyChanged -= ItemOnPropertyChanged;
+                    }
+                }
+
                 SetProperty(ref _components, value);
+
+                if (_components != null)
+                {
+                    _components.CollectionChanged += ComponentsOnCollectionChanged;
+                    foreach (Component component in _components)
+                    {
+                        component.PropertyChanged += ItemOnPropertyChanged;
+                    }
+                }
+
                 // A null collection gives an Amount of 0.
                 Amount = _components?.Count ?? 0;
+                IterateAndSetLockedState();
             }
         }
 
@@ -42,7 +62,8 @@ namespace Ixdalin.Mobile.Sdk.Core.Models
             Amount = _components.Count;
 
             // Removed members are unsubscribed first so they stop affecting the lock. The lock is
-            // then recomputed from the members left. Move, Replace and Reset only update Amount.
+            // then recomputed from the members left. Move only updates Amount. Replace and Reset
+            // resubscribe the current members and recompute the lock.
             if (e.Action == NotifyCollectionChangedAction.Remove)
             {
                 foreach (Component component in e.OldItems)
@@ -62,14 +83,33 @@ namespace Ixdalin.Mobile.Sdk.Core.Models
                     this.IsLocked |= newItem.IsLocked;
                 }
             }
+            else if (e.Action == NotifyCollectionChangedAction.Replace
+                     || e.Action == NotifyCollectionChangedAction.Reset)
+            {
+                if (e.OldItems != null)
+                {
+                    foreach (Component component in e.OldItems)
+                    {
+                        component.PropertyChanged -= ItemOnPropertyChanged;
+                    }
+                }
+
+                foreach (Component component in _components)
+                {
+                    component.PropertyChanged -= ItemOnPropertyChanged;
+                    component.PropertyChanged += ItemOnPropertyChanged;
+                }
+
+                IterateAndSetLockedState();
+            }
         }
 
         private void ItemOnPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            // A member that locks locks the group at once. A member that unlocks needs a full
-            // scan, because others may still be locked.
+            // A member that locks locks the group at once; one cleared from the group no longer
+            // does. A member that unlocks needs a full scan, because others may still be locked.
             if(e.PropertyName == nameof(IsLocked)){
-                if(sender is Component component && component.IsLocked)
+                if(sender is Component component && component.IsLocked && _components != null && _components.Contains(component))
                 {
                     IsLocked = true;
                 }
@@ -83,7 +123,7 @@ namespace Ixdalin.Mobile.Sdk.Core.Models
         {
             // An empty group ends up unlocked.
             bool newLockedState = false;
-            foreach(var item in this.Components)
+            foreach(var item in this.Components ?? new ObservableCollection<Component>())
             {
                 newLockedState |= item.IsLocked;
             }
