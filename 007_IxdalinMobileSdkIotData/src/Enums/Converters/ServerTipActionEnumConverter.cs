@@ -15,14 +15,14 @@ namespace Ixdalin.Mobile.Sdk.IotData.Enums.Converters
 
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
-            // A JSON null gives a null value and Equals then throws; any text not equal to a known
-            // description reads as Unknown, with case-sensitive comparison.
+            // A JSON null, or any text not equal to a known description, reads as Unknown, with
+            // case-sensitive comparison.
             var value = (string)reader.Value;
-            if (value.Equals(ServerTipActionEnum.None.GetDescription()))
+            if (string.Equals(value, ServerTipActionEnum.None.GetDescription()))
             {
                 return ServerTipActionEnum.None;
             }
-            else if (value.Equals(ServerTipActionEnum.OpenUrl.GetDescription()))
+            else if (string.Equals(value, ServerTipActionEnum.OpenUrl.GetDescription()))
             {
                 return ServerTipActionEnum.OpenUrl;
             }
