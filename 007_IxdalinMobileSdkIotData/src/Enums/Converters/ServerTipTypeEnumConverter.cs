@@ -13,9 +13,9 @@ namespace Ixdalin.Mobile.Sdk.IotData.Enums.Converters
 
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
-            // A null token throws on Equals; unmatched text, compared case-sensitively, becomes
+            // A null token is read as empty text; unmatched text, compared case-sensitively, becomes
             // Unknown rather than failing.
-            var value = (string)reader.Value;
+            var value = (string)reader.Value ?? string.Empty;
             if (value.Equals(ServerTipTypeEnum.CallToAction.GetDescription()))
             {
                 return ServerTipTypeEnum.CallToAction;
