@@ -11,9 +11,16 @@ namespace Ixdalin.Mobile.Sdk.IotData.Helpers
     {
         public static void ThrowUserMessageExceptionFromContent(HttpRequestException httpRequestException, string content, HttpStatusCode statusCode)
         {
-            // Content must be JSON; a non-JSON body makes DeserializeObject throw a
-            // JsonReaderException before either SDK exception is raised.
-            var jObject = JsonConvert.DeserializeObject(content) as JObject;
+            // Content may not be JSON; a non-JSON body is treated as having no
+            // "error" value so that the request exception is raised.
+            JObject jObject = null;
+            try
+            {
+                jObject = JsonConvert.DeserializeObject(content) as JObject;
+            }
+            catch (JsonReaderException)
+            {
+            }
 
             // Check if there is a response with "error" in the body
             if (jObject != null && jObject.TryGetValue("error", out var token))
