@@ -13,9 +13,9 @@ namespace Ixdalin.Mobile.Sdk.IotData.Helpers
         /// </example>
         /// </summary>
         public static DateTime RoundDown(this DateTime dateTime, int delta) {
-            // Seconds and sub-second parts are dropped and Kind becomes Unspecified. With delta 5,
+            // Seconds and sub-second parts are dropped and Kind is kept. With delta 5,
             // 10:47:33 gives 10:45:00; a delta of zero throws DivideByZeroException.
-            return new DateTime(dateTime.Year, dateTime.Month, dateTime.Day, dateTime.Hour, (dateTime.Minute / delta) * delta, 0);
+            return new DateTime(dateTime.Year, dateTime.Month, dateTime.Day, dateTime.Hour, (dateTime.Minute / delta) * delta, 0, dateTime.Kind);
         }
     }
 }
