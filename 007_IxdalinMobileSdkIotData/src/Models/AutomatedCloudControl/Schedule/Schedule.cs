@@ -18,7 +18,7 @@ namespace Ixdalin.Mobile.Sdk.IotData.Models.AutomatedCloudControl.Schedule
         /// When active_months is missing or null, the Jan to Dec period from the initializer stays
         /// in place.
         /// </summary>
-        [JsonProperty("active_months", NullValueHandling = NullValueHandling.Ignore, DefaultValueHandling = DefaultValueHandling.IgnoreAndPopulate)]
+        [JsonProperty("active_months", NullValueHandling = NullValueHandling.Ignore, DefaultValueHandling = DefaultValueHandling.Ignore)]
         [System.ComponentModel.DefaultValue(typeof(MonthPeriod))]
         public MonthPeriod ActiveMonths { get; set; } = new MonthPeriod {Start = MonthName.Jan, Stop = MonthName.Dec };
     }
