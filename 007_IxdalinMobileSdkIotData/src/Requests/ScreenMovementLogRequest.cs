@@ -20,10 +20,9 @@ namespace Ixdalin.Mobile.Sdk.IotData.Requests
         public string[] Serials { get; set; }
 
         /// <summary>
-        /// The [DefaultValue] here is default(ScreenLogActionType[]), that is null. Populate
-        /// therefore puts null when the key is missing, not the initializer.
+        /// When the key is missing, the initializer value is kept.
         /// </summary>
-        [JsonProperty("action_type", DefaultValueHandling = DefaultValueHandling.Populate)]
+        [JsonProperty("action_type", DefaultValueHandling = DefaultValueHandling.Include)]
         [DefaultValue(typeof(ScreenLogActionType[]))]
         public ScreenLogActionType[] ActionType { get; set; } = new[] { ScreenLogActionType.ActuatorAction };
 
@@ -31,7 +30,7 @@ namespace Ixdalin.Mobile.Sdk.IotData.Requests
         /// Written as enum names through StringEnumConverter. ActionType has no converter and goes
         /// out as numbers.
         /// </summary>
-        [JsonProperty("state", DefaultValueHandling = DefaultValueHandling.Populate)]
+        [JsonProperty("state", DefaultValueHandling = DefaultValueHandling.Include)]
         [JsonConverter(typeof(StringEnumConverter))]
         [DefaultValue(typeof(ScreenLogStateType[]))]
         public ScreenLogStateType[] State { get; set; } = new[] { ScreenLogStateType.Success };
@@ -50,11 +49,10 @@ namespace Ixdalin.Mobile.Sdk.IotData.Requests
         public DateTime Stop { get; set; } = DateTime.UtcNow;
 
         /// <summary>
-        /// When the key is missing, Populate sets this to default(int), which is 0, replacing the
-        /// 200.
+        /// When the key is missing, Populate sets this to the declared default value, 200.
         /// </summary>
         [JsonProperty("limit", DefaultValueHandling = DefaultValueHandling.Populate)]
-        [DefaultValue(typeof(int))]
+        [DefaultValue(200)]
         public int Limit { get; set; } = 200;
     }
 }
