@@ -9,6 +9,7 @@ using Ixdalin.Mobile.Sdk.IotData.Requests;
 using Ixdalin.Mobile.Sdk.IotData.Responses;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -81,8 +82,8 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
             // Timestamps are formatted without an offset, so the server reads them as written,
             // whatever the DateTime's Kind. For example, 2:05:09 PM on the 3rd of March in year
             // 2000 becomes 2000-03-03T14:05:09.
-            var start = request.Start.ToString("yyyy-MM-ddTHH:mm:ss");
-            var stop = request.Stop.ToString("yyyy-MM-ddTHH:mm:ss");
+            var start = request.Start.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture);
+            var stop = request.Stop.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture);
 
             // An explicit language argument wins. Otherwise the configured AI tips language is
             // used. The alert and campaign methods follow the same rule.
