@@ -45,6 +45,7 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
         private readonly Core.Models.Component _component;
         private readonly ISynchronizeInvoke _synchronizingObject;
         private readonly Action<Core.Models.Component> _componentCleanupAction;
+        private int _pollInProgress;
 
         public ComponentStateMonitor(IEventAggregator eventAggregator, IComponentStatusApi componentStatusApi, ILogger logger,
             Core.Models.Component component, Action<Core.Models.Component> componentCleanupAction, ISynchronizeInvoke synchronizingObject)
@@ -92,6 +93,12 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
         /// </summary>
         private async void TriggeredStateTimerElapsedAsync(object sender, System.Timers.ElapsedEventArgs e)
         {
+            // A tick that arrives while the previous poll is still running is skipped.
+            if (System.Threading.Interlocked.CompareExchange(ref _pollInProgress, 1, 0) != 0)
+            {
+                return;
+            }
+
             try
             {
                 // get the current status of the components.
@@ -124,6 +131,10 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
                 // This runs the cleanup callback and disposes the timer, so the monitor cannot be
                 // restarted after an error.
                 StopTriggeredStateTimer();
+            }
+            finally
+            {
+                System.Threading.Interlocked.Exchange(ref _pollInProgress, 0);
             }
         }
 
@@ -440,6 +451,7 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
                 // target and estimate stay as they were.
                 if (moveCommand.Action == RoofAction.ActionToggle)
                 {
+                    LastStatus = tmpRoofStatus.DeepCopyJson();
                     HandleNewStatus(tmpRoofStatus);
                     return;
                 }
