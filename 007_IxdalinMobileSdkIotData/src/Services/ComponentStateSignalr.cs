@@ -471,6 +471,7 @@ internal class ComponentStateSignalr : IComponentStateMonitor, IDisposable
                 if (moveCommand.Action == RoofAction.MoveTo)
                 {
                     // MoveTo skips estimation and publishes the mapped status as it is.
+                    LastStatus = status.DeepCopyJson();
                     HandleNewStatus(status);
                     return;
                 }
@@ -590,12 +591,13 @@ internal class ComponentStateSignalr : IComponentStateMonitor, IDisposable
 
         void HandleSwitchCommand(LightSwitchCommand locCommand, LightStatus locStatus)
         {
-            // An incomplete status is published without stopping; the comparison below still runs
-            // and dereferences the nullable values.
+            // An incomplete status is published without stopping, and the comparison below is
+            // skipped.
             if (locStatus.Enabled == null || locStatus.Value == null)
             {
                 HandleEventLightListener(
                   ComponentStatusMapper.ToModel(locStatus));
+                return;
             }
 
             // A switch counts as done when the enabled flag matches and the value is 100 for on or
@@ -613,6 +615,7 @@ internal class ComponentStateSignalr : IComponentStateMonitor, IDisposable
             {
                 HandleEventLightListener(
                   ComponentStatusMapper.ToModel(locStatus));
+                return;
             }
 
             if (locStatus.Value!.Value == locCommand.Value)
@@ -628,6 +631,7 @@ internal class ComponentStateSignalr : IComponentStateMonitor, IDisposable
             {
                 HandleEventLightListener(
                   ComponentStatusMapper.ToModel(locStatus));
+                return;
             }
 
             if (locStatus.Value!.Value == locCommand.Value && locStatus.Hue!.Value == locCommand.Hue &&
