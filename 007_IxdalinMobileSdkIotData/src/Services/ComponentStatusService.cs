@@ -47,14 +47,17 @@ internal class ComponentStatusService : BaseService, IComponentStatusService
     {
         var componentStatusDto = await ApiRequest<ComponentStatus>(_componentStatusApi.GetComponentStatusAsync(componentId)).ConfigureAwait(false);
 
-        // Only screen and roof statuses are mapped here, so a light or heater status gives null
-        // even though the batch method maps them.
+        // Screen, roof, light and heater statuses are mapped here, as in the batch method.
         switch (componentStatusDto)
         {
             case ScreenStatus screenStatusDto:
                 return ComponentStatusMapper.ToModel(screenStatusDto);
             case RoofStatus roofStatusDto:
                 return ComponentStatusMapper.ToModel(roofStatusDto);
+            case LightStatus lightStatusDto:
+                return ComponentStatusMapper.ToModel(lightStatusDto);
+            case HeaterStatus heaterStatusDto:
+                return ComponentStatusMapper.ToModel(heaterStatusDto);
             default:
                 return null;
         }
