@@ -126,8 +126,8 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
             var componentUri = BuildComponentUri(deviceType, serial);
             var tasks = new List<Task>();
             var result = new ConcurrentDictionary<SensorType, DataSeriesResponse>();
-            // These locals are shared by every task and overwritten by each one. They are passed
-            // to the error helper below.
+            // These locals are passed to the error helper below when a request fails without a
+            // response. Each task reads its own response.
             var response = new HttpResponseMessage();
             var content = string.Empty;
 
@@ -142,11 +142,19 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
                     // is a ConcurrentDictionary because the tasks write to it at the same time.
                     tasks.Add(Task.Run(async () =>
                     {
-                        response = await _dataApi.GetDataSeries(componentUri, SensorStringConverter.ToParameterString(sensor), startDate, endDate, interval).ConfigureAwait(false);
-                        content = response.Content.ReadAsStringAsync().Result;
-                        response.EnsureSuccessStatusCode();
+                        var sensorResponse = await _dataApi.GetDataSeries(componentUri, SensorStringConverter.ToParameterString(sensor), startDate, endDate, interval).ConfigureAwait(false);
+                        var sensorContent = await sensorResponse.Content.ReadAsStringAsync().ConfigureAwait(false);
+                        try
+                        {
+                            sensorResponse.EnsureSuccessStatusCode();
+                        }
+                        catch (HttpRequestException httpException)
+                        {
+                            DataExceptionHelper.ThrowUserMessageExceptionFromContent(httpException, sensorContent, sensorResponse.StatusCode);
+                            throw;
+                        }
 
-                        var models = JsonConvert.DeserializeObject<Dictionary<string, DataSeriesResponse>>(content);
+                        var models = JsonConvert.DeserializeObject<Dictionary<string, DataSeriesResponse>>(sensorContent);
 
                         foreach (var model in models)
                         {
@@ -161,18 +169,19 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
                 }
             }
 
+            var whenAllTask = Task.WhenAll(tasks);
             try
             {
-                await Task.WhenAll(tasks);
+                await whenAllTask;
             }
-            catch (AggregateException ex)
+            catch (Exception) when (whenAllTask.Exception != null)
             {
-                foreach (var exception in ex.InnerExceptions)
+                foreach (var exception in whenAllTask.Exception.InnerExceptions)
                 {
                     if (exception is HttpRequestException)
                     {
-                        // Turns the HTTP failure into a user-facing exception using the body and
-                        // status last written by any task.
+                        // Turns an HTTP failure that carries no response into a user-facing
+                        // exception.
                         DataExceptionHelper.ThrowUserMessageExceptionFromContent(exception as HttpRequestException, content, response.StatusCode);
                     }
                     else if (exception is ApiException apiException)
@@ -184,6 +193,8 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
                         throw new SdkException<ValidationErrorResponse>(apiException.RequestMessage, apiException.HttpMethod, apiException.StatusCode, responseResult);
                     }
                 }
+
+                throw;
             }
 
             return result;
@@ -203,12 +214,20 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
                 // in parallel, one task per sensor.
                 tasks.Add(Task.Run(async () =>
                 {
-                    response = await _dataApi.GetTicks(SensorStringConverter.ToParameterString(sensor)).ConfigureAwait(false);
-                    content = await response.Content.ReadAsStringAsync();
-                    response.EnsureSuccessStatusCode();
+                    var sensorResponse = await _dataApi.GetTicks(SensorStringConverter.ToParameterString(sensor)).ConfigureAwait(false);
+                    var sensorContent = await sensorResponse.Content.ReadAsStringAsync().ConfigureAwait(false);
+                    try
+                    {
+                        sensorResponse.EnsureSuccessStatusCode();
+                    }
+                    catch (HttpRequestException httpException)
+                    {
+                        DataExceptionHelper.ThrowUserMessageExceptionFromContent(httpException, sensorContent, sensorResponse.StatusCode);
+                        throw;
+                    }
 
                     var sensorInfoSteps = new List<SensorInfoStep>();
-                    var ticksResult = JsonConvert.DeserializeObject<TicksResponse>(content);
+                    var ticksResult = JsonConvert.DeserializeObject<TicksResponse>(sensorContent);
                     foreach (var ticks in ticksResult.Ticks)
                     {
                         // The tick model depends on the sensor. Temperature fades at both ends,
@@ -256,13 +275,14 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
                 }));
             }
 
+            var whenAllTask = Task.WhenAll(tasks);
             try
             {
-                await Task.WhenAll(tasks);
+                await whenAllTask;
             }
-            catch (AggregateException ex)
+            catch (Exception) when (whenAllTask.Exception != null)
             {
-                foreach (var exception in ex.InnerExceptions)
+                foreach (var exception in whenAllTask.Exception.InnerExceptions)
                 {
                     if (exception is HttpRequestException)
                     {
@@ -275,6 +295,8 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
                         throw new SdkException<ValidationErrorResponse>(apiException.RequestMessage, apiException.HttpMethod, apiException.StatusCode, responseResult);
                     }
                 }
+
+                throw;
             }
 
             return result;
