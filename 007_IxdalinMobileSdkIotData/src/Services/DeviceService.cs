@@ -1,3 +1,4 @@
+using System.Globalization;
 using Ixdalin.Mobile.Sdk.IotData.Models.DeviceSync;
 
 namespace Ixdalin.Mobile.Sdk.IotData.Services;
@@ -88,7 +89,7 @@ public class DeviceService : BaseService, IDeviceService
                 },
                 MeasurementInfo = new DeviceMeasurementInfo
                 {
-                    MeasurementDate = report.CalibrationDate.ToLocalTime().ToString("dd/MM/yyyy HH:mm:ss"),
+                    MeasurementDate = report.CalibrationDate.ToLocalTime().ToString("dd/MM/yyyy HH:mm:ss", CultureInfo.InvariantCulture),
                     Data = new DeviceMeasurementData
                     {
                         TotalPressure = report.CalibrationResult.ActualPressure,
@@ -140,7 +141,7 @@ public class DeviceService : BaseService, IDeviceService
                 },
                 MeasurementInfo = new SenseMeasurementInfo
                 {
-                    MeasurementDate = report.SetupDate.ToLocalTime().ToString("dd/MM/yyyy HH:mm:ss"),
+                    MeasurementDate = report.SetupDate.ToLocalTime().ToString("dd/MM/yyyy HH:mm:ss", CultureInfo.InvariantCulture),
                     Notes = report.Notes,
                     Data = new SenseMeasurementData
                     {
@@ -224,8 +225,8 @@ public class DeviceService : BaseService, IDeviceService
         foreach (var warrantyNumber in warrantyNumbers)
         {
             var response = await ApiRequest(_myLioDeviceApi.GetDeviceDetailsByWarrantyAsync(warrantyNumber));
-            // A null response throws here; a null network list is added as a null entry.
-            ipList.Add(response.DeviceNetworkInfos);
+            // A null response or a null network list is added as a null entry.
+            ipList.Add(response?.DeviceNetworkInfos);
         }
 
         return ipList;
