@@ -99,9 +99,10 @@ namespace Ixdalin.Mobile.Sdk.IotData.Utils.SignalR
         {
             if (sub == null) { return; }
 
-            // Leaves the server group only if this subscription was still present, so a double
-            // unsubscribe sends nothing.
-            if (await Execute(true, () => Task.FromResult(_subscriptions.Remove(sub))))
+            // Leaves the server group only if this subscription was still present and no other
+            // subscription for the same component remains, so a double unsubscribe sends nothing.
+            if (await Execute(true, () => Task.FromResult(_subscriptions.Remove(sub)
+                && !(_subscriptions.TryGetById(sub.Id, out var rest) && rest.Count > 0))))
             {
                 await Execute(false, async () =>
                 {
