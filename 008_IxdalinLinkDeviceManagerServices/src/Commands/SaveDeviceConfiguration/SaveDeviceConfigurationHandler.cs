@@ -48,7 +48,7 @@ namespace Ixdalin.Link.DeviceManager.Services.Devices.Commands.SaveDeviceConfigu
                             DisplayTime = !request.LedIntervalChange ? ledSettings.DisplayTime : new DisplayTime
                             {
                                 Enable = request.LedIntervalType != "AlwaysOff",
-                                Time = request.LedIntervalType == "AlwaysOn" ? 0 : int.Parse(request.LedIntervalEvery)
+                                Time = request.LedIntervalType == "AlwaysOn" || request.LedIntervalType == "AlwaysOff" ? 0 : int.Parse(request.LedIntervalEvery)
                             },
                             LedIcons = !request.LedIntensityChange ? ledSettings.LedIcons : new LedBrightness
                             {
