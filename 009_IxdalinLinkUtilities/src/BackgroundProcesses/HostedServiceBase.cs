@@ -29,7 +29,17 @@ public class HostedServiceBase<THostedService, TScope> : IHostedService, IDispos
         _logger.LogInformation("THostedService service is starting.");
 
         // Each tick starts a new run, whether or not the previous run has finished.
-        _timer = new Timer(async x => await this.CreateScope(), null, TimeSpan.Zero, TimeSpan.FromHours(23));
+        _timer = new Timer(async x =>
+        {
+            try
+            {
+                await this.CreateScope();
+            }
+            catch (Exception ex)
+            {
+                _logger.LogError(ex, "THostedService scoped process failed.");
+            }
+        }, null, TimeSpan.Zero, TimeSpan.FromHours(23));
 
         return Task.CompletedTask;
     }
