@@ -35,7 +35,7 @@ public static class DateTimeExtensions
     
     public static bool IsInRangeInclusive(this DateTime date, DateTime start, DateTime end)
     {
-        return date >= start && date < end;
+        return date >= start && date <= end;
     }
 
     /// <summary>
