@@ -19,8 +19,8 @@ namespace Ixdalin.Link.Utilities.Extensions.HttpClient
         /// </summary>
         private readonly System.Net.Http.HttpClient _client;
         /// <summary>
-        /// Holds the URIs whose lease timeout has been set, so each is done once; it is also the
-        /// lock object.
+        /// Holds the host URIs (scheme, host and port) whose lease timeout has been set, so each is
+        /// done once; it is also the lock object.
         /// </summary>
         private readonly HashSet<Uri> _endpoints;
 
@@ -260,16 +260,17 @@ namespace Ixdalin.Link.Utilities.Extensions.HttpClient
         {
             lock (_endpoints)
             {
-                // The set keys on the full URI, so each distinct path or query is a new entry.
-                if (_endpoints.Contains(endpoint))
+                // The set keys on scheme, host and port, as the setting applies per host.
+                var hostUri = new Uri(endpoint.GetLeftPart(UriPartial.Authority));
+                if (_endpoints.Contains(hostUri))
                 {
                     return;
                 }
 
-                var servicePoint = ServicePointManager.FindServicePoint(endpoint);
+                var servicePoint = ServicePointManager.FindServicePoint(hostUri);
                 // The lease timeout is 60000 ms, one minute.
                 servicePoint.ConnectionLeaseTimeout = (int)TimeSpan.FromMinutes(1).TotalMilliseconds;
-                _endpoints.Add(endpoint);
+                _endpoints.Add(hostUri);
             }
         }
     }
