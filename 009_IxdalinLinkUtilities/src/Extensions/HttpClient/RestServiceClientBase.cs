@@ -131,24 +131,31 @@ public abstract class RestServiceClientBase
             Message = "",
             ModelState = new Dictionary<string, string[]>()
         };
-        var responseObjectKeys = GenericJsonSerializer.DeserializeAnonymous(contentString, typeExample);
         var apiException = new ApiException(response);
-        if (responseObjectKeys.ModelState is not null)
+        try
         {
-            var extracted = responseObjectKeys.ModelState.Select(kvp => string.Join(". ", kvp.Value));
-            
-            for (int i = 0; i < extracted.Count(); i++)
+            var responseObjectKeys = GenericJsonSerializer.DeserializeAnonymous(contentString, typeExample);
+            if (responseObjectKeys?.ModelState is not null)
             {
-                apiException.Data.Add(i, extracted.ElementAt(i));
+                var extracted = responseObjectKeys.ModelState.Select(kvp => string.Join(". ", kvp.Value ?? System.Array.Empty<string>()));
+                
+                for (int i = 0; i < extracted.Count(); i++)
+                {
+                    apiException.Data.Add(i, extracted.ElementAt(i));
+                }
+            } 
+            else
+            {
+                var text = GenericJsonSerializer.Deserialize<Dictionary<string, string>>(contentString);
+                foreach (var element in text ?? new Dictionary<string, string>())
+                {
+                    apiException.Data.Add(element.Key, element.Value);
+                }
             }
-        } 
-        else
+        }
+        catch (System.Exception)
         {
-            var text = GenericJsonSerializer.Deserialize<Dictionary<string, string>>(contentString);
-            foreach (var element in text)
-            {
-                apiException.Data.Add(element.Key, element.Value);
-            }
+            // A body that cannot be read in either shape leaves Data empty.
         }
 
         return apiException;
