@@ -14,9 +14,9 @@ namespace Ixdalin.Link.Utilities.Extensions.IntExtensions
         /// <returns></returns>
         public static int CalculatePercentageByStep(int totalAllocatedPercentage, int numberOfSteps, int step)
         {
-            // Integer division runs first, so 100 over 3 steps at step 3 gives 99, not 100; zero
+            // Multiplication runs before integer division, so the final step reaches the total; zero
             // steps throws DivideByZeroException.
-            return (totalAllocatedPercentage / numberOfSteps) * step;
+            return (totalAllocatedPercentage * step) / numberOfSteps;
         }
     }
 }
