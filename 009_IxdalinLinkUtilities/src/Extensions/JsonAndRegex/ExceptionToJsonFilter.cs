@@ -73,10 +73,11 @@ namespace Ixdalin.Link.Utilities.Extensions.JsonAndRegex
                 string message = $"Unhandled exception thrown in {{RequestMethod}} for request " +
                                  "{RequestUri} - ActionArguments {ActionArguments}";
         
-                // Other exceptions are only logged; no Result is set here.
+                // Other exceptions are logged and answered with a 500 reply.
                 _logger.LogError(context.Exception, message, context.HttpContext.Request.Method,
                     context.HttpContext.Request.GetDisplayUrl(),
                     context.HttpContext?.Items[ActionArgumentsKey]);
+                FormatErrorResponse(context);
             }
 
             // Marked handled in both branches, so the exception does not propagate further.
