@@ -65,11 +65,9 @@ namespace Ixdalin.Link.DataAccessor.Service
         {
             try
             {
-                // The delete and save results are not checked, so this reports success even when
-                // either step returns a failure.
+                // The delete result is not checked; the outcome of the save step is returned.
                 await DeleteEntry(model.Key);
-                await SaveEntry(model);
-                return Result.Ok();
+                return await SaveEntry(model);
             }
             catch (Exception ex)
             {
