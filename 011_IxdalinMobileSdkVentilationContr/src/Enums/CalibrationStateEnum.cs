@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Runtime.Serialization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 
@@ -23,6 +24,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Enums
         /// </summary>
         [Description("Start automatic calibration")]
         [JsonProperty("Start automatic calibration")]
+        [EnumMember(Value = "Start automatic calibration")]
         StartAutomaticCalibration = 2,
 
         [Description("Calibrating")]
@@ -31,6 +33,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Enums
 
         [Description("Set fan pwm to 100%")]
         [JsonProperty("Set fan pwm to 100%")]
+        [EnumMember(Value = "Set fan pwm to 100%")]
         SetFanPwmToOneHundred = 4,
 
         [Description("Measuring")]
@@ -39,10 +42,12 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Enums
 
         [Description("Calculate C Value")]
         [JsonProperty("Calculate C Value")]
+        [EnumMember(Value = "Calculate C Value")]
         CalculateCValue = 6,
 
         [Description("Calibration done")]
         [JsonProperty("Calibration done")]
+        [EnumMember(Value = "Calibration done")]
         Completed = 7,
 
         [Description("Error")]
@@ -55,6 +60,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Enums
         /// </summary>
         [Description("Stabilize fan")]
         [JsonProperty("Stabilize fan")]
+        [EnumMember(Value = "Stabilize fan")]
         StabilizeFan = 9,
 
         /// <summary>
