@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Runtime.Serialization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 
@@ -18,6 +19,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Enums
 
         [Description("Already started")]
         [JsonProperty("already_started")]
+        [EnumMember(Value = "already_started")]
         AlreadyStarted,
 
         [Description("enabled")]
