@@ -3,6 +3,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services
     using System;
     using System.Collections.Generic;
     using System.Diagnostics.CodeAnalysis;
+    using System.Globalization;
     using System.Net.Http;
     using System.Threading.Tasks;
     using AutoMapper;
@@ -377,13 +378,13 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services
                         // A nominal rate of zero keeps the raw value and avoids dividing by zero.
                         // Otherwise the flow becomes a percentage of nominal: "90" with a nominal
                         // rate of 180 gives 90 * 100.0 / 180 = 50, reported as "50". double.Parse
-                        // and ToString use the current culture, so the decimal separator follows
-                        // the device culture, and a non-numeric FlowRate throws FormatException.
+                        // and ToString use the invariant culture, and a non-numeric FlowRate throws
+                        // FormatException.
                         if (nominalFlowRate != 0)
                         {
                             parameters = new Dictionary<string, (string unit, string value)>
                             {
-                                { "fancontroller", ("pct", ((double.Parse(actuatorZero.Actuator.Parameter.FlowRate.Value) * 100.0 / nominalFlowRate).ToString())) },
+                                { "fancontroller", ("pct", ((double.Parse(actuatorZero.Actuator.Parameter.FlowRate.Value, CultureInfo.InvariantCulture) * 100.0 / nominalFlowRate).ToString(CultureInfo.InvariantCulture))) },
                             };
                         }
 
