@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -72,16 +73,15 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services
         /// <returns>A task that represents the asynchronous operation. The task result contains global result.</returns>
         public async Task<GlobalResult> SetGlobalTimeZoneAsync(string timeZoneInfo)
         {
-            // Date and time come from the phone's local clock, formatted with the current culture;
+            // Date and time come from the phone's local clock, formatted with the invariant culture;
             // only the time zone comes from the caller. Date yields a full date-time string with a
             // midnight time part. TimeOfDay gives the TimeSpan form, e.g. "14:05:09.1234567".
-            // DateTime.Now is read twice, so near midnight the date can come from one day and the
-            // time from the next: a date read at 23:59:59.9999 can be paired with a time read as
-            // 00:00:00.0001.
+            // DateTime.Now is read once, so the date and the time always come from the same day.
+            var now = DateTime.Now;
             var request = new Requests.GlobalDateTimeRequest()
             {
-                Date = DateTime.Now.Date.ToString(),
-                Time = DateTime.Now.TimeOfDay.ToString(),
+                Date = now.Date.ToString(CultureInfo.InvariantCulture),
+                Time = now.TimeOfDay.ToString(),
                 Timezone = timeZoneInfo
             };
             try
@@ -250,7 +250,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services
                         }
                         else
                         {
-                            await Task.Delay(6).ConfigureAwait(false);
+                            await Task.Delay(TimeSpan.FromSeconds(6)).ConfigureAwait(false);
                             // This is the last state check. If the scan is still not Done, the
                             // result is an empty list and no error is raised.
                             if ((await _wifiService.GetScanStateUntilSuccessOrTimeoutAsync(cancellationToken, retryInSeconds: 6).ConfigureAwait(false)).State.Equals("Done", StringComparison.OrdinalIgnoreCase))
@@ -342,9 +342,9 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services
                 while (!connectSuccess && !combinedSource.IsCancellationRequested)
                 {
                     clientStatus = await _wifiService.GetClientModeStatusInformationAsync().ConfigureAwait(false);
-                    // Only the state is checked here, not the SSID, so being connected to any
-                    // network ends the loop.
-                    connectSuccess = clientStatus.Status == WifiStateEnum.Connected.GetDescription();
+                    // Both the state and the SSID are checked here, so only being connected to
+                    // the requested network ends the loop.
+                    connectSuccess = clientStatus.Ssid == ssid && clientStatus.Status == WifiStateEnum.Connected.GetDescription();
 
                     // The pause is skipped once connected or timed out, so the method returns
                     // without waiting another 1200 ms.
