@@ -12,6 +12,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services
 
     using Refit;
 
+    using System.Globalization;
     using System.Net;
 
     using Ixdalin.Mobile.Sdk.VentilationControl.Enums;
@@ -86,16 +87,16 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services
 
 
         /// <summary>
-        /// Date and time come from the phone's local clock at call time, and only the time zone
-        /// comes from the caller. Both are formatted with the current culture's ToString, so the
-        /// strings sent depend on the phone's regional settings.
+        /// Date and time come from one reading of the phone's local clock at call time, and only
+        /// the time zone comes from the caller. The date is formatted with the invariant culture.
         /// </summary>
         public async Task<GlobalResult> SetGlobalTimeZoneAsync(string timeZoneInfo)
         {
+            var now = DateTime.Now;
             var request = new GlobalDateTimeRequest
             {
-                Date = DateTime.Now.Date.ToString(),
-                Time = DateTime.Now.TimeOfDay.ToString(),
+                Date = now.Date.ToString(CultureInfo.InvariantCulture),
+                Time = now.TimeOfDay.ToString(),
                 Timezone = timeZoneInfo
             };
             try
@@ -272,10 +273,9 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services
                         }
                         else
                         {
-                            // The argument is milliseconds, so this waits 6 ms, not 6 seconds,
-                            // before checking the state once more. After this second check there
-                            // are no further attempts.
-                            await Task.Delay(6);
+                            // This waits 6 seconds before checking the state once more. After
+                            // this second check there are no further attempts.
+                            await Task.Delay(TimeSpan.FromSeconds(6), cancellationToken);
                             var state2 = await _wifiService.GetScanStateUntilSuccessOrTimeoutAsync(cancellationToken, 6);
                             if (state2.State.Equals("Done", StringComparison.OrdinalIgnoreCase))
                             {
@@ -372,7 +372,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services
                     // Errors while polling are expected, because the unit may drop off the network
                     // while it switches. They are ignored and the next attempt follows.
                     wifiConfig = await GetWifiConfigurationAsync();
-                    connectSuccess = wifiConfig.Status == WifiStateEnum.Connected;
+                    connectSuccess = wifiConfig.NetworkName == ssid && wifiConfig.Status == WifiStateEnum.Connected;
                 }
                 catch (Exception)
                 {
