@@ -72,8 +72,8 @@ public class HealthboxGoService : EspService, IHealthboxGoService
     }
 
     /// <summary>
-    /// Only absNominal is sent. The values computed from the current settings do not reach any
-    /// request.
+    /// Sends absNominal, then a new minimum that keeps the current minimum percentage of the
+    /// nominal.
     /// </summary>
     public async Task SetNominalFlowRateAsync(double absNominal)
     {
@@ -88,6 +88,7 @@ public class HealthboxGoService : EspService, IHealthboxGoService
             double newMinimum = absNominal * currentPercentage / 100;
 
             await _decisionService.SetNominalFlowRateAsync(absNominal);
+            await _decisionService.SetMinimumFlowRateAsync(newMinimum);
         }
         catch (Refit.ApiException exception)
         {
@@ -329,9 +330,12 @@ public class HealthboxGoService : EspService, IHealthboxGoService
                 return _defaultNominals.GetDefaultNominalsFromCache();
             }
 
-            // Only the first entry of the device response is kept. Enum.Parse throws if the room
+            // Every entry of the device response is kept. Enum.Parse throws if the room
             // name is not a RoomType member, and that exception is not wrapped.
-            result.Add((RoomType)Enum.Parse(typeof(RoomType), defaultNominalResponse[0].Room), defaultNominalResponse[0].Nominal);
+            foreach (var entry in defaultNominalResponse)
+            {
+                result[(RoomType)Enum.Parse(typeof(RoomType), entry.Room)] = entry.Nominal;
+            }
 
             return result;
         }
@@ -347,8 +351,7 @@ public class HealthboxGoService : EspService, IHealthboxGoService
     }
 
     /// <summary>
-    /// Null entries are skipped. ToDictionary throws if two sensors report the same SensorType, and
-    /// that exception is not wrapped.
+    /// Null entries are skipped. Of two sensors that report the same SensorType, the first is kept.
     /// </summary>
     public async Task<bool> IsCo2SensorConnectedAsync()
     {
@@ -358,7 +361,8 @@ public class HealthboxGoService : EspService, IHealthboxGoService
 
             Dictionary<string, BaseSensorResponse> activeSensors = sensorListResponse.Values
                 .Where(x => x != null)
-                .ToDictionary(x => x.SensorType, x => x);
+                .GroupBy(x => x.SensorType)
+                .ToDictionary(g => g.Key, g => g.First());
 
             // The key match is case-sensitive, so only the exact string "co2" counts as connected.
             return activeSensors.ContainsKey("co2");
