@@ -511,7 +511,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services
             {
                 var result = await _constellationService.GetSensorListAsync();
 
-                var filteredResult = result.Values.Where(x => x != null).ToDictionary(x => x.SensorType, x => x);
+                var filteredResult = result.Values.Where(x => x != null).GroupBy(x => x.SensorType).ToDictionary(g => g.Key, g => g.First());
 
                 return filteredResult.ContainsKey("co2");
             }
