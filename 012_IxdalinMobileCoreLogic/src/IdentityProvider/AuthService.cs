@@ -84,9 +84,9 @@ namespace Ixdalin.Mobile.Core.Logic.IdentityProvider
 
         public async void LogOut()
         {
-            // Needs a prior sign-in, because _authResult.Account is dereferenced. Being async
+            // Removes the account of the last sign-in, if any. Being async
             // void, failures are not seen by callers.
-            await _pca.RemoveAsync(_authResult.Account);
+            if (_authResult != null) await _pca.RemoveAsync(_authResult.Account);
             _authResult      = null;
             _tokenInformation = null;
         }
@@ -106,7 +106,14 @@ namespace Ixdalin.Mobile.Core.Logic.IdentityProvider
             }
             catch (MsalUiRequiredException)
             {
-                await SignInInteractivelyAsync();
+                try
+                {
+                    await SignInInteractivelyAsync();
+                }
+                catch (MsalClientException msalClientException)
+                {
+                    return msalClientException.AsErrorResponse();
+                }
             }
             catch (MsalClientException msalClientException)
             {
