@@ -81,7 +81,7 @@ namespace Ixdalin.Mobile.Core.Mocking
 
             registrator.Register(serviceType, proxyType, made: Made.Of(
                 pt => pt.PublicConstructors().FindFirst(ctor => ctor.GetParameters().Length > 0),
-                Parameters.Of.Type<IAsyncInterceptor[]>(typeof(IAsyncInterceptor[]))), setup: Setup.DecoratorOf(useDecorateeReuse: true, serviceKey: serviceKey)
+                Parameters.Of.Type<IInterceptor[]>(r => r.Resolve<IAsyncInterceptor[]>().Select(i => i.ToInterceptor()).ToArray())), setup: Setup.DecoratorOf(useDecorateeReuse: true, serviceKey: serviceKey)
             );
         }
 
