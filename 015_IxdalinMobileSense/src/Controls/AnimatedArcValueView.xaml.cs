@@ -465,10 +465,10 @@ public partial class AnimatedArcValueView : ContentView
         _limitDescriptionPaint.Color = _limitDescriptionColor.WithAlpha((byte)(255 * _currentAnimationOpacity));
         // The description baseline sits one text height plus a width-based spacing below the value
         // baseline.
-        canvas.DrawText(LimitDescription.ToString(), _middleX, _middleY + _limitDescriptionBounds.Height + _imageInfo.Width * ValueLimitDescriptionSpacingAspectRatio, _limitDescriptionPaint);
+        canvas.DrawText(LimitDescription ?? string.Empty, _middleX, _middleY + _limitDescriptionBounds.Height + _imageInfo.Width * ValueLimitDescriptionSpacingAspectRatio, _limitDescriptionPaint);
         // The title is placed from the bottom edge, raised by its own height and by three quarters
         // of the track stroke width.
-        canvas.DrawText(Title.ToString(), _middleX, _imageInfo.Height - _titleBounds.Height - _trackBackgroundStrokeWidth * 0.75f, _titlePaint);
+        canvas.DrawText(Title ?? string.Empty, _middleX, _imageInfo.Height - _titleBounds.Height - _trackBackgroundStrokeWidth * 0.75f, _titlePaint);
     }
 
     /// <summary>
@@ -591,11 +591,12 @@ public partial class AnimatedArcValueView : ContentView
 
     /// <summary>
     /// Runs animationDuration + 1 steps, each about one delay plus one redraw. Every step adds
-    /// Value / animationDuration to the current animation value, which starts from whatever is left
-    /// from any earlier run. The opacity goes linearly from 0 to 1.
+    /// Value / animationDuration to the current animation value, which starts from zero on every
+    /// run. The opacity goes linearly from 0 to 1.
     /// </summary>
     public async Task RunAnimationLoop(int animationDuration = 50)
     {
+        _currentAnimationValue = 0;
         for (var i = 0; i <= animationDuration; i++)
         {
             // When animationDuration is zero, the integer division by zero in the opacity
