@@ -27,6 +27,8 @@ public partial class CitiesListViewCell : ContentView
 
     private void CitiesListViewCell_BindingContextChanged(object sender, EventArgs e)
     {
+        if (_context != null)
+            _context.Cities.CollectionChanged -= Cities_CollectionChanged;
         if (BindingContext is CitiesListCell context)
         {
             _context = context;
