@@ -78,8 +78,8 @@ public partial class CustomBorderedEntry
 
     public string EntryReturnType
     {
-        get => (string)GetValue(EntryReturnTypeProperty);
-        set => SetValue(EntryReturnTypeProperty, value);
+        get => ((ReturnType)GetValue(EntryReturnTypeProperty)).ToString();
+        set => SetValue(EntryReturnTypeProperty, Enum.Parse<ReturnType>(value));
     }
 
     public string ErrorText
