@@ -19,7 +19,8 @@ public partial class CustomIxdalinEntry
         propertyChanged: ValidatePropertyChanged);
 
     public static readonly BindableProperty RightIconProperty = BindableProperty.Create(
-        "RightIcon", typeof(string), typeof(CustomIxdalinEntry), "", BindingMode.OneWay);
+        "RightIcon", typeof(string), typeof(CustomIxdalinEntry), "", BindingMode.OneWay,
+        propertyChanged: RightIconPropertyChanged);
 
     public static readonly BindableProperty CommandRightIconProperty = BindableProperty.Create(
         "CommandRightIcon", typeof(ICommand), typeof(CustomIxdalinEntry), null, BindingMode.OneWay,
@@ -416,9 +417,13 @@ public partial class CustomIxdalinEntry
 
     private void SetIsPassword()
     {
-        // The inner Entry starts unmasked, so turning IsPassword on flips it to masked and sets
-        // the matching icon.
-        TogglePassword();
+        // The inner Entry masking follows IsPassword directly, and the matching icon is set.
+        EntryView.IsPassword = IsPassword;
+        RightIconView.Source = IsPassword ? "ic_show_pass" : RightIcon;
+        RightIconView.Behaviors.OfType<IconTintColorBehavior>().FirstOrDefault().TintColor =
+            EntryView.IsPassword
+                ? SenseColors.LightGreyBackground
+                : HighlightColor;
         // While IsPassword is on, the right icon becomes the show/hide toggle. Turning it off
         // removes the command, which disables the icon.
         CommandRightIcon = IsPassword ? _commandPassword : null;
