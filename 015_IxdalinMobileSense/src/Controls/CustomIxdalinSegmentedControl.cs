@@ -84,6 +84,7 @@ public static readonly BindableProperty ActiveSegmentIndexProperty =
         {
             var newSegments = new List<CustomIxdalinSegmentedControlItem>();
             var newColumnDefinitions = new ColumnDefinitionCollection();
+            segmentedControl.SegmentsLayout.Clear();
             // Count() and ElementAt() re-enumerate titles each pass, so a lazy sequence is
             // evaluated many times.
             for (int i = 0; i < titles.Count(); i++)
@@ -98,8 +99,8 @@ public static readonly BindableProperty ActiveSegmentIndexProperty =
 
                 newSegments.Add(segment);
                 newColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
-                // Items are added to the grid without removing earlier ones, so setting titles
-                // again stacks new items over old cells.
+                // Earlier items were removed from the grid above, so setting titles again
+                // replaces the old cells.
                 segmentedControl.SegmentsLayout.Add(segment, i, 0);
             }
 
