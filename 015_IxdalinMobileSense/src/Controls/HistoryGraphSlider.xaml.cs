@@ -273,11 +273,16 @@ public partial class HistoryGraphSlider : ContentView
 
     /// <summary>
     /// Picks the entry whose slot holds the touch x and writes it to the two-way CurrentTime, which
-    /// redraws the control. Needs _dateTimesPoints from a previous paint with entries; First and
-    /// Last throw if it is null or empty.
+    /// redraws the control. Needs _dateTimesPoints from a previous paint with entries; nothing is
+    /// written if it is null or empty.
     /// </summary>
     private void UpdateValue()
     {
+        if (_dateTimesPoints == null || _dateTimesPoints.Count == 0)
+        {
+            return;
+        }
+
         int closestXCoordinateIndex;
         // Touches left of the first point or right of the last one snap to the ends instead of
         // finding nothing.
@@ -296,7 +301,7 @@ public partial class HistoryGraphSlider : ContentView
             closestXCoordinateIndex = _dateTimesPoints.FindIndex(p => p.X - _entriesXSpacing / 2 <= _point.X && _point.X < p.X + _entriesXSpacing / 2);
         }
 
-        if (closestXCoordinateIndex >= 0)
+        if (closestXCoordinateIndex >= 0 && EntriesDateTimes != null && closestXCoordinateIndex < EntriesDateTimes.Count)
         {
             CurrentTime = EntriesDateTimes[closestXCoordinateIndex];
         }
