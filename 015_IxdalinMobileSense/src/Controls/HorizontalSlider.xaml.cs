@@ -221,11 +221,12 @@ namespace Ixdalin.Mobile.Sense.Controls
         {
             if (bindableObject is HorizontalSlider horizontalSlider)
             {
-                // The first assignment, coming from null, neither redraws nor starts the balloon
-                // animation. Later changes do both.
+                // Every change redraws. The first assignment, coming from null, does not start the
+                // balloon animation. Later changes do.
+                horizontalSlider.Canvas.InvalidateSurface();
+
                 if (oldValue != null)
                 {
-                    horizontalSlider.Canvas.InvalidateSurface();
 
                     // The two flags make the grow animation run at most once for each control
                     // instance.
@@ -241,6 +242,7 @@ namespace Ixdalin.Mobile.Sense.Controls
         {
             if (bindableObject is HorizontalSlider horizontalSlider)
             {
+                horizontalSlider._scale = 0;
                 horizontalSlider.Canvas.InvalidateSurface();
             }
         }
@@ -249,6 +251,7 @@ namespace Ixdalin.Mobile.Sense.Controls
         {
             if (bindableObject is HorizontalSlider horizontalSlider)
             {
+                horizontalSlider._scale = 0;
                 horizontalSlider.Canvas.InvalidateSurface();
             }
         }
@@ -485,8 +488,8 @@ namespace Ixdalin.Mobile.Sense.Controls
             var canvasScale = (float)(Canvas.CanvasSize.Width / Width);
 
             // Offsets, the pixels per value and the paints are recomputed only when the
-            // pixel-per-DIP scale changes. Changes to labels, MinValue or MaxValue alone do not
-            // refresh these cached numbers.
+            // pixel-per-DIP scale changes or MinValue or MaxValue change. Changes to labels alone
+            // do not refresh these cached numbers.
             if (_scale != canvasScale)
             {
                 _scale = canvasScale;
@@ -934,11 +937,14 @@ namespace Ixdalin.Mobile.Sense.Controls
                 case TouchActionType.Released:
                 case TouchActionType.Cancelled:
 
-                    // Release and cancel always commit the value computed from the last touch
-                    // point, even if the press started outside the hit area.
-                    _touchId = -1;
+                    // Release and cancel commit the value computed from the last touch point only
+                    // when the press started inside the hit area.
+                    if (_touchId == args.Id)
+                    {
+                        UpdateValue(true);
+                    }
 
-                    UpdateValue(true);
+                    _touchId = -1;
 
                     // IsMoving is cleared only after the value and commands have been processed.
                     IsMoving = false;
@@ -954,11 +960,9 @@ namespace Ixdalin.Mobile.Sense.Controls
         {
             // Converts the touch X in pixels to a value snapped to Step. Example: a 1000 px canvas
             // with 100 px offsets on each side has an 800 px track. With range 0..100 and Step 5,
-            // stepX is 40 px. A touch at X=500 gives (400 + 20) / 800 * 100 = 52.5, which
-            // truncates to 52 and then rounds to 50. Step must be non-zero and MaxValue must
-            // differ from MinValue.
-            var stepX = Step * (_imageInfo.Width - _offsetXStart - _offsetXEnd) / (MaxValue - MinValue);
-            int value = (int)(((_point.X - _offsetXStart + stepX / 2) / (_imageInfo.Width - _offsetXStart - _offsetXEnd)) * (MaxValue - MinValue));
+            // a touch at X=510 gives 410 / 800 * 100 = 51.25, which truncates to 51 and then
+            // rounds to 50. Step must be non-zero and MaxValue must differ from MinValue.
+            int value = (int)(((_point.X - _offsetXStart) / (_imageInfo.Width - _offsetXStart - _offsetXEnd)) * (MaxValue - MinValue));
 
             // Rounds to the nearest multiple of Step counted from zero, not from MinValue.
             // Math.Round uses round-half-to-even, so a quotient of exactly 2.5 becomes 2.
