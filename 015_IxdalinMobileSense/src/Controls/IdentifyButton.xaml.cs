@@ -102,13 +102,17 @@ public partial class IdentifyButton
             // Clearing first keeps only one tap recognizer, so a new command replaces the old
             // instead of firing both.
             identifyButton.GestureRecognizers.Clear();
-            identifyButton.GestureRecognizers.Add(new TapGestureRecognizer { Command = commandOnClick });
+            identifyButton.GestureRecognizers.Add(new TapGestureRecognizer
+            {
+                Command = commandOnClick,
+                CommandParameter = identifyButton.CommandParameter
+            });
         }
     }
 
     /// <summary>
-    /// Only reaches an existing tap recognizer; a parameter set before the command is not carried
-    /// to the one created later.
+    /// Only reaches an existing tap recognizer; a parameter set before the command is picked up
+    /// when the command creates its recognizer.
     /// </summary>
     private static void CommandParameterPropertyChanged(BindableObject bindableObject, object oldValue, object newValue)
     {
