@@ -93,7 +93,7 @@ public partial class IxdalinAnimationView : ContentView
     {
         if (bindable is IxdalinAnimationView ixdalinAnimationView && newValue is float progress)
         {
-            var progressMs = ixdalinAnimationView.AnimationView.Duration / (double)(progress * 100);
+            var progressMs = ixdalinAnimationView.AnimationView.Duration * (double)progress;
             ixdalinAnimationView.AnimationView.Progress = progressMs;
         }
     }
