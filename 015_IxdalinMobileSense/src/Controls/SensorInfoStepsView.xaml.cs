@@ -41,6 +41,7 @@ namespace Ixdalin.Mobile.Sense.Controls
 
         private float _scale = 0;
         private float _stepValueXSpacing = 0;
+        private float _firstMargin = 0;
 
         private bool _isFirstInfinite = false;
         private bool _isLastInfinite = false;
@@ -197,7 +198,7 @@ namespace Ixdalin.Mobile.Sense.Controls
 
         private float CalculateXPosition(float value)
         {
-            return value * _stepValueXSpacing;
+            return (value - _firstMargin) * _stepValueXSpacing;
         }
 
         /// <summary>
@@ -226,6 +227,7 @@ namespace Ixdalin.Mobile.Sense.Controls
             // first step contributes its upper margin, and an open last step its lower margin.
             var firstMargin = _isFirstInfinite ? SensorInfo.SensorInfoSteps.First().UpperMargin.Value : SensorInfo.SensorInfoSteps.First().LowerMargin.Value;
             var lastMargin = _isLastInfinite ? SensorInfo.SensorInfoSteps.Last().LowerMargin.Value : SensorInfo.SensorInfoSteps.Last().UpperMargin.Value;
+            _firstMargin = firstMargin;
 
             // Pixels per unit of sensor value. If firstMargin equals lastMargin, this divides by
             // zero and float gives Infinity or NaN.
@@ -240,9 +242,8 @@ namespace Ixdalin.Mobile.Sense.Controls
                 {
                     left = 0;
 
-                    // Positions are relative to firstMargin only when it is zero.
-                    // CalculateXPosition multiplies the raw value and does not subtract
-                    // firstMargin.
+                    // Positions are relative to firstMargin.
+                    // CalculateXPosition subtracts firstMargin before scaling the value.
                     right = _isFirstInfinite ? firstGradientWidth : CalculateXPosition(step.UpperMargin.Value);
 
                     result[x].ValueTextAlign = SKTextAlign.Left;
