@@ -53,6 +53,17 @@ public partial class SupportNavigationBar : ContentView
     /// </summary>
     private static void CommandTitleClickedChanged(BindableObject bindable, object oldValue, object newValue)
     {
+        if (bindable is SupportNavigationBar oldBar && oldValue is ICommand oldCommand)
+        {
+            for (int i = oldBar.TitleLabel.GestureRecognizers.Count - 1; i >= 0; i--)
+            {
+                if (oldBar.TitleLabel.GestureRecognizers[i] is TapGestureRecognizer tap && tap.Command == oldCommand)
+                {
+                    oldBar.TitleLabel.GestureRecognizers.RemoveAt(i);
+                }
+            }
+        }
+
         if (bindable is SupportNavigationBar bar && newValue is ICommand command)
         {
             bar.TitleLabel.GestureRecognizers.Add(new TapGestureRecognizer()
