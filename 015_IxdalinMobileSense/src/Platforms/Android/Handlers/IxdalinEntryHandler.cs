@@ -90,7 +90,7 @@ namespace Ixdalin.Mobile.Sense.Platforms.Android.Handlers
                 double y = 0;
                 KeyboardView keyboardView = null;
                 Microsoft.Maui.Controls.ScrollView scrollView = null;
-                var parent = PlatformView.Parent;
+                var parent = (VirtualView as Microsoft.Maui.Controls.Element)?.Parent;
 
                 // Walks up the MAUI tree, adding each ancestor's Y to get the entry's offset, and
                 // remembers the nearest KeyboardView and ScrollView it meets.
@@ -133,7 +133,7 @@ namespace Ixdalin.Mobile.Sense.Platforms.Android.Handlers
                     // density 3 gives 600.
                     var bottomScreen = rectangle.Bottom / density;
 
-                    var itemBottomPosition = y + VirtualView.Frame.X + PlatformView.Height;
+                    var itemBottomPosition = y + VirtualView.Frame.Y + VirtualView.Frame.Height;
                     var scrollViewBottomPosition = scrollView.ScrollY + bottomScreen;
                     // Positive when the entry plus its bottom gap falls below the visible area;
                     // e.g. bottom 700, visible 650, gap 24*3 gives 122.
