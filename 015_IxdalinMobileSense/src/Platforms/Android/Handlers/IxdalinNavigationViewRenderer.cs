@@ -154,7 +154,7 @@ namespace Ixdalin.Mobile.Sense.Platforms.Android.Handlers
                 var pageIndex = _pages.IndexOf(groupedListNavigationPage.CurrentPage);
                 // On pop from a gradient page whose tracked entry is not a gradient page, the bar
                 // turns white.
-                if (isPoppingPage && groupedListNavigationPage.CurrentPage is GradientContentPage && pageIndex - 1 < _pages.Count && !(_pages[pageIndex] is GradientContentPage))
+                if (isPoppingPage && groupedListNavigationPage.CurrentPage is GradientContentPage && pageIndex >= 0 && pageIndex - 1 < _pages.Count && !(_pages[pageIndex] is GradientContentPage))
                 {
                     SetWhiteNavigationBar(groupedListNavigationPage);
                 }
