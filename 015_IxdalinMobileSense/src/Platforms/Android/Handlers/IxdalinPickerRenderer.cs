@@ -14,7 +14,7 @@ namespace Ixdalin.Mobile.Sense.Platforms.Android.Handlers
         {
             base.ConnectHandler(platformView);
             platformView.Background = null;
-            platformView.Gravity = GravityFlags.Bottom | GravityFlags.End;
+            platformView.Post(() => platformView.Gravity = GravityFlags.Bottom | GravityFlags.End);
         }
     }
 }
