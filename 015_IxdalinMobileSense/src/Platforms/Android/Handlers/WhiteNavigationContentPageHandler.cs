@@ -51,8 +51,10 @@ public class WhiteNavigationContentPageHandler : PageHandler
 
     public override void UpdateValue(string property)
     {
-        // Only the "Parent" property is handled here, and base.UpdateValue is not called, so other
-        // property changes are not forwarded to the base mappers.
+        // All property changes are forwarded to the base mappers; "Parent" is additionally handled
+        // here.
+        base.UpdateValue(property);
+
         if (property == "Parent" && _page?.Parent is NavigationPage navigationPage)
         {
             SetWhiteNavigationBar(navigationPage);
