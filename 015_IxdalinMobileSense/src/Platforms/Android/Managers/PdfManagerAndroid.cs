@@ -19,7 +19,7 @@ namespace Ixdalin.Mobile.Sense.Platforms.Android.Managers
             Intent intent = new Intent(Intent.ActionView);
             intent.SetData(path);
             intent.AddFlags(ActivityFlags.GrantReadUriPermission);
-            intent.SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearWhenTaskReset);
+            intent.AddFlags(ActivityFlags.NewTask | ActivityFlags.ClearWhenTaskReset);
             try
             {
                 Context.StartActivity(intent);
