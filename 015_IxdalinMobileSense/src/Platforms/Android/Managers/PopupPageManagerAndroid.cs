@@ -33,8 +33,8 @@ namespace Ixdalin.Mobile.Sense.Platforms.Android.Managers
                 MainThread.BeginInvokeOnMainThread(() =>
                 {
                     // Without a main page there is nothing to host the popup, so the request is
-                    // dropped silently.
-                    if (Application.Current.MainPage != null)
+                    // dropped silently. A loading popup shown by an earlier post also drops it.
+                    if (Application.Current.MainPage != null && _loadingPage == null)
                     {
                         _loadingPage = new LoadingPage(message);
                         Application.Current.MainPage.ShowPopup(_loadingPage);
