@@ -154,9 +154,9 @@ internal class BaseSetupConfigurationViewModel : SetupBaseViewModel, IInitialize
 
         await Task.Delay(200);
 
-        // A free semaphore means no connection check is running. The error is re-evaluated after
-        // another 200 ms, and the base dialog is shown only while a check holds the semaphore.
-        if (_checkConnectionSemaphore.CurrentCount > 0)
+        // A taken semaphore means a connection check is running. The error is re-evaluated after
+        // another 200 ms, and the base dialog is shown only once no check holds the semaphore.
+        if (_checkConnectionSemaphore.CurrentCount == 0)
         {
             HandleError(errorMessage, funcTryAgain, funcOk, responses);
             return;
