@@ -703,8 +703,8 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
     /// <summary>
     /// Resets the dashboard, picks the current device, builds its connection info, then starts the
     /// tip, info, data, dropdown and profile loads. Only the reset, the device choice and the
-    /// connection setup run inside the semaphore; the later loads are started in the background and
-    /// are not awaited, so they can still be running when the next reload begins.
+    /// connection setup run inside the semaphore; the tip load is started in the background, while the
+    /// info, data, dropdown and profile loads are awaited, so they finish before the next reload begins.
     /// </summary>
     private async Task ReloadDashboardAsync(bool showLoading = false)
     {
@@ -837,7 +837,7 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
 
                 // Device information must finish first, because its result decides the bottom bar
                 // title and manual mode state that the data load uses.
-                _ = Task.Run(async () =>
+                await Task.Run(async () =>
                 {
                     #region Info
 
@@ -846,10 +846,9 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
 
                     #endregion
 
-                    // Parallel.Invoke with async lambdas returns at the first await of each
-                    // lambda, so the three loads run in parallel and are not waited for; the
-                    // stored tasks are the way to wait on them.
-                    Parallel.Invoke(async () =>
+                    // The three loads run in parallel and are awaited together; the stored tasks
+                    // let other handlers wait on them as well.
+                    await Task.WhenAll(Task.Run(async () =>
                     {
                         #region Device
 
@@ -857,7 +856,7 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
                         await _deviceDataTask;
 
                         #endregion
-                    }, async () =>
+                    }), Task.Run(async () =>
                     {
                         #region Dropdown info
 
@@ -865,7 +864,7 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
                         await _dropdownDataTask;
 
                         #endregion
-                    }, async () =>
+                    }), Task.Run(async () =>
                     {
                         #region Ventilation Profile
 
@@ -873,7 +872,14 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
                         await _loadVentilationProfileTask;
 
                         #endregion
-                    });
+                    }));
+                }).ContinueWith(t =>
+                {
+                    // Load errors are logged here, so they do not reach the reload callers.
+                    if (t.IsFaulted)
+                    {
+                        _analyticsLogger.TrackError(t.Exception);
+                    }
                 });
             });
         }
@@ -1054,7 +1060,7 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
                                 SensorType = SensorType.Pollution,
                                 Name = TxtVentilation,
                                 Entries = pollutionGraphDataDetails?.Values,
-                                CurrentValue = (float)(pollutionGraphDataDetails?.Values?.Last()?.Value).GetValueOrDefault(0),
+                                CurrentValue = (float)(pollutionGraphDataDetails?.Values?.LastOrDefault()?.Value).GetValueOrDefault(0),
                                 SensorInfo = _pollutionSensorInfo,
                                 DeviceType = CurrentDevice.Device.DeviceType,
                             };
@@ -1114,10 +1120,11 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
         {
             HistoryGraphsViewModel.StartLoadHistoryDayData();
             HistoryGraphsViewModel.StartLoadHistoryWeekData();
-            // Stored so the current status command and SetSensorInfos can await it; outside
-            // LocalAPI it completes at once.
-            _currentStatusTask = LoadCurrentStatusAsync();
         }
+
+        // Stored so the current status command and SetSensorInfos can await it; outside
+        // LocalAPI it completes at once.
+        _currentStatusTask = LoadCurrentStatusAsync();
     }
 
     /// <summary>
@@ -1851,6 +1858,15 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
         _reportManager.SyncReports(_cityCacheManager.SearchCitiesForBelgium);
 
         await ReloadDashboardAsync(showLoading: true);
+
+        // The running five-minute cycle is replaced, so only one reload chain stays active.
+        if (_cancellationTokenSource != null)
+        {
+            _cancellationTokenSource.Cancel();
+            _cancellationTokenSource.Dispose();
+            _cancellationTokenSource = new CancellationTokenSource();
+        }
+
         await RefreshDataAsync();
     }
 
@@ -2005,9 +2021,9 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
         IsBusy = true;
         ShowCurrentSensorsStatuses = false;
 
-        // Waits for the dropdown names and icons so the cells are filled in. If no reload has run
-        // yet, the task is null and awaiting it throws.
-        await _dropdownDataTask;
+        // Waits for the dropdown names and icons so the cells are filled in. If no reload has
+        // assigned the task yet, the cells are built from the cached values.
+        await (_dropdownDataTask ?? Task.CompletedTask);
 
         var dropdownCells = new List<DashboardDropdownCell>();
 
@@ -2047,8 +2063,8 @@ public class DashboardViewModel : BaseViewModel, IPageLifecycleAware, IInitializ
             ManualModeViewModel.ShowManualMode = false;
             _popupPageManager.HidePage();
 
-            // A full refresh reloads everything for the new device and starts a new timer, while
-            // the old timer keeps running alongside it.
+            // A full refresh reloads everything for the new device and replaces the running timer
+            // with a new one.
             return OnRefreshDataAsync();
         }
 
