@@ -169,14 +169,21 @@ public class HistoryGraphsViewModel : BaseViewModel
 
     private async Task OnHistoryDayAsync()
     {
-        // The busy flag is not reset if the awaited load throws.
+        // A failed load is shown as the empty state, so the busy flag is always reset.
         IsBusy = true;
 
-        if (_dayHistoryData == null)
+        if (_dayHistoryData == null && _dayGraphTask != null)
         {
-            // Waits for the background day load when no data is cached yet; throws if
-            // StartLoadHistoryDayData was never called, since awaiting a null task fails.
-            await _dayGraphTask;
+            // Waits for the background day load when no data is cached yet; skipped if
+            // StartLoadHistoryDayData was never called.
+            try
+            {
+                await _dayGraphTask;
+            }
+            catch (Exception)
+            {
+                _dayHistoryData = null;
+            }
         }
 
         ShowDayHistory = true;
@@ -189,11 +196,17 @@ public class HistoryGraphsViewModel : BaseViewModel
     {
         IsBusy = true;
 
-        if (_weekHistoryData == null)
+        if (_weekHistoryData == null && _weekGraphTask != null)
         {
-            // Same wait for the week load; requires StartLoadHistoryWeekData to have been called
-            // first.
-            await _weekGraphTask;
+            // Same wait for the week load; skipped if StartLoadHistoryWeekData was never called.
+            try
+            {
+                await _weekGraphTask;
+            }
+            catch (Exception)
+            {
+                _weekHistoryData = null;
+            }
         }
 
         ShowDayHistory = false;
@@ -215,10 +228,13 @@ public class HistoryGraphsViewModel : BaseViewModel
             HistoryGraphsData.ReplaceWith(devicesData);
             // The last reading of the first sensor sets the current time, so every sensor's series
             // is taken to share the first one's timestamps.
-            HistoryGraphsCurrentTime = graphData.Data.First().Item2.Values.Last().DateTime;
+            var firstValues = graphData.Data.First().Item2?.Values;
+            HistoryGraphsCurrentTime = firstValues != null && firstValues.Any()
+                ? firstValues.Last().DateTime
+                : DateTime.UtcNow.ToLocalTime();
             // Slider positions come from the first sensor only; e.g. 24 day readings give 24
             // slider stops.
-            HistoryGraphSliderDateTimes = graphData.Data.First().Item2.Values.Select(x => x.DateTime).ToList();
+            HistoryGraphSliderDateTimes = firstValues?.Select(x => x.DateTime).ToList() ?? new List<DateTime>();
         }
         else
         {
@@ -245,7 +261,7 @@ public class HistoryGraphsViewModel : BaseViewModel
             Name = sensorInfo?.Name,
             Description = sensorInfo?.Description,
             SensorInfo = sensorInfo,
-            Entries = graphData.Data.First(x => x.Item1 == sensorType).Item2.Values,
+            Entries = graphData.Data.First(x => x.Item1 == sensorType).Item2?.Values,
             DeviceType = CurrentDevice.Device.DeviceType
         };
     }
