@@ -31,8 +31,8 @@ namespace Ixdalin.Mobile.Sense.UI.Dashboard
 
         private IDevice _currentDevice;
         private bool _showManualMode;
-        private int _manualModePercentage;
-        private int _currentManualModePercentage;
+        private int _manualModePercentage = DefaultManualModePercentage;
+        private int _currentManualModePercentage = DefaultManualModePercentage;
         private int _manualModeSelectedTime = DefaultManualModeDurationInSeconds;
         private bool _manualModeStarted;
         private bool _showManualModeButton;
