@@ -124,7 +124,7 @@ public class SensorInformationPopupViewModel : BaseViewModel
     /// <summary>
     /// Comfort index info description.
     /// </summary>
-    public string TxtComfortIndexDescription => I18NManager.Translate("dashboard_sensor_info_popup_air_quality_index_description");
+    public string TxtComfortIndexDescription => I18NManager.Translate("dashboard_sensor_info_popup_comfort_index_description");
 
     /// <summary>
     /// Air quality index info title.
