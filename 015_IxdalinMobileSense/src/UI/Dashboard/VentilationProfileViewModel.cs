@@ -275,6 +275,8 @@ public class VentilationProfileViewModel : BaseViewModel
     private async Task OnActivateVentilationProfileAsync()
     {
         IsBusy = true;
+        try
+        {
         await Task.Run(async () =>
         {
             // Runs off the UI thread. The cast assumes the current device's dashboard manager is a
@@ -299,9 +301,13 @@ public class VentilationProfileViewModel : BaseViewModel
                 HandleError(responses: response);
             }
         });
+        }
+        finally
+        {
         // Reached after both the success and the failure branch. The UI update posted above may
         // still be pending at this point.
         IsBusy = false;
+        }
     }
     #endregion
 }
