@@ -8,13 +8,18 @@ namespace Ixdalin.Mobile.Sense.UI.Main;
 public class WebBrowserViewModel : BaseViewModel, IInitialize
 {
     private string _sourceUrl;
+    private string _txtTitle;
 
     public WebBrowserViewModel(IBaseViewModelDependencyContainer dependencyContainer)
         : base(dependencyContainer)
     {
     }
 
-    public string TxtTitle { get; set; }
+    public string TxtTitle
+    {
+        get => _txtTitle;
+        set => SetProperty(ref _txtTitle, value);
+    }
 
     public string SourceUrl 
     { 
@@ -27,8 +32,8 @@ public class WebBrowserViewModel : BaseViewModel, IInitialize
         // Both values come from navigation parameters. Either one is null if the navigation did
         // not pass it.
         TxtTitle = parameters.GetValue<string>(NavigationUrlParameters.DocumentTitle);
-        // Setting SourceUrl raises change notification, unlike TxtTitle, so a later TxtTitle
-        // change would not refresh the view.
+        // Setting SourceUrl raises change notification, as TxtTitle does, so either change
+        // refreshes the view.
         SourceUrl = parameters.GetValue<string>(NavigationUrlParameters.DocumentUrl);
     }
 }
