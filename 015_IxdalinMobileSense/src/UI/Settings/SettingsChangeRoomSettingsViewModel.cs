@@ -83,17 +83,17 @@ namespace Ixdalin.Mobile.Sense.UI.Settings
         }
 
         /// <summary>
-        /// Assumes the list has been built; if the device was missing or loading failed, the cell
+        /// Does nothing until the list has been built; if the device was missing or loading failed, the cell
         /// is still null when the page appears or disappears.
         /// </summary>
         public void OnAppearing()
         {
-            _customNameCell.AddPropertyChanged(CustomNameCell_PropertyChanged);
+            _customNameCell?.AddPropertyChanged(CustomNameCell_PropertyChanged);
         }
 
         public void OnDisappearing()
         {
-            _customNameCell.RemovePropertyChanged(CustomNameCell_PropertyChanged);
+            _customNameCell?.RemovePropertyChanged(CustomNameCell_PropertyChanged);
         }
 
         /// <summary>
