@@ -241,16 +241,16 @@ namespace Ixdalin.Mobile.Sense.UI.Settings
         public void OnAppearing()
         {
             // This needs CreateItemsAsync to have built the sliders. If loading failed they are
-            // null and this throws.
-            _reductionLevelSlider.AddPropertyChanged(SliderOnPropertyChanged);
-            _ventilationLevelSlider.AddPropertyChanged(SliderOnPropertyChanged);
+            // null and are skipped.
+            _reductionLevelSlider?.AddPropertyChanged(SliderOnPropertyChanged);
+            _ventilationLevelSlider?.AddPropertyChanged(SliderOnPropertyChanged);
         }
 
         /// <inheritdoc />
         public void OnDisappearing()
         {
-            _reductionLevelSlider.RemovePropertyChanged(SliderOnPropertyChanged);
-            _ventilationLevelSlider.RemovePropertyChanged(SliderOnPropertyChanged);
+            _reductionLevelSlider?.RemovePropertyChanged(SliderOnPropertyChanged);
+            _ventilationLevelSlider?.RemovePropertyChanged(SliderOnPropertyChanged);
         }
 
         /// <inheritdoc />
@@ -282,12 +282,12 @@ namespace Ixdalin.Mobile.Sense.UI.Settings
             updateSuccess = await UpdateBreezeSettingsAsync(updateSuccess);
             updateSuccess = await UpdateMinimumVentilationLevelAsync(updateSuccess);
 
-            // The sensor setup screen passes this delegate back. Its result overwrites the
-            // combined flag, so a successful sensor update here hides an earlier failure.
+            // The sensor setup screen passes this delegate back. Its result is combined with the
+            // flag, so an earlier failure is still reported.
             if (_shouldUpdateSensorValues)
             {
                 Response updateResponse = await _updateSensorValues();
-                updateSuccess = updateResponse.IsSuccess;
+                updateSuccess = updateSuccess && updateResponse.IsSuccess;
             }
 
             return updateSuccess;
@@ -606,7 +606,7 @@ namespace Ixdalin.Mobile.Sense.UI.Settings
             // 24-hour text, whatever the display hour format is. For example, 22:30 is saved as
             // "22:30".
             DateTime dateTime = default(DateTime).Add(time);
-            _newSilentSettings.SilentTimeOff = dateTime.ToString("HH:mm");
+            _newSilentSettings.SilentTimeOff = dateTime.ToString("HH:mm", CultureInfo.InvariantCulture);
             _startTimeCell.DisallowedTime = time;
         }
 
@@ -616,7 +616,7 @@ namespace Ixdalin.Mobile.Sense.UI.Settings
         private void ApplyStartSilent(TimeSpan time)
         {
             DateTime dateTime = default(DateTime).Add(time);
-            _newSilentSettings.SilentTimeOn = dateTime.ToString("HH:mm");
+            _newSilentSettings.SilentTimeOn = dateTime.ToString("HH:mm", CultureInfo.InvariantCulture);
             _endTimeCell.DisallowedTime = time;
         }
 
