@@ -151,14 +151,14 @@ internal class SettingsWavesInstallationDetailsViewModel : SettingsBaseViewModel
 
     public void OnAppearing()
     {
-        // This dereferences the slider cell, so it assumes CreateItemsAsync has already built it.
+        // The slider cell is only subscribed once CreateItemsAsync has built it.
         // It is null when the device was missing or loading failed.
-        _flowrateSliderCell.AddPropertyChanged(SliderOnPropertyChanged);
+        _flowrateSliderCell?.AddPropertyChanged(SliderOnPropertyChanged);
     }
 
     public void OnDisappearing()
     {
-        _flowrateSliderCell.RemovePropertyChanged(SliderOnPropertyChanged);
+        _flowrateSliderCell?.RemovePropertyChanged(SliderOnPropertyChanged);
     }
 
     #endregion
