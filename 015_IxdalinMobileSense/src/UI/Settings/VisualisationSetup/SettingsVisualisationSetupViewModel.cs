@@ -173,14 +173,14 @@ internal class SettingsVisualisationSetupViewModel : SettingsBaseViewModelTrackC
 
     public void OnAppearing()
     {
-        _ledFeedbackSliderCell.AddPropertyChanged(SliderOnPropertyChanged);
-        _darkModeLedFeedbackSliderCell.AddPropertyChanged(SliderOnPropertyChanged);
+        _ledFeedbackSliderCell?.AddPropertyChanged(SliderOnPropertyChanged);
+        _darkModeLedFeedbackSliderCell?.AddPropertyChanged(SliderOnPropertyChanged);
     }
 
     public void OnDisappearing()
     {
-        _ledFeedbackSliderCell.RemovePropertyChanged(SliderOnPropertyChanged);
-        _darkModeLedFeedbackSliderCell.RemovePropertyChanged(SliderOnPropertyChanged);
+        _ledFeedbackSliderCell?.RemovePropertyChanged(SliderOnPropertyChanged);
+        _darkModeLedFeedbackSliderCell?.RemovePropertyChanged(SliderOnPropertyChanged);
     }
 
     public void OnNavigatedFrom(INavigationParameters parameters)
@@ -275,6 +275,12 @@ internal class SettingsVisualisationSetupViewModel : SettingsBaseViewModelTrackC
             _originalLedFeedbackSettings = ledFeedbackSettings;
             _newLedFeedbackSettings = ledFeedbackSettings.DeepCopyJson();
         }
+        else
+        {
+            HandleError(responses: new Response[] { ledFeedbackSettingsResponse });
+            IsEmptyList = true;
+            return;
+        }
 
         // Load manualDecisionSettings
         var manualDecisionSettingsResponse = await _device.VisualisationManager.GetManualDecisionSettings();
@@ -284,6 +290,12 @@ internal class SettingsVisualisationSetupViewModel : SettingsBaseViewModelTrackC
         {
             _originalManualDecisionSettings = manualDecisionSettings;
             _newManualDecisionSettings = manualDecisionSettings.DeepCopyJson();
+        }
+        else
+        {
+            HandleError(responses: new Response[] { manualDecisionSettingsResponse });
+            IsEmptyList = true;
+            return;
         }
 
         // Create all cells
