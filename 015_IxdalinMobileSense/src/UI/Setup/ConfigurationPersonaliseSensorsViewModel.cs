@@ -143,7 +143,7 @@ internal class ConfigurationPersonaliseSensorsViewModel : BaseSetupConfiguration
         IsBusy = false;
         
         // The cells are built only when all three results are present. Otherwise the fields stay
-        // null, and OnAppearing and the handlers expect the cells to exist.
+        // null, and the handlers expect the cells to exist.
         if (preferredSensorResponse.IsSuccess && preferredSensorResponse.Result is not null
             && manualDecisionSettingsResponse.IsSuccess && manualDecisionSettingsResponse.Result is not null
             && darkModeResponse.Result is not null)
@@ -208,18 +208,18 @@ internal class ConfigurationPersonaliseSensorsViewModel : BaseSetupConfiguration
         
         // The cells are created in InitializeAsync. Each subscription here is paired with a
         // removal in OnDisappearing so handlers do not pile up on repeated appearances.
-        _darkModeRangeSliderCell.AddPropertyChanged(SliderOnPropertyChanged);
-        _darkModeLedFeedbackSliderCell.AddPropertyChanged(SliderOnPropertyChanged);
-        _co2RangeSliderCell.AddPropertyChanged(SliderOnPropertyChanged);
+        _darkModeRangeSliderCell?.AddPropertyChanged(SliderOnPropertyChanged);
+        _darkModeLedFeedbackSliderCell?.AddPropertyChanged(SliderOnPropertyChanged);
+        _co2RangeSliderCell?.AddPropertyChanged(SliderOnPropertyChanged);
     }
 
     public override void OnDisappearing()
     {
         base.OnDisappearing();
         
-        _darkModeRangeSliderCell.RemovePropertyChanged(SliderOnPropertyChanged);
-        _darkModeLedFeedbackSliderCell.RemovePropertyChanged(SliderOnPropertyChanged);
-        _co2RangeSliderCell.RemovePropertyChanged(SliderOnPropertyChanged);
+        _darkModeRangeSliderCell?.RemovePropertyChanged(SliderOnPropertyChanged);
+        _darkModeLedFeedbackSliderCell?.RemovePropertyChanged(SliderOnPropertyChanged);
+        _co2RangeSliderCell?.RemovePropertyChanged(SliderOnPropertyChanged);
     }
 
     private void CreatePreferredSensorsCell(ComfortIndexSettingsResponse comfortIndexSettings, bool isCo2SensorOnly)
