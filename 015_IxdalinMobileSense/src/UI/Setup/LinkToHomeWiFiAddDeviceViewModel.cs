@@ -92,8 +92,13 @@ namespace Ixdalin.Mobile.Sense.UI.Setup
         {
             var parameters = new NavigationParameters();
 
-            // Device is null here if Initialize could not find the device; this line would then
-            // throw inside an async void handler.
+            // Device is null here if Initialize could not find the device; the error has already
+            // been reported there, so there is nothing to link.
+            if (Device == null)
+            {
+                return;
+            }
+
             var response = await Device.DeviceLinkingManager.AddDeviceToAccountAsync();
 
             if (!response.IsSuccess)
