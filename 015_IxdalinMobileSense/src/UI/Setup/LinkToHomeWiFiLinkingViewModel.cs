@@ -53,7 +53,7 @@ internal class LinkToHomeWiFiLinkingViewModel : SetupBaseViewModel, IInitialize,
 
         if (_device is null)
         {
-            // Later steps dereference the device without a null check, so a missing device is
+            // Later steps need the device, so a missing device is
             // reported here.
             HandleError(null, "E9000");
         }
@@ -75,6 +75,11 @@ internal class LinkToHomeWiFiLinkingViewModel : SetupBaseViewModel, IInitialize,
         // Reset here because the page can be shown again after going back, and a flag left true
         // would block all navigation.
         _hasNavigated = false;
+        if (_device is null)
+        {
+            return;
+        }
+
         await AuthoriseDeviceAsync();
     }
 
@@ -110,8 +115,14 @@ internal class LinkToHomeWiFiLinkingViewModel : SetupBaseViewModel, IInitialize,
 
             await _device.InstallationDetailsManager.UpdateSoftwareAsync();
 
+            if (_hasNavigated)
+            {
+                return;
+            }
+
             if (userRoleType == RoleTypeEnum.Installer)
             {
+                _hasNavigated = true;
                 var navigationParameters = new NavigationParameters
                 {
                     { NavigationUrlParameters.SelectedDeviceId, _device.Device.DeviceId }
