@@ -40,13 +40,13 @@ internal class LinkToHomeWiFiReconfigureStepsExplanationViewModel : SetupBaseVie
     /// </summary>
     public int[] WavesStepsIndexes { get; } = [0, 3, 6];
     /// <summary>
-    /// Each entry is the Items index of a section header: 0 is the activate-local-Wi-Fi header, 7
-    /// the connect-with-network header, 10 the go-back-to-app header. Sense has four extra cells
+    /// Each entry is the Items index of a section header: 0 is the activate-local-Wi-Fi header, 8
+    /// the connect-with-network header, 11 the go-back-to-app header. Sense has four extra cells
     /// (two bullet points, two numbered-step cells with images, one numbered label) before the
     /// second header, so its offsets are larger. Adding or removing a cell before a header in
     /// CreateCellsForSenseDevice must shift these values to match.
     /// </summary>
-    public int[] SenseStepsIndexes { get; } = [0, 7, 10];
+    public int[] SenseStepsIndexes { get; } = [0, 8, 11];
     /// <summary>
     /// Same offsets as Waves because CreateCellsForHealthboxGoDevice builds the same three-cell
     /// sections with different text and images.
@@ -215,8 +215,8 @@ internal class LinkToHomeWiFiReconfigureStepsExplanationViewModel : SetupBaseVie
     }
 
     /// <summary>
-    /// The order of these cells defines SenseStepsIndexes. The headers must stay at positions 0, 7
-    /// and 10.
+    /// The order of these cells defines SenseStepsIndexes. The headers must stay at positions 0, 8
+    /// and 11.
     /// </summary>
     private List<BaseCell> CreateCellsForSenseDevice()
     {
