@@ -37,6 +37,7 @@ internal class SetupCantFindYourDeviceViewModel : SetupBaseViewModel, IPageLifec
 	private readonly IDeviceLocationManager _deviceLocationManager;
 	private DeviceType _selectedDeviceType;
 	private string _currentWifiName;
+	private Task<string> _currentWifiNameTask;
 
 	#endregion
 
@@ -260,13 +261,13 @@ internal class SetupCantFindYourDeviceViewModel : SetupBaseViewModel, IPageLifec
 	/// The positions refer to the Sense cell list. Each grouped cell with images counts as one
 	/// position, however many labels it holds.
 	/// </summary>
-	public int[] SenseStepsIndexes { get; } = { 0, 2, 4, 20 };
+	public int[] SenseStepsIndexes { get; } = { 0, 2, 4, 18 };
 
 	/// <summary>
 	/// The positions refer to the HealthboxGo cell list, which is shorter than the Waves list, so
 	/// the values are not shared between the two.
 	/// </summary>
-	public int[] HealthboxGoStepsIndexes { get; } = { 0, 2, 4, 16 };
+	public int[] HealthboxGoStepsIndexes { get; } = { 0, 2, 4, 14 };
 
 	#endregion
 
@@ -335,6 +336,11 @@ internal class SetupCantFindYourDeviceViewModel : SetupBaseViewModel, IPageLifec
 	/// </summary>
 	public async void OnAppearing()
 	{
+		if (_currentWifiNameTask != null)
+		{
+			_currentWifiName = await _currentWifiNameTask;
+		}
+
 		var newWifiSSID = await GetCurrentWifiNameAsync();
 		// A null or empty name means no name is available: location permission was refused, or the
 		// phone is not on Wi-Fi. That case never triggers navigation. Names are compared ignoring
@@ -403,7 +409,7 @@ internal class SetupCantFindYourDeviceViewModel : SetupBaseViewModel, IPageLifec
 	/// </summary>
 	private async void SetCurrentWifiName()
 	{
-		_currentWifiName = await GetCurrentWifiNameAsync();
+		_currentWifiName = await (_currentWifiNameTask = GetCurrentWifiNameAsync());
 	}
 
 	/// <summary>
