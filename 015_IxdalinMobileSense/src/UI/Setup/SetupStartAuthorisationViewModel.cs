@@ -159,13 +159,18 @@ internal class SetupStartAuthorisationViewModel : BaseViewModel, IPageLifecycleA
             return;
         }
 
-        var isPhoneConnectedToDevice = await WifiConnectionHelper.IsPhoneConnectedToDeviceAsync(_device!.Device!.WarrantyNumber);
-        
-        // The token source is created only after the location and Wi-Fi checks, so cancelling
+        // The token source is created only after the location check, so cancelling
         // before this point has nothing to cancel.
         _authorisationCancellationTokenSource = new CancellationTokenSource();
+        var cancellationToken = _authorisationCancellationTokenSource.Token;
 
-        var authorisationResult = await _device!.AuthorisationManager!.AuthorizeAsync(_authorisationCancellationTokenSource.Token, isPhoneConnectedToDevice, _device.Device.IpAddress);
+        var isPhoneConnectedToDevice = await WifiConnectionHelper.IsPhoneConnectedToDeviceAsync(_device!.Device!.WarrantyNumber);
+        if (cancellationToken.IsCancellationRequested)
+        {
+            return;
+        }
+
+        var authorisationResult = await _device!.AuthorisationManager!.AuthorizeAsync(cancellationToken, isPhoneConnectedToDevice, _device.Device.IpAddress);
         // A null source here means CancelAuthorisation ran while AuthorizeAsync was awaited,
         // because the page disappeared or was destroyed, so no navigation or error should follow.
         if (_authorisationCancellationTokenSource == null)
