@@ -22,10 +22,10 @@ namespace Ixdalin.Mobile.Sense.Logic.Extensions
             }
 
             bool isDefaultEqual = comfortIndexSettings.Default == newComfortIndexSettings.Default;
-            bool isPreferredSensorsEqual = true;
-            // The loop runs over the original list only. If the new list has extra sensors they
-            // are not seen, and if it has fewer an index error is thrown.
-            for (int i = 0; i < comfortIndexSettings.PreferredSensors.Count(); i++)
+            bool isPreferredSensorsEqual = comfortIndexSettings.PreferredSensors.Count() == newComfortIndexSettings.PreferredSensors.Count();
+            // Lists of different lengths are not equal; otherwise the loop compares sensors by
+            // position.
+            for (int i = 0; isPreferredSensorsEqual && i < comfortIndexSettings.PreferredSensors.Count(); i++)
             {
                 // ToList is called on every pass, which copies the sequence each time; for a list
                 // of n sensors that makes 2n copies.
