@@ -25,10 +25,10 @@ namespace Ixdalin.Mobile.Sense.Logic.Extensions
             bool limitsResult = true;
             foreach (var limit in settings.Limits)
             {
-                // If the new settings have no limit for this sensor, newLimit is null and the next
-                // line throws.
+                // If the new settings have no limit for this sensor, newLimit is null and the
+                // settings are not equal.
                 var newLimit = newSettings.Limits.FirstOrDefault(x => x.Sensor == limit.Sensor);
-                if (limit.Low != newLimit.Low || limit.High != newLimit.High)
+                if (newLimit == null || limit.Low != newLimit.Low || limit.High != newLimit.High)
                 {
                     limitsResult = false;
                 }
