@@ -234,6 +234,12 @@ public class DeviceManager : IDeviceManager, INetworkDeviceManager, IMyLioDevice
             _logger.LogInfo($"DeviceManager: deviceId: {locDevice.Id}, deviceSerial: {locDevice.Device.SerialNumber}, updated connectionState: {locDevice.Connectivity}, pinged {locPingAmount} times");
         }
 
+        if (device == null)
+        {
+            _logger.LogInfo($"DeviceManager: deviceId: {deviceId} not found, so we won't ping.");
+            return;
+        }
+
         // Without Wi-Fi no local ping can work, so the device is marked unavailable at once with
         // zero pings counted.
         var hasWifiConnection = Connectivity.Current.ConnectionProfiles.Contains(ConnectionProfile.WiFi);
@@ -251,8 +257,8 @@ public class DeviceManager : IDeviceManager, INetworkDeviceManager, IMyLioDevice
             correctSSID = false;
         }
         
-        // When device is null, only a lookup miss, this dereference throws; the earlier checks use
-        // null-conditionals only for logging and SSID.
+        // Device is known to be non-null here; the earlier checks use null-conditionals only for
+        // logging and SSID.
         if(device.Device.IpAddress == null)
         {
             _logger.LogInfo("DeviceManager: The IP Address is null, so we won't ping.");
