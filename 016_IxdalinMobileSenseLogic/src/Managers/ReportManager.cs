@@ -229,7 +229,7 @@ internal class ReportManager : IReportManager
     private static bool AddressValuesAreValid(Sdk.Core.Models.Address address)
     {
         // CityId can't be null for Belgium otherwise the api will return an error
-        if (address.Country.Code.Equals("BE") && address.City?.Id is null)
+        if (address.Country?.Code?.Equals("BE") == true && address.City?.Id is null)
         {
             return false;
         }
