@@ -1197,10 +1197,16 @@ public partial class GraphView : ContentView
     /// <summary>
     /// Finds the entry under the finger. Positions left of the first point select the first entry,
     /// and positions at or right of the last point select the last. Any other position selects the
-    /// entry whose slot, half a spacing on either side, contains the finger.
+    /// entry whose slot, half a spacing on either side, contains the finger. Nothing is selected
+    /// before a paint has drawn the history points.
     /// </summary>
     private void UpdateValue()
     {
+        if (_historyGraphPoints.IsNullOrEmpty())
+        {
+            return;
+        }
+
         if (_point.X < _historyGraphPoints.First().X)
         {
             _currentHistoryPointIndex = 0;
@@ -1215,7 +1221,7 @@ public partial class GraphView : ContentView
         }
 
         // FindIndex gives -1 if no slot matches; in that case the selection stays unchanged.
-        if (_currentHistoryPointIndex >= 0)
+        if (_currentHistoryPointIndex >= 0 && _currentHistoryPointIndex < GraphData.Entries.Count)
         {
             // CurrentTime is two-way, so the selected time is sent back to the binding context and
             // triggers a repaint through the change handler.
