@@ -386,8 +386,11 @@ public partial class ManualModeSlider : ContentView
                 }
                 break;
             case TouchActionType.Released: case TouchActionType.Cancelled:
+                if (_touchId == args.Id)
+                {
+                    UpdateValue();
+                }
                 _touchId = -1;
-                UpdateValue();
                 break;
         }
     }
