@@ -1,6 +1,7 @@
 using Ixdalin.Mobile.Sdk.VentilationControl.Models;
 using Ixdalin.Mobile.Sense.Logic.Models.Sense;
 using System;
+using System.Globalization;
 using static Ixdalin.Mobile.Sense.Logic.Extensions.ObjectExtensions;
 
 namespace Ixdalin.Mobile.Sense.Logic.Extensions
@@ -22,8 +23,8 @@ namespace Ixdalin.Mobile.Sense.Logic.Extensions
             {
                 Enable = espSettings.IsEnabled,
                 Brightness = espSettings.Brightness,
-                DarkTimeOff = espSettings.TimeOff.ToString("HH:mm:ss"),
-                DarkTimeOn = espSettings.TimeOn.ToString("HH:mm:ss")
+                DarkTimeOff = espSettings.TimeOff.ToString("HH:mm:ss", CultureInfo.InvariantCulture),
+                DarkTimeOn = espSettings.TimeOn.ToString("HH:mm:ss", CultureInfo.InvariantCulture)
             };
         }
 
