@@ -289,7 +289,7 @@ internal static partial class Api
         var roomType = (string?)data?["roomType"] ?? (string?)data?["outputFlowResult"]?["roomType"];
         device.RoomType = string.IsNullOrEmpty(roomType) ? device.RoomType : roomType;
         if ((double?)data?["totalConceptedRoomFlow"] is { } flow
-            && DateTime.TryParseExact((string?)measurement["measurementInfo"]?["measurementDate"], "dd/MM/yyyy HH:mm:ss", null, System.Globalization.DateTimeStyles.AssumeLocal, out var date))
+            && DateTime.TryParseExact((string?)measurement["measurementInfo"]?["measurementDate"], "dd/MM/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AssumeLocal, out var date))
         {
             device.Samples.Add(new Sample(date.ToUniversalTime(), "airflow", flow));
         }
