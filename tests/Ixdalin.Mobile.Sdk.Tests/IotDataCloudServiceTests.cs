@@ -123,4 +123,28 @@ public class IotDataCloudServiceTests : IDisposable
         Assert.Equal(new (string, SensorColorType, float?, float?)[] { ("High", SensorColorType.High, 60f, null), ("Medium", SensorColorType.Medium, 30f, 60f), ("Low", SensorColorType.Normal, null, 30f) },
             pollution.SensorInfoSteps.Select(b => (b.Label, b.ColorType!.Value, b.LowerMargin, b.UpperMargin)));
     }
+
+    [Fact]
+    public async Task ATipWithoutTypeOrAction_ReadsAsUnknown()
+    {
+        _reply = (200, """{"sense/SN-1":{"AI_text":"Open a window","message":{"id":"1","type":null,"action":null}}}""");
+
+        var tip = await _data.GetAiTipsAsync(DeviceType.Sense, "SN-1");
+
+        Assert.Equal("Open a window", tip.AiText);
+        Assert.Equal((ServerTipTypeEnum.Unknown, ServerTipActionEnum.Unknown), (tip.Message.Type, tip.Message.Action));
+    }
+
+    [Fact]
+    public async Task DataErrorReplies_BecomeSdkExceptionsWithTheirStatus()
+    {
+        // A JSON error body gives its message; a proxy's HTML page keeps the status code.
+        _reply = (500, """{"error":"Data unavailable"}""");
+        var userMessage = await Assert.ThrowsAsync<UserMessageSdkException>(() => _data.GetTicksAsync(new() { SensorType.Temperature }));
+        Assert.Equal((HttpStatusCode.InternalServerError, "Data unavailable"), (userMessage.StatusCode, userMessage.Message));
+
+        _reply = (502, "<html>Bad Gateway</html>");
+        var request = await Assert.ThrowsAsync<HttpRequestSdkException>(() => _data.GetAiTipsAsync(DeviceType.Sense, "SN-1"));
+        Assert.Equal(HttpStatusCode.BadGateway, request.StatusCode);
+    }
 }

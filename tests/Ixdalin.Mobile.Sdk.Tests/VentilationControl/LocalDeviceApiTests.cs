@@ -138,6 +138,17 @@ public class LocalDeviceApiTests
             .LinkDeviceToHomeWifiAsync(CancellationToken.None, "Home", "secret", WifiSecurityEnum.Wpa2Psk, seconds: 1));
 
         Assert.Equal(HttpStatusCode.ServiceUnavailable, error.StatusCode);
+
+        // A unit that stays connected to its old network has not joined the home Wi-Fi either.
+        using var staysOnOldNetwork = new LoopbackDevice(r => r.Path switch
+        {
+            "/v1/wifi/client/connect" => (200, "{}"),
+            "/v1/wifi/client/status" => (200, """{"status":"connected","ssid":"Old","IP":"10.0.0.7","MAC":"AA:BB"}"""),
+            _ => (404, "{}"),
+        });
+        error = await Assert.ThrowsAsync<SdkException<string>>(() => Factory.CreateEspServiceFor(Unit(staysOnOldNetwork, "k"))
+            .LinkDeviceToHomeWifiAsync(CancellationToken.None, "Home", "secret", WifiSecurityEnum.Wpa2Psk, seconds: 3));
+        Assert.Equal(HttpStatusCode.ServiceUnavailable, error.StatusCode);
     }
 
     [Fact]
