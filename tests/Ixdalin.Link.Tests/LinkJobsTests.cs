@@ -130,6 +130,18 @@ public class LinkJobsTests
             .Where(x => (double)x["weight"]! == 1).Select(x => (string)x["sensor"]!));
         Assert.Contains("Office 2", device.Body("PUT", "/v1/constellation/global"));
         Assert.Contains("Office 2", myLio.Requests.Single(x => x.Method == "POST").Body);
+
+        // An LED display that is always off has no interval; the changes after it are still saved.
+        result = await link.Send(new SaveDeviceConfigurationCommand
+        {
+            IpAddress = device.Address, DeviceId = deviceId,
+            LedIntervalChange = true, LedIntervalType = "AlwaysOff", LedIntervalEvery = null,
+            CO2ThresholdsChange = true, CO2ThresholdsStart = "900", CO2ThresholdsEnd = "1400"
+        });
+
+        Assert.True(result.IsSuccess);
+        Assert.False((bool)JObject.Parse(device.Body("PUT", "/v1/decision/led_feedback"))["display_time"]!["enable"]!);
+        Assert.Contains("1400", device.Body("PUT", "/v1/decision/manual"));
     }
 
     [Fact]

@@ -114,6 +114,18 @@ public sealed class LinkPagesTests : IDisposable
     }
 
     [Fact]
+    public async Task Configuring_one_device_starts_the_form_from_the_settings_the_page_gives_it()
+    {
+        var page = _context.Render<IndexPage>();
+        Table(page);
+        IndexPage.SetMultipleDevicesToAct(["W-100001"]);
+        // The modal script answers at once, before the form is drawn.
+        await page.Find("#btnConfigureSingleDevice").ClickAsync(new MouseEventArgs());
+
+        Assert.Equal(("800", "1200"), (page.Find("#cmbCO2ThresholdsStart").GetAttribute("value"), page.Find("#cmbCO2ThresholdsEnd").GetAttribute("value")));
+    }
+
+    [Fact]
     public async Task Configures_a_device_it_has_authorised()
     {
         var mediator = _scope.ServiceProvider.GetRequiredService<IMediator>();
