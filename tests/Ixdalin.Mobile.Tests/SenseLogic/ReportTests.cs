@@ -45,5 +45,15 @@ public class ReportTests
 
         // Once accepted the report leaves the queue.
         Assert.False(await host.WaitForCallsAsync(SenseMeasurement, 4, () => reports.SyncReports(SearchCities), 15));
+
+        // An address without a country is sent too.
+        var noCountry = (ISenseConfigurationManager)host.Resolve<IDeviceFactory>().CreateDeviceFor(
+            new Device { DeviceId = Guid.NewGuid(), DeviceType = DeviceType.Sense, SerialNumber = "S-78", FirmwareVersion = "1.2.0" },
+            DeviceConnectivityEnum.LocalAPI, DeviceOriginEnum.LocalConnection).ConfigurationManager;
+        noCountry.StartConfiguringDevice();
+        await noCountry.UpdateGlobalConstellationAddressAsync(new Address { City = new City { Name = "Gent", PostalCode = "9000" } });
+        noCountry.FinishConfiguration();
+        Assert.True(await host.WaitForCallsAsync(SenseMeasurement, 4, () => reports.SyncReports(SearchCities)));
+        Assert.Contains("S-78", host.Calls.Last().Body);
     }
 }

@@ -32,7 +32,9 @@ public class HealthboxGoWizardTests
         await TapAsync(flowrate, "CommandContinue");
         Assert.False((bool)(await stack.DeviceAsync("HEALTHBOX_GO", "/v1/decision/room/boost", device.DeviceId))["enable"]!);
         Assert.Equal("configured", (string?)(await stack.DeviceAsync("HEALTHBOX_GO", "/v1/device/configured", device.DeviceId))["state"]);
-        Assert.Equal(70, (int)(await stack.DeviceAsync("HEALTHBOX_GO", "/v1/decision/room", device.DeviceId))["nominal"]!);
+        // The minimum keeps its share of the nominal: 20 of 60 becomes 23.33 of 70.
+        var room = await stack.DeviceAsync("HEALTHBOX_GO", "/v1/decision/room", device.DeviceId);
+        Assert.Equal((70, 23.33), ((int)room["nominal"]!, Math.Round((double)room["minimum"]!, 2)));
 
         // An end user links it to the home network (an open one needs no password), then to the account.
         var wifi = await stack.ShownAsync("LinkToHomeWiFi");
