@@ -13,6 +13,6 @@ namespace Ixdalin.Utility.DeviceSearch
         public const string Skye = "SKYE";
         public const string Skye2 = "SKYE2";
         public const string SenseGlue = "SENSE_GLUE";
-        public const string HealhtboxGo = "HEALTHBOX_GO";
+        public const string HealthboxGo = "HEALTHBOX_GO";
     }
 }

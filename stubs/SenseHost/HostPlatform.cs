@@ -307,7 +307,7 @@ public sealed class HostWifi
     {
         CurrentSsid = ssid;
         var devices = await Prism.Ioc.ContainerLocator.Container.Resolve<Ixdalin.Utility.DeviceSearch.Services.IDeviceSearchService>().SearchAsync(
-            [Ixdalin.Utility.DeviceSearch.DeviceTypes.Sense, Ixdalin.Utility.DeviceSearch.DeviceTypes.Waves, Ixdalin.Utility.DeviceSearch.DeviceTypes.HealhtboxGo], CancellationToken.None);
+            [Ixdalin.Utility.DeviceSearch.DeviceTypes.Sense, Ixdalin.Utility.DeviceSearch.DeviceTypes.Waves, Ixdalin.Utility.DeviceSearch.DeviceTypes.HealthboxGo], CancellationToken.None);
         var hotspot = devices.FirstOrDefault(d => !string.IsNullOrEmpty(d.WarrantyNumber) && ssid.Contains(d.WarrantyNumber));
         Ixdalin.Mobile.Sense.Logic.Constants.AuthConstants.APNetworkIP = hotspot?.IpAddress ?? DeviceAddress ?? Ixdalin.Mobile.Sense.Logic.Constants.AuthConstants.APNetworkIP;
     }

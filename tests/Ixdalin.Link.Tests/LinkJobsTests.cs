@@ -54,7 +54,7 @@ public class LinkJobsTests
         Assert.Equal("SENSE_AAA111", (await link.Send(new GetCurrentNetworkNameQuery())).Value.Name);
 
         // The adapter joins only with a profile of the network's security and key.
-        var back = await link.Send(new ConnectToHomeWifiCommand { SSID = home, UserName = "installer", Passsword = password, WifiSecurity = security });
+        var back = await link.Send(new ConnectToHomeWifiCommand { SSID = home, UserName = "installer", Password = password, WifiSecurity = security });
         Assert.True(back.IsSuccess);
         Assert.Equal(home, (await link.Send(new GetCurrentNetworkNameQuery())).Value.Name);
     }

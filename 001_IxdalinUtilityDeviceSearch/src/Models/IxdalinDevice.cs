@@ -67,7 +67,7 @@ namespace Ixdalin.Utility.DeviceSearch.Models
                 ProductFamilySubType = ProductFamilySubtypes.Waves;
             }
 
-            if (DeviceType == DeviceTypes.HealhtboxGo)
+            if (DeviceType == DeviceTypes.HealthboxGo)
             {
                 ProductFamilySubType = ProductFamilySubtypes.HealthboxGo;
             }

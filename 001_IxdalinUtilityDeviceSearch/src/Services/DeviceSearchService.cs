@@ -140,16 +140,16 @@ namespace Ixdalin.Utility.DeviceSearch.Services
             // configured address other than the limited broadcast decide which path runs.
             if (!fullBroadcast && broadcastAddress.Equals(IPAddress.Broadcast) && !ipAddress.Equals(string.Empty) && !subnetMask.Equals(string.Empty))
             {
-                var ipAdressBytes = ipAddress.GetAddressBytes();
+                var ipAddressBytes = ipAddress.GetAddressBytes();
                 var subnetMaskBytes = subnetMask.GetAddressBytes();
 
-                if (ipAdressBytes.Length == subnetMaskBytes.Length)
+                if (ipAddressBytes.Length == subnetMaskBytes.Length)
                 {
-                    var broadcastAddressBytes = new byte[ipAdressBytes.Length];
+                    var broadcastAddressBytes = new byte[ipAddressBytes.Length];
 
                     for (var counter = 0; counter < broadcastAddressBytes.Length; counter++)
                     {
-                        broadcastAddressBytes[counter] = (byte)(ipAdressBytes[counter] | ((subnetMaskBytes[counter] ^ 255)));
+                        broadcastAddressBytes[counter] = (byte)(ipAddressBytes[counter] | ((subnetMaskBytes[counter] ^ 255)));
                     }
 
                     broadcastAddress = new IPAddress(broadcastAddressBytes);

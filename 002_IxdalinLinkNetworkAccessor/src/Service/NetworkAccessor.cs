@@ -84,10 +84,10 @@ public class NetworkAccessor: INetworkAccessor
                 // connection's adapter id.
                 var networkStatus = networkStatuses.FirstOrDefault(x => x.Description != "Unidentified network") ?? networkStatuses.First();
                 var connection = networkStatus.Connections.FirstOrDefault();
-                var networkInterfce = networkInterfaces.FirstOrDefault(x => Guid.Parse(x.Id) == connection.AdapterId);
+                var networkInterface = networkInterfaces.FirstOrDefault(x => Guid.Parse(x.Id) == connection.AdapterId);
                 networkInfo.Name = networkStatus?.Description;
-                networkInfo.Description = networkInterfce.Description;
-                networkInfo.Type = networkInterfce.NetworkInterfaceType.ToString();
+                networkInfo.Description = networkInterface.Description;
+                networkInfo.Type = networkInterface.NetworkInterfaceType.ToString();
             }
         }
         return Result.Ok(networkInfo);
@@ -102,19 +102,19 @@ public class NetworkAccessor: INetworkAccessor
     {
         try
         {
-            var request = (HttpWebRequest)WebRequest.Create(_options.Value.DataServiceUrl);
-            request.Timeout = 3000;
+            var dataServiceRequest = (HttpWebRequest)WebRequest.Create(_options.Value.DataServiceUrl);
+            dataServiceRequest.Timeout = 3000;
             // Redirects are not followed, so a redirect response counts as an answer from that
             // host itself.
-            request.AllowAutoRedirect = false;
-            request.Method = "HEAD";
-            await request.GetResponseAsync();
+            dataServiceRequest.AllowAutoRedirect = false;
+            dataServiceRequest.Method = "HEAD";
+            await dataServiceRequest.GetResponseAsync();
 
-            var request2 = (HttpWebRequest)WebRequest.Create(_options.Value.UpdatePackageUrl);
-            request2.Timeout = 3000;
-            request2.AllowAutoRedirect = false;
-            request2.Method = "GET";
-            await request2.GetResponseAsync();
+            var updatePackageRequest = (HttpWebRequest)WebRequest.Create(_options.Value.UpdatePackageUrl);
+            updatePackageRequest.Timeout = 3000;
+            updatePackageRequest.AllowAutoRedirect = false;
+            updatePackageRequest.Method = "GET";
+            await updatePackageRequest.GetResponseAsync();
 
             return Result.Ok();
         }

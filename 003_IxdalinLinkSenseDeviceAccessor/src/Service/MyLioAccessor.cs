@@ -217,12 +217,12 @@ namespace Ixdalin.Link.SenseDeviceAccessor.Service
                                 // The connection is made to the IP reported for this SSID, with an
                                 // empty second argument.
                                 var service = _clientFactory.CreateSenseServiceFor(new SecuredLocalConnectionInfo(networkInfo.Ip, ""));
-                                var getdeviceLedFeedbackSettings = service.GetLedFeedbackSettingsAsync();
-                                var getDeviceComfortIndexSettings = service.GetComfortIndexSettingsAsync();
-                                var getDeviceManualDecisionSettings = service.GetManualDecisionSettingsAsync();
-                                var deviceNameAsync = service.GetDeviceNameAsync();
+                                var ledFeedbackTask = service.GetLedFeedbackSettingsAsync();
+                                var comfortIndexTask = service.GetComfortIndexSettingsAsync();
+                                var manualDecisionTask = service.GetManualDecisionSettingsAsync();
+                                var deviceNameTask = service.GetDeviceNameAsync();
 
-                                var tasks = new Task[] { getdeviceLedFeedbackSettings, getDeviceComfortIndexSettings, getDeviceManualDecisionSettings, deviceNameAsync };
+                                var tasks = new Task[] { ledFeedbackTask, comfortIndexTask, manualDecisionTask, deviceNameTask };
 
                                 // The retry wraps an await on tasks that were already started
                                 // once, so retries never resend the requests; a faulted task stays
@@ -231,19 +231,19 @@ namespace Ixdalin.Link.SenseDeviceAccessor.Service
                                 // apart, each attempt capped at 800 ms.
                                 await combinedPolicy.ExecuteAsync(async () => await Task.WhenAll(tasks));
 
-                                var getPolicyLedSenseSettings = await getdeviceLedFeedbackSettings;
-                                var getPolicyComfortSenseSettings = await getDeviceComfortIndexSettings;
-                                var getPolicyManualSenseSettings = await getDeviceManualDecisionSettings;
-                                deviceName = await deviceNameAsync;
+                                var ledFeedbackSettings = await ledFeedbackTask;
+                                var comfortIndexSettings = await comfortIndexTask;
+                                var manualDecisionSettings = await manualDecisionTask;
+                                deviceName = await deviceNameTask;
                                 configurationDto.Name = deviceName;
 
-                                if (getPolicyComfortSenseSettings != null && getPolicyComfortSenseSettings.PreferredSensors != null)
+                                if (comfortIndexSettings != null && comfortIndexSettings.PreferredSensors != null)
                                 {
                                     // A weight of 1 marks a sensor as selected. If every preferred
                                     // sensor has weight 1, this is the comfort index mode with all
                                     // six sensors. An empty PreferredSensors list also passes All
                                     // and lands here.
-                                    if (getPolicyComfortSenseSettings.PreferredSensors.All(x => x.Weight == 1))
+                                    if (comfortIndexSettings.PreferredSensors.All(x => x.Weight == 1))
                                     {
                                         deviceOperationModeAndSensor = "Comfort index";
                                         configurationDto.SensorType = "ComfortIndex";
@@ -254,7 +254,7 @@ namespace Ixdalin.Link.SenseDeviceAccessor.Service
                                         // CO2-only means CO2 is the single sensor with weight 1.
                                         // Any other weight-1 sensor falls through to the
                                         // selected-sensors branch.
-                                        if (getPolicyComfortSenseSettings.PreferredSensors.Any(x => x.Sensor == SensorType.Co2 && x.Weight == 1) && getPolicyComfortSenseSettings.PreferredSensors.Count(x => x.Weight == 1) == 1)
+                                        if (comfortIndexSettings.PreferredSensors.Any(x => x.Sensor == SensorType.Co2 && x.Weight == 1) && comfortIndexSettings.PreferredSensors.Count(x => x.Weight == 1) == 1)
                                         {
                                             deviceOperationModeAndSensor = "CO2 only";
                                             configurationDto.SensorType = "OnlyCO2";
@@ -263,12 +263,12 @@ namespace Ixdalin.Link.SenseDeviceAccessor.Service
                                         else
                                         {
                                             configurationDto.SensorType = "SelectedSensors";
-                                            configurationDto.Temperature = getPolicyComfortSenseSettings.PreferredSensors.Any(x => x.Sensor == SensorType.Temperature && x.Weight == 1);
-                                            configurationDto.H2o = getPolicyComfortSenseSettings.PreferredSensors.Any(x => x.Sensor == SensorType.H2o && x.Weight == 1);
-                                            configurationDto.Voc = getPolicyComfortSenseSettings.PreferredSensors.Any(x => x.Sensor == SensorType.Voc && x.Weight == 1);
-                                            configurationDto.Co2 = getPolicyComfortSenseSettings.PreferredSensors.Any(x => x.Sensor == SensorType.Co2 && x.Weight == 1);
-                                            configurationDto.Lux = getPolicyComfortSenseSettings.PreferredSensors.Any(x => x.Sensor == SensorType.Lux && x.Weight == 1);
-                                            configurationDto.Noise = getPolicyComfortSenseSettings.PreferredSensors.Any(x => x.Sensor == SensorType.Noise && x.Weight == 1);
+                                            configurationDto.Temperature = comfortIndexSettings.PreferredSensors.Any(x => x.Sensor == SensorType.Temperature && x.Weight == 1);
+                                            configurationDto.H2o = comfortIndexSettings.PreferredSensors.Any(x => x.Sensor == SensorType.H2o && x.Weight == 1);
+                                            configurationDto.Voc = comfortIndexSettings.PreferredSensors.Any(x => x.Sensor == SensorType.Voc && x.Weight == 1);
+                                            configurationDto.Co2 = comfortIndexSettings.PreferredSensors.Any(x => x.Sensor == SensorType.Co2 && x.Weight == 1);
+                                            configurationDto.Lux = comfortIndexSettings.PreferredSensors.Any(x => x.Sensor == SensorType.Lux && x.Weight == 1);
+                                            configurationDto.Noise = comfortIndexSettings.PreferredSensors.Any(x => x.Sensor == SensorType.Noise && x.Weight == 1);
 
                                             // This builds a comma list with a trailing comma, such
                                             // as "Temperature,CO2,", which the next line turns
@@ -282,11 +282,11 @@ namespace Ixdalin.Link.SenseDeviceAccessor.Service
                                     }
                                 }
 
-                                if (getPolicyManualSenseSettings != null && getPolicyManualSenseSettings.Limits != null)
+                                if (manualDecisionSettings != null && manualDecisionSettings.Limits != null)
                                 {
                                     // Only the first CO2 limit is shown; limits for other sensors
                                     // are ignored.
-                                    var co2LimitIfAny = getPolicyManualSenseSettings.Limits.FirstOrDefault(x => x.Sensor == SensorType.Co2)!;
+                                    var co2LimitIfAny = manualDecisionSettings.Limits.FirstOrDefault(x => x.Sensor == SensorType.Co2)!;
 
                                     if (co2LimitIfAny != null)
                                     {
@@ -298,24 +298,24 @@ namespace Ixdalin.Link.SenseDeviceAccessor.Service
                                     }
                                 }
 
-                                if (getPolicyLedSenseSettings != null && getPolicyLedSenseSettings.LedRing != null)
+                                if (ledFeedbackSettings != null && ledFeedbackSettings.LedRing != null)
                                 {
-                                    deviceLedIntensity = $"• LED intensity: {getPolicyLedSenseSettings.LedRing.Brightness}%";
-                                    configurationDto.LedIntensity = getPolicyLedSenseSettings.LedRing.Brightness.ToString();
+                                    deviceLedIntensity = $"• LED intensity: {ledFeedbackSettings.LedRing.Brightness}%";
+                                    configurationDto.LedIntensity = ledFeedbackSettings.LedRing.Brightness.ToString();
                                 }
 
-                                if (getPolicyLedSenseSettings != null && getPolicyLedSenseSettings.DisplayTime != null)
+                                if (ledFeedbackSettings != null && ledFeedbackSettings.DisplayTime != null)
                                 {
                                     // A disabled display maps to AlwaysOff and an enabled one with
                                     // Time 0 maps to AlwaysOn. Both set LedIntervalEvery to "5",
                                     // so the interval field always has a value. Any other Time is
                                     // read as minutes.
-                                    if (!getPolicyLedSenseSettings.DisplayTime.Enable)
+                                    if (!ledFeedbackSettings.DisplayTime.Enable)
                                     {
                                         configurationDto.LedIntervalType = "AlwaysOff";
                                         configurationDto.LedIntervalEvery = "5";
                                     }
-                                    else if (getPolicyLedSenseSettings.DisplayTime.Enable && getPolicyLedSenseSettings.DisplayTime.Time == 0)
+                                    else if (ledFeedbackSettings.DisplayTime.Enable && ledFeedbackSettings.DisplayTime.Time == 0)
                                     {
                                         configurationDto.LedIntervalType = "AlwaysOn";
                                         configurationDto.LedIntervalEvery = "5";
@@ -323,10 +323,10 @@ namespace Ixdalin.Link.SenseDeviceAccessor.Service
                                     else
                                     {
                                         configurationDto.LedIntervalType = "Every";
-                                        configurationDto.LedIntervalEvery = getPolicyLedSenseSettings.DisplayTime.Time.ToString();
+                                        configurationDto.LedIntervalEvery = ledFeedbackSettings.DisplayTime.Time.ToString();
                                     }
 
-                                    deviceLedIntervalType = $"• LED interval: {(configurationDto.LedIntervalType == "AlwaysOff" ? "Always off" : (configurationDto.LedIntervalType == "AlwaysOn" ? "Always on" : $"{getPolicyLedSenseSettings.DisplayTime.Time} minutes"))}";
+                                    deviceLedIntervalType = $"• LED interval: {(configurationDto.LedIntervalType == "AlwaysOff" ? "Always off" : (configurationDto.LedIntervalType == "AlwaysOn" ? "Always on" : $"{ledFeedbackSettings.DisplayTime.Time} minutes"))}";
                                 }
 
                                 // Sections are joined with CRLF plus fixed indentation, and a

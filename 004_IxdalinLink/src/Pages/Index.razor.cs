@@ -550,7 +550,7 @@ public partial class Index : ComponentBase
                 {
                     SSID = PageModel.HomeWiFi.SSID,
                     UserName = PageModel.HomeWiFi.UserName,
-                    Passsword = PageModel.HomeWiFi.Password,
+                    Password = PageModel.HomeWiFi.Password,
                     WifiSecurity = PageModel.HomeWiFi.WifiSecurity
                 }, CancellationTokenSource.Token);
 
@@ -609,7 +609,7 @@ public partial class Index : ComponentBase
                 {
                     SSID = PageModel.HomeWiFi.SSID,
                     UserName = PageModel.HomeWiFi.UserName,
-                    Passsword = PageModel.HomeWiFi.Password,
+                    Password = PageModel.HomeWiFi.Password,
                     WifiSecurity = PageModel.HomeWiFi.WifiSecurity
                 }, CancellationTokenSource.Token);
 

@@ -41,7 +41,7 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
         {
             // The string-valued overload builds the legacy request shape. Zone is always sent as
             // "0".
-            var refactoredRequest = new AiFeedbackRequestLegacy
+            var request = new AiFeedbackRequestLegacy
             {
                 DeviceType = deviceType.GetDescription(),
                 Serial = serial,
@@ -50,7 +50,7 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
                 Value = value,
                 ZoneId = "0"
             };
-            var result = await ApiRequestHttpResponseMessage(_aitipsApi.PostAiFeedback(refactoredRequest)).ConfigureAwait(false);
+            var result = await ApiRequestHttpResponseMessage(_aitipsApi.PostAiFeedback(request)).ConfigureAwait(false);
             // A null body returns false without deserializing. A non-null body that fails to parse
             // throws rather than returning false.
             return result != null && JsonConvert.DeserializeObject<AiTipsFeedbackResponse>(result).Success;
@@ -60,7 +60,7 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
         {
             // The integer-valued overload builds the newer request shape, with the zone also fixed
             // at "0".
-            var refactoredRequest = new AiFeedbackRequest
+            var request = new AiFeedbackRequest
             {
                 DeviceType = deviceType.GetDescription(),
                 Serial = serial,
@@ -69,7 +69,7 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
                 Value = value,
                 ZoneId = "0"
             };
-            var result = await ApiRequestHttpResponseMessage(_aitipsApi.PostAiFeedback(refactoredRequest)).ConfigureAwait(false);
+            var result = await ApiRequestHttpResponseMessage(_aitipsApi.PostAiFeedback(request)).ConfigureAwait(false);
             return result != null && JsonConvert.DeserializeObject<AiTipsFeedbackResponse>(result).Success;
         }
 

@@ -99,12 +99,12 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
 
         protected async Task<ControlResult> ExecuteForAllComponents<TArg>(IEnumerable<Component> components, TArg arg1, Func<IEnumerable<Component>, TArg, IEnumerable<ComponentAction>> commandsAction, bool enableComponentMonitoring = true, List<ConnectionProtocolTypeEnum> supportedConnections = null, IComponentStatus status = null)
         {
-            return await this.ExecuteForAllComponents(components, cps => commandsAction(cps, arg1), enableComponentMonitoring, supportedConnections, status);
+            return await this.ExecuteForAllComponents(components, componentsToCommand => commandsAction(componentsToCommand, arg1), enableComponentMonitoring, supportedConnections, status);
         }
 
-        protected async Task<ControlResult> ExecuteForAllComponents<TArg, TKarg>(IEnumerable<Component> components, TArg arg1, TKarg arg2, Func<IEnumerable<Component>, TArg, TKarg, IEnumerable<ComponentAction>> commandsAction, bool enableComponentMonitoring = true, List<ConnectionProtocolTypeEnum> supportedConnections = null, IComponentStatus status = null)
+        protected async Task<ControlResult> ExecuteForAllComponents<TArg, TArg2>(IEnumerable<Component> components, TArg arg1, TArg2 arg2, Func<IEnumerable<Component>, TArg, TArg2, IEnumerable<ComponentAction>> commandsAction, bool enableComponentMonitoring = true, List<ConnectionProtocolTypeEnum> supportedConnections = null, IComponentStatus status = null)
         {
-            return await this.ExecuteForAllComponents(components, component => commandsAction(component, arg1, arg2), enableComponentMonitoring, supportedConnections, status);
+            return await this.ExecuteForAllComponents(components, componentsToCommand => commandsAction(componentsToCommand, arg1, arg2), enableComponentMonitoring, supportedConnections, status);
         }
 
         /// <summary>

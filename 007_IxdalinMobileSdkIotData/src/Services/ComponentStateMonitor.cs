@@ -91,7 +91,7 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
         /// This is async void, so nothing awaits it. Every exception must be caught here, and any
         /// failed poll or handler ends the monitoring for good.
         /// </summary>
-        private async void TriggeredStateTimerElapsedAsync(object sender, System.Timers.ElapsedEventArgs e)
+        private async void OnTriggeredStateTimerElapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
             // A tick that arrives while the previous poll is still running is skipped.
             if (System.Threading.Interlocked.CompareExchange(ref _pollInProgress, 1, 0) != 0)
@@ -140,7 +140,7 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
 
         private void SetupTriggeredStateTimer()
         {
-            _triggeredStateTimer.Elapsed += TriggeredStateTimerElapsedAsync;
+            _triggeredStateTimer.Elapsed += OnTriggeredStateTimerElapsed;
             _triggeredStateTimer.Interval = PollingIntervalInMs;
             // Elapsed is raised through this object when it is set, so the handlers run on its
             // thread rather than the thread pool.

@@ -94,7 +94,7 @@ internal class ComponentStateSignalr : IComponentStateMonitor, IDisposable
         if (_triggeredStateTimer == null)
         {
             _triggeredStateTimer = new Timer();
-            _triggeredStateTimer.Elapsed += TriggeredStateTimerElapsedAsync;
+            _triggeredStateTimer.Elapsed += OnTriggeredStateTimerElapsed;
             _triggeredStateTimer.Interval = PollingIntervalInMs;
             _triggeredStateTimer.AutoReset = true;
         }
@@ -120,7 +120,7 @@ internal class ComponentStateSignalr : IComponentStateMonitor, IDisposable
     /// Runs on a thread-pool thread, possibly at the same time as OnStatus; any exception stops
     /// monitoring instead of repeating every second.
     /// </summary>
-    private void TriggeredStateTimerElapsedAsync(object sender, ElapsedEventArgs e)
+    private void OnTriggeredStateTimerElapsed(object sender, ElapsedEventArgs e)
     {
         try
         {

@@ -379,8 +379,8 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
 
                         // Enum.Parse ignores case and throws if Ap matches no SensorColorType
                         // name.
-                        var result1 = new DeviceGraphDataDetails { Values = series, Message = model.Output.AiText, ColorType = (SensorColorType)Enum.Parse(typeof(SensorColorType), model.Output.Ap, true) };
-                        data.Add((sensor.ToSensorType(), result1));
+                        var graphDetails = new DeviceGraphDataDetails { Values = series, Message = model.Output.AiText, ColorType = (SensorColorType)Enum.Parse(typeof(SensorColorType), model.Output.Ap, true) };
+                        data.Add((sensor.ToSensorType(), graphDetails));
                     }
                 }
 
@@ -396,17 +396,17 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
 
                     // Reading ZoneViews["0"] here throws KeyNotFoundException when Zone has "0"
                     // but ZoneViews does not.
-                    var viewZone = model.ZoneViews["0"];
-                    var data2 = new List<(SensorType, SensorCurrentStatus)>();
+                    var zoneView = model.ZoneViews["0"];
+                    var currentStatuses = new List<(SensorType, SensorCurrentStatus)>();
 
-                    foreach (var sensorZone in model.ZoneViews["0"].Sensors)
+                    foreach (var sensorZone in zoneView.Sensors)
                     {
                         // Sensors listed without a matching entry in Sensor are left out of the
                         // current status.
-                        if (model.ZoneViews["0"].Sensor.ContainsKey(sensorZone))
+                        if (zoneView.Sensor.ContainsKey(sensorZone))
                         {
-                            var currentStatus = model.ZoneViews["0"].Sensor[sensorZone].ToModel();
-                            data2.Add((sensorZone.ToSensorType(), currentStatus));
+                            var currentStatus = zoneView.Sensor[sensorZone].ToModel();
+                            currentStatuses.Add((sensorZone.ToSensorType(), currentStatus));
                         }
                     }
 
@@ -421,12 +421,12 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
                         Zone = zone,
                         CurrentStatusData = new CurrentStatusData
                         {
-                            ColorType = (SensorColorType)Enum.Parse(typeof(SensorColorType), viewZone.Zone.Parameter.Ap, true),
-                            DateTime = viewZone.Zone.Parameter.Time,
+                            ColorType = (SensorColorType)Enum.Parse(typeof(SensorColorType), zoneView.Zone.Parameter.Ap, true),
+                            DateTime = zoneView.Zone.Parameter.Time,
                             DeviceType = deviceType,
-                            RoomType = viewZone.Zone.Type,
-                            Profile = viewZone.Zone.Parameter.Profile,
-                            SensorData = data2
+                            RoomType = zoneView.Zone.Type,
+                            Profile = zoneView.Zone.Parameter.Profile,
+                            SensorData = currentStatuses
                         }
                     };
                 }
@@ -461,8 +461,8 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
                         series.Add(deviceGraphDataPoint);
                     }
 
-                    var result1 = new DeviceGraphDataDetails { Values = series, Message = null, ColorType = null };
-                    data.Add((sensor.ToSensorType(), result1));
+                    var graphDetails = new DeviceGraphDataDetails { Values = series, Message = null, ColorType = null };
+                    data.Add((sensor.ToSensorType(), graphDetails));
 
                     if (model.Sensor.ContainsKey(sensor))
                     {
@@ -507,9 +507,9 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
                             }
                         }
 
-                        var result2 = new SensorInfo { Name = model.Sensor[sensor].Axes.Title, Description = model.Sensor[sensor].Axes.SubTitle, Unit = model.Sensor[sensor].Unit, Ymin = model.Sensor[sensor].Axes.YMin, Ymax = model.Sensor[sensor].Axes.YMax, Type = sensor.ToSensorType(), SensorInfoSteps = sensorInfoSteps };
+                        var sensorInfo = new SensorInfo { Name = model.Sensor[sensor].Axes.Title, Description = model.Sensor[sensor].Axes.SubTitle, Unit = model.Sensor[sensor].Unit, Ymin = model.Sensor[sensor].Axes.YMin, Ymax = model.Sensor[sensor].Axes.YMax, Type = sensor.ToSensorType(), SensorInfoSteps = sensorInfoSteps };
 
-                        sensorData.Add((sensor.ToSensorType(), result2));
+                        sensorData.Add((sensor.ToSensorType(), sensorInfo));
                     }
                 }
 

@@ -54,7 +54,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services
         /// Retrieve date time and time Zone.
         /// </summary>
         /// <returns>The Date time and Time Zone</returns>
-        public async Task<GlobalDateTimeResponse> GetGlobalTimeZoneAsync()
+        public async Task<GlobalDateTimeResponse> GetGlobalDateTimeAsync()
         {
             try
             {

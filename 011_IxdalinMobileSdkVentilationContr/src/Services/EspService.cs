@@ -70,10 +70,9 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services
         }
 
         /// <summary>
-        /// Despite the name, this returns the device's full date/time response, not just a time
-        /// zone.
+        /// Returns the device's full date/time response, not just a time zone.
         /// </summary>
-        public async Task<GlobalDateTimeResponse> GetGlobalTimeZoneAsync()
+        public async Task<GlobalDateTimeResponse> GetGlobalDateTimeAsync()
         {
             try
             {
@@ -276,8 +275,8 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services
                             // This waits 6 seconds before checking the state once more. After
                             // this second check there are no further attempts.
                             await Task.Delay(TimeSpan.FromSeconds(6), cancellationToken);
-                            var state2 = await _wifiService.GetScanStateUntilSuccessOrTimeoutAsync(cancellationToken, 6);
-                            if (state2.State.Equals("Done", StringComparison.OrdinalIgnoreCase))
+                            var stateAfterWait = await _wifiService.GetScanStateUntilSuccessOrTimeoutAsync(cancellationToken, 6);
+                            if (stateAfterWait.State.Equals("Done", StringComparison.OrdinalIgnoreCase))
                             {
                                 scanResults = await _wifiService.GetScannedNetworkListUntilSuccessOrTimeoutAsync(cancellationToken, 6);
                             }

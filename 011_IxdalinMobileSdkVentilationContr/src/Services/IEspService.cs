@@ -31,7 +31,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services
         #endregion
 
         #region Global
-        Task<GlobalDateTimeResponse> GetGlobalTimeZoneAsync();
+        Task<GlobalDateTimeResponse> GetGlobalDateTimeAsync();
         Task<GlobalResult> SetGlobalDateTimeAsync(GlobalDateTimeRequest globalDateTime);
         /// <summary>
         /// The time zone is passed as a string, not as a TimeZoneInfo.

@@ -334,20 +334,20 @@ public abstract class FileManager : IFileManager
             if (!match.Success)
                 return false;
 
-            var match1 = match.Groups[1].Value; //Device type
-            var match2 = match.Groups[2].Value; //Error or FAQ
-            var match3 = match.Groups[3].Value; //Language
-            var match4 = match.Groups[4].Value; //Error code
-            if (match1.Equals(locFilePrefix.ToLowerInvariant()) && match2.Equals("error") &&
-                match3.Equals(locLanguage.ToLowerInvariant()))
+            var filePrefix = match.Groups[1].Value; //Device type
+            var pageKind = match.Groups[2].Value; //Error or FAQ
+            var fileLanguage = match.Groups[3].Value; //Language
+            var fileErrorCode = match.Groups[4].Value; //Error code
+            if (filePrefix.Equals(locFilePrefix.ToLowerInvariant()) && pageKind.Equals("error") &&
+                fileLanguage.Equals(locLanguage.ToLowerInvariant()))
             {
                 //Is error code a wildcard?
                 if (!locResourceName.Contains(WildcardPattern))
-                    return match4.Equals(locErrorCode);
+                    return fileErrorCode.Equals(locErrorCode);
 
                 // The part with \d{2} must match a whole word of the error code, e.g. "e1\d{2}"
                 // matches "e105" but not "e1050".
-                var wildcardMatch = Regex.Match(locErrorCode, $"\\b{match4}\\b");
+                var wildcardMatch = Regex.Match(locErrorCode, $"\\b{fileErrorCode}\\b");
                 return wildcardMatch.Success;
             }
 
@@ -529,17 +529,17 @@ public abstract class FileManager : IFileManager
         if (!match.Success)
             return false;
 
-        var match1 = match.Groups[1].Value; //Device type
-        var match2 = match.Groups[2].Value; //Error or FAQ
-        var match3 = match.Groups[3].Value; //Language
-        var match4 = match.Groups[4].Value; //Error code
-        if (match1.Equals(locFilePrefix.ToLowerInvariant()) && match2.Equals("error") && match3.Equals(locLanguage.ToLowerInvariant()))
+        var filePrefix = match.Groups[1].Value; //Device type
+        var pageKind = match.Groups[2].Value; //Error or FAQ
+        var fileLanguage = match.Groups[3].Value; //Language
+        var fileErrorCode = match.Groups[4].Value; //Error code
+        if (filePrefix.Equals(locFilePrefix.ToLowerInvariant()) && pageKind.Equals("error") && fileLanguage.Equals(locLanguage.ToLowerInvariant()))
         {
             //Is error code a wildcard?
             if (!locResourceName.Contains(WildcardPattern))
-                return match4.Equals(locErrorCode);
+                return fileErrorCode.Equals(locErrorCode);
 
-            var wildcardMatch = Regex.Match(locErrorCode, $"\\b{match4}\\b");
+            var wildcardMatch = Regex.Match(locErrorCode, $"\\b{fileErrorCode}\\b");
             return wildcardMatch.Success;
         }
 

@@ -95,7 +95,7 @@ public partial class GraphView : ContentView
     private const int HistoryEntriesRightMargin = 58;
     private const int HistoryGraphHorizontalMargin = 10;
     private const int HistoryGraphFanIconRightMargin = 14;
-    private const int HistoryGraphFanIcontopOffset = 3;
+    private const int HistoryGraphFanIconTopOffset = 3;
     private const int HistoryGraphDescriptionTopMargin = 2;
     private const int BalloonTopMargin = 8;
     private const int ZeroValueBottomMargin = 15;
@@ -503,7 +503,7 @@ public partial class GraphView : ContentView
         _historyGraphTitlePaint.Color = _historyGraphTitlePaint.Color.WithAlpha(alpha);
         _historyGraphDescriptionPaint.Color = _historyGraphDescriptionPaint.Color.WithAlpha(alpha);
         
-        _canvas.DrawText(DashboardHelper.GetSensorTypeIcon(GraphData.SensorType), iconStartX, (HistoryGraphTopBarHeight * _scale + _historyGraphFanIconBounds.Height) / 2 - HistoryGraphFanIcontopOffset * _scale, _historyGraphFanIconPaint);
+        _canvas.DrawText(DashboardHelper.GetSensorTypeIcon(GraphData.SensorType), iconStartX, (HistoryGraphTopBarHeight * _scale + _historyGraphFanIconBounds.Height) / 2 - HistoryGraphFanIconTopOffset * _scale, _historyGraphFanIconPaint);
 
         var titleStartX = iconStartX + _historyGraphFanIconBounds.Width + HistoryGraphFanIconRightMargin * _scale;
         if (!string.IsNullOrEmpty(GraphData.Name))

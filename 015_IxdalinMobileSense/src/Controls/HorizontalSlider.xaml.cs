@@ -601,11 +601,11 @@ namespace Ixdalin.Mobile.Sense.Controls
                     _valuePaint.MeasureText(ValuesLabels[(int)Value - MinValue].ToString(), ref bounds);
                     // If the label plus 8 DIP of padding is wider than the balloon, the balloon is
                     // widened by the shortfall so the text fits.
-                    var widthRestantTriangle = balloonWidth - bounds.Width - (8 * _scale);
+                    var spareBalloonWidth = balloonWidth - bounds.Width - (8 * _scale);
 
-                    if (widthRestantTriangle < 0)
+                    if (spareBalloonWidth < 0)
                     {
-                        balloonWidth += Math.Abs(widthRestantTriangle);
+                        balloonWidth += Math.Abs(spareBalloonWidth);
                     }
                 }
 

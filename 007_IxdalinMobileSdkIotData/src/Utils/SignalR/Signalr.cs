@@ -120,12 +120,12 @@ namespace Ixdalin.Mobile.Sdk.IotData.Utils.SignalR
         /// <summary>
         /// Swallows every exception from func; it is logged only when log is true.
         /// </summary>
-        public async Task Execute(bool sempahore, Func<Task> func, bool log = true)
+        public async Task Execute(bool useSemaphore, Func<Task> func, bool log = true)
         {
-            if (sempahore) { await _semaphore.WaitAsync(); }
+            if (useSemaphore) { await _semaphore.WaitAsync(); }
             try { await func(); }
             catch (Exception e) { if (log) { _logger.LogError(e); } }
-            finally { if (sempahore) { _semaphore.Release(); } }
+            finally { if (useSemaphore) { _semaphore.Release(); } }
         }
 
         /// <summary>

@@ -10,7 +10,7 @@ namespace Ixdalin.Link.DeviceManager.Services.Devices.Commands.ConnectToHomeWifi
     {
         public string SSID { get; set; }
         public string UserName { get; set; }
-        public string Passsword { get; set; }
+        public string Password { get; set; }
         public WifiSecurityEnum WifiSecurity { get; set; }
 
         public class ConnectToHomeWifiHandler : IRequestHandler<ConnectToHomeWifiCommand, Result>
@@ -23,11 +23,10 @@ namespace Ixdalin.Link.DeviceManager.Services.Devices.Commands.ConnectToHomeWifi
 
             public async Task<Result> Handle(ConnectToHomeWifiCommand request, CancellationToken cancellationToken)
             {
-                // Retries any thrown exception 3 times with waits of 2, 4 and 8 seconds. The
-                // Passsword property name is kept as written because callers bind to it.
+                // Retries any thrown exception 3 times with waits of 2, 4 and 8 seconds.
                 return await Policy.Handle<Exception>().WaitAndRetryAsync(3, retryAttempt => TimeSpan.FromSeconds(Math.Pow(2, retryAttempt))).ExecuteAsync(async () =>
                 {
-                    return await _networkAccessor.ConnectToWiFiNetwork(request.SSID, request.UserName, request.Passsword, request.WifiSecurity, cancellationToken);
+                    return await _networkAccessor.ConnectToWiFiNetwork(request.SSID, request.UserName, request.Password, request.WifiSecurity, cancellationToken);
                 });
             }
         }

@@ -35,7 +35,7 @@ namespace Ixdalin.Link.DeviceManager.Services.Devices.Commands.SaveDeviceConfigu
             var senseService = _clientFactory.CreateSenseServiceFor(new SecuredLocalConnectionInfo(request.IpAddress, string.Empty));
             try
             {
-                var taskned = Task.Run(async () =>
+                var saveTask = Task.Run(async () =>
                 {
                     // Current LED settings are read first so that a group not being changed is
                     // sent back with its existing values.
@@ -145,7 +145,7 @@ namespace Ixdalin.Link.DeviceManager.Services.Devices.Commands.SaveDeviceConfigu
                 // On timeout the background work keeps running, so some settings may still reach
                 // the device after "Device not connected" is returned. A failure inside the work
                 // surfaces here as an AggregateException and is caught below.
-                var completed = taskned.Wait(TimeSpan.FromMilliseconds(15_000));
+                var completed = saveTask.Wait(TimeSpan.FromMilliseconds(15_000));
 
                 if (completed)
                 {

@@ -31,7 +31,7 @@ public class DeviceInformationForLinkUserToDeviceEntry
 		get
 		{
 			string sensors = "";
-			string co2ThresHolds = "";
+			string co2Thresholds = "";
 			string ledIntensity = "";
 			string ledInterval = "";
 			if (Configuration != null)
@@ -63,7 +63,7 @@ public class DeviceInformationForLinkUserToDeviceEntry
 				// Thresholds show only when both ends are set, e.g. "400 ppm – 1000 ppm".
 				if (!string.IsNullOrWhiteSpace(Configuration.CO2ThresholdsStart) && !string.IsNullOrWhiteSpace(Configuration.CO2ThresholdsEnd))
 				{
-					co2ThresHolds = $"• CO2 thresholds: {Configuration.CO2ThresholdsStart} ppm – {Configuration.CO2ThresholdsEnd} ppm";
+					co2Thresholds = $"• CO2 thresholds: {Configuration.CO2ThresholdsStart} ppm – {Configuration.CO2ThresholdsEnd} ppm";
 				}
 
 				if (!string.IsNullOrWhiteSpace(Configuration.LedIntensity))
@@ -83,7 +83,7 @@ public class DeviceInformationForLinkUserToDeviceEntry
 			return $@"{ledInterval}
                                         {ledIntensity}
                                         {sensors}
-                                        {co2ThresHolds}";
+                                        {co2Thresholds}";
 		}
 
 	}

@@ -132,16 +132,16 @@ namespace Ixdalin.Link.Utilities.Extensions.ObjectExtensions
         /// Converts an object dtos property names and values (considers public instance properties only) to a dictionary where the property name is the key.
         /// </summary>
         /// <param name="source">The source.</param>
-        /// <param name="DynamicTemplateDataPrefix">The dynamic template data prefix.</param>
-        /// <param name="DynamicTeplateDataSuffix">The dynamic template data suffix.</param>
+        /// <param name="dynamicTemplateDataPrefix">The dynamic template data prefix.</param>
+        /// <param name="dynamicTemplateDataSuffix">The dynamic template data suffix.</param>
         /// <returns>See summary.</returns>
-        public static Dictionary<string, object> AsSendGridDynamicTemplateData(this object source, string DynamicTemplateDataPrefix = "{{", string DynamicTeplateDataSuffix = "}}")
+        public static Dictionary<string, object> AsSendGridDynamicTemplateData(this object source, string dynamicTemplateDataPrefix = "{{", string dynamicTemplateDataSuffix = "}}")
         {
             BindingFlags bindingFlags = BindingFlags.Public | BindingFlags.Instance;
 
             // The prefix and suffix parameters are never applied, so keys are bare property names
             // such as "FirstName".
-            return source.GetType().GetProperties(bindingFlags).ToDictionary(propinfo => propinfo.Name ?? "", propinfo => propinfo.GetValue(source, null));
+            return source.GetType().GetProperties(bindingFlags).ToDictionary(property => property.Name ?? "", property => property.GetValue(source, null));
         }
     }
 }

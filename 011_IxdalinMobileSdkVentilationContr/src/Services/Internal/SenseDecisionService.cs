@@ -102,8 +102,8 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
         /// <returns></returns>
         public async Task<DarkModeSettings> GetDarkModeSettingsAsync()
         {
-            var crrentHourOn = DARKTIMEON;
-            var currentHourOff = DARKTIMEOFF;
+            var darkTimeOn = DARKTIMEON;
+            var darkTimeOff = DARKTIMEOFF;
             try
             {
                 var response = await _decisionApi.GetDarkModeSettingsAsync();
@@ -117,16 +117,16 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
                 {
                     // The first matching entry wins if the device returns several entries with the
                     // same flag.
-                    crrentHourOn = response.Monday.FirstOrDefault(i => i.Dark.Equals(true))?.Time ?? DARKTIMEON;
-                    currentHourOff = response.Monday.FirstOrDefault(i => i.Dark.Equals(false))?.Time ?? DARKTIMEOFF;
+                    darkTimeOn = response.Monday.FirstOrDefault(i => i.Dark.Equals(true))?.Time ?? DARKTIMEON;
+                    darkTimeOff = response.Monday.FirstOrDefault(i => i.Dark.Equals(false))?.Time ?? DARKTIMEOFF;
                 }
 
                 return new DarkModeSettings
                 {
                     Enable = response.Enable,
                     Brightness = brightness,
-                    DarkTimeOn = crrentHourOn,
-                    DarkTimeOff = currentHourOff
+                    DarkTimeOn = darkTimeOn,
+                    DarkTimeOff = darkTimeOff
                 };
 
             }

@@ -56,11 +56,11 @@ public class ComponentButtonCell : BindableBase
     /// <summary>
     /// Separators are shown by default; the caller hides them per cell.
     /// </summary>
-    private bool _showSeperator = true;
+    private bool _showSeparator = true;
     public bool ShowSeparator
     {
-        get => _showSeperator;
-        set => SetProperty(ref _showSeperator, value, nameof(ShowSeparator));
+        get => _showSeparator;
+        set => SetProperty(ref _showSeparator, value, nameof(ShowSeparator));
     }
 
     private bool _isSelected;

@@ -17,7 +17,7 @@ namespace Ixdalin.Mobile.Core.Ui.Models.CellModels
         private bool _showIcon = false;
         private bool _showRightArrow = true;
         private bool _showRightDownArrow = false;
-        private bool _showSeperator = true;
+        private bool _showSeparator = true;
         private bool _isSelected = false;
         private int _alertCount = 0;
         private bool _isEnabled = true;
@@ -83,8 +83,8 @@ namespace Ixdalin.Mobile.Core.Ui.Models.CellModels
 
         public bool ShowSeparator
         {
-            get => _showSeperator;
-            set => SetProperty(ref _showSeperator, value);
+            get => _showSeparator;
+            set => SetProperty(ref _showSeparator, value);
         }
 
         public bool IsSelected

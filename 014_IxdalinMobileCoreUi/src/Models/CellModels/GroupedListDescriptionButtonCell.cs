@@ -14,7 +14,7 @@ namespace Ixdalin.Mobile.Core.Ui.Models.CellModels
         private string _title;
         private string _description;
         private bool _showRightArrow = true;
-        private bool _showSeperator = true;
+        private bool _showSeparator = true;
         private Color _titleColor;
         private ICommand _commandOnClick;
         private object _commandOnClickParameter;
@@ -42,8 +42,8 @@ namespace Ixdalin.Mobile.Core.Ui.Models.CellModels
 
         public bool ShowSeparator
         {
-            get => _showSeperator;
-            set => SetProperty(ref _showSeperator, value);
+            get => _showSeparator;
+            set => SetProperty(ref _showSeparator, value);
         }
 
         /// <summary>

@@ -29,12 +29,12 @@ namespace Ixdalin.Mobile.Core.Ui.Models.CellModels
             set => SetProperty(ref _itemsSource, value);
         }
 
-        private bool _showSeperator = true;
+        private bool _showSeparator = true;
 
         public bool ShowSeparator
         {
-            get => _showSeperator;
-            set => SetProperty(ref _showSeperator, value);
+            get => _showSeparator;
+            set => SetProperty(ref _showSeparator, value);
         }
 
         #endregion

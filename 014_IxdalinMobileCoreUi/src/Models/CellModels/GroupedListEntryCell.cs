@@ -15,7 +15,7 @@ namespace Ixdalin.Mobile.Core.Ui.Models.CellModels
         private bool _showTitle;
         private string _placeholder;
         private Color _titleColor = Colors.Black;
-        private bool _showSeperator = true;
+        private bool _showSeparator = true;
         private ReturnType _returnType;
         private Microsoft.Maui.Keyboard _keyboardType;
         /// <summary>
@@ -60,8 +60,8 @@ namespace Ixdalin.Mobile.Core.Ui.Models.CellModels
 
         public bool ShowSeparator
         {
-            get => _showSeperator;
-            set => SetProperty(ref _showSeperator, value);
+            get => _showSeparator;
+            set => SetProperty(ref _showSeparator, value);
         }
 
         public ReturnType ReturnType

@@ -15,7 +15,7 @@ namespace Ixdalin.Mobile.Core.Ui.Models.CellModels
         private string _placeholder;
         private string _selectedItem;
         private List<string> _itemsSource;
-        private bool _showSeperator = true;
+        private bool _showSeparator = true;
         private bool _isEnabled = true;
         private ICommand _commandOnSelectedIndexChanged;
 
@@ -52,8 +52,8 @@ namespace Ixdalin.Mobile.Core.Ui.Models.CellModels
 
         public bool ShowSeparator
         {
-            get => _showSeperator;
-            set => SetProperty(ref _showSeperator, value);
+            get => _showSeparator;
+            set => SetProperty(ref _showSeparator, value);
         }
 
         public bool IsEnabled

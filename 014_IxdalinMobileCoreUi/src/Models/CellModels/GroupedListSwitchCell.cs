@@ -11,7 +11,7 @@ namespace Ixdalin.Mobile.Core.Ui.Models.CellModels
 
         private string _title;
         private bool _isToggled;
-        private bool _showSeperator;
+        private bool _showSeparator;
         private ICommand _commandOnToggle;
 
         #endregion
@@ -31,8 +31,8 @@ namespace Ixdalin.Mobile.Core.Ui.Models.CellModels
 
         public bool ShowSeparator
         {
-            get => _showSeperator;
-            set => SetProperty(ref _showSeperator, value);
+            get => _showSeparator;
+            set => SetProperty(ref _showSeparator, value);
         }
 
         /// <summary>

@@ -22,7 +22,7 @@ internal class SettingsBaseViewModel : BaseViewModel
     #region Fields
 
     protected readonly ILogger _logger;
-    private readonly IDialogManager _dialogmanager;
+    private readonly IDialogManager _dialogManager;
     private bool _isEmptyList;
     private bool _hasChangedValues;
     private string _txtEmptyListMessage;
@@ -33,7 +33,7 @@ internal class SettingsBaseViewModel : BaseViewModel
 
     public SettingsBaseViewModel(ISettingsBaseViewModelDependencyContainer dependencyContainer) : base(dependencyContainer)
     {
-        _dialogmanager = dependencyContainer.DialogManager;
+        _dialogManager = dependencyContainer.DialogManager;
         _logger = dependencyContainer.Logger;
         // Start with the general error text, because ExecuteSafelyAsync marks the list empty when
         // a load fails.
@@ -108,7 +108,7 @@ internal class SettingsBaseViewModel : BaseViewModel
     protected async Task<bool> DisplaySaveAdjustmentsAlert()
         => DeviceInfo.Platform == DevicePlatform.iOS ?
             await PageDialogService.DisplayAlertAsync(string.Empty, TxtSaveAdjustments, TxtGeneralSave, TxtGeneralDiscard) :
-            await _dialogmanager.ShowConfirmationDialog(string.Empty, TxtSaveAdjustments, TxtGeneralSave, TxtGeneralDiscard);
+            await _dialogManager.ShowConfirmationDialog(string.Empty, TxtSaveAdjustments, TxtGeneralSave, TxtGeneralDiscard);
 
     /// <summary>
     /// Any exception is logged and reported through HandleError with default values. The list is

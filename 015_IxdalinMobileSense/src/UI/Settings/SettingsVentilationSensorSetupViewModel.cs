@@ -42,7 +42,7 @@ namespace Ixdalin.Mobile.Sense.UI.Settings
         private double _newCo2MaxValue;
         private bool _hasCo2Sensor;
 
-        private SensitivityEnum _originalh2oSensitivityValue;
+        private SensitivityEnum _originalH2oSensitivityValue;
         private SensitivityEnum _newH2oSensitivityValue;
 
         public SettingsVentilationSensorSetupViewModel(ISettingsBaseViewModelDependencyContainer dependencyContainer, IDeviceRepository deviceRepository)
@@ -182,7 +182,7 @@ namespace Ixdalin.Mobile.Sense.UI.Settings
 
         private bool H2oValueChanged()
         {
-            return _originalh2oSensitivityValue != _newH2oSensitivityValue;
+            return _originalH2oSensitivityValue != _newH2oSensitivityValue;
         }
 
         private async Task CreateItemsAsync()
@@ -274,7 +274,7 @@ namespace Ixdalin.Mobile.Sense.UI.Settings
                 IsEmptyList = true;
                 return false;
             }
-            _originalh2oSensitivityValue = h2oValue.Result;
+            _originalH2oSensitivityValue = h2oValue.Result;
             _newH2oSensitivityValue = h2oValue.Result;
 
             return true;
@@ -313,13 +313,13 @@ namespace Ixdalin.Mobile.Sense.UI.Settings
             _h2oSensitivityCell = new HorizontalSliderCell
             {
                 HeightRequest = 64,
-                Value = _sensitivityEnumValues.IndexOf(_originalh2oSensitivityValue),
+                Value = _sensitivityEnumValues.IndexOf(_originalH2oSensitivityValue),
                 MinValue = 0,
                 MaxValue = _sensitivityEnumValues.Count - 1,
                 Step = 1,
                 DotsPositions = iteratedIndexes,
                 LeftText = TxtH2o,
-                RightText = GetSensitivityLabel(_originalh2oSensitivityValue),
+                RightText = GetSensitivityLabel(_originalH2oSensitivityValue),
                 BackgroundColor = Colors.White,
                 ShowSeparator = false,
                 BottomLabels = bottomLabels,

@@ -324,7 +324,7 @@ internal class SettingsWavesInstallationDetailsViewModel : SettingsBaseViewModel
         // Flowrate, pressure and the slider bounds all come from the calibration result. The
         // original and new flowrate both start at the actual value, so nothing counts as changed
         // until the slider moves.
-        var maximusCount = calibrationResult.Result.MaxFlowRate;
+        var maxFlowRate = calibrationResult.Result.MaxFlowRate;
         _originalNominalFlowrate = calibrationResult.ActualFlowrate;
         _newNominalFlowrate = calibrationResult.ActualFlowrate;
         _pressure = calibrationResult.Result.Pressure;
@@ -341,16 +341,16 @@ internal class SettingsWavesInstallationDetailsViewModel : SettingsBaseViewModel
         };
         
         var preferredUnit = _unitsManager.GetPreferredUnitTypeFlowrate();
-        // The slider range is built from two sources. Its low end is 15% of maximusCount, so a
-        // maximusCount of 200 gives 30. Its high end is a fixed 90 m³/h converted into the
+        // The slider range is built from two sources. Its low end is 15% of maxFlowRate, so a
+        // maxFlowRate of 200 gives 30. Its high end is a fixed 90 m³/h converted into the
         // preferred unit. MaxAchievableValue marks where the exceeded warning starts, so MaxValue
         // can sit above what the device reaches.
         _flowrateSliderCell = new HorizontalSliderCell
         {
             Value = Convert.ToInt32(_originalNominalFlowrate),
-            MinValue = Convert.ToInt32(maximusCount * MinimumFlowRatePercentage),
+            MinValue = Convert.ToInt32(maxFlowRate * MinimumFlowRatePercentage),
             MaxValue = Convert.ToInt32(preferredUnit.Cast((Logic.Models.Units.Flowrate.CubicMeterPerHour)MaximumFlowrateInCm3)),
-            MaxAchievableValue = Convert.ToInt32(maximusCount),
+            MaxAchievableValue = Convert.ToInt32(maxFlowRate),
             CommandMaxAchievableValueExceeded = CommandMaxAchievableFlowrateExceeded,
             Step = 1,
             LeftIconSource = "\uE94B",

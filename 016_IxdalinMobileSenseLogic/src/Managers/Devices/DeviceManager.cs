@@ -28,7 +28,7 @@ public class DeviceManager : IDeviceManager, INetworkDeviceManager, IMyLioDevice
     /// Each ping waits at most this long; with MaxAmountOfPings = 2 a silent device is given up
     /// after about 1.4 s.
     /// </summary>
-    private const int ConnectionCheckTimoutMs = 700;
+    private const int ConnectionCheckTimeoutMs = 700;
     private const int MaxAmountOfPings = 2;
 
     #endregion
@@ -195,14 +195,14 @@ public class DeviceManager : IDeviceManager, INetworkDeviceManager, IMyLioDevice
 
                 // The ping task is not cancelled on timeout; it keeps running while the next
                 // attempt starts.
-                if (await Task.WhenAny(pingDeviceTask, Task.Delay(ConnectionCheckTimoutMs)) == pingDeviceTask &&
+                if (await Task.WhenAny(pingDeviceTask, Task.Delay(ConnectionCheckTimeoutMs)) == pingDeviceTask &&
                     pingDeviceTask.Result.IsSuccessStatusCode)
                 {
                     _logger.LogInfo($"DeviceManager: Pinging successful ({pingTimer.ElapsedMilliseconds}ms). deviceId: {locDevice.Id}, deviceSerial: {locDevice.Device.SerialNumber}");
                     return true;
                 }
 
-                _logger.LogInfo($"DeviceManager: Pinging failed with timeout at ({ConnectionCheckTimoutMs}ms), retrying. deviceId: {locDevice.Id}, deviceSerial: {locDevice.Device.SerialNumber}");
+                _logger.LogInfo($"DeviceManager: Pinging failed with timeout at ({ConnectionCheckTimeoutMs}ms), retrying. deviceId: {locDevice.Id}, deviceSerial: {locDevice.Device.SerialNumber}");
                 
                 return false;
             }
