@@ -70,8 +70,7 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
         public async Task<SuccessResponse> PutMetadataAsync(Guid id, List<ComponentMetadata> metadata)
         {
             var dtoMetadata = metadata.Select(data => data.ToDto()).ToList();
-            var result = await ApiRequest(_componentApi.PutMetadataAsync(id, dtoMetadata)).ConfigureAwait(false);
-            return result;
+            return await ApiRequest(_componentApi.PutMetadataAsync(id, dtoMetadata)).ConfigureAwait(false);
         }
 
         public async Task<SuccessResponse> PutMetadataFromQRCodeAsync(Guid id, string code)

@@ -42,30 +42,26 @@ public class DeviceService : BaseService, IDeviceService
     {
         var body = request.ToUserLinkToDeviceDto();
 
-        var response = await ApiRequest(_myLioDeviceApi.LinkUserToDeviceAsync(body)).ConfigureAwait(false);
-        return response;
+        return await ApiRequest(_myLioDeviceApi.LinkUserToDeviceAsync(body)).ConfigureAwait(false);
     }
 
     public async Task<SuccessResponse?> SetDeviceComponentsAsync(Guid deviceId, List<Component> components)
     {
         var componentsDtos = components.Select(c => c.ToComponentDto()).ToList();
-        var response = await ApiRequest(_myLioDeviceApi.UpsertComponents(deviceId, componentsDtos)).ConfigureAwait(false);
-        return response;
+        return await ApiRequest(_myLioDeviceApi.UpsertComponents(deviceId, componentsDtos)).ConfigureAwait(false);
     }
 
     public async Task<SuccessResponse?> UnlinkCurrentUserFromDeviceAsync(UserUnlinkFromDeviceRequest request)
     {
         var body = request.ToUserUnlinkFromDeviceDto();
-        var response = await ApiRequest(_myLioDeviceApi.UnlinkCurrentUserFromDeviceAsync(body)).ConfigureAwait(false);
-        return response;
+        return await ApiRequest(_myLioDeviceApi.UnlinkCurrentUserFromDeviceAsync(body)).ConfigureAwait(false);
     }
 
     public async Task<SuccessResponse?> UpdateDeviceDetailsAsync(Guid deviceId, DeviceDetails deviceDetails)
     {
         // The whole DeviceDetails object is sent as the body even though the endpoint is named for
         // the address.
-        var response = await ApiRequest(_myLioDeviceApi.UpdateDeviceAddressAsync(deviceId, deviceDetails)).ConfigureAwait(false);
-        return response;
+        return await ApiRequest(_myLioDeviceApi.UpdateDeviceAddressAsync(deviceId, deviceDetails)).ConfigureAwait(false);
     }
 
     /// <summary>
@@ -199,8 +195,7 @@ public class DeviceService : BaseService, IDeviceService
         // cast.
         if (response.GetType() == typeof(SuccessResponse))
         {
-            var success = response as SuccessResponse;
-            return success;
+            return response as SuccessResponse;
         }
 
         // Any response that is not a SuccessResponse must be a ValidationErrorResponse, or this

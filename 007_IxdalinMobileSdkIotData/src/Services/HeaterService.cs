@@ -42,10 +42,9 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
 
                 var response = await ComponentStatusApi.GetComponentStatusAsync(heater.Id)
                     .ConfigureAwait(false);
-				// The DTO is cast through object first so the compile-time check between the
-				// response type and the DTO is bypassed; an unexpected runtime type throws
-				// InvalidCastException here rather than being mapped.
-				return ComponentStatusMapper.ToModel((Ixdalin.DeviceCommunicator.Dto.HeaterStatus)(object)response);
+				// A status that is not a heater status throws InvalidCastException here rather than
+				// being mapped.
+				return ComponentStatusMapper.ToModel((Ixdalin.DeviceCommunicator.Dto.HeaterStatus)response);
             }
             catch (ApiException e)
             {

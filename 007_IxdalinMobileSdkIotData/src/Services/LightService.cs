@@ -47,10 +47,9 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
 
                 // Reached when no monitor exists or it has not yet received a status.
                 var lightStatus = await ComponentStatusApi.GetComponentStatusAsync(light.Id).ConfigureAwait(false);
-                // The double cast through object compiles whatever static type the status API
-                // returns; it throws InvalidCastException at run time if the returned status is
-                // not a light status.
-                return ComponentStatusMapper.ToModel((Ixdalin.DeviceCommunicator.Dto.LightStatus)(object)lightStatus);
+                // It throws InvalidCastException at run time if the returned status is not a light
+                // status.
+                return ComponentStatusMapper.ToModel((Ixdalin.DeviceCommunicator.Dto.LightStatus)lightStatus);
             }
             catch (Refit.ApiException exception)
             {

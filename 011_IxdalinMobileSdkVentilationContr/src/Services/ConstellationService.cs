@@ -583,8 +583,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services
             {
                 // Returned as received, without the mapping that
                 // GetGlobalConstellationSettingsAsync applies.
-                var response = await this.ConnectToConstellationApi().GetGlobalConstellationSettingsAsync();
-                return response;
+                return await this.ConnectToConstellationApi().GetGlobalConstellationSettingsAsync();
             }
             catch (ApiException ex)
             {

@@ -14,8 +14,7 @@ namespace Ixdalin.Mobile.Sense.Logic.Extensions
 
             // A new expression tree is compiled on every call.
             var run = Expression.Lambda(body, dataParam).Compile();
-            var ret = run.DynamicInvoke(data);
-            return ret;
+            return run.DynamicInvoke(data);
         }
     }
 }

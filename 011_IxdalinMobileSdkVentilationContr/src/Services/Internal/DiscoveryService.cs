@@ -42,8 +42,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
         {
             try
             {
-                var response = await _knockApi.KnockAsync();
-                return response;
+                return await _knockApi.KnockAsync();
             }
             catch (ApiException ex)
             {

@@ -32,8 +32,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
         {
             try
             {
-                var response = await _errorsApi.ClearErrorListAsync();
-                return response;
+                return await _errorsApi.ClearErrorListAsync();
             }
             catch (ApiException ex)
             {
@@ -49,8 +48,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
         {
             try
             {
-                var response = await _errorsApi.GetErrorListAsync();
-                return response;
+                return await _errorsApi.GetErrorListAsync();
             }
             catch (ApiException ex)
             {
@@ -62,8 +60,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
         {
             try
             {
-                var response = await _errorsApi.GetErrorListAsync();
-                return response;
+                return await _errorsApi.GetErrorListAsync();
             }
             catch (ApiException ex)
             {
@@ -75,8 +72,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
         {
             try
             {
-                var response = await _errorsApi.GetErrorListAsync();
-                return response;
+                return await _errorsApi.GetErrorListAsync();
             }
             catch (ApiException ex)
             {

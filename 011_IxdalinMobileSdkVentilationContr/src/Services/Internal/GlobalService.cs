@@ -42,8 +42,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
         {
             try
             {
-                var globalDateTime = await _globalsApi.GetGlobalDateTimeAsync();
-                return globalDateTime;
+                return await _globalsApi.GetGlobalDateTimeAsync();
             }
             catch (ApiException ex)
             {
@@ -60,8 +59,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
         {
             try
             {
-                var globalApiResult = await _globalsApi.SetGlobalDateTimeAsync(globalDateTime);
-                return globalApiResult;
+                return await _globalsApi.SetGlobalDateTimeAsync(globalDateTime);
             }
             catch (ApiException ex)
             {
@@ -77,8 +75,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
         {
             try
             {
-                var globalApiResult = await _globalsApi.DeviceResetAsync();
-                return globalApiResult;
+                return await _globalsApi.DeviceResetAsync();
             }
             catch (ApiException ex)
             {
@@ -94,8 +91,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
         {
             try
             {
-                var globalApiResult = await _globalsApi.FactoryResetAsync();
-                return globalApiResult;
+                return await _globalsApi.FactoryResetAsync();
             }
             catch (ApiException ex)
             {

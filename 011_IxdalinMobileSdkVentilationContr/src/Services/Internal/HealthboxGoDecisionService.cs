@@ -608,8 +608,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
         {
             try
             {
-                var breezeSettings = await _decisionApi.GetDecisionBreezeAsync();
-                return breezeSettings;
+                return await _decisionApi.GetDecisionBreezeAsync();
             }
             catch (Refit.ApiException ex)
             {

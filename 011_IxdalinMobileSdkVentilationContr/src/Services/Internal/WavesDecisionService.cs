@@ -125,8 +125,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
                 var roomResponse = await _decisionApi.GetRoomSettingsAsync();
                 // A device without the stop-flow section yields a null StopFlowDecisionControl,
                 // and reading Enable then throws NullReferenceException.
-                var result = roomResponse.StopFlowDecisionControl.Enable;
-                return result;
+                return roomResponse.StopFlowDecisionControl.Enable;
             }
             catch (NullReferenceException ex)
             {
@@ -271,8 +270,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
         {
             try
             {
-                var cddVersion = await _decisionApi.GetCddVersionAsync();
-                return cddVersion;
+                return await _decisionApi.GetCddVersionAsync();
             }
             catch (ApiException ex)
             {
@@ -288,8 +286,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
         {
             try
             {
-                var profilesResponse = await _decisionApi.GetProfilesAsync();
-                return profilesResponse;
+                return await _decisionApi.GetProfilesAsync();
             }
             catch (ApiException ex)
             {
@@ -414,8 +411,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
         {
             try
             {
-                var programResponse = await _decisionApi.GetProgramSettingsAsync();
-                return programResponse;
+                return await _decisionApi.GetProgramSettingsAsync();
             }
             catch (ApiException ex)
             {
@@ -447,8 +443,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
         {
             try
             {
-                var roomResponse = await _decisionApi.GetRoomSettingsAsync();
-                return roomResponse;
+                return await _decisionApi.GetRoomSettingsAsync();
             }
             catch (ApiException ex)
             {
@@ -544,8 +539,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
         {
             try
             {
-                var response = await _decisionApi.GetDemandSettingsAsync();
-                return response;
+                return await _decisionApi.GetDemandSettingsAsync();
             }
             catch (ApiException ex)
             {
@@ -620,8 +614,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
         {
             try
             {
-                var response = await _decisionApi.GetDefaultNominalFlowRates();
-                return response;
+                return await _decisionApi.GetDefaultNominalFlowRates();
             }
             catch (ApiException ex)
             {
@@ -637,8 +630,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
         {
             try
             {
-                var decisionMatrixBreeze = await _decisionApi.GetDecisionBreezeAsync();
-                return decisionMatrixBreeze;
+                return await _decisionApi.GetDecisionBreezeAsync();
             }
             catch (ApiException ex)
             {

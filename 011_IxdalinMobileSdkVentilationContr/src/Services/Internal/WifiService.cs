@@ -69,8 +69,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
                 };
                 // Returns the raw HTTP response, so the caller must check its status and read its
                 // content.
-                var accessToken = await _wifiApi.ConnectToNetworkAsync(wifiConnect);
-                return accessToken;
+                return await _wifiApi.ConnectToNetworkAsync(wifiConnect);
             }
             catch (ApiException ex)
             {
@@ -86,8 +85,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
         {
             try
             {
-                var clientModeStatusInformation = await _wifiApi.GetClientModeStatusInformationAsync();
-                return clientModeStatusInformation;
+                return await _wifiApi.GetClientModeStatusInformationAsync();
             }
             catch (ApiException ex)
             {
@@ -107,8 +105,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
         {
             try
             {
-                var clientModePingInformation = await _wifiApi.GetClientModePingInformationAsync();
-                return clientModePingInformation;
+                return await _wifiApi.GetClientModePingInformationAsync();
             }
             catch (ApiException ex)
             {
@@ -156,8 +153,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Services.Internal
         {
             try
             {
-                var apModeInformation = await _wifiApi.GetApModeInformationAsync();
-                return apModeInformation;
+                return await _wifiApi.GetApModeInformationAsync();
             }
             catch (ApiException ex)
             {

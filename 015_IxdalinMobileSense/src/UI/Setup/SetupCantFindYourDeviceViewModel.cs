@@ -1046,8 +1046,7 @@ internal class SetupCantFindYourDeviceViewModel : SetupBaseViewModel, IPageLifec
 		var permissionGranted = await _deviceLocationManager.CheckForLocationPermissionAndRequestItIfNeededAsync();
 		if (permissionGranted)
 		{
-			var currentWifiSSID = await _deviceWifiSettingsManager.GetCurrentWifiSSID();
-			return currentWifiSSID;
+			return await _deviceWifiSettingsManager.GetCurrentWifiSSID();
 		}
 
 		// A null result never counts as a network change in OnAppearing. When stored as the
