@@ -204,7 +204,7 @@ public static class MauiProgram
 			var userLoggedIn = authenticationManager.VerifyUserLoggedInAsync();
 			// Blocks startup for at most 4 seconds; on timeout logIn stays null and the user is
 			// treated as not logged in.
-			var completed = userLoggedIn.Wait(4000);
+			var completed = userLoggedIn.Wait(Constants.Constants.UserLoadingWaitTimeInMs);
 
 			if (completed)
 			{
@@ -245,7 +245,7 @@ public static class MauiProgram
 				var load = logicalDevices.LoadDevicesLinkedToAccountAsync();
 				// Waits at most 10 seconds; the repository is read anyway, so devices cached
 				// earlier still count in the log.
-				completed = load.Wait(10000);
+				completed = load.Wait(Constants.Constants.ResidenceLoadingWaitTimeInMs);
 				var logicalList = deviceRepository.GetDevices(DeviceOriginEnum.LinkedToUser);
 				var hasLogicalDevices = logicalList != null && logicalList.Any();
 
@@ -265,10 +265,10 @@ public static class MauiProgram
 						return NavigationUrls.MainPageDashboard;
 					}
 
-					return NavigateForAccountTypeAsync();
+					return GetStartPageForAccountType();
 				}
 
-				return NavigateForAccountTypeAsync();
+				return GetStartPageForAccountType();
 			}
 
 			logger.LogEvent("[STARTUP] Not logged in");
@@ -279,10 +279,10 @@ public static class MauiProgram
 	}
 
 	/// <summary>
-	/// Chooses between device setup and onboarding for a logged-in user without devices; despite
-	/// its name it runs synchronously.
+	/// Chooses between device setup and onboarding for a logged-in user without devices; it runs
+	/// synchronously.
 	/// </summary>
-	private static string NavigateForAccountTypeAsync()
+	private static string GetStartPageForAccountType()
 	{
 		var eventAggregator = ContainerLocator.Container.Resolve<IEventAggregator>();
 		var userManager = ContainerLocator.Container.Resolve<IUserManager>();
@@ -290,11 +290,11 @@ public static class MauiProgram
 
 		var isInstallerUser = userManager.GetAndUpdateIsInstaller();
 		// Waits at most 2 seconds for the installer check; on timeout the user goes to onboarding.
-		var completed2 = isInstallerUser.Wait(2000);
+		var installerCheckCompleted = isInstallerUser.Wait(Constants.Constants.InstallerLoadingWaitTimeInMs);
 		logger.LogEvent("[STARTUP] No Devices navigation", new Dictionary<string, string>
 		{
-			{"completed", completed2.ToString()},
-			{"isSuccess", (completed2 && isInstallerUser.Result.IsSuccess).ToString()}
+			{"completed", installerCheckCompleted.ToString()},
+			{"isSuccess", (installerCheckCompleted && isInstallerUser.Result.IsSuccess).ToString()}
 		});
 
 		// Always sync the reports as soon as possible after logging in.
@@ -303,7 +303,7 @@ public static class MauiProgram
 		reportManager.SyncReports(cityCacheManager.SearchCitiesForBelgium);
 
 		// Device setup is chosen for an installer; anyone else, or a failed or slow check, goes to onboarding.
-		if (completed2 && isInstallerUser.Result.IsSuccess && isInstallerUser.Result.Result)
+		if (installerCheckCompleted && isInstallerUser.Result.IsSuccess && isInstallerUser.Result.Result)
 		{
 			// Published before returning so setup values are cached ahead of the device-type page.
 			eventAggregator.GetEvent<CacheSetupValues>().Publish();

@@ -355,7 +355,7 @@ namespace Ixdalin.Mobile.Sense.UI.Settings
             {
                 Title = TxtName,
                 Value = deviceName,
-                MaxLength = 50,
+                MaxLength = Constants.Constants.MaxDeviceNameLength,
                 ShowSeparator = false
             };
 

@@ -241,7 +241,7 @@ namespace Ixdalin.Mobile.Sense.UI.Settings
             {
                 Title = TxtName,
                 Value = deviceName,
-                MaxLength = 50
+                MaxLength = Constants.Constants.MaxDeviceNameLength
             };
 
             var countryCell = new GroupedListButtonCell

@@ -204,7 +204,7 @@ namespace Ixdalin.Mobile.Sense.UI.Setup
                 Placeholder = I18NManager.Translate(_selectedRoomType.GetZoneNameTranslationKey()),
                 ReturnType = ReturnType.Done,
                 Value = deviceName,
-                MaxLength = 50,
+                MaxLength = Constants.Constants.MaxDeviceNameLength,
             };
 
             StepProgress = new SetupStepProgressCell()

@@ -3,6 +3,7 @@ using Ixdalin.Mobile.Sdk.VentilationControl.Models;
 using Ixdalin.Mobile.Sdk.VentilationControl.Responses;
 using Ixdalin.Mobile.Sdk.VentilationControl.Services;
 using Ixdalin.Mobile.Core.Logic.Managers;
+using Ixdalin.Mobile.Sense.Constants;
 using Ixdalin.Mobile.Sense.Logic.Constants;
 using Ixdalin.Mobile.Sense.Logic.Extensions;
 using Ixdalin.Mobile.Sense.Logic.Managers.Interfaces;
@@ -166,7 +167,7 @@ internal class ESPConstellationManager : IConstellationManager
             var espService = _clientFactory.CreateEspServiceFor(connection);
             // The name is cut to at most 19 UTF-8 bytes, not 19 characters, before it is sent to
             // the device.
-            var deviceName = GetMaxLengthLocBtye(name, 19);
+            var deviceName = TruncateToUtf8ByteLength(name, ManagerConstants.MaxLocalDeviceNameLength);
             await espService.SetDeviceNameAsync(deviceName).ExecuteBlockingCall().ConfigureAwait(false);
             return new Response();
         }
@@ -184,7 +185,7 @@ internal class ESPConstellationManager : IConstellationManager
     /// throws from GetByteCount, and a maxLength below zero would end in Substring throwing on an
     /// empty string.
     /// </summary>
-    internal static string GetMaxLengthLocBtye(string locName, int maxLength)
+    internal static string TruncateToUtf8ByteLength(string locName, int maxLength)
     {
         var length = Encoding.UTF8.GetByteCount(locName);
         
@@ -269,7 +270,7 @@ internal class ESPConstellationManager : IConstellationManager
 
             // The value is read back and compared exactly, because a completed set call alone is
             // not taken as proof that the device accepted the string.
-            var result = await senseService.GetGlobalTimeZoneAsync();            
+            var result = await senseService.GetGlobalDateTimeAsync();            
             if (result.Timezone == posixTimeZoneString)
             {
                 return new Response();

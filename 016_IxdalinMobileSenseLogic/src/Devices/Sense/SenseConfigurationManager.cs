@@ -212,7 +212,7 @@ internal class SenseConfigurationManager : ISenseConfigurationManager
 																}
 															}
 
-															await Task.Delay (3000);
+															await Task.Delay (ManagerConstants.ErrorPollingDelayInMilliseconds);
 														}
 													}, TaskCreationOptions.LongRunning);
 	}

@@ -5,6 +5,7 @@ using Ixdalin.Mobile.Sdk.Core.Models;
 using Ixdalin.Mobile.Sdk.IotData.Models;
 using Ixdalin.Mobile.Sdk.VentilationControl.Responses;
 using Ixdalin.Mobile.Sdk.VentilationControl.Services;
+using Ixdalin.Mobile.Sense.Constants;
 using Ixdalin.Mobile.Sense.Logic.Constants;
 using Ixdalin.Mobile.Sense.Logic.Events;
 using Ixdalin.Mobile.Sense.Logic.Extensions;
@@ -178,7 +179,7 @@ internal class WavesCalibrationManager : ICalibrationManager
 
                     // Runs after both successful and failed polls, so errors retry at the same
                     // one-second pace.
-                    await Task.Delay(1000);
+                    await Task.Delay(ManagerConstants.WavesCalibrationPollingDelayInMilliseconds);
                 }
             }, TaskCreationOptions.LongRunning);
         }
@@ -209,7 +210,7 @@ internal class WavesCalibrationManager : ICalibrationManager
                 // Values here stay in the device's own units (m³/h and Pa), unlike
                 // GetCalibrationStatusAsync, which converts to the user's preferred units. The
                 // report stores raw device numbers.
-                var actualflowrate = flowrate;
+                var actualFlowRate = flowrate;
                 var isSuccess = true;
 
                 // Same rule as in GetCalibrationStatusAsync: a nominal flow above the reached
@@ -217,13 +218,13 @@ internal class WavesCalibrationManager : ICalibrationManager
                 // with a maximum of 250 gives actual 250 and IsSuccess false.
                 if (flowrate > calibrationStatus.MaxFlowRate)
                 {
-                    actualflowrate = calibrationStatus.MaxFlowRate;
+                    actualFlowRate = calibrationStatus.MaxFlowRate;
                     isSuccess = false;
                 }
 
                 var calibrationResult = new WavesCalibrationResult
                 {
-                    ActualFlowRate = Convert.ToInt32(actualflowrate),
+                    ActualFlowRate = Convert.ToInt32(actualFlowRate),
                     ActualPressure = Convert.ToInt32(calibrationStatus.Pressure),
                     RequestedFlowRate = Convert.ToInt32(flowrate),
                     MaxFlowRate = Convert.ToInt32(calibrationStatus.MaxFlowRate),

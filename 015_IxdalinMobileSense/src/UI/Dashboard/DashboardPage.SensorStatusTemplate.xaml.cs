@@ -9,10 +9,10 @@ namespace Ixdalin.Mobile.Sense.UI.Dashboard;
 public partial class DashboardPage : GradientContentPage
 {
     /// <summary>
-    /// Each item gets a new cell from this factory, fixed at 74 units high.
+    /// Each item gets a new cell from this factory, fixed at the sensor status cell height.
     /// </summary>
     private DataTemplate SensorStatusTemplate { get; } = new DataTemplate(() => new SensorStatusViewCell
     {
-        HeightRequest = 74
+        HeightRequest = SensorStatusCellHeight
     });
 }
