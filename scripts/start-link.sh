@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# Starts the Link program (004) on 127.0.0.1 with its stand-ins: two Sense devices (stubs/SenseDevice), the cloud
+# Starts the Link program (Ixdalin.Link) on 127.0.0.1 with its stand-ins: two Sense devices (stubs/SenseDevice), the cloud
 # (stubs/Cloud), the sign-in service (stubs/SignIn) and the PC's Wi-Fi (stubs/WlanApi settings), then prints the address.
 # Usage: scripts/start-link.sh; Ctrl+C stops everything. The stand-ins' settings and output go to $LINK_RUN.
 set -euo pipefail
@@ -14,7 +14,7 @@ DISCOVERY_PORT=${DISCOVERY_PORT:-49153}    # where the LAN search goes; the new 
 LINK_RUN=${LINK_RUN:-${TMPDIR:-/tmp}/ixdalin-link}
 mkdir -p "$LINK_RUN"
 
-for project in stubs/SenseDevice/SenseDevice.csproj stubs/Cloud/Cloud.csproj stubs/SignIn/SignIn.csproj 004_IxdalinLink/Ixdalin.Link.csproj; do
+for project in stubs/SenseDevice/SenseDevice.csproj stubs/Cloud/Cloud.csproj stubs/SignIn/SignIn.csproj Ixdalin.Link/Ixdalin.Link.csproj; do
   dotnet build "$project" -nologo -v q >"$LINK_RUN/build-$(basename "$project" .csproj).log" \
     || { echo "build of $project failed: see $LINK_RUN" >&2; exit 1; }
 done
@@ -83,7 +83,7 @@ for port in "$LAN_DEVICE_PORT" "$NEW_DEVICE_PORT" "$CLOUD_PORT"; do wait_port "$
 
 cloud="http://127.0.0.1:$CLOUD_PORT"
 (
-  cd 004_IxdalinLink
+  cd Ixdalin.Link
   export SSL_CERT_FILE="$LINK_RUN/trusted.pem" LINK_WIFI_SETTINGS="$LINK_RUN/wifi.json"
   exec dotnet bin/Debug/net10.0/Ixdalin.Link.dll --urls "http://127.0.0.1:$LINK_PORT" \
     --CachePath "$LINK_RUN/link-cache.db" \

@@ -15,7 +15,7 @@ using Xunit;
 namespace Ixdalin.Mobile.Sdk.Tests;
 
 /// <summary>
-/// 007's cloud services as RegisterIoTDataServices wires them, through 005's RestServiceFactory,
+/// Ixdalin.Mobile.Sdk.IotData's cloud services as RegisterIoTDataServices wires them, through Ixdalin.Mobile.Sdk.Core's RestServiceFactory,
 /// against an HTTP listener on a free loopback port.
 /// </summary>
 [Collection("SDK static settings")] // RestServiceFactory settings are static

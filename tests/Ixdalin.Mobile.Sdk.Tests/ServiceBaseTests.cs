@@ -15,7 +15,7 @@ public interface IStatusApi
 }
 
 /// <summary>
-/// 005's mapping of failed cloud calls to SDK exceptions, through a client that RestServiceFactory
+/// Ixdalin.Mobile.Sdk.Core's mapping of failed cloud calls to SDK exceptions, through a client that RestServiceFactory
 /// builds for a small HTTP server on a loopback port.
 /// </summary>
 [Collection("SDK static settings")] // RestServiceFactory and DeviceSearchService settings are static

@@ -9,7 +9,7 @@ using Ixdalin.Mobile.Sdk.VentilationControl.Services;
 namespace Ixdalin.Mobile.Sdk.Tests.VentilationControl;
 
 /// <summary>
-/// 011's services, made the way the apps make them (the container's IxdalinHttpClientFactory and
+/// Ixdalin.Mobile.Sdk.VentilationControl's services, made the way the apps make them (the container's IxdalinHttpClientFactory and
 /// the Create…ServiceFor shortcuts), against a unit's local API on a loopback port.
 /// </summary>
 public class LocalDeviceApiTests
