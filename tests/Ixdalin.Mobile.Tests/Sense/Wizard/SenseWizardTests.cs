@@ -13,7 +13,10 @@ public class SenseWizardTests
     /// The shared steps: device type, role, search on the LAN, the device, authorisation (the
     /// stand-in's button is pressed after a while), then legislation country and address.
     /// </summary>
-    internal static async Task<(WizardStack Stack, Device Device, object Authorised)> AuthoriseAsync(DeviceType type, string family, int role)
+    internal static OnMainThread<(WizardStack Stack, Device Device, object Authorised)> AuthoriseAsync(DeviceType type, string family, int role) =>
+        new(AuthoriseOnMainThreadAsync(type, family, role));
+
+    private static async Task<(WizardStack Stack, Device Device, object Authorised)> AuthoriseOnMainThreadAsync(DeviceType type, string family, int role)
     {
         var stack = await GetAsync();
         stack.Wifi.Ssid = "Home";

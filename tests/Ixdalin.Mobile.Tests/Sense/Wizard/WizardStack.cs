@@ -1,7 +1,9 @@
+using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Windows.Input;
 using Ixdalin.Mobile.Core.Logic.IdentityProvider;
@@ -29,10 +31,11 @@ namespace Ixdalin.Mobile.Tests.Sense.Wizard;
 /// </summary>
 internal sealed class WizardStack
 {
-    private static readonly Lazy<Task<WizardStack>> Shared = new(StartAsync);
+    private static readonly Lazy<Task<WizardStack>> Shared = new(() => PhoneMainThread.Instance.Run(StartAsync));
     private static readonly List<Process> Processes = [];
 
-    public static Task<WizardStack> GetAsync() => Shared.Value;
+    /// <summary>The started stack; the test awaiting it goes on on the phone's main thread.</summary>
+    public static OnMainThread<WizardStack> GetAsync() => new(Shared.Value);
 
     /// <summary>Device ports by family: SENSE, WAVES, HEALTHBOX_GO.</summary>
     public Dictionary<string, int> DevicePorts { get; } = [];
@@ -108,6 +111,16 @@ internal sealed class WizardStack
 
         typeof(Microsoft.Maui.Networking.Connectivity).GetMethod("SetCurrent", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, [new Online()]);
         var mauiApp = MauiProgram.CreateMauiApp();
+        // As on the phone, the app's main thread runs what MAUI queues for it and the animation clock's ticks.
+        typeof(Microsoft.Maui.ApplicationModel.MainThread).GetMethod("SetCustomImplementation", BindingFlags.NonPublic | BindingFlags.Static)!
+            .Invoke(null, [new Func<bool>(() => SynchronizationContext.Current == PhoneMainThread.Instance), new Action<Action>(action => PhoneMainThread.Instance.Post(_ => action(), null))]);
+        var ticker = mauiApp.Services.GetRequiredService<Microsoft.Maui.Animations.IAnimationManager>().Ticker;
+        var fire = ticker.Fire!;
+        var tickQueued = 0;
+        ticker.Fire = () =>
+        {
+            if (Interlocked.Exchange(ref tickQueued, 1) == 0) PhoneMainThread.Instance.Post(_ => { tickQueued = 0; fire(); }, null);
+        };
         foreach (var manager in new[] { typeof(Core.Ui.Managers.IPopupPageManager), typeof(IPopupPageManager),
                      typeof(IStatusBarManager), typeof(IPdfManager), typeof(IAssetsManager), typeof(IKeyboardManager), typeof(IDialogManager) })
         {
@@ -270,6 +283,49 @@ internal sealed class WizardStack
         private readonly SignIn.SignInBrowser _browser = new(_ => Task.FromResult<(string, string)?>(("jan.claes@installer.test", "Install-2024!")));
         public object? GetCurrentParentWindow() => _browser;
     }
+}
+
+/// <summary>
+/// The phone's main thread: one thread that runs its queue in order. The app, its animations and the
+/// wizard's steps run on it, so the app's async code goes on where it started, as on the phone.
+/// </summary>
+internal sealed class PhoneMainThread : SynchronizationContext
+{
+    private readonly BlockingCollection<(SendOrPostCallback Work, object? State)> _queue = new();
+
+    public static PhoneMainThread Instance { get; } = new();
+
+    private PhoneMainThread() => new Thread(() =>
+    {
+        SetSynchronizationContext(this);
+        foreach (var (work, state) in _queue.GetConsumingEnumerable())
+        {
+            // What escapes an async void is dropped, as the test runner's own context drops it.
+            try { work(state); } catch { }
+        }
+    }) { IsBackground = true, Name = "Main" }.Start();
+
+    public override void Post(SendOrPostCallback d, object? state) => _queue.Add((d, state));
+
+    public override SynchronizationContext CreateCopy() => this;
+
+    /// <summary>Starts <paramref name="work"/> on this thread.</summary>
+    public Task<T> Run<T>(Func<Task<T>> work)
+    {
+        var started = new TaskCompletionSource<Task<T>>();
+        Post(_ => started.SetResult(work()), null);
+        return started.Task.Unwrap();
+    }
+}
+
+/// <summary>Awaited, waits for the task and goes on on the phone's main thread.</summary>
+internal readonly struct OnMainThread<T>(Task<T> task) : INotifyCompletion
+{
+    public OnMainThread<T> GetAwaiter() => this;
+    public bool IsCompleted => task.IsCompleted && SynchronizationContext.Current == PhoneMainThread.Instance;
+    public void OnCompleted(Action continuation) =>
+        task.ContinueWith(_ => PhoneMainThread.Instance.Post(_ => continuation(), null), TaskScheduler.Default);
+    public T GetResult() => task.GetAwaiter().GetResult();
 }
 
 /// <summary>
