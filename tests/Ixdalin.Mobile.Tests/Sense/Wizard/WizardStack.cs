@@ -1,4 +1,3 @@
-using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
@@ -31,7 +30,14 @@ namespace Ixdalin.Mobile.Tests.Sense.Wizard;
 /// </summary>
 internal sealed class WizardStack
 {
-    private static readonly Lazy<Task<WizardStack>> Shared = new(() => PhoneMainThread.Instance.Run(StartAsync));
+    /// <summary>The phone's main thread, the host's: the app, its animations and the wizard's steps run on it.</summary>
+    internal static readonly SenseHost.UiThread MainThread = new();
+    private static readonly Lazy<Task<WizardStack>> Shared = new(() =>
+    {
+        var started = new TaskCompletionSource<Task<WizardStack>>();
+        MainThread.Dispatch(() => started.SetResult(StartAsync()));
+        return started.Task.Unwrap();
+    });
     private static readonly List<Process> Processes = [];
 
     /// <summary>The started stack; the test awaiting it goes on on the phone's main thread.</summary>
@@ -113,14 +119,10 @@ internal sealed class WizardStack
         var mauiApp = MauiProgram.CreateMauiApp();
         // As on the phone, the app's main thread runs what MAUI queues for it and the animation clock's ticks.
         typeof(Microsoft.Maui.ApplicationModel.MainThread).GetMethod("SetCustomImplementation", BindingFlags.NonPublic | BindingFlags.Static)!
-            .Invoke(null, [new Func<bool>(() => SynchronizationContext.Current == PhoneMainThread.Instance), new Action<Action>(action => PhoneMainThread.Instance.Post(_ => action(), null))]);
+            .Invoke(null, [new Func<bool>(() => MainThread.IsUiThread), new Action<Action>(action => MainThread.Dispatch(action))]);
         var ticker = mauiApp.Services.GetRequiredService<Microsoft.Maui.Animations.IAnimationManager>().Ticker;
         var fire = ticker.Fire!;
-        var tickQueued = 0;
-        ticker.Fire = () =>
-        {
-            if (Interlocked.Exchange(ref tickQueued, 1) == 0) PhoneMainThread.Instance.Post(_ => { tickQueued = 0; fire(); }, null);
-        };
+        ticker.Fire = () => MainThread.DispatchAnimationTick(fire);
         foreach (var manager in new[] { typeof(Core.Ui.Managers.IPopupPageManager), typeof(IPopupPageManager),
                      typeof(IStatusBarManager), typeof(IPdfManager), typeof(IAssetsManager), typeof(IKeyboardManager), typeof(IDialogManager) })
         {
@@ -285,46 +287,13 @@ internal sealed class WizardStack
     }
 }
 
-/// <summary>
-/// The phone's main thread: one thread that runs its queue in order. The app, its animations and the
-/// wizard's steps run on it, so the app's async code goes on where it started, as on the phone.
-/// </summary>
-internal sealed class PhoneMainThread : SynchronizationContext
-{
-    private readonly BlockingCollection<(SendOrPostCallback Work, object? State)> _queue = new();
-
-    public static PhoneMainThread Instance { get; } = new();
-
-    private PhoneMainThread() => new Thread(() =>
-    {
-        SetSynchronizationContext(this);
-        foreach (var (work, state) in _queue.GetConsumingEnumerable())
-        {
-            // What escapes an async void is dropped, as the test runner's own context drops it.
-            try { work(state); } catch { }
-        }
-    }) { IsBackground = true, Name = "Main" }.Start();
-
-    public override void Post(SendOrPostCallback d, object? state) => _queue.Add((d, state));
-
-    public override SynchronizationContext CreateCopy() => this;
-
-    /// <summary>Starts <paramref name="work"/> on this thread.</summary>
-    public Task<T> Run<T>(Func<Task<T>> work)
-    {
-        var started = new TaskCompletionSource<Task<T>>();
-        Post(_ => started.SetResult(work()), null);
-        return started.Task.Unwrap();
-    }
-}
-
 /// <summary>Awaited, waits for the task and goes on on the phone's main thread.</summary>
 internal readonly struct OnMainThread<T>(Task<T> task) : INotifyCompletion
 {
     public OnMainThread<T> GetAwaiter() => this;
-    public bool IsCompleted => task.IsCompleted && SynchronizationContext.Current == PhoneMainThread.Instance;
+    public bool IsCompleted => task.IsCompleted && WizardStack.MainThread.IsUiThread;
     public void OnCompleted(Action continuation) =>
-        task.ContinueWith(_ => PhoneMainThread.Instance.Post(_ => continuation(), null), TaskScheduler.Default);
+        task.ContinueWith(_ => WizardStack.MainThread.Dispatch(continuation), TaskScheduler.Default);
     public T GetResult() => task.GetAwaiter().GetResult();
 }
 
