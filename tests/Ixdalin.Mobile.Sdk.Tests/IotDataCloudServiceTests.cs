@@ -146,5 +146,9 @@ public class IotDataCloudServiceTests : IDisposable
         _reply = (502, "<html>Bad Gateway</html>");
         var request = await Assert.ThrowsAsync<HttpRequestSdkException>(() => _data.GetAiTipsAsync(DeviceType.Sense, "SN-1"));
         Assert.Equal(HttpStatusCode.BadGateway, request.StatusCode);
+
+        // The health check reports an unavailable server as DOWN.
+        _reply = (503, "");
+        Assert.Equal("DOWN", (await _data.GetDatabaseHealthStatusAsync()).Status);
     }
 }

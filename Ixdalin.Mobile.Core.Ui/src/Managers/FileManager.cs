@@ -329,7 +329,7 @@ public abstract class FileManager : IFileManager
         bool IsCorrectResource(string locFilePrefix, string locResourceName, string locErrorCode, string locLanguage)
         {
             // Names must have four parts separated by " - " and end in ".html", e.g. "ESP - Error
-            // - en - E12.html"; matching is case-insensitive on the name.
+            // - en - E12.html"; matching is case-insensitive on the name and the error code.
             var match = Regex.Match(locResourceName.Replace(EmbeddedResourcePath, string.Empty).ToLowerInvariant(), "(.*) - (.*) - (.*) - (.*).html");
             if (!match.Success)
                 return false;
@@ -343,11 +343,11 @@ public abstract class FileManager : IFileManager
             {
                 //Is error code a wildcard?
                 if (!locResourceName.Contains(WildcardPattern))
-                    return fileErrorCode.Equals(locErrorCode);
+                    return fileErrorCode.Equals(locErrorCode.ToLowerInvariant());
 
                 // The part with \d{2} must match a whole word of the error code, e.g. "e1\d{2}"
                 // matches "e105" but not "e1050".
-                var wildcardMatch = Regex.Match(locErrorCode, $"\\b{fileErrorCode}\\b");
+                var wildcardMatch = Regex.Match(locErrorCode.ToLowerInvariant(), $"\\b{fileErrorCode}\\b");
                 return wildcardMatch.Success;
             }
 
@@ -537,9 +537,9 @@ public abstract class FileManager : IFileManager
         {
             //Is error code a wildcard?
             if (!locResourceName.Contains(WildcardPattern))
-                return fileErrorCode.Equals(locErrorCode);
+                return fileErrorCode.Equals(locErrorCode.ToLowerInvariant());
 
-            var wildcardMatch = Regex.Match(locErrorCode, $"\\b{fileErrorCode}\\b");
+            var wildcardMatch = Regex.Match(locErrorCode.ToLowerInvariant(), $"\\b{fileErrorCode}\\b");
             return wildcardMatch.Success;
         }
 

@@ -73,8 +73,8 @@ namespace Ixdalin.Mobile.Sdk.IotData.Mappers
         }
 
         /// <summary>
-        /// This updates an existing instance in place and returns it. Unlike the other overload, it
-        /// does not apply the "GLUE" override and does not set ProductFamilySubtype.
+        /// This updates an existing instance in place and returns it. Like the other overload, it
+        /// applies the "GLUE" override; unlike it, it does not set ProductFamilySubtype.
         /// </summary>
         public static Device ToModel(this DeviceDto source, Device device)
         {
@@ -82,6 +82,10 @@ namespace Ixdalin.Mobile.Sdk.IotData.Mappers
             device.SerialNumber = source.SerialNumber;
             device.ProductFamily = source.ProductFamilyType;
             device.DeviceType = source.ProductFamilySubType.ToEnumFromDescription<DeviceType>(false).GetValueOrDefault();
+            if (source.ProductFamilySubType == "GLUE")
+            {
+                device.DeviceType = DeviceType.SenseGlue;
+            }
             device.Description = source.Information;
             device.IsOnline = source.IsOnline;
             device.WarrantyNumber = source.WarrantyNumber;

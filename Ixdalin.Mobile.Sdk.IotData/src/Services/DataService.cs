@@ -66,10 +66,10 @@ namespace Ixdalin.Mobile.Sdk.IotData.Services
 
                 return result;
             }
-            catch (ApiException)
+            catch (Exception e) when (e is ApiException or HttpRequestException)
             {
-                // Only Refit's ApiException is mapped to "DOWN". Other exceptions reach the
-                // caller.
+                // Refit's ApiException and an error status from EnsureSuccessStatusCode are mapped
+                // to "DOWN". Other exceptions reach the caller.
                 return new HealthStatus { Status = "DOWN" };
             }
         }

@@ -43,7 +43,7 @@ namespace Ixdalin.Mobile.Sdk.VentilationControl.Responses
     /// List of coefficients for alternating days
     /// </summary>
     [JsonProperty("alternating", NullValueHandling = NullValueHandling.Ignore)]
-    public int Alternating { get; set; }
+    public List<double> Alternating { get; set; }
     /// <summary>
     /// Enables/disables the coefficients alternating function
     /// </summary>

@@ -357,9 +357,7 @@ public partial class GraphView : ContentView
                     _graphBottomY = _imageInfo.Height - _timeBounds.Height / 2 + TopLineHeight * _scale - CurrentValueBottomMargin * _scale / 2;
 
                     // The Y spacing and the current point are calculated here, and CalculateEvents
-                    // recalculates them with the final _maxValue. The current point is not
-                    // recalculated afterwards, so it keeps the spacing from before any event
-                    // headroom was added.
+                    // recalculates them with the final _maxValue, event headroom included.
                     CalculateEntriesYSpacing();
                     CalculateCurrentValuePoint();
 
@@ -388,6 +386,11 @@ public partial class GraphView : ContentView
                     break;
             }
         }
+        else
+        {
+            // Without entries nothing is drawn, so the previous chart is cleared away.
+            _canvas.Clear(SKColors.Transparent);
+        }
 
         // Resets the canvas to the drag matrix; the drawing has already been done without it, so
         // this only affects later drawing on this canvas.
@@ -401,15 +404,16 @@ public partial class GraphView : ContentView
     #region General
     /// <summary>
     /// The usable height runs from the top line down to ZeroValueBottomMargin above the bottom. It
-    /// is divided by the value range: the padded _maxValue for sensors, or Ymax - Ymin for Airo
-    /// when SensorInfo is present. For example, 150 px over 125 gives 1.2 px per percent.
+    /// is divided by the value range: the padded _maxValue for sensors, or _maxValue - Ymin for
+    /// Airo when SensorInfo is present, so event headroom compresses the curve. For example, 150
+    /// px over 125 gives 1.2 px per percent.
     /// </summary>
     private void CalculateEntriesYSpacing()
     {
         var maxValue = GraphData.DeviceType switch
         {
             DeviceType.Waves or DeviceType.HealthBoxGo => _maxValue,
-            DeviceType.Sense => GraphData.SensorInfo != null ? GraphData.SensorInfo.Ymax - GraphData.SensorInfo.Ymin : _maxValue,
+            DeviceType.Sense => GraphData.SensorInfo != null ? _maxValue - GraphData.SensorInfo.Ymin : _maxValue,
             _ => _maxValue
         };
         
@@ -589,9 +593,9 @@ public partial class GraphView : ContentView
         foreach (var entry in GraphData.Entries)
         {
             var positionX = _entriesXSpacing * GraphData.Entries.IndexOf(entry);
-            // Reads SensorInfo.Ymin without a null check, so dashboard data without SensorInfo
-            // must never reach this line.
-            if (entry.Value == null || entry.Value < GraphData.SensorInfo.Ymin)
+            // Dashboard data may come without SensorInfo (the ventilation chart until its ranges
+            // arrive); then no value counts as below the range.
+            if (entry.Value == null || entry.Value < GraphData.SensorInfo?.Ymin)
             {
                 if (previousPoint != null && startPoint != null)
                 {
@@ -768,11 +772,13 @@ public partial class GraphView : ContentView
         {
             notAllEventsFit = false;
             
-            // The max value, the spacing and the segments must be rebuilt in this order on every
-            // pass, because the collision test reads _segments, which depend on _entriesYSpacing,
-            // which depends on _maxValue plus the reserved event space.
+            // The max value, the spacing, the current point and the segments must be rebuilt in
+            // this order on every pass, because the collision test reads _segments, which end at
+            // the current point and depend on _entriesYSpacing, which depends on _maxValue plus the
+            // reserved event space.
             SetMaxValue();
             CalculateEntriesYSpacing();
+            CalculateCurrentValuePoint();
             CreateGraphSegments();
             
             _eventSpheresPointsWithEntries = new List<(SKPoint point, DeviceGraphDataPoint entry)>();

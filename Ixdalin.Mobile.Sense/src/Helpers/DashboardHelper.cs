@@ -136,6 +136,7 @@ public static class DashboardHelper
             SensorType.DustMass10 => "pm10",
             SensorType.DustMass1_0 => "pm1_0",
             SensorType.DustMass2_5 => "pm2_5",
+            SensorType.DustMass4_0 => "pm4_0",
             SensorType.Lux => "lux",
             SensorType.Noise => "level",
             SensorType.ComfortIndex => "general",
